@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data.SqlClient;
+
+namespace DBUtility.DBManager
+{
+    public class SQLDBManger
+    {
+        public static Dictionary<string, object> operClassesDict = new Dictionary<string, object>();
+        private static object obj = new object();
+        public static DbHelperSQL getDbHelper(string DBName)
+        {
+            if (!operClassesDict.Keys.Contains(DBName))
+            {
+                DbHelperSQL operObj = new DbHelperSQL();
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(PubConstant.ConnectionDBString);
+                builder.InitialCatalog = DBName;
+                builder.ApplicationName = "dranevel";
+                operObj.connectionString = builder.ConnectionString;
+                lock (obj)
+                {
+                    if (!operClassesDict.Keys.Contains(DBName))
+                        operClassesDict.Add(DBName, operObj);
+                }
+                return operObj;
+            }
+            else
+            {
+                object operObj=null;
+                operClassesDict.TryGetValue(DBName, out operObj);
+                return operObj as DbHelperSQL;
+            }
+        }
+    }
+}

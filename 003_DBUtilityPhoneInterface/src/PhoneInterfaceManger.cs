@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace DBUtility.PhoneInterface
+{
+    public class PhoneInterfaceManger
+    {
+        /// <summary>
+        /// 用于存储静态缓存对象
+        /// </summary>
+        public static Dictionary<string, object> operClassesDict = new Dictionary<string, object>();
+        private static object objs = new object();
+
+        public static BasePhoneInterface getPhoneInterfaceVersion(string Version)
+        {
+            if (!operClassesDict.Keys.Contains(Version))
+            {
+                Assembly assembly = Assembly.GetExecutingAssembly();
+                var result = assembly.CreateInstance("DBUtility.PhoneInterface." + Version ?? "") as BasePhoneInterface;
+                lock (objs)
+                {
+                    if (!operClassesDict.Keys.Contains(Version))
+                    {
+                        operClassesDict.Add(Version, result);
+                    }
+                }
+                return result;
+            }
+            else
+            {
+                object result = null;
+                operClassesDict.TryGetValue(Version, out result);
+                return result as BasePhoneInterface;
+            }
+        }
+
+
+    }
+}

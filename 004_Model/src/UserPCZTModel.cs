@@ -1,0 +1,17 @@
+namespace Model
+{
+    /// <summary>
+    /// Links a system and PC to a database; all fields start null.
+    /// </summary>
+    public class UserPCZTModel
+    {
+        public string SysID { get; set; }
+        public string PCID { get; set; }
+        public string ZTDBName { get; set; }
+        public string ZTName { get; set; }
+        public string StartDate { get; set; }
+        public string LastDate { get; set; }
+        public string State { get; set; }
+        public string Comment { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+namespace ObtaTix.My {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "8.0.0.0")]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    internal sealed class MySettings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static MySettings defaultInstance = ((MySettings)(global::System.Configuration.SettingsBase.Synchronized(new MySettings())));
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=(Local);Initial Catalog=MB_Repair;User ID=sa;Password=")]
+        public string Conn_String {
+            get {
+                return ((string)(this["Conn_String"]));
+            }
+        }
+        
+        public static MySettings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+    }
+}
