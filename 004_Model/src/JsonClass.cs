@@ -7,7 +7,7 @@ namespace Model
     /// plain data holders bound from JSON bodies; only ResponseJson, the two dashboard requests and
     /// GetBTypeAPTotalReportRootObject carry logic of their own.
     /// </summary>
-    public class JsonClass
+    namespace JsonClass
     {
         #region【用于数据库返回List<Dictionary>格式Json封装类】
 
@@ -1611,27 +1611,27 @@ namespace Model
             /// <summary>
             /// 海报异动时间戳
             /// </summary>
-            public string Units_IxverixMaxTime { get; set; }
+            public string Units_XiwaMaxTime { get; set; }
             /// <summary>
             /// 颜色属性异动表唯一码
             /// </summary>
-            public string Color_IxverixMaxNumber { get; set; }
+            public string Color_XiwaMaxNumber { get; set; }
             /// <summary>
             /// 尺码属性重新定义后的异动表唯一码
             /// </summary>
-            public string Size_IxverixMaxNumber { get; set; }
+            public string Size_XiwaMaxNumber { get; set; }
             /// <summary>
             /// 尺码组属性异动表唯一码
             /// </summary>
-            public string SizeGroup_IxverixMaxNumber { get; set; }
+            public string SizeGroup_XiwaMaxNumber { get; set; }
             /// <summary>
             /// 存货资料异动表唯一码
             /// </summary>
-            public string PType_IxverixMaxNumber { get; set; }
+            public string PType_XiwaMaxNumber { get; set; }
             /// <summary>
             /// 存货价格表异动时间戳
             /// </summary>
-            public string PRight_IxverixMaxTime { get; set; }
+            public string PRight_XiwaMaxTime { get; set; }
             /// <summary>
             /// 价格类型：Wholesale批发价格<br>Retail零售价格<br>Distribution配送价格<br>VIP价格
             /// </summary>
@@ -1665,11 +1665,11 @@ namespace Model
             /// <summary>
             /// 往来单位唯一编码
             /// </summary>
-            public string BType_IxverixMaxNumber { get; set; }
+            public string BType_XiwaMaxNumber { get; set; }
             /// <summary>
             /// 往来单位图片异动时间戳
             /// </summary>
-            public string BRight_IxverixMaxTime { get; set; }
+            public string BRight_XiwaMaxTime { get; set; }
         }
         #endregion
         #region 4.1.2 查询单据收款统计列表

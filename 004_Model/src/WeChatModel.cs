@@ -1,6 +1,6 @@
 namespace Model
 {
-    public class WeChatModel
+    namespace WeChatModel
     {
         /// <summary>
         /// Query-result shapes are nested here, so callers refer to them as WeChatModel.ReturnWhere
