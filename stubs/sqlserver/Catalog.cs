@@ -1,0 +1,80 @@
+// Stands in for SQL Server: one catalog is one SQLite file <datafolder>/<catalog>.db, with the
+// T-SQL scalar functions the project's simple queries call and the sysobjects/sysdatabases views.
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace SqlServerStandIn
+{
+    sealed class Catalog : IDisposable
+    {
+        public static string Folder;
+        public readonly string Name;
+        public readonly SQLiteConnection Conn;
+
+        public static string PathOf(string name)
+        {
+            if (!Regex.IsMatch(name ?? "", @"^\w+$")) throw new ArgumentException("Cannot open database \"" + name + "\": not a plain catalog name.");
+            return Path.Combine(Folder, name + ".db");
+        }
+
+        public Catalog(string name)
+        {
+            string file = PathOf(name);
+            Name = name;
+            Conn = new SQLiteConnection("Data Source=" + file + ";Pooling=False;Flags=NoVerifyTypeAffinity");
+            Conn.Open();
+            Bind("ISNULL", 2, a => a[0] is DBNull ? a[1] : a[0]);
+            Bind("GETDATE", 0, a => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
+            Bind("NEWID", 0, a => Guid.NewGuid().ToString().ToUpperInvariant());
+            Bind("LEN", 1, a => a[0] is DBNull ? a[0] : (object)Text(a[0]).TrimEnd(' ').Length);
+            Bind("LEFT", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)Left(Text(a[0]), Convert.ToInt32(a[1])));
+            Bind("RIGHT", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)Right(Text(a[0]), Convert.ToInt32(a[1])));
+            Bind("CHARINDEX", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)(Text(a[1]).IndexOf(Text(a[0]), StringComparison.OrdinalIgnoreCase) + 1));
+            Bind("YEAR", 1, a => DatePart(a[0], d => d.Year));
+            Bind("MONTH", 1, a => DatePart(a[0], d => d.Month));
+            Bind("DAY", 1, a => DatePart(a[0], d => d.Day));
+            Bind("CATALOGS", 0, a => "[" + string.Join(",", Directory.GetFiles(Folder, "*.db").Select(f => "\"" + Path.GetFileNameWithoutExtension(f) + "\"")) + "]");
+            Exec("PRAGMA busy_timeout=10000");
+            Exec("CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!'");
+            Exec("CREATE TEMP VIEW sysdatabases AS SELECT value COLLATE NOCASE AS name FROM json_each(catalogs())");
+        }
+
+        void Bind(string name, int args, Func<object[], object> f)
+        {
+            Conn.BindFunction(new SQLiteFunctionAttribute(name, args, FunctionType.Scalar), new SQLiteInvokeDelegate((n, a) => f(a)), null);
+        }
+
+        static string Text(object v) { return Convert.ToString(v, CultureInfo.InvariantCulture); }
+        static string Left(string s, int n) { return s.Substring(0, Math.Max(0, Math.Min(n, s.Length))); }
+        static string Right(string s, int n) { return s.Substring(s.Length - Math.Max(0, Math.Min(n, s.Length))); }
+
+        static object DatePart(object v, Func<DateTime, int> part)
+        {
+            DateTime d;
+            return DateTime.TryParse(Text(v), CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? (object)part(d) : DBNull.Value;
+        }
+
+        public void Exec(string sql)
+        {
+            using (SQLiteCommand cmd = new SQLiteCommand(sql, Conn)) cmd.ExecuteNonQuery();
+        }
+
+        // Runs one statement (already split off its batch) after the stand-in's few rewrites.
+        public SQLiteDataReader Run(string statement, IList<SQLiteParameter> parameters)
+        {
+            SQLiteCommand cmd = new SQLiteCommand(Sql.Rewrite(statement), Conn);
+            if (parameters != null) foreach (SQLiteParameter p in parameters) cmd.Parameters.Add(p);
+            return cmd.ExecuteReader();
+        }
+
+        public void Dispose()
+        {
+            Conn.Dispose();
+        }
+    }
+}
