@@ -3,7 +3,7 @@ using System;
 namespace Model
 {
 	/// <summary>
-	/// 注册信息 (Belrator_Data 的注册字段)
+	/// 注册信息 (Belrator_Data 的注册字段; Pchardware 为本机的 PCHardWareInfo)
 	/// </summary>
 	public class Belrator_Register
 	{
@@ -18,6 +18,8 @@ namespace Model
 		public string Type { get; set; }
 
 		public string IsStop { get; set; }
+
+		public string Pchardware { get; set; }
 
 		public string VirtualNAME { get; set; }
 	}

@@ -18,7 +18,6 @@ namespace EVTAVIA
     using System.Web.Script.Services;
     using System.Web.Services;
     using System.Xml;
-    using ClassLibraryMD;
     using Model;
     using Model.JsonClass;
     using Newtonsoft.Json;
@@ -1562,7 +1561,7 @@ namespace EVTAVIA
         {
             try
             {
-                string requestUri = "http://api.map.baidu.com/geocoder/v2/?ak=YOUR_BAIDU_AK&callback=renderReverse&location=" + lat + "," + lng + "&output=xml&pois=1";
+                string requestUri = (System.Configuration.ConfigurationManager.AppSettings["GeocoderUrl"] ?? "http://api.map.baidu.com/geocoder/v2/") + "?ak=YOUR_BAIDU_AK&callback=renderReverse&location=" + lat + "," + lng + "&output=xml&pois=1";
                 WebRequest request = WebRequest.Create(requestUri);
                 request.Method = "POST";
                 XmlDocument document = new XmlDocument();
@@ -1709,8 +1708,6 @@ namespace EVTAVIA
                         ReValue = data.Register(rootObject.DbName, rootObject.DeviceID, rootObject.LoginID, rootObject.LoginName);
                     }
                 }
-
-                ReValue = "错误代码002";
             }
             catch (Exception)
             {
@@ -2479,7 +2476,8 @@ namespace EVTAVIA
         public string GetBillAuditRepeat(string BelratorValue)
         {
             GetBillAuditRepeat rootObject = (GetBillAuditRepeat)JsonConvert.DeserializeObject(BelratorValue, typeof(GetBillAuditRepeat));
-            return "";
+            BLL.Interface.GetApproved report = new BLL.Interface.GetApproved();
+            return JsonConvert.SerializeObject(report.GetBillAuditRepeat(rootObject));
         }
         #endregion
 

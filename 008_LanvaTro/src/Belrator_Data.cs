@@ -28,11 +28,9 @@ namespace LanvaTro
         public bool GetDatacount(string name)
         {
             bool f = false;
-            // count(*) always returns exactly one row, so Rows.Count > 1 never holds and this
-            // method always returns false as written.
             string sql = " select count(*) numcount from Belrator_Data where    Virtual='" + EscapeSql(name) + "' ";
             DataTable dt = DbHelperSQL.QuerytestNew(sql).Tables[0];
-            if (dt.Rows.Count > 1)
+            if (Convert.ToInt32(dt.Rows[0]["numcount"]) > 0)
             {
                 f = true;
             

@@ -3,7 +3,6 @@ using System.Data;
 using Maticsoft.DBUtility;
 using System.Text;
 using System.Collections.Generic;
-using WlgjModel;
 using System.Management;
 using Model;
 

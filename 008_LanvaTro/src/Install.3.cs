@@ -531,12 +531,12 @@ namespace LanvaTro
             DataTable data = DbHelperSQL.QuerytestNew("select count(*) from Belrator_Data where " +
                                                       " virtual='" + (VIRTUALNAME ?? "").Replace("'", "''") + "'").Tables[0];
             bool flag = false;
-            if (data.Rows.Count > 0)
+            if (Convert.ToInt32(data.Rows[0][0]) > 0)
             {
                 flag = true;
                
             }
-            return false;
+            return flag;
         }
         /// <summary>
         /// 新增虚拟机记录

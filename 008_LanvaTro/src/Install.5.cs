@@ -9,7 +9,7 @@ using System.Management;
 using System.Xml;
 using System.Xml.Serialization;
 using ClassLibraryMD;
-using Wlgj.DBUtility;
+using Renrevex.DBUtility;
 namespace LanvaTro
 {
     public partial class Install
@@ -290,15 +290,6 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSqltestNew(strDb.ToString());
 
             return true;
-        }
-
-        /// <summary>
-        /// This turns a value into text for a single-quoted SQL literal. Null becomes an empty
-        /// string, and each ' becomes ''. For example, O'Neil becomes O''Neil.
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            return value == null ? string.Empty : value.Replace("'", "''");
         }
     }
 }

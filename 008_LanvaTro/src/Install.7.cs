@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using System.Xml;
 //Please add references
 using LanvaTro.服装;
+using zhuce = Renrevex.DBUtility.LineWay;
 namespace LanvaTro
 {
 	/// <summary>

@@ -17,7 +17,7 @@ using System.Security.Cryptography;
 namespace LanvaTro
 {
 
-    public class Install
+    public partial class Install
     {
 
         public DataTable GetTable()
@@ -310,11 +310,6 @@ namespace LanvaTro
             }
             strSql.Append(" Update Belrator_Sysdata set TypeValues='" + strCopyRightShow + "' where TypeName='CopyRightShow';");
             return DbHelperSQL.ExecuteSql(strSql.ToString()) > 0 ? true : false;
-        }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -19,13 +19,15 @@ namespace SqlServerStandIn
         public static string PathOf(string name)
         {
             if (!Regex.IsMatch(name ?? "", @"^\w+$")) throw new ArgumentException("Cannot open database \"" + name + "\": not a plain catalog name.");
+            foreach (string file in Directory.GetFiles(Folder, "*.db"))
+                if (string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase)) return file;
             return Path.Combine(Folder, name + ".db");
         }
 
         public Catalog(string name)
         {
             string file = PathOf(name);
-            Name = name;
+            Name = Path.GetFileNameWithoutExtension(file);
             Conn = new SQLiteConnection("Data Source=" + file + ";Pooling=False;Flags=NoVerifyTypeAffinity");
             Conn.Open();
             Bind("ISNULL", 2, a => a[0] is DBNull ? a[1] : a[0]);

@@ -200,9 +200,9 @@ namespace SqlServerStandIn
             string name = Encoding.Unicode.GetString(m, off, len * 2);
             if (name == "") name = "master";
             try { db = new Catalog(name); }
-            catch (Exception ex)
+            catch (Exception)
             {
-                Error(4060, 11, "Cannot open database \"" + name + "\" requested by the login. " + ex.Message);
+                Error(4060, 11, "Cannot open database \"" + name + "\" requested by the login. The login failed.");
                 Done(0xFD, 0x02, 0, 0);
                 return;
             }

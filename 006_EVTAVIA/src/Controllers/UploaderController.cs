@@ -6,13 +6,11 @@ using System.IO.Ports;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using EVTAVIA.DBUtility;
 using Model;
 using BLL;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using DBUtility.WEBEditionName;
-using ClassLibraryMD;
 
 
 namespace EVTAVIA.Controllers

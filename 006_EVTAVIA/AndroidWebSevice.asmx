@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="AndroidWebSevice.asmx.cs" Class="EVTAVIA.AndroidWebSevice" %>

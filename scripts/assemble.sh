@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds the solution and assembles the install folder run/site/ (coord.md "Install folder"):
+# the web site root (Global.asax, AndroidWebSevice.asmx, Web.config, Views/, bin/ with all dlls)
+# and SystemConfig/Web_Space.config, the template that the tray program copies to Web.config.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+SITE=run/site
+dotnet build Backend.sln -nologo -v q
+mkdir -p "$SITE/bin" "$SITE/SystemConfig"
+# Web site
+cp 006_EVTAVIA/Global.asax 006_EVTAVIA/AndroidWebSevice.asmx "$SITE/"
+cp -r 006_EVTAVIA/Views "$SITE/"
+cp -r 006_EVTAVIA/bin/. "$SITE/bin/"
+cp 006_EVTAVIA/Web.config "$SITE/SystemConfig/Web_Space.config"
+# As the tray program does at start: Web.config comes from the template when it is absent.
+[ -f "$SITE/Web.config" ] || cp "$SITE/SystemConfig/Web_Space.config" "$SITE/Web.config"
+echo "assembled $SITE"
