@@ -6,7 +6,6 @@ using DBUtility.DBManager;
 using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.SqlClient;
-using Aspose.Cells;
 using System.IO;
 
 namespace DBUtility.PhoneInterface

@@ -1,4 +1,3 @@
-using Model.PhoneParameterModel;
 using Newtonsoft.Json;
 using System.Web.UI;
 using System.Web;

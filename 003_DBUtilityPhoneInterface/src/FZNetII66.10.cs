@@ -2,16 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Timers;
-using DBUtility.BranchDB;
 using DBUtility.DBManager;
-using DBUtility.Help;
 using DBUtility.PhoneInterface;
-using ice.Model.Common;
-using Model.Helper;
 using Model.JsonClass;
-using Model.PhoneBase;
-using Model.PhoneInterface;
-using Model.Query;
 using Newtonsoft.Json;
 
 namespace DBUtility.PhoneInterface

@@ -5,7 +5,7 @@ using DBUtility.DBManager;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
 
         public override DataTable GetPTypeSaleReportByLine(Model.JsonClass.GetPTypeSaleReportRootObject back, int j)

@@ -8,7 +8,7 @@ using Model;
 using Model.JsonClass;
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         /// <summary>
         /// 库存分布报表

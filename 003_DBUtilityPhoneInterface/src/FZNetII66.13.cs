@@ -9,18 +9,8 @@ using System.Text;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string SqlEscape(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// 获取商品列表
         /// </summary>
@@ -104,64 +94,6 @@ namespace DBUtility.PhoneInterface
             sql = $@"{ sql } ) T { OrderByCondition}";
 
             return TempdbHelperSQL.QueryTable(sql);
-        }
-
-        /// <summary>
-        /// 密码加密算法
-        /// </summary>
-        /// <param name="str">明文</param>
-        /// <param name="encodeType">-1：已加密的字符串解密，1：明文加密</param>
-        /// <returns>返回加密或解密后的字符串</returns>
-        public static string SysPassWord(string str, int encodeType)
-        {
-            string strA = "YOUR_KEY_PART_A";
-            string strB = "YOUR_KEY_PART_B";
-            string strK = strA + strB;
-            int ilen = strK.Length;
-            string backstr = "";
-            if (string.IsNullOrEmpty(str))
-            {
-                return "";
-            }
-
-            if (encodeType == -1)
-            {
-                string enpwd = str.Substring(1, str.Length - 2);
-                for (int i = 0; i < enpwd.Length; i++)
-                {
-                    char aa = enpwd[i];
-                    char bb = strK[i % (ilen + 1)];
-                    int tm = aa - bb;
-                    if (tm < 0)
-                    {
-                        backstr = backstr + ((char)(tm + 128)).ToString();
-                    }
-                    else
-                    {
-                        backstr = backstr + ((char)(tm)).ToString();
-                    }
-                }
-            }
-            else
-            {
-                for (int i = 0; i < str.Length; i++)
-                {
-                    char aa = str[i];
-                    char bb = strK[i % (ilen + 1)];
-                    int tm = aa + bb;
-                    if (tm > 127)
-                    {
-                        backstr = backstr + ((char)(tm - 128)).ToString();
-                    }
-                    else
-                    {
-                        backstr = backstr + ((char)(tm)).ToString();
-                    }
-                }
-                backstr = "|" + backstr + "|";
-            }
-
-            return backstr;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace DBUtility.PhoneInterface
             return value == null ? "" : value.ToString().Replace("'", "''");
         }
 
-        private static string SqlNumber(object value)
+        private static string SqlNumberOrNull(object value)
         {
             long number;
             return value != null && long.TryParse(value.ToString().Trim(), out number) ? number.ToString() : "NULL";
@@ -131,7 +131,7 @@ namespace DBUtility.PhoneInterface
                                                 @OperatorID=N'{8}',
                                                 @beginPage={9},
                                                 @endPage={10}",
-                                                 SqlNumber(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.BillType), SqlText(json.STypeID_), "", SqlText(json.BillCode), SqlText(json.Comment), SqlText(json.UserID_), (Convert.ToInt32(json.CountNub) - 1) * 50, Convert.ToInt32(json.CountNub) * 50);
+                                                 SqlNumberOrNull(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.BillType), SqlText(json.STypeID_), "", SqlText(json.BillCode), SqlText(json.Comment), SqlText(json.UserID_), (Convert.ToInt32(json.CountNub) - 1) * 50, Convert.ToInt32(json.CountNub) * 50);
             return SQLDBManger.getDbHelper(json.DbName).Table_strProc(sql);
 
         }
@@ -149,7 +149,7 @@ namespace DBUtility.PhoneInterface
                                                                 @branchid_Bill=N'{3}',
                                                                 @inputno_Bill=N'{4}',
                                                                 @btypeid_Bill=N'',
-                                                                @OperatorID=N'{5}'", SqlNumber(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.STypeID_), "", SqlText(json.UserID_));
+                                                                @OperatorID=N'{5}'", SqlNumberOrNull(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.STypeID_), "", SqlText(json.UserID_));
             return SQLDBManger.getDbHelper(json.DbName).Table_strProc(sql);
         }
         #endregion
@@ -171,24 +171,24 @@ namespace DBUtility.PhoneInterface
                                  @AudStat={2},
                                  @AudExplain=N'{3}',
                                  @BillIndexType=N'{4}'
-                        SELECT @count", SqlText(json.UserID_), SqlNumber(json.BillNumberID), SqlNumber(json.AuditState), SqlText(json.AuditExplain), SqlText(json.BillIType));
+                        SELECT @count", SqlText(json.UserID_), SqlNumberOrNull(json.BillNumberID), SqlNumberOrNull(json.AuditState), SqlText(json.AuditExplain), SqlText(json.BillIType));
             //1、审核通过，2审核不通过  0通过 -1不通过
             string count = sqlHelperGJP.Table_strProc(sql).Rows[0][0].ToString();
 
             if (json.BillIType == "0")
             {
-                string str = " SELECT IfAudit FROM DlyNdxOrder WHERE Vchcode = " + SqlNumber(json.BillNumberID) + "";
+                string str = " SELECT IfAudit FROM DlyNdxOrder WHERE Vchcode = " + SqlNumberOrNull(json.BillNumberID) + "";
                 DataTable dt = sqlHelperGJP.Query(str).Tables[0];
                 if (json.AuditState == "1" && count == "0" && dt != null && dt.Rows.Count > 0 && dt.Rows[0][0].ToString() == "1")
                 {
                     //给参考量赋值
-                    string sql2 = "DECLARE @ret INT; exec @ret=BillOrderUpdateVirtualQty @vchcode=" + SqlNumber(json.BillNumberID) + ",@sign=1; select @ret";
+                    string sql2 = "DECLARE @ret INT; exec @ret=BillOrderUpdateVirtualQty @vchcode=" + SqlNumberOrNull(json.BillNumberID) + ",@sign=1; select @ret";
                     sqlHelperGJP.Table_strProc(sql2);
                 }
             }
             if (json.BillIType == "2")
             {
-                string strsss = "SELECT IfAudit FROM DlyNdxNtf WHERE Vchcode = " + SqlNumber(json.BillNumberID) + "";
+                string strsss = "SELECT IfAudit FROM DlyNdxNtf WHERE Vchcode = " + SqlNumberOrNull(json.BillNumberID) + "";
                 DataTable dtsss = sqlHelperGJP.Query(strsss).Tables[0];
                 if (json.AuditState == "1" && count == "0" && dtsss != null && dtsss.Rows.Count > 0 && dtsss.Rows[0][0].ToString() == "1")
                 {
@@ -225,7 +225,7 @@ namespace DBUtility.PhoneInterface
                                                  @BillNumberId={1},
                                                  @BillType={2},
                                                  @branchid=N'{3}'
-                                        SELECT @count", SqlText(json.UserID_), SqlNumber(json.BillNumberID), SqlNumber(json.BillIType), dtable.Rows[0]["BranchID"].ToString());
+                                        SELECT @count", SqlText(json.UserID_), SqlNumberOrNull(json.BillNumberID), SqlNumberOrNull(json.BillIType), dtable.Rows[0]["BranchID"].ToString());
 
                 string count = sqlHelperGJP.Table_strProc(sqlUpdate).Rows[0][0].ToString();
                 #endregion
@@ -233,13 +233,13 @@ namespace DBUtility.PhoneInterface
                 if (json.BillIType == "8" || json.BillIType == "7")
                 {
                     #region 反审核
-                    string sql2 = " SELECT IfAudit FROM DlyNdxOrder WHERE Vchcode = " + SqlNumber(json.BillNumberID) + "";
+                    string sql2 = " SELECT IfAudit FROM DlyNdxOrder WHERE Vchcode = " + SqlNumberOrNull(json.BillNumberID) + "";
                     DataTable dt2 = sqlHelperGJP.Query(sql2).Tables[0];
                     if (count == "0" && dt2 != null && dt2.Rows.Count > 0 && dt2.Rows[0][0].ToString() == "2")
                     {
                         try
                         {
-                            string sql3 = "DECLARE @ret INT; exec  @ret=BillOrderUpdateVirtualQty @vchcode=" + SqlNumber(json.BillNumberID) + ",@sign=-1;select @ret";
+                            string sql3 = "DECLARE @ret INT; exec  @ret=BillOrderUpdateVirtualQty @vchcode=" + SqlNumberOrNull(json.BillNumberID) + ",@sign=-1;select @ret";
                             sqlHelperGJP.Table_strProc(sql3);
 
                         }
@@ -330,7 +330,7 @@ namespace DBUtility.PhoneInterface
 	                                                SELECT Vchcode,CreateDate FROM dbo.DlyNdxOrder WHERE VchType={1}
 		                                                UNION ALL
 	                                                SELECT Vchcode,CreateDate FROM dbo.DlyNdxNtf  WHERE VchType={1}
-                                                ) T2 ON T.VchCode=T2.Vchcode;", SqlNumber(json.BillNumberD), SqlNumber(json.BillType));
+                                                ) T2 ON T.VchCode=T2.Vchcode;", SqlNumberOrNull(json.BillNumberD), SqlNumberOrNull(json.BillType));
             //审核队列
             sql += @"SELECT a.AuditingDescription AS StepName,CASE WHEN ISNULL(d.FullName,'')='' THEN '管理员' ELSE ISNULL(d.FullName,'') END as UserName,
                                                     CASE c.AuditingType WHEN 1 THEN '顺序审核' WHEN 2 THEN '任意审核' WHEN 3 THEN '会签审核' END AS AudiType,a.AuditingStep,
@@ -339,7 +339,7 @@ namespace DBUtility.PhoneInterface
                                                     INNER JOIN dbo.AuditingFlowSet c ON a.AuditingID = c.AuditingID 
                                                     LEFT JOIN dbo.Employee d ON a.ETypeID = d.TypeId
                                                     LEFT JOIN dbo.Department dep ON d.Dtypeid=dep.TypeId
-                                            WHERE EXISTS(SELECT 1 FROM dbo.AuditingBill b WHERE b.VchCode =" + SqlNumber(json.BillNumberD) + " AND a.AuditingID = b.AuditingID)\r\n                                            ORDER BY a.AuditingStep";
+                                            WHERE EXISTS(SELECT 1 FROM dbo.AuditingBill b WHERE b.VchCode =" + SqlNumberOrNull(json.BillNumberD) + " AND a.AuditingID = b.AuditingID)\r\n                                            ORDER BY a.AuditingStep";
             return sqlHelperGJP.Query(sql);
         }
         #endregion
@@ -485,19 +485,19 @@ namespace DBUtility.PhoneInterface
                         Str = string.Format(@"EXEC Pr_Belrator_BillAudtingCheckReason 
                                             @vchcode = {0}, --bigint
                                             @BillIndexType = 1, --int
-                                            @OperatorID = '{1}'", SqlNumber(billID), SqlText(loginID));
+                                            @OperatorID = '{1}'", SqlNumberOrNull(billID), SqlText(loginID));
                         break;
                     case "2":
                         Str = string.Format(@"EXEC PR_Belrator_BillAudtingCheckReason_Ntf 
                                             @vchcode = {0}, --bigint
                                             @BillIndexType = 2, --int
-                                            @OperatorID = '{1}'", SqlNumber(billID), SqlText(loginID));
+                                            @OperatorID = '{1}'", SqlNumberOrNull(billID), SqlText(loginID));
                         break;
                     default:
                         Str = string.Format(@"EXEC PR_Belrator_BillAudtingCheckReason_Order 
                                             @vchcode = {0}, --bigint
                                             @BillIndexType = 0, --int
-                                            @OperatorID = '{1}'", SqlNumber(billID), SqlText(loginID));
+                                            @OperatorID = '{1}'", SqlNumberOrNull(billID), SqlText(loginID));
                         break;
                 }
                 DataTable dt = SQLDBManger.getDbHelper(dBName).Table_strProc(Str);
@@ -524,7 +524,7 @@ namespace DBUtility.PhoneInterface
                                                                             @OperatorETypeID = '{2}', -- varchar(50)
                                                                             @JoinBill = NULL, -- bit
                                                                             @tbName = '{3}' -- varchar(50)
-                                                                            SELECT @S ", SqlNumber(billID), SqlNumber(billIndexType), SqlText(loginID), tabName);
+                                                                            SELECT @S ", SqlNumberOrNull(billID), SqlNumberOrNull(billIndexType), SqlText(loginID), tabName);
                 //0为成功，1提交审核失败
                 DataSet ds = SQLDBManger.getDbHelper(dBName).Query(Str);
 

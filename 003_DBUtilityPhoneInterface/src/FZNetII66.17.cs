@@ -1,4 +1,3 @@
-using Aspose.Cells;
 using Model;
 using Model.JsonClass;
 using System;

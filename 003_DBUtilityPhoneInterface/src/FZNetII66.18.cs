@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         public override DataTable GetStatsBoardOfSaleTopReportOfPtype(ReqJsonGetStatsBoardOfSaleTopReport json)
         {

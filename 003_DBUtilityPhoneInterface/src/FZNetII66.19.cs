@@ -5,12 +5,10 @@ using Model;
 using System.Data.SqlClient;
 using DBUtility.DBManager;
 using Model.JsonClass;
-using SellAmount;
-using Model.ReportClass;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
 
         public override DataSet GetStatsBoardOfBuySaleTrendReport(ReqJsonGetCollectionReport json)

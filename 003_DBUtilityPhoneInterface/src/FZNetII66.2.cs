@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using DBUtility.DBManager;
-using DBUtility.Tools;
 using Model;
 using Model.JsonClass;
 

@@ -5,13 +5,12 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using Model.JsonClass;
 using Model;
-using DBUtility.DBManager.SqlIdentity;
 using CuidOcx;
 using System.Runtime;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         #region 获取会员卡基础信息
         /// <summary>

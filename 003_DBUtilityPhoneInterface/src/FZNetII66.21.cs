@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using DBUtility;
 using DBUtility.DBManager;
-using DBUtility.DBManager.PcDataPath;
-using DBUtility.DBManager.Customer;
 using Model.JsonClass;
 using System.Data.OleDb;
 

@@ -139,10 +139,5 @@ namespace DBUtility.PhoneInterface
             ds.Tables.Add(pdt);
             return ds;
         }
-
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

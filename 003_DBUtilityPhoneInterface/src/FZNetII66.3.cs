@@ -10,7 +10,7 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// 法正网络
     /// </summary>
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         #region 新增客户
         /// <summary>
@@ -530,16 +530,6 @@ namespace DBUtility.PhoneInterface
             return DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(sqlCmd, dataTable);
         }
         #endregion
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            // Doubling quotes keeps a value inside its '...' literal. Null comes back as null,
-            // which string concatenation turns into an empty literal ''.
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 将时间戳转换为SQL数值文本

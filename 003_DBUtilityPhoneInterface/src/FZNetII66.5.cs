@@ -10,11 +10,6 @@ namespace DBUtility.PhoneInterface
 {
     internal partial class FZNetII66 : BasePhoneInterface
     {
-        private static string SqlText(string value)
-        {
-            return value == null ? value : value.Replace("'", "''");
-        }
-
         public override DataTable GetFZFZGetBillCourse(string DbName, string BeginDate, string EndDate, string State, string EtypeID_, string BillCode, string KtypeID_, string KtypeID2_, string PtypeID_, string SaveBeginDate, string SaveEnddate, string LoginID, string StypeID_)
         {
             DataTable reTable = new DataTable();

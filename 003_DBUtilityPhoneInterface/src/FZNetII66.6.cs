@@ -7,18 +7,8 @@ namespace DBUtility.PhoneInterface
   /// <summary>
   /// x网通66
   /// </summary>
-  class FZNetII66 : BasePhoneInterface
+  partial class FZNetII66 : BasePhoneInterface
   {
-    /// <summary>
-    /// 转义SQL字符串中的单引号
-    /// </summary>
-    /// <param name="value">原始值</param>
-    /// <returns>转义后的值</returns>
-    private static string SqlText(string value)
-    {
-      return value == null ? value : value.Replace("'", "''");
-    }
-
     /// <summary>
     /// 资金汇总表-明细：(168版改版:发生额编号：0000225600003868)
     /// </summary>

@@ -1,4 +1,3 @@
-using DBUtility.DBHelper;
 using DBUtility.DBManager;
 using System;
 using System.Linq;
@@ -10,7 +9,7 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// Answers bill-detail requests from the phone interface with SQL built as text.
     /// </summary>
-    class FZNetII66:BasePhoneInterface
+    partial class FZNetII66:BasePhoneInterface
     {
         /// <summary>
         /// Returns the line items of one bill for the mobile client. IsBusiness picks the set of

@@ -12,7 +12,7 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// FZNetII66类 继承BasePhoneIntrtface
     /// </summary>
-    internal class FZNetII66 : BasePhoneInterface
+    internal partial class FZNetII66 : BasePhoneInterface
     {
         /// <summary>
         /// 获得某一单据的报表  平板
@@ -505,11 +505,6 @@ namespace DBUtility.PhoneInterface
             DataTable MyDt1 = new DataTable();
             MyDt1 = SQLDBManger.getDbHelper(DbName).Query(Str.ToString()).Tables[0];
             return MyDt1;
-        }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         private static string SqlTextList(string values)

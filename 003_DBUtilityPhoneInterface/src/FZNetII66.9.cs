@@ -5,14 +5,13 @@ using System.Data;
 using System.Data.SqlClient;
 using DBUtility.DBManager;
 using Model.JsonClass;
-using DBUtility.JsonUtil;
 using Model;
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
     /// 飞智专业版
     /// </summary>
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         private static string EscapeSql(string value)
         {

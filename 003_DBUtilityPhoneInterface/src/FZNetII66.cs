@@ -10,7 +10,7 @@ using DBUtility.DBManager;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         /// <summary>
         /// 转义SQL字符串中的单引号

@@ -1,4 +1,3 @@
-using Model.PhoneInterface;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using Model;
 using System.IO;
 using DBUtility.DBManager;
-using DBUtility.FZServer;
 using Model.JsonClass;
-using Dalnelin_FZ_DBUtility.Helpers;
 using System;
 namespace DBUtility.PhoneInterface
 {

@@ -1,9 +1,7 @@
 using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.Linq;
-using WebGISDAL;
 using DBUtility;
-using GISApplication;
 using DBUtility.DBManager;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;

@@ -1,0 +1,18 @@
+namespace Model
+{
+    /// <summary>
+    /// 经销商限权（Belrator_DealersUserlimit）：property names are the columns of the query that fills it.
+    /// </summary>
+    public class Belrator_DealersUserlimit
+    {
+        public string Num { get; set; }
+        public string TypeID_ { get; set; }
+        public string Sort { get; set; }
+        public string SortName { get; set; }
+        public string LimitType { get; set; }
+        public string LimitName { get; set; }
+        public string LimitValue { get; set; }
+        public string Comment { get; set; }
+        public string xiwamaxtime { get; set; }
+    }
+}
