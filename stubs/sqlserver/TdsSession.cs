@@ -91,7 +91,7 @@ namespace SqlServerStandIn
                 while ((m = ReadMessage(out type, out status)) != null)
                 {
                     Catalog running = db;
-                    if (type == 0x06 && running != null) running.Conn.Cancel();
+                    if (type == 0x06 && running != null) try { running.Conn.Cancel(); } catch (ObjectDisposedException) { }
                     inbox.Add(Tuple.Create(type, status, m));
                 }
             }
