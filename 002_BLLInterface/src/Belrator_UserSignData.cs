@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Maticsoft.Web.Components;
 using Model;
 using Model.JsonClass;
 using System.Drawing;

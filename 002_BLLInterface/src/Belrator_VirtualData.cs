@@ -2,10 +2,8 @@ using System;
 using System.Text;
 using DBUtility;
 using System.Data;
-using Maticsoft.Web.Components;
 using System.Security.Cryptography;
 using System.IO;
-using Maticsoft.Utility;
 
 
 namespace BLL.Interface

@@ -20,7 +20,7 @@ namespace BLL.Interface
             DataTable dt = new DataTable();
             DataTable dt1 = new DataTable();
             DataTable dtk = new DataTable();
-            dt = myDal.GetFZStockAreaReportList(json, len, out dt1, out dtk).Copy();
+            dt = myDal.GetFZStockAreaReportList(json, len, ref dt1, ref dtk).Copy();
 
             int count = dt.Rows.Count;
             int countNub = json.CountNub;

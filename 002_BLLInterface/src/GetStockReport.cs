@@ -415,7 +415,7 @@ namespace BLL.Interface
             DataTable dt = new DataTable();
             List<BTypeDetailReport> source = new List<BTypeDetailReport>();
             DataTable bL = new DataTable();
-            dt = this.GetBillTypeName(EditionName, phoneInterfaceVersion.GetReceivableListfz(DbName, STypeID_, BeginDate, EndDate, BTypeID_, out bL));
+            dt = this.GetBillTypeName(EditionName, phoneInterfaceVersion.GetReceivableListfz(DbName, STypeID_, BeginDate, EndDate, BTypeID_, ref bL));
             if (!dt.Columns.Contains("nystotal"))
             {
                 dt.Columns.Add("nystotal", typeof(decimal));
@@ -513,7 +513,7 @@ namespace BLL.Interface
             BasePhoneInterface phoneInterfaceVersion = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             DataTable dt = new DataTable();
             DataTable bL = new DataTable();
-            dt = this.GetBillTypeName(EditionName, phoneInterfaceVersion.GetPayableListfz(DbName, STypeID_, BeginDate, EndDate, BTypeID_, out bL));
+            dt = this.GetBillTypeName(EditionName, phoneInterfaceVersion.GetPayableListfz(DbName, STypeID_, BeginDate, EndDate, BTypeID_, ref bL));
             if (!dt.Columns.Contains("nystotal"))
             {
                 dt.Columns.Add("nystotal", typeof(decimal));

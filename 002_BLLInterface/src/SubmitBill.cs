@@ -69,7 +69,7 @@ namespace BLL.Interface
                 }
 
                 //判断是否草稿改单据生成
-                Belrator_BillIndex model = new Belrator_BillIndex();
+                DBUtility.PhoneInterface.Belrator_BillIndex model = new DBUtility.PhoneInterface.Belrator_BillIndex();
                 if (model.IfDraft(json.DbName, json.BillIndex.SourceBillID))
                 {
                     res.ToResJsonObj("此单据已经验收");

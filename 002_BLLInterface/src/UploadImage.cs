@@ -22,7 +22,7 @@ namespace BLL.Interface
                 DataTable dt = new DataTable();
                 dt = bpi.GetPhotoList(json.LoginID, json.DbName, json.BeginDate, json.EndDate, json.ImageTypeID, json.UserID, json.BranchID, json.CountNub);
 
-                Belrator_UpLoadImage_Reply rpHelper = new Belrator_UpLoadImage_Reply();
+                DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply rpHelper = new DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply();
 
                 foreach (DataRow row in dt.Rows)
                 {

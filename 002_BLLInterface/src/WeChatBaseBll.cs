@@ -683,7 +683,7 @@ namespace BLL.Interface
 
         public void UploadUserPortrayal(UploadUserPortrayal json)
         {
-            var dbhelp = DBManager.SQLDBManger.getDbHelper(json.DbName);
+            var dbhelp = DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName);
             
             // Type "1" uploads for a single module and "2" uploads for the whole database. Any
             // other value does nothing.
