@@ -19,9 +19,10 @@ namespace SqlServerStandIn
         static readonly Encoding Ansi = Encoding.GetEncoding(936);
         static readonly DateTime Epoch = new DateTime(1900, 1, 1);
         static readonly string[] ProcNames = { "", "sp_cursor", "sp_cursoropen", "sp_cursorprepare", "sp_cursorexecute", "sp_cursorprepexec", "sp_cursorunprepare", "sp_cursorfetch", "sp_cursoroption", "sp_cursorclose", "sp_executesql", "sp_prepare", "sp_execute", "sp_prepexec", "sp_prepexecrpc", "sp_unprepare" };
-        static readonly Regex UseRx = new Regex(@"^\s*use\s+\[?(\w+)\]?[\s;]*$", RegexOptions.IgnoreCase);
-        static readonly Regex CreateDbRx = new Regex(@"^\s*create\s+database\s+\[?(\w+)\]?", RegexOptions.IgnoreCase);
-        static readonly Regex FirstWord = new Regex(@"^\s*(\w+)");
+        const string Lead = @"^(?:\s|--[^\n]*|/\*.*?\*/)*"; // white space and comments before a statement
+        static readonly Regex UseRx = new Regex(Lead + @"use\s+\[?(\w+)\]?[\s;]*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex CreateDbRx = new Regex(Lead + @"create\s+database\s+\[?(\w+)\]?", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex FirstWord = new Regex(Lead + @"(\w+)", RegexOptions.Singleline);
 
         readonly TcpClient client;
         readonly Stream net;
