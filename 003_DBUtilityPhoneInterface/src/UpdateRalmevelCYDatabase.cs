@@ -434,7 +434,7 @@ namespace DBUtility.PhoneInterface
                         dt = Mtypeget.GetBelratorSysdataCYList(DbName, xiwamaxnumber).Tables[0];
                         Warehouses.belrator_sysdata = new List<Model.Belrator_SysData>();
                         Warehouses.belrator_sysdata.AddRange(SetGetList<Belrator_SysData>(dt));
-                        break;
+                        return Warehouses;
                     }
                     
                 case "Belrator_DealersUser":
