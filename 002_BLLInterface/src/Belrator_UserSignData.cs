@@ -16,31 +16,6 @@ namespace BLL.Interface
 {
     public class Belrator_UserSignData
     {
-        const double EARTH_RADIUS = 6378.137;
-        private double rad(double d)
-        {
-            return d * Math.PI / 180.0;
-        }
-        /// <summary>
-        /// 计算两点位置的距离，返回两点的距离，单位 米
-        /// </summary>
-        /// <param name="lat1"></param>
-        /// <param name="lng1"></param>
-        /// <param name="lat2"></param>
-        /// <param name="lng2"></param>
-        /// <returns></returns>
-        private double GetDistance(double lat1, double lng1, double lat2, double lng2)
-        {
-            double radLat1 = rad(lat1);
-            double radLat2 = rad(lat2);
-            double a = radLat1 - radLat2;
-            double b = rad(lng1) - rad(lng2);
-            double result = 2 * Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(a / 2), 2) + Math.Cos(radLat1) * Math.Cos(radLat2) * Math.Pow(Math.Sin(b / 2), 2)));
-            result = result * EARTH_RADIUS;
-            result = Math.Round(result * 10000) / 10000 * 1000;
-            return result;
-        }
-
         /// <summary>
         /// 转义SQL字符串中的单引号
         /// </summary>
@@ -62,8 +37,7 @@ namespace BLL.Interface
         /// <returns></returns>
         public string GetUserSignInToDay(GetBaiduSignBySignTypeRootObject Json)
         {
-            BasePhoneInterface phoneUtility = PhoneInterfaceManger.getPhoneInterfaceVersion(Json.EditionName);
-            string result = phoneUtility.GetUserSignInToDay(Json).Rows[0][0].ToString();
+            string result = TodayExists(Json.EditionName, Json.DbName, new Model.Belrator_UserSignData { LoginID = Json.LoginID, SignTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }).ToString();
             return result;
         }
         /// <summary>
@@ -373,7 +347,7 @@ namespace BLL.Interface
             if (dt.Rows.Count > 0)
             {
 
-                result[0] = GetDistance(double.Parse(dt.Rows[0]["Latitude"].ToString()), double.Parse(dt.Rows[0]["Longitude"].ToString()), double.Parse(model.Latitude), double.Parse(model.Longitude)).ToString();
+                result[0] = BasePhoneInterface.GetDistance(double.Parse(dt.Rows[0]["Latitude"].ToString()), double.Parse(dt.Rows[0]["Longitude"].ToString()), double.Parse(model.Latitude), double.Parse(model.Longitude)).ToString();
                 if (dt.Rows[0]["Mileage"].ToString() == "")
                 {
                     dt.Rows[0]["Mileage"] = "0";
