@@ -513,6 +513,30 @@ namespace BLL.Interface
             return returnList;
         }
 
+        /// <summary>
+        /// 判断重复审核：该审核人(UserID_)对此单据已有的审核记录
+        /// </summary>
+        public List<BillAuditRepeatData> GetBillAuditRepeat(GetBillAuditRepeat json)
+        {
+            var returnList = new List<BillAuditRepeatData>();
+            DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName).Query("SELECT a.BillDetail,e.FullName FROM AuditingBill a,Employee e WHERE a.VchCode=@VchCode AND e.TypeId=@UserID",
+                new System.Data.SqlClient.SqlParameter("@VchCode", SqlDbType.VarChar) { Value = json.BillNumberD ?? "" },
+                new System.Data.SqlClient.SqlParameter("@UserID", SqlDbType.VarChar) { Value = json.UserID_ ?? "" }).Tables[0];
+            foreach (DataRow row in dt.Rows)
+            {
+                // BillDetail 的审核记录以 'и' 分隔，字段以 'ж' 分隔：日期、步骤、审核人(FZNet 记姓名，其它版本记 ETypeID)、状态、原因
+                foreach (var deString in row["BillDetail"].ToString().Split('и'))
+                {
+                    var detailArr = deString.Split('ж');
+                    if (detailArr.Length > 2 && (detailArr[2] == json.UserID_ || detailArr[2] == row["FullName"].ToString()))
+                    {
+                        returnList.Add(new BillAuditRepeatData { BillDate = detailArr[0], FullName = row["FullName"].ToString() });
+                    }
+                }
+            }
+            return returnList;
+        }
+
         public class BillAuditRepeatData
         {
             public string BillDate { get; set; }
