@@ -17,16 +17,16 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// Despite its name, strWhere is a cutoff value and not a WHERE clause. Each change query
     /// returns rows whose xiwamaxtime is greater than it, and the value is spliced in as a quoted
-    /// literal.
+    /// literal (GetCYList passes it as a parameter).
     /// </summary>
     public class DbBelrator_PromoBtype
     {
-        //自动签收设置表 文件  Belrator_AutoSignSet 
+        //特价促销作用往来单位 Belrator_PromoBtype
         public System.Data.DataSet GetCYList(string DbName, string strWhere)
         {
             System.Text.StringBuilder strSql = new System.Text.StringBuilder();
-            strSql.Append("SELECT num,billnumberid,signbegindate,signenddate,signweeks,loginname,loginid,xiwamaxtime FROM belrator_autosignset    ");
-            return SQLDBManger.getDbHelper(DbName).Query(strSql.ToString());
+            strSql.Append("select Nub,BillNumberID,BtypeID,type,xiwamaxtime from Belrator_PromoBtype WHERE type='0' and xiwamaxtime>@xiwamaxtime ");
+            return SQLDBManger.getDbHelper(DbName).Query(strSql.ToString(), new System.Data.SqlClient.SqlParameter("@xiwamaxtime", (object)strWhere ?? ""));
         }
 
         //特价促销-用到的商品 Belrator_PromoEtype
