@@ -2,8 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
-using Wlgj.DBUtility;
-using WlgjBLL;
+using WlgjBLL = LanvaTro;
 using Maticsoft.DBUtility;
 using CalmeVik.PubClass;
 
@@ -81,6 +80,9 @@ namespace CalmeVik
                     }
                     else
                     {
+                        tbxser.Text = sqlip;
+                        txtboxsqluser.Text = sqluserid;
+                        tbxpwd.Text = sqlpwd;
                     }
                 }
                 else

@@ -11,6 +11,7 @@ using System.Xml;
 using CalmeVik.PubClass;
 using Maticsoft.DBUtility;
 using CalmeVik;
+using WlgjBLL = LanvaTro;
 namespace CalmeVik
 {
 	/// <summary>
@@ -19,7 +20,7 @@ namespace CalmeVik
 	/// </summary>
 	public class Sevice : Form
 	{
-		private int port;
+		private int port = PubClass.PubClass.port;
 
 		public NotifyIcon notifyIcon1;
 
@@ -157,7 +158,9 @@ namespace CalmeVik
 					process2.Start();
 					string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					// Creates the Windows Script Host shell object by CLSID to write a desktop
-					// .lnk file.
+					// .lnk file. It exists on Windows only; elsewhere (Mono) creating it aborts the
+					// runtime, so no shortcut is written there.
+					if (Environment.OSVersion.Platform != PlatformID.Win32NT) throw new PlatformNotSupportedException("WScript.Shell");
 					Type typeFromCLSID = Type.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8"));
 					dynamic shell = Activator.CreateInstance(typeFromCLSID);
 
@@ -957,14 +960,17 @@ namespace CalmeVik
 
 		private void toolStripMenuItem3_Click(object sender, EventArgs e)
 		{
+			toolStripMenuItem4_Click(sender, e);
 		}
 
 		private void 数据库设置ToolStripMenuItem1_Click(object sender, EventArgs e)
 		{
+			toolStripMenuItem7_Click(sender, e);
 		}
 
 		private void 控制中心ToolStripMenuItem1_Click(object sender, EventArgs e)
 		{
+			toolStripMenuItem5_Click(sender, e);
 		}
 
 		private void 权限管理ToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -1092,6 +1098,7 @@ namespace CalmeVik
 			注销系统ToolStripMenuItem.Name = "注销系统ToolStripMenuItem";
 			注销系统ToolStripMenuItem.Size = new Size(152, 22);
 			注销系统ToolStripMenuItem.Text = "注销系统";
+			注销系统ToolStripMenuItem.Click += 注销ToolStripMenuItem_Click;
 			toolStripMenuItem6.Name = "toolStripMenuItem6";
 			toolStripMenuItem6.Size = new Size(152, 22);
 			toolStripMenuItem6.Text = "注册信息";
@@ -1102,6 +1109,7 @@ namespace CalmeVik
 			toolStripMenuItem1.Name = "toolStripMenuItem1";
 			toolStripMenuItem1.Size = new Size(152, 22);
 			toolStripMenuItem1.Text = "帮助文件";
+			toolStripMenuItem1.Click += toolStripMenuItem2_Click;
 			退出ToolStripMenuItem1.Name = "退出ToolStripMenuItem1";
 			退出ToolStripMenuItem1.Size = new Size(152, 22);
 			退出ToolStripMenuItem1.Text = "退出";

@@ -6,6 +6,7 @@ using System.ServiceProcess;
 using System.Security.AccessControl; 
 using System.Data; 
 using Maticsoft.DBUtility;
+using RenrevexBLL = LanvaTro;
 
 namespace CalmeVik.PubClass
 {
@@ -169,7 +170,15 @@ namespace CalmeVik.PubClass
         {
             bool sqlexits = false;
 
-            ServiceController[] services = ServiceController.GetServices();
+            ServiceController[] services;
+            try
+            {
+                services = ServiceController.GetServices();
+            }
+            catch (NotImplementedException)
+            {
+                return false;//没有Windows服务管理器(Mono)
+            }
 
             for (int i = 0; i < services.Length; i++)
             {
