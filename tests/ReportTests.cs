@@ -1,8 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using BLL.Interface;
+using EVTAVIA;
 using DBUtility;
 using DBUtility.DBManager;
 using DBUtility.PhoneInterface;
@@ -84,19 +83,23 @@ namespace Backend.Tests
             this.data = data;
         }
 
+        static JToken Call(Func<AndroidWebSevice, Func<string, string>> method, object request)
+        {
+            return JToken.Parse(method(new AndroidWebSevice())(JObject.FromObject(request).ToString()));
+        }
+
         [Fact]
         public void Cost_report_lists_the_expense_accounts_under_the_root_with_their_period_totals()
         {
-            List<GetCostReport.GetCostReportt> list = new GetCostReport().GetList(Db, Edition, "00001", "2024-03-01", "2024-03-31", "", "", "1", "u1");
+            JToken list = Call(w => w.GetCostReport, new { DbName = Db, EditionName = Edition, STypeID_ = "00001", BeginDate = "2024-03-01", EndDate = "2024-03-31", ETypeID_ = "", ATypeID_ = "", CountNub = "1", LoginID = "u1" });
 
-            Assert.Equal(new[] { "0000400001:Rent:30", "0000400002:Travel:20" }, list.Select(r => r.ATypeID_ + ":" + r.ATypeName + ":" + r.Total).ToArray());
+            Assert.Equal(new[] { "0000400001:Rent:30", "0000400002:Travel:20" }, list.Select(r => r["ATypeID_"] + ":" + r["ATypeName"] + ":" + r["Total"]).ToArray());
         }
 
         [Fact]
         public void Employee_report_sums_sales_cost_receivable_payable_and_collections_per_employee()
         {
-            JObject result = JObject.FromObject(new BranchReport().GetETypeBusinessReportByFZS(new ReqJsonGetETypeBusinessReportByFZS
-            { DbName = Db, EditionName = Edition, ETypeID = "00001", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID = "00001", CountNub = "1" }));
+            JToken result = Call(w => w.GetETypeBusinessReportByFZS, new { DbName = Db, EditionName = Edition, ETypeID = "00001", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID = "00001", CountNub = "1" });
 
             Assert.Equal("1", (string)result["Success"]);
             Assert.Equal(270m, (decimal)result["ResData"]["SumTotal"]);
@@ -108,53 +111,55 @@ namespace Backend.Tests
         [Fact]
         public void Stock_area_detail_groups_stock_by_class_colour_and_size_with_its_warehouses()
         {
-            var output = new GetFZStockReport().GetFZStockAreaDetailReportList(new GetFZStockAreaDetailReportObject
-            { DbName = Db, EditionName = Edition, LoginID = "u1", PTypeID_ = "00000", CountNub = 1, NotZero = "1" }, 0)[0];
+            JToken output = Call(w => w.GetFZStockAreaDetailReport, new { DbName = Db, EditionName = Edition, LoginID = "u1", PTypeID_ = "", CountNub = 1, NotZero = "1" })[0];
 
-            var row = Assert.Single(output.BodyList);
-            Assert.Equal(new object[] { "00001", "Coats", "Red", "M", 8d, 400d, "K1,K2" }, new object[] { row.PTypeID_, row.PTypeName, row.ColorName, row.SizeName, row.Qty, row.Total, row.KTypeIDs });
-            Assert.Equal(new[] { "K1:6", "K2:2" }, row.Detail.Select(d => d.KTypeID_ + ":" + d.Qty).ToArray());
+            JToken row = Assert.Single(output["BodyList"]);
+            Assert.Equal(new[] { "00001", "Coats", "Red", "M", "8", "400", "K1,K2" }, new[] { "PTypeID_", "PTypeName", "ColorName", "SizeName", "Qty", "Total", "KTypeIDs" }.Select(k => (string)row[k]).ToArray());
+            Assert.Equal(new[] { "K1:6", "K2:2" }, row["Detail"].Select(d => d["KTypeID_"] + ":" + d["Qty"]).ToArray());
         }
 
         [Fact]
         public void Vip_consumption_detail_lists_the_lines_of_one_member_bill()
         {
-            var output = new GetVipCard().GetFZVipCardConsumptionDetail(new VipCardFZConsumptionObject
-            { DbName = Db, EditionName = Edition, BillType = "Sale", BillID = "1001", CountNub = 1 })[0];
+            JToken output = Call(w => w.GetFZVipCardConsumptionDetail, new { DbName = Db, EditionName = Edition, BillType = "Sale", BillID = "1001", CountNub = 1 })[0];
 
-            Assert.Equal(new[] { "VIP007:Lily:Red:2:100", "VIP007:Lily:Blue:1:50" }, output.BodyList.Select(r => r.VipCardCode + ":" + r.CardHolder + ":" + r.ColorName + ":" + r.Qty + ":" + r.Total).ToArray());
-            Assert.Equal("3", output.SumConsumeTotal);
+            Assert.Equal(new[] { "VIP007:Lily:Red:2:100", "VIP007:Lily:Blue:1:50" }, output["BodyList"].Select(r => r["VipCardCode"] + ":" + r["CardHolder"] + ":" + r["ColorName"] + ":" + r["Qty"] + ":" + r["Total"]).ToArray());
+            Assert.Equal("3", (string)output["SumConsumeTotal"]);
         }
 
         [Fact]
         public void Sale_top_list_ranks_employees_by_total()
         {
-            var list = new GetSaleInfo().GetSaleTopDataLists(new GetSaleTopDataListRootObject
-            { DbName = Db, EditionName = Edition, Cmode = "E", SortID = "3", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID_ = "", ETypeID_ = "" });
+            JToken list = Call(w => w.GetSaleTopDataList, new { DbName = Db, EditionName = Edition, Cmode = "E", SortID = "3", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID_ = "", ETypeID_ = "" });
 
-            Assert.Equal(new[] { "Ann:3:150", "Bob:3:120" }, list.Select(r => r.FullName + ":" + r.Qty + ":" + r.Total).ToArray());
+            Assert.Equal(new[] { "Ann:3:150", "Bob:3:120" }, list.Select(r => r["FullName"] + ":" + r["Qty"] + ":" + r["Total"]).ToArray());
         }
 
         [Fact]
         public void Profit_ranking_groups_posted_sales_by_product_or_by_month()
         {
-            ReqJsonGetSaleProfitRanking json = new ReqJsonGetSaleProfitRanking { DbName = Db, EditionName = Edition, BeginDate = "2024-03-01", EndDate = "2024-03-31", BranchIDs = "00001", CountNub = "1" };
-            DataTable byProduct = (DataTable)new GetSaleInfo().GetSaleProfitRanking(json).ResData;
-            json.InfoType = "Month";
-            DataTable byMonth = (DataTable)new GetSaleInfo().GetSaleProfitRanking(json).ResData;
+            JToken byProduct = Call(w => w.GetSaleProfitRanking, new { DbName = Db, EditionName = Edition, BeginDate = "2024-03-01", EndDate = "2024-03-31", BranchIDs = "00001", CountNub = "1" })["ResData"][0];
+            JToken byMonth = Call(w => w.GetSaleProfitRanking, new { DbName = Db, EditionName = Edition, InfoType = "Month", BeginDate = "2024-03-01", EndDate = "2024-03-31", BranchIDs = "00001", CountNub = "1" })["ResData"];
 
-            Assert.Equal(new object[] { "0000100001", "Wool coat", 6m, 270m, 180m, 90m, 0.5m }, new[] { "ItemID", "ItemName", "SaleQty", "SaleTotal", "CostTotal", "MLTotal", "CostProfitRate" }
-                .Select(c => c.StartsWith("Item") ? byProduct.Rows[0][c] : (object)Convert.ToDecimal(byProduct.Rows[0][c])).ToArray());
-            Assert.Equal(202403, Convert.ToInt32(Assert.Single(byMonth.Rows.Cast<DataRow>())["ItemID"]));
+            Assert.Equal(new[] { "0000100001", "Wool coat", "6", "270", "180", "90", "0.5" }, new[] { "ItemID", "ItemName", "SaleQty", "SaleTotal", "CostTotal", "MLTotal", "CostProfitRate" }.Select(k => (string)byProduct[k]).ToArray());
+            Assert.Equal("202403", (string)Assert.Single(byMonth)["ItemID"]);
         }
 
         [Fact]
         public void Colour_size_ranking_of_one_product_orders_by_quantity()
         {
-            DataTable dt = (DataTable)new GetSaleInfo().GetOnePTypeColorSizeSaleRanking(new ReqJsonGetOnePTypeColorSizeSaleRanking
-            { DbName = Db, EditionName = Edition, PTypeID = "0000100001", CountNub = "1" }).ResData;
+            JToken rows = Call(w => w.GetOnePTypeColorSizeSaleRanking, new { DbName = Db, EditionName = Edition, PTypeID = "0000100001", CountNub = "1" })["ResData"];
 
-            Assert.Equal(new[] { "Red:L:3", "Red:M:2", "Blue:M:1" }, dt.Rows.Cast<DataRow>().Select(r => r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"]).ToArray());
+            Assert.Equal(new[] { "Red:L:3", "Red:M:2", "Blue:M:1" }, rows.Select(r => r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"]).ToArray());
+        }
+
+        [Fact]
+        public void Bill_body_of_a_bill_in_audit_is_read_as_a_draft()
+        {
+            JToken res = Call(w => w.GetBillReportOfBillBody, new { DbName = Db, EditionName = "FZNetII66", Business = "AuditBill", BillType = "Sale", BillID = "1003" });
+
+            JToken line = Assert.Single(res["ResData"]);
+            Assert.Equal(new[] { "1003", "Wool coat", "Red", "10", "500" }, new[] { "BillID", "PTypeName", "ColorName", "UnitQty", "Total" }.Select(k => (string)line[k]).ToArray());
         }
 
         [Fact]
@@ -167,25 +172,13 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void Bill_body_of_a_bill_in_audit_is_read_as_a_draft()
-        {
-            ResponseJson res = new BillReportOfBil().GetBillReportOfBillBody(new ReqJsonGetBillReportOfBillBody
-            { DbName = Db, EditionName = "FZNetII66", Business = "AuditBill", BillType = "Sale", BillID = "1003" });
-
-            JToken line = Assert.Single(JArray.FromObject(res.ResData));
-            Assert.Equal(new[] { "1003", "Wool coat", "Red", "10", "500" }, new[] { "BillID", "PTypeName", "ColorName", "UnitQty", "Total" }.Select(k => (string)line[k]).ToArray());
-        }
-
-        [Fact]
         public void Download_state_records_each_operator_once_and_logs_every_download()
         {
-            GetCheckDownLoadState json = new GetCheckDownLoadState { DbName = Db, EditionName = Edition, BillItem = "1", BillType = "Sale", BillNumberID = "2001", LoginID = "u1" };
-            new CheckBill().GetCheckDownLoadState(json);
-            json.LoginID = "u2";
-            new CheckBill().GetCheckDownLoadState(json);
-            var result = new CheckBill().GetCheckDownLoadState(json);
+            Call(w => w.GetCheckDownLoadState, new { DbName = Db, EditionName = Edition, BillItem = "1", BillType = "Sale", BillNumberID = "2001", LoginID = "u1" });
+            Call(w => w.GetCheckDownLoadState, new { DbName = Db, EditionName = Edition, BillItem = "1", BillType = "Sale", BillNumberID = "2001", LoginID = "u2" });
+            JToken result = Call(w => w.GetCheckDownLoadState, new { DbName = Db, EditionName = Edition, BillItem = "1", BillType = "Sale", BillNumberID = "2001", LoginID = "u2" });
 
-            Assert.Equal("1", result[0].Success);
+            Assert.Equal("1", (string)result[0]["Success"]);
             DbHelperSQL db = SQLDBManger.getDbHelper(Db);
             Assert.Equal("u1,u2", db.GetFirstCell("select DownLoadUser from Belrator_BillCheckFillState where BillNumberID='2001'"));
             Assert.Equal(3, Convert.ToInt32(db.GetFirstCell("select count(*) from Belrator_BillCheckFillDetail where BillNumberID='2001' and SubType=1")));
@@ -194,11 +187,11 @@ namespace Backend.Tests
         [Fact]
         public void Stocktake_state_is_on_only_for_a_warehouse_counted_by_that_time()
         {
-            GetStockPDState state = new GetStockPDState();
+            Func<string, string, bool> state = (k, time) => (bool)Call(w => w.StockPDState, new { DbName = Db, EditionName = Edition, KTypeID_ = k, Time = time });
 
-            Assert.True(state.StockPDState(Db, Edition, "K1", "2024-03-10"));
-            Assert.False(state.StockPDState(Db, Edition, "K1", "2024-02-10"));
-            Assert.False(state.StockPDState(Db, Edition, "K2", "2024-03-10"));
+            Assert.True(state("K1", "2024-03-10"));
+            Assert.False(state("K1", "2024-02-10"));
+            Assert.False(state("K2", "2024-03-10"));
         }
 
         [Fact]
@@ -221,12 +214,11 @@ namespace Backend.Tests
         [Fact]
         public void Audit_repeat_lists_the_earlier_audits_of_that_auditor_only()
         {
-            GetBillAuditRepeat json = new GetBillAuditRepeat { DbName = Db, EditionName = Edition, BillNumberD = "1001", BillType = "Sale", UserID_ = "0000100002" };
-            var found = new GetApproved().GetBillAuditRepeat(json);
-            json.UserID_ = "00000";
+            JToken found = Call(w => w.GetBillAuditRepeat, new { DbName = Db, EditionName = Edition, BillNumberD = "1001", BillType = "Sale", UserID_ = "0000100002" });
+            JToken none = Call(w => w.GetBillAuditRepeat, new { DbName = Db, EditionName = Edition, BillNumberD = "1001", BillType = "Sale", UserID_ = "00000" });
 
-            Assert.Equal("2024-03-06 09:00 Bob", string.Join(";", found.Select(r => r.BillDate + " " + r.FullName)));
-            Assert.Empty(new GetApproved().GetBillAuditRepeat(json));
+            Assert.Equal("2024-03-06 09:00 Bob", string.Join(";", found.Select(r => r["BillDate"] + " " + r["FullName"])));
+            Assert.Empty(none);
         }
     }
 }
