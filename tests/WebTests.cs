@@ -219,6 +219,7 @@ namespace Backend.Tests
             DataTable images = SQLDBManger.getDbHelper("WebZT").QueryTable("SELECT NubCount, ImageUrl FROM Belrator_PtypeImage WHERE PtypeID_='P1'");
             Assert.Equal("1", Assert.Single(images.Rows.Cast<DataRow>())["NubCount"]);
             Assert.StartsWith("UserData/WebZT/Ptype/", (string)images.Rows[0]["ImageUrl"]);
+            Assert.True(File.Exists(Path.Combine(root, (string)images.Rows[0]["ImageUrl"])));
         }
 
         [Theory]

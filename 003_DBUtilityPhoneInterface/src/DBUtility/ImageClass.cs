@@ -27,15 +27,15 @@ namespace DBUtility
 
             if (di1.Count > 0)
             {
-                return (di1[0] as DirectoryInfo).FullName + "\\";
+                return (di1[0] as DirectoryInfo).FullName + Path.DirectorySeparatorChar;
             }
             else
             {
                 // The number counts every entry in Ptype, files included, so three subfolders give
                 // Image4.
-                path = path + "\\Image" + (directroys.Length + 1);
+                path = Path.Combine(path, "Image" + (directroys.Length + 1));
                 Directory.CreateDirectory(path);
-                return path + "\\";
+                return path + Path.DirectorySeparatorChar;
             }
         }
         ///<summary>
