@@ -22,9 +22,9 @@ namespace DBUtility.PhoneInterface
         public virtual int UploadImageAdd(string DbName, UploadImage model)
         {
             string sql = "INSERT INTO Belrator_UpLoadImage(BillId,StoreID,ImageTypeID,billdate,DeviceID,GPS,address,etypeid,COMMENT) VALUES(@BillId,@StoreID,@ImageTypeID,@billdate,@DeviceID,@GPS,@address,@etypeid,@COMMENT)";
-            int rows = SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@BillId", model.BillID), SignParameter("@StoreID", model.BranchID), SignParameter("@ImageTypeID", model.ImageTypeid),
-                SignParameter("@billdate", model.BillDate), SignParameter("@DeviceID", model.DeviceID), SignParameter("@GPS", model.GPS), SignParameter("@address", model.Address),
-                SignParameter("@etypeid", model.ETypeID), SignParameter("@COMMENT", model.Comment));
+            int rows = SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@BillId", model.BillID), TextParameter("@StoreID", model.BranchID), TextParameter("@ImageTypeID", model.ImageTypeid),
+                TextParameter("@billdate", model.BillDate), TextParameter("@DeviceID", model.DeviceID), TextParameter("@GPS", model.GPS), TextParameter("@address", model.Address),
+                TextParameter("@etypeid", model.ETypeID), TextParameter("@COMMENT", model.Comment));
             return Math.Max(rows, 0);
         }
 
@@ -33,7 +33,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual bool UploadImageDelete(string DbName, string BillNumberID)
         {
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql("DELETE FROM Belrator_UpLoadImage WHERE BillId=@BillId", SignParameter("@BillId", BillNumberID)) > 0;
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql("DELETE FROM Belrator_UpLoadImage WHERE BillId=@BillId", TextParameter("@BillId", BillNumberID)) > 0;
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace DBUtility.PhoneInterface
         public virtual int UploadImagelistAdd(string DbName, UploadImage_list model)
         {
             string sql = "INSERT INTO Belrator_UpLoadImage_list(BillId,ImageTypeID,Times,ImgIn,DetailRowID,COMMENT) VALUES(@BillId,@ImageTypeID,@Times,@ImgIn,@DetailRowID,@COMMENT)";
-            int rows = SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@BillId", model.BillID), SignParameter("@ImageTypeID", model.ImageTypeid), SignParameter("@Times", model.Times),
-                SignParameter("@ImgIn", model.ImgIn), SignParameter("@DetailRowID", model.Detailrowid), SignParameter("@COMMENT", model.Comment));
+            int rows = SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@BillId", model.BillID), TextParameter("@ImageTypeID", model.ImageTypeid), TextParameter("@Times", model.Times),
+                TextParameter("@ImgIn", model.ImgIn), TextParameter("@DetailRowID", model.Detailrowid), TextParameter("@COMMENT", model.Comment));
             return Math.Max(rows, 0);
         }
 
@@ -60,7 +60,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual bool UpLoadImagelistDelete(string DbName, string BillNumberID)
         {
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql("DELETE FROM Belrator_UpLoadImage_list WHERE BillId=@BillId", SignParameter("@BillId", BillNumberID)) > 0;
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql("DELETE FROM Belrator_UpLoadImage_list WHERE BillId=@BillId", TextParameter("@BillId", BillNumberID)) > 0;
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace DBUtility.PhoneInterface
 
         private static int ImageBillCount(string DbName, string Table, string BillNumberID)
         {
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT COUNT(1) FROM " + Table + " WHERE BillId=@BillId", SignParameter("@BillId", BillNumberID)).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT COUNT(1) FROM " + Table + " WHERE BillId=@BillId", TextParameter("@BillId", BillNumberID)).Tables[0];
             return Convert.ToInt32(dt.Rows[0][0]);
         }
 
@@ -82,7 +82,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual DataTable GetImageTypeById(string DbName, string id)
         {
-            return SQLDBManger.getDbHelper(DbName).Query("SELECT * FROM Belrator_ImageType WHERE TypelId=@TypelId", SignParameter("@TypelId", id)).Tables[0];
+            return SQLDBManger.getDbHelper(DbName).Query("SELECT * FROM Belrator_ImageType WHERE TypelId=@TypelId", TextParameter("@TypelId", id)).Tables[0];
         }
 
         /// <summary>
@@ -99,8 +99,8 @@ namespace DBUtility.PhoneInterface
                          + (string.IsNullOrEmpty(ImageTypeID) ? "" : " AND L.ImageTypeID=@ImageTypeID ")
                          + (string.IsNullOrEmpty(BranchID) ? "" : " AND A.StoreID=@BranchID ")
                          + " ORDER BY A.billdate DESC,A.BillId,L.ImageTypeID,L.Num";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@LoginID", LoginID), SignParameter("@UserID", UserID), SignParameter("@ImageTypeID", ImageTypeID),
-                SignParameter("@BranchID", BranchID), SignParameter("@BeginDate", DateOf(BeginDate)), SignParameter("@EndDate", DateOf(EndDate))).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@LoginID", LoginID), TextParameter("@UserID", UserID), TextParameter("@ImageTypeID", ImageTypeID),
+                TextParameter("@BranchID", BranchID), TextParameter("@BeginDate", DateOf(BeginDate)), TextParameter("@EndDate", DateOf(EndDate))).Tables[0];
             DataTable result = dt.Clone();
             foreach (DataRow row in dt.Rows)
             {
@@ -133,7 +133,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual DataTable GetPtypeImages(string DbName, string Ptypeid)
         {
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT Nub,PtypeID_,Image,ImageUrl FROM Belrator_PtypeImage WHERE PtypeID_=@PtypeID ORDER BY Nub", SignParameter("@PtypeID", Ptypeid)).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT Nub,PtypeID_,Image,ImageUrl FROM Belrator_PtypeImage WHERE PtypeID_=@PtypeID ORDER BY Nub", TextParameter("@PtypeID", Ptypeid)).Tables[0];
             DataTable result = new DataTable();
             result.Columns.Add("Nub");
             result.Columns.Add("PtypeID_");
@@ -153,7 +153,7 @@ namespace DBUtility.PhoneInterface
             DataSet ds = new DataSet();
             foreach (string PtypeID in (json.PTypeID_ ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                DataTable dt = SQLDBManger.getDbHelper(json.DbName).Query("SELECT PtypeID_,NubCount,ImageUrl,xiwamaxtime FROM Belrator_PtypeImage WHERE PtypeID_=@PtypeID ORDER BY Nub", SignParameter("@PtypeID", PtypeID.Trim())).Tables[0].Copy();
+                DataTable dt = SQLDBManger.getDbHelper(json.DbName).Query("SELECT PtypeID_,NubCount,ImageUrl,xiwamaxtime FROM Belrator_PtypeImage WHERE PtypeID_=@PtypeID ORDER BY Nub", TextParameter("@PtypeID", PtypeID.Trim())).Tables[0].Copy();
                 dt.TableName = "PType" + ds.Tables.Count;
                 ds.Tables.Add(dt);
             }
@@ -211,7 +211,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual DataTable GetData(string DbName, string BTypeid)
         {
-            return SQLDBManger.getDbHelper(DbName).Query("SELECT Image1,Image2,Image3 FROM Belrator_UpdateCustomer WHERE Btypeid=@Btypeid ORDER BY Nub", SignParameter("@Btypeid", BTypeid)).Tables[0];
+            return SQLDBManger.getDbHelper(DbName).Query("SELECT Image1,Image2,Image3 FROM Belrator_UpdateCustomer WHERE Btypeid=@Btypeid ORDER BY Nub", TextParameter("@Btypeid", BTypeid)).Tables[0];
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace DBUtility.PhoneInterface
 
         private static SqlParameter[] CustomerParameters(params string[] Values)
         {
-            return CustomerColumns.Split(',').Select((c, i) => SignParameter("@" + c, Values[i])).Concat(new[] { SignParameter("@date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")) }).ToArray();
+            return CustomerColumns.Split(',').Select((c, i) => TextParameter("@" + c, Values[i])).Concat(new[] { TextParameter("@date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")) }).ToArray();
         }
 
         private static bool CustomerInsert(string DbName, string MoreColumns, SqlParameter[] Parameters)
@@ -236,7 +236,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool UploadData(string DbName, string BTypeID, string ETypeID, string OldAddress, string NewAddress, string UpdateReason, string Person, string Mobile, string Image1, string Image2, string Image3, string Longitude, string Latitude, string Distance, string LineID, string btypename, string phone, string priceType, string oldPriceType)
         {
             SqlParameter[] parameters = CustomerParameters(BTypeID, ETypeID, OldAddress, NewAddress, UpdateReason, Person, Mobile, Image1, Image2, Image3, Longitude, Latitude, Distance, LineID, btypename, phone, priceType)
-                .Concat(new[] { SignParameter("@OldPriceType", oldPriceType) }).ToArray();
+                .Concat(new[] { TextParameter("@OldPriceType", oldPriceType) }).ToArray();
             return CustomerInsert(DbName, ",OldPriceType", parameters);
         }
 
@@ -253,7 +253,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual bool UpdateCustomerifexists(string DbName, string BTypeID)
         {
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT COUNT(1) FROM Belrator_UpdateCustomer WHERE Btypeid=@Btypeid", SignParameter("@Btypeid", BTypeID)).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT COUNT(1) FROM Belrator_UpdateCustomer WHERE Btypeid=@Btypeid", TextParameter("@Btypeid", BTypeID)).Tables[0];
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
@@ -272,7 +272,7 @@ namespace DBUtility.PhoneInterface
         public bool UpdateCustomerinsertdatashenhe(string DbName, string ID, string BTypeID, string LoginID, string TelAndAddress, string TelAndAddress2, string UpdateReason, string LinkMan1, string LinkMobile1, string Image1, string Image2, string Image3, string Longitude, string Latitude, string Distance, string LineID, string EditLoginID, string FullName, string LinkMobile1b)
         {
             SqlParameter[] parameters = CustomerParameters(BTypeID, LoginID, TelAndAddress, TelAndAddress2, UpdateReason, LinkMan1, LinkMobile1, Image1, Image2, Image3, Longitude, Latitude, Distance, LineID, FullName, LinkMobile1b, "")
-                .Concat(new[] { SignParameter("@Checkid", EditLoginID), SignParameter("@CheckDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), SignParameter("@Checkzt", "1"), SignParameter("@Uploadzt", "1") }).ToArray();
+                .Concat(new[] { TextParameter("@Checkid", EditLoginID), TextParameter("@CheckDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), TextParameter("@Checkzt", "1"), TextParameter("@Uploadzt", "1") }).ToArray();
             return CustomerInsert(DbName, ",Checkid,CheckDate,Checkzt,Uploadzt", parameters);
         }
 
@@ -282,7 +282,7 @@ namespace DBUtility.PhoneInterface
         public void savedata(string DbName, string BTypeID, string Longitude, string Latitude)
         {
             string sql = "DELETE FROM Belrator_Latitude WHERE Btypeid=@Btypeid; INSERT INTO Belrator_Latitude(Btypeid,Longitude,Latitude,xiwamaxtime) VALUES(@Btypeid,@Longitude,@Latitude,@Time)";
-            SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@Btypeid", BTypeID), SignParameter("@Longitude", Longitude), SignParameter("@Latitude", Latitude), SignParameter("@Time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+            SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@Btypeid", BTypeID), TextParameter("@Longitude", Longitude), TextParameter("@Latitude", Latitude), TextParameter("@Time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace DBUtility.PhoneInterface
         public void insertnewbtypeid(string DbName, string BTypeID, string LineID, string LoginID)
         {
             string sql = "INSERT INTO Belrator_BtypeCusLode(Btypeid,Lodeid,loginid,Deleted,xiwamaxtime,Date) VALUES(@Btypeid,@Lodeid,@loginid,'0',@Time,@Time)";
-            SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@Btypeid", BTypeID), SignParameter("@Lodeid", LineID), SignParameter("@loginid", LoginID), SignParameter("@Time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+            SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@Btypeid", BTypeID), TextParameter("@Lodeid", LineID), TextParameter("@loginid", LoginID), TextParameter("@Time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
         }
         #endregion
     }

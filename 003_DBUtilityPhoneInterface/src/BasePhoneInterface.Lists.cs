@@ -13,11 +13,6 @@ namespace DBUtility.PhoneInterface
     /// </summary>
     public partial class BasePhoneInterface
     {
-        private static SqlParameter ListParameter(string Name, string Value)
-        {
-            return new SqlParameter(Name, SqlDbType.NVarChar) { Value = (object)Value ?? "" };
-        }
-
         /// <summary>
         /// 模糊条件 " AND (列1 LIKE @名 OR 列2 LIKE @名…)"；值为空时返回空串
         /// </summary>
@@ -27,7 +22,7 @@ namespace DBUtility.PhoneInterface
             {
                 return "";
             }
-            Parameters.Add(ListParameter(Name, "%" + Value.Trim() + "%"));
+            Parameters.Add(TextParameter(Name, "%" + Value.Trim() + "%"));
             return " AND (" + string.Join(" OR ", Array.ConvertAll(Columns, c => c + " LIKE " + Name)) + ") ";
         }
 
@@ -40,7 +35,7 @@ namespace DBUtility.PhoneInterface
             if (SearchWhere == "")
             {
                 Sql += " AND " + ParColumn + "=@ParID ";
-                Parameters.Add(ListParameter("@ParID", string.IsNullOrWhiteSpace(Parid) ? "00000" : Parid));
+                Parameters.Add(TextParameter("@ParID", string.IsNullOrWhiteSpace(Parid) ? "00000" : Parid));
             }
             Dictionary<string, object> paging = new Dictionary<string, object>();
             paging.Add("isNeedPaging", !string.IsNullOrWhiteSpace(CountNub));
@@ -75,7 +70,7 @@ namespace DBUtility.PhoneInterface
             if (!string.IsNullOrWhiteSpace(StypeID))
             {
                 sql += " AND K.BranchId=@StypeID ";
-                parameters.Add(ListParameter("@StypeID", StypeID));
+                parameters.Add(TextParameter("@StypeID", StypeID));
             }
             return BaseTreeList(DBName, sql, "K.ParID", parid, ListLike("@Search", Searchstr, parameters, "K.UserCode", "K.FullName", "K.NamePy"), parameters, CountNub, "K.TypeID");
         }
@@ -126,7 +121,7 @@ namespace DBUtility.PhoneInterface
                 if (!string.IsNullOrWhiteSpace(filters[i, 1]))
                 {
                     sql += " AND " + filters[i, 0] + "=@" + filters[i, 0];
-                    parameters.Add(ListParameter("@" + filters[i, 0], filters[i, 1].Trim()));
+                    parameters.Add(TextParameter("@" + filters[i, 0], filters[i, 1].Trim()));
                 }
             }
             return SQLDBManger.getDbHelper(DBName).Query(sql + " ORDER BY SysID", parameters.ToArray()).Tables[0];
@@ -138,7 +133,7 @@ namespace DBUtility.PhoneInterface
         public virtual DataTable GetUserList(string DBName, string weichatid)
         {
             string sql = "SELECT SysID,WeChatID,LoginID,Mobile,Person,State,Comment FROM Belrator_UserWeChat WHERE WeChatID=@WeChatID";
-            return SQLDBManger.getDbHelper(DBName).Query(sql, ListParameter("@WeChatID", weichatid)).Tables[0];
+            return SQLDBManger.getDbHelper(DBName).Query(sql, TextParameter("@WeChatID", weichatid)).Tables[0];
         }
 
         /// <summary>
@@ -158,7 +153,7 @@ namespace DBUtility.PhoneInterface
             string sql = "SELECT m.SysID Num,m.LoginID TypeID_,d.TeamID Sort,ISNULL(t.TeamName,'') SortName,m.LimitID LimitType,m.LimitName,m.Main LimitValue,m.Comment"
                 + " FROM Belrator_UserLimitMain m INNER JOIN Belrator_UserLimitModel d ON d.LimitID=m.LimitID LEFT JOIN Belrator_UserLimitTeam t ON t.TeamID=d.TeamID"
                 + " WHERE m.LoginID=@LoginID " + Where + " ORDER BY d.TeamID,d.SortNum";
-            Parameters.Add(ListParameter("@LoginID", LoginID));
+            Parameters.Add(TextParameter("@LoginID", LoginID));
             return SQLDBManger.getDbHelper(DBName).Query(sql, Parameters.ToArray()).Tables[0];
         }
 
@@ -175,7 +170,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual DataTable GetListWeChat(string DBName, string UserLimitType, string YZM)
         {
-            return UserLimitList(DBName, YZM, " AND d.TeamID=@TeamID", new List<SqlParameter>() { ListParameter("@TeamID", UserLimitType) });
+            return UserLimitList(DBName, YZM, " AND d.TeamID=@TeamID", new List<SqlParameter>() { TextParameter("@TeamID", UserLimitType) });
         }
 
         /// <summary>
@@ -187,7 +182,7 @@ namespace DBUtility.PhoneInterface
                 + " SELECT LoginID loginid,LoginName loginname,CASE WHEN BillType IN ('Sale','SaleOrder') THEN 'saleorsaleorder' ELSE BillType END billtype,DlySumQty qty,DlySumTotal total"
                 + " FROM Belrator_BillIndex WHERE Deleted=0 AND BillType IN ('Sale','SaleOrder','SaleBack','CollectionBill')"
                 + " AND substring(BillDate,1,10)>=@BeginDate AND substring(BillDate,1,10)<=@EndDate ) t GROUP BY loginid,loginname,billtype";
-            return SQLDBManger.getDbHelper(DBName).Query(sql, ListParameter("@BeginDate", stradate), ListParameter("@EndDate", enddate)).Tables[0];
+            return SQLDBManger.getDbHelper(DBName).Query(sql, TextParameter("@BeginDate", stradate), TextParameter("@EndDate", enddate)).Tables[0];
         }
 
         /// <summary>

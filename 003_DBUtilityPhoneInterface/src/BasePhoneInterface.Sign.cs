@@ -44,11 +44,6 @@ namespace DBUtility.PhoneInterface
             return result;
         }
 
-        private static SqlParameter SignParameter(string Name, string Value)
-        {
-            return new SqlParameter(Name, SqlDbType.NVarChar) { Value = (object)Value ?? "" };
-        }
-
         /// <summary>
         /// 签到日期（yyyy-MM-dd）
         /// </summary>
@@ -76,7 +71,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool TodayExists(string DbName, Model.Belrator_Signing Signing)
         {
             string sql = "SELECT COUNT(1) FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND substring(Time,1,10)=@Date";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", Signing.EmployeeID), SignParameter("@Date", DateOf(Signing.Time))).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", Signing.EmployeeID), TextParameter("@Date", DateOf(Signing.Time))).Tables[0];
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
@@ -86,7 +81,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool TodayendtimeExists(string DbName, Model.Belrator_Signing model)
         {
             string sql = "SELECT COUNT(1) FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND substring(EndTime,1,10)=@Date";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@Date", DateOf(model.Time))).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@Date", DateOf(model.Time))).Tables[0];
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
@@ -96,7 +91,7 @@ namespace DBUtility.PhoneInterface
         public virtual string GetLoadTime(string DbName, Model.Belrator_Signing model)
         {
             string sql = "SELECT MAX(EndTime) EndTime FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND substring(EndTime,1,10)=@Date";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@Date", DateOf(model.Time))).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@Date", DateOf(model.Time))).Tables[0];
             if (dt.Rows.Count > 0 && !string.IsNullOrEmpty(dt.Rows[0]["EndTime"].ToString()))
             {
                 return Convert.ToDateTime(model.Time).Subtract(Convert.ToDateTime(dt.Rows[0]["EndTime"])).TotalMinutes.ToString();
@@ -110,7 +105,7 @@ namespace DBUtility.PhoneInterface
         public virtual string GetBetweenTime(string DbName, Model.Belrator_Signing model)
         {
             string sql = "SELECT MAX(Time) Time FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND BtypeID=@BtypeID";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@BtypeID", model.BtypeId)).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@BtypeID", model.BtypeId)).Tables[0];
             if (dt.Rows.Count > 0 && !string.IsNullOrEmpty(dt.Rows[0]["Time"].ToString()))
             {
                 return Convert.ToDateTime(model.Time).Subtract(Convert.ToDateTime(dt.Rows[0]["Time"])).TotalMinutes.ToString();
@@ -125,7 +120,7 @@ namespace DBUtility.PhoneInterface
         {
             string[] result = { "0", "0" };
             string sql = "SELECT TOP 1 longitude,latitude,DayMileage FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND substring(Time,1,10)=@Date ORDER BY Time DESC";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@Date", DateOf(model.Time))).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@Date", DateOf(model.Time))).Tables[0];
             if (dt.Rows.Count > 0)
             {
                 double distance = GetDistance(double.Parse(dt.Rows[0]["latitude"].ToString()), double.Parse(dt.Rows[0]["longitude"].ToString()), double.Parse(model.latitude), double.Parse(model.longitude));
@@ -144,13 +139,13 @@ namespace DBUtility.PhoneInterface
             string sql = @"INSERT INTO Belrator_Signing(EmployeeID,EmployeeName,DepartmentID,DepartmentName,Time,longitude,latitude,Address,Accuracy,obligate,obligate1,obligate2,obligate3,QianType,Comment,BtypeID,Lodeid,OnLineType,Mileage,DayMileage,LoadTime)
                            VALUES(@EmployeeID,@EmployeeName,@DepartmentID,@DepartmentName,@Time,@longitude,@latitude,@Address,@Accuracy,@obligate,@obligate1,@obligate2,@obligate3,@QianType,@Comment,@BtypeID,@Lodeid,@OnLineType,@Mileage,@DayMileage,@LoadTime)";
             return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql,
-                SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@EmployeeName", model.EmployeeName), SignParameter("@DepartmentID", model.DepartmentID),
-                SignParameter("@DepartmentName", model.DepartmentName), SignParameter("@Time", model.Time), SignParameter("@longitude", model.longitude),
-                SignParameter("@latitude", model.latitude), SignParameter("@Address", model.Address), SignParameter("@Accuracy", model.Accuracy),
-                SignParameter("@obligate", model.obligate), SignParameter("@obligate1", model.obligate1), SignParameter("@obligate2", model.obligate2),
-                SignParameter("@obligate3", model.obligate3), SignParameter("@QianType", model.QianType), SignParameter("@Comment", model.Comment),
-                SignParameter("@BtypeID", model.BtypeId), SignParameter("@Lodeid", model.Lodeid), SignParameter("@OnLineType", model.OnLinetype),
-                SignParameter("@Mileage", model.Mileage), SignParameter("@DayMileage", model.DayMileage), SignParameter("@LoadTime", model.LoadTime));
+                TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@EmployeeName", model.EmployeeName), TextParameter("@DepartmentID", model.DepartmentID),
+                TextParameter("@DepartmentName", model.DepartmentName), TextParameter("@Time", model.Time), TextParameter("@longitude", model.longitude),
+                TextParameter("@latitude", model.latitude), TextParameter("@Address", model.Address), TextParameter("@Accuracy", model.Accuracy),
+                TextParameter("@obligate", model.obligate), TextParameter("@obligate1", model.obligate1), TextParameter("@obligate2", model.obligate2),
+                TextParameter("@obligate3", model.obligate3), TextParameter("@QianType", model.QianType), TextParameter("@Comment", model.Comment),
+                TextParameter("@BtypeID", model.BtypeId), TextParameter("@Lodeid", model.Lodeid), TextParameter("@OnLineType", model.OnLinetype),
+                TextParameter("@Mileage", model.Mileage), TextParameter("@DayMileage", model.DayMileage), TextParameter("@LoadTime", model.LoadTime));
         }
 
         /// <summary>
@@ -160,8 +155,8 @@ namespace DBUtility.PhoneInterface
         {
             string sql = @"UPDATE Belrator_Signing SET EndTime=@EndTime,BetweenTime=@BetweenTime,LeaveAddress=@LeaveAddress
                            WHERE EmployeeID=@EmployeeID AND BtypeID=@BtypeID AND Time=(SELECT MAX(Time) FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND BtypeID=@BtypeID)";
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@EndTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), SignParameter("@BetweenTime", BetweenTime),
-                SignParameter("@LeaveAddress", LeaveAddress), SignParameter("@EmployeeID", EtypeId), SignParameter("@BtypeID", BtypeId)) > 0;
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@EndTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")), TextParameter("@BetweenTime", BetweenTime),
+                TextParameter("@LeaveAddress", LeaveAddress), TextParameter("@EmployeeID", EtypeId), TextParameter("@BtypeID", BtypeId)) > 0;
         }
 
         /// <summary>
@@ -170,7 +165,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool BelratorSignCountExists(string DbName, Model.Belrator_SignCount model)
         {
             string sql = "SELECT COUNT(1) FROM Belrator_SignCount WHERE EmployeeID=@EmployeeID AND Time=@Time";
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@Time", model.Time)).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@Time", model.Time)).Tables[0];
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
@@ -180,8 +175,8 @@ namespace DBUtility.PhoneInterface
         public virtual int Belrator_SignCountAdd(string DbName, Model.Belrator_SignCount model)
         {
             string sql = "INSERT INTO Belrator_SignCount(EmployeeID,EmployeeName,DepartmentID,DepartmentName,Time,obligate) VALUES(@EmployeeID,@EmployeeName,@DepartmentID,@DepartmentName,@Time,@obligate)";
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@EmployeeID", model.EmployeeID), SignParameter("@EmployeeName", model.EmployeeName),
-                SignParameter("@DepartmentID", model.DepartmentID), SignParameter("@DepartmentName", model.DepartmentName), SignParameter("@Time", model.Time), SignParameter("@obligate", model.obligate));
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@EmployeeID", model.EmployeeID), TextParameter("@EmployeeName", model.EmployeeName),
+                TextParameter("@DepartmentID", model.DepartmentID), TextParameter("@DepartmentName", model.DepartmentName), TextParameter("@Time", model.Time), TextParameter("@obligate", model.obligate));
         }
 
         /// <summary>
@@ -190,7 +185,7 @@ namespace DBUtility.PhoneInterface
         public virtual int GetMaxId(string DbName, string EmployeeID, string Time, string FieldName)
         {
             string sql = "SELECT MAX(CAST(" + FieldName + " AS INT)) FROM Belrator_SignCount WHERE EmployeeID=@EmployeeID AND Time=@Time";
-            object max = SQLDBManger.getDbHelper(DbName).Query(sql, SignParameter("@EmployeeID", EmployeeID), SignParameter("@Time", Time)).Tables[0].Rows[0][0];
+            object max = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@EmployeeID", EmployeeID), TextParameter("@Time", Time)).Tables[0].Rows[0][0];
             return max is DBNull ? 0 : Convert.ToInt32(max);
         }
 
@@ -200,7 +195,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool BelratorSignCountUpdate(string DbName, string EmployeeID, string Time, string obligate)
         {
             string sql = "UPDATE Belrator_SignCount SET obligate=@obligate WHERE EmployeeID=@EmployeeID AND Time=@Time";
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, SignParameter("@obligate", obligate), SignParameter("@EmployeeID", EmployeeID), SignParameter("@Time", Time)) > 0;
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, TextParameter("@obligate", obligate), TextParameter("@EmployeeID", EmployeeID), TextParameter("@Time", Time)) > 0;
         }
 
         /// <summary>
@@ -216,7 +211,7 @@ namespace DBUtility.PhoneInterface
                 sql += " AND EmployeeID=@UserID";
             }
             return SQLDBManger.getDbHelper(DbName).Query(sql + " GROUP BY EmployeeID,EmployeeName ORDER BY EmployeeID",
-                SignParameter("@BeginDate", BeginDate), SignParameter("@EndDate", EndDate), SignParameter("@UserID", UserID)).Tables[0];
+                TextParameter("@BeginDate", BeginDate), TextParameter("@EndDate", EndDate), TextParameter("@UserID", UserID)).Tables[0];
         }
 
         /// <summary>
@@ -237,7 +232,7 @@ namespace DBUtility.PhoneInterface
                 sql += " AND d.SignType=@SignType";
             }
             return SQLDBManger.getDbHelper(DbName).Query(sql + " ORDER BY d.SignTime",
-                SignParameter("@BeginDate", BeginDate), SignParameter("@EndDate", EndDate), SignParameter("@UserID", UserID), SignParameter("@SignType", SignType)).Tables[0];
+                TextParameter("@BeginDate", BeginDate), TextParameter("@EndDate", EndDate), TextParameter("@UserID", UserID), TextParameter("@SignType", SignType)).Tables[0];
         }
 
         /// <summary>
@@ -252,7 +247,7 @@ namespace DBUtility.PhoneInterface
                 sql += " AND d.SignType=@SignType";
             }
             return SQLDBManger.getDbHelper(DbName).Query(sql + " GROUP BY d.LoginID,u.LoginName ORDER BY d.LoginID",
-                SignParameter("@SignDate", DateOf(SignDate)), SignParameter("@LoginID", LoginID), SignParameter("@SignType", SignType)).Tables[0];
+                TextParameter("@SignDate", DateOf(SignDate)), TextParameter("@LoginID", LoginID), TextParameter("@SignType", SignType)).Tables[0];
         }
 
         /// <summary>
@@ -261,7 +256,7 @@ namespace DBUtility.PhoneInterface
         public virtual DataTable GetJurisdictionalUserList(ReqBaseJson json)
         {
             string sql = "SELECT LoginID,LoginName FROM Belrator_User WHERE Deleted='0' AND IsStop='0' AND" + JurisdictionWhere("LoginID") + "ORDER BY LoginID";
-            return SQLDBManger.getDbHelper(json.DbName).Query(sql, SignParameter("@LoginID", json.LoginID)).Tables[0];
+            return SQLDBManger.getDbHelper(json.DbName).Query(sql, TextParameter("@LoginID", json.LoginID)).Tables[0];
         }
     }
 }

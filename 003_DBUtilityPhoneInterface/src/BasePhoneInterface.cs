@@ -62,7 +62,7 @@ namespace DBUtility.PhoneInterface
                 return "";
             }
             string alias = "Limit_" + NumName;
-            return " INNER JOIN (SELECT DISTINCT RightID FROM " + RightTables[NumName] + " WHERE Etypeid='" + Quote(LoginID) + "') " + alias + " ON " + alias + ".RightID=" + Column + " ";
+            return " INNER JOIN (SELECT DISTINCT RightID FROM " + RightTables[NumName] + " WHERE Etypeid='" + SqlText.Escape(LoginID) + "') " + alias + " ON " + alias + ".RightID=" + Column + " ";
         }
 
         /// <summary>
@@ -83,10 +83,10 @@ namespace DBUtility.PhoneInterface
             {
                 return "";
             }
-            string rights = Column + " IN (SELECT RightID FROM " + RightTables[NumName] + " WHERE Etypeid='" + Quote(LoginID) + "')";
+            string rights = Column + " IN (SELECT RightID FROM " + RightTables[NumName] + " WHERE Etypeid='" + SqlText.Escape(LoginID) + "')";
             if (AllowIDs.Length > 0)
             {
-                rights = "(" + rights + " OR " + Column + " IN (" + string.Join(",", AllowIDs.Select(id => "'" + Quote(id) + "'")) + "))";
+                rights = "(" + rights + " OR " + Column + " IN (" + string.Join(",", AllowIDs.Select(id => "'" + SqlText.Escape(id) + "'")) + "))";
             }
             return " AND " + rights + " ";
         }
@@ -109,7 +109,7 @@ namespace DBUtility.PhoneInterface
 
         public string StrConverToWhereLikes(string AndOr, string Column, string[] IDs)
         {
-            string[] likes = IDs.Where(id => !string.IsNullOrWhiteSpace(id)).Select(id => Column + " LIKE '" + Quote(id.Trim()) + "%'").ToArray();
+            string[] likes = IDs.Where(id => !string.IsNullOrWhiteSpace(id)).Select(id => Column + " LIKE '" + SqlText.Escape(id.Trim()) + "%'").ToArray();
             return likes.Length == 0 ? "" : " " + AndOr + " (" + string.Join(" OR ", likes) + ") ";
         }
 
@@ -118,13 +118,16 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public string StrConverToWhereIN(string Column, string Values)
         {
-            string[] items = (Values ?? "").Split(',').Where(v => !string.IsNullOrWhiteSpace(v)).Select(v => "'" + Quote(v.Trim()) + "'").ToArray();
+            string[] items = (Values ?? "").Split(',').Where(v => !string.IsNullOrWhiteSpace(v)).Select(v => "'" + SqlText.Escape(v.Trim()) + "'").ToArray();
             return items.Length == 0 ? "" : " AND " + Column + " IN (" + string.Join(",", items) + ") ";
         }
 
-        static string Quote(string value)
+        /// <summary>
+        /// 文本参数（null 作 ""）
+        /// </summary>
+        static SqlParameter TextParameter(string Name, string Value)
         {
-            return (value ?? "").Replace("'", "''");
+            return new SqlParameter(Name, SqlDbType.NVarChar) { Value = (object)Value ?? "" };
         }
 
         /// <summary>
