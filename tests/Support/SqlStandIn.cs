@@ -58,12 +58,19 @@ namespace Backend.Tests
             return new SqlStandIn(port, folder, p);
         }
 
-        // stubs/sqlserver/bin/<configuration>/net48/SqlServerStandIn.exe, found from the test assembly up to the repository root.
-        static string Exe()
+        // The repository root: the folder above the test assembly that holds Backend.sln.
+        public static string RepositoryRoot()
         {
             string dir = Path.GetDirectoryName(typeof(SqlStandIn).Assembly.Location);
             while (dir != null && !File.Exists(Path.Combine(dir, "Backend.sln"))) dir = Path.GetDirectoryName(dir);
             if (dir == null) throw new FileNotFoundException("Backend.sln not found above the test assembly.");
+            return dir;
+        }
+
+        // stubs/sqlserver/bin/<configuration>/net48/SqlServerStandIn.exe under the repository root.
+        static string Exe()
+        {
+            string dir = RepositoryRoot();
             foreach (string configuration in new[] { "Debug", "Release" })
             {
                 string exe = Path.Combine(dir, "stubs", "sqlserver", "bin", configuration, "net48", "SqlServerStandIn.exe");
