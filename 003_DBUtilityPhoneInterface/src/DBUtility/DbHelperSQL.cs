@@ -30,7 +30,9 @@ namespace DBUtility
                 using (SqlCommand cmd = BuildCommand(connection, SQLString, cmdParms))
                 {
                     connection.Open();
-                    return cmd.ExecuteNonQuery();
+                    int rows = cmd.ExecuteNonQuery();
+                    cmd.Parameters.Clear();
+                    return rows;
                 }
             }
             catch (SqlException)
@@ -160,6 +162,7 @@ namespace DBUtility
             {
                 DataSet ds = new DataSet();
                 new SqlDataAdapter(cmd).Fill(ds, "ds");
+                cmd.Parameters.Clear();
                 return ds;
             }
         }
@@ -219,6 +222,7 @@ namespace DBUtility
                 {
                     adapter.Fill(dt);
                 }
+                cmd.Parameters.Clear();
                 return dt;
             }
         }
@@ -259,6 +263,7 @@ namespace DBUtility
                     cmd.CommandType = CommandType.StoredProcedure;
                     connection.Open();
                     cmd.ExecuteNonQuery();
+                    cmd.Parameters.Clear();
                     return true;
                 }
             }

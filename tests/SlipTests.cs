@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.Security;
+using DBUtility;
+using DBUtility.DBManager;
+using EVTAVIA;
+using EVTAVIA.Controllers;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>
+    /// Issue 17: slips of the web service seen when tried as a new user would (one account set, FZNetII66).
+    /// </summary>
+    public class SlipTests : IDisposable
+    {
+        const string Db = "SlipShop";
+        readonly SqlStandIn server = SqlStandIn.Start();
+        readonly AndroidWebSevice service = new AndroidWebSevice();
+
+        public SlipTests()
+        {
+            SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Slips") };
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+        }
+
+        DataTable Rows(string sql)
+        {
+            return SQLDBManger.getDbHelper(Db).Query(sql).Tables[0];
+        }
+
+        [Fact]
+        public void GetStatsBoardOfARAPTotalReport_runs_its_three_queries_on_one_parameter_list()
+        {
+            string rights = "(Etypeid varchar(50), RightID varchar(50));";
+            server.Exec("Slips",
+                "create table Belrator_PRight" + rights + "create table Belrator_BRight" + rights + "create table Belrator_KRight" + rights +
+                "create table Belrator_ARight" + rights + "create table Belrator_ERight" + rights + "create table Belrator_SRight" + rights +
+                "insert into Belrator_SRight values ('u1','S1'),('u1','S2');" +
+                "create table BranchBtype (BTypeID varchar(50), BranchId varchar(50), ARTotal numeric, APTotal numeric, Deposit numeric, prepayment numeric);" +
+                "insert into BranchBtype values ('0000200001','S1',100,0,0,0),('0000100001','S1',0,40,0,0),('0000200001','S2',70,0,0,0);" +
+                "create table Btype (TypeId varchar(50), UserType varchar(1), FullName varchar(50), UserCode varchar(50), Tel1 varchar(20));" +
+                "insert into Btype values ('00002','0','Customers','C',''),('00001','1','Vendors','V',''),('0000200001','0','East shop','C1','0571-1'),('0000100001','1','Cloth mill','V1','0571-2')");
+
+            JObject report = JObject.Parse(service.GetStatsBoardOfARAPTotalReport(JsonConvert.SerializeObject(new { EditionName = "FZNetII66", DbName = Db, LoginID = "u1", STypeID = "S1" })));
+
+            Assert.Equal("1", (string)report["Success"]);
+            JToken ar = report["ResData"]["ARTotalReport"], ap = report["ResData"]["APTotalReport"];
+            Assert.Equal(new[] { "100", "East shop", "100" }, new[] { (string)ar["SumTotal"], (string)ar["BodyList"][0]["BTypeName"], (string)ar["BodyList"][0]["BTypeTotal"] });
+            Assert.Equal(new[] { "40", "Cloth mill", "40" }, new[] { (string)ap["SumTotal"], (string)ap["BodyList"][0]["BTypeName"], (string)ap["BodyList"][0]["BTypeTotal"] });
+        }
+    }
+}
