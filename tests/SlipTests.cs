@@ -62,5 +62,24 @@ namespace Backend.Tests
             Assert.Equal(new[] { "100", "East shop", "100" }, new[] { (string)ar["SumTotal"], (string)ar["BodyList"][0]["BTypeName"], (string)ar["BodyList"][0]["BTypeTotal"] });
             Assert.Equal(new[] { "40", "Cloth mill", "40" }, new[] { (string)ap["SumTotal"], (string)ap["BodyList"][0]["BTypeName"], (string)ap["BodyList"][0]["BTypeTotal"] });
         }
+
+        [Fact]
+        public void GetDifDloadInfoByBType_answers_each_customers_update_tag()
+        {
+            server.Exec("Slips",
+                "create table BType (BranchId varchar(50), TypeID varchar(50), ParID varchar(50), Leveal int, Sonnum int, Soncount int, UserCode varchar(50), FullName varchar(50), Address varchar(100)," +
+                " tel1 varchar(20), Person varchar(20), tel2 varchar(20), PostCode varchar(20), taxno varchar(20), Account varchar(20), Bank varchar(20), faxno varchar(20), Email varchar(20), NamePy varchar(20)," +
+                " Comment varchar(20), ARTotal numeric, APTotal numeric, updatetag int, ARWarnUp numeric, deleted int, stop int);" +
+                "insert into BType (BranchId, TypeID, ParID, UserCode, FullName, ARTotal, APTotal, updatetag, ARWarnUp, deleted, stop) values" +
+                " ('S1','0000200001','00002','C1','East shop',0,0,7,0,0,0),('S1','0000200002','00002','C2','West shop',0,0,3,0,0,0),('S1','0000200003','00002','C3','Old shop',0,0,9,0,1,0);" +
+                "create table BtypeDistribute (BtypeId varchar(50), DiscountTypeId varchar(50), PriceTypeid varchar(50));" +
+                "create table Belrator_BRight (Etypeid varchar(50), RightID varchar(50), RState varchar(10), xiwamaxtime varchar(50))");
+
+            JObject answer = JObject.Parse(service.GetDifDloadInfoByBType(JsonConvert.SerializeObject(new { EditionName = "FZNetII66", DbName = Db, LoginID = "u1", BType_XiwaMaxNumber = "5", BRight_XiwaMaxTime = "" })));
+
+            Assert.Equal("1", (string)answer["Success"]);
+            JToken customer = ((JArray)answer["ResData"]["BType"]).Single();
+            Assert.Equal(new[] { "0000200001", "7" }, new[] { (string)customer["TypeID_"], (string)customer["xiwamaxnumber"] });
+        }
     }
 }

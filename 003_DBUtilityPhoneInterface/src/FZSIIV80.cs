@@ -1215,7 +1215,7 @@ namespace DBUtility.PhoneInterface
                 #region 客户类型
 
                 string sql = "";
-                sql = " Select BranchID as STypeID_,TypeID as TypeID_,case when  ParID='00001'  or ParID='00002' then '00000' else ParID end ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,updatetag IxveRixMaxNumber,CASE WHEN TypeID='0000100888' THEN '2'  WHEN TypeID='0000200888' THEN '1'   ELSE  '0' END as Type  From AType Where (TypeID like '0000100003%' or TypeID like '0000100004%' or TypeID like '0000200888'  or TypeID like '0000100888') and Deleted='0'";
+                sql = " Select BranchID as STypeID_,TypeID as TypeID_,case when  ParID='00001'  or ParID='00002' then '00000' else ParID end ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,updatetag XiWaMaxNumber,CASE WHEN TypeID='0000100888' THEN '2'  WHEN TypeID='0000200888' THEN '1'   ELSE  '0' END as Type  From AType Where (TypeID like '0000100003%' or TypeID like '0000100004%' or TypeID like '0000200888'  or TypeID like '0000100888') and Deleted='0'";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "AType", connectstr, EditionName);
                 if (!result)
                 {
@@ -1224,7 +1224,7 @@ namespace DBUtility.PhoneInterface
                 #endregion
 
                 #region 费用类别
-                sql = " Select TypeID as ATypeID,BranchID as STypeID_,TypeID as TypeID_,case when  ParID='0000400003'   then '00000' else ParID end ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,updatetag IxveRixMaxNumber  From AType  Where (ParID like '0000400003%') and Deleted='0'  ORDER BY TypeID;";
+                sql = " Select TypeID as ATypeID,BranchID as STypeID_,TypeID as TypeID_,case when  ParID='0000400003'   then '00000' else ParID end ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,updatetag XiWaMaxNumber  From AType  Where (ParID like '0000400003%') and Deleted='0'  ORDER BY TypeID;";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "FeiYong", connectstr, EditionName);
                 if (!result)
                 {
@@ -1235,7 +1235,7 @@ namespace DBUtility.PhoneInterface
                 #region 商品款号
 
                 sql = @"select TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,rtrim(ltrim(BarCode)) as BarCode,FullName,Standard, 
-                                        Type,Area,NamePy,'0' as UseLifeDay,'' as PerMitNo,ColorIdList,SizeIdList,PType.Comment,Porder RowIndex,IssueDate,updatetag IxveRixMaxNumber, 
+                                        Type,Area,NamePy,'0' as UseLifeDay,'' as PerMitNo,ColorIdList,SizeIdList,PType.Comment,Porder RowIndex,IssueDate,updatetag XiWaMaxNumber, 
                                         '' Vendor,'' HaveStandard,'' NoStandard,SizeGroupid,ColorGroupid ,btypeid1 BTypeID_,BarCodePlan.PlanDetail BarPlan,
                                         ISNULL(AttributeId1.AttributeId,'') UserDefined1,ISNULL(AttributeId2.AttributeId,'') UserDefined2,ISNULL(AttributeId3.AttributeId,'') UserDefined3,ISNULL(AttributeId4.AttributeId,'') UserDefined4,ISNULL(AttributeId5.AttributeId,'') UserDefined5,ISNULL(AttributeId6.AttributeId,'') UserDefined6
                                     FROM PType 
@@ -1274,7 +1274,7 @@ namespace DBUtility.PhoneInterface
 
                 #region 尺码
 
-                sql = " Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,UpdateTag IxveRixMaxNumber ,'0' tag,[Order]  From SIZE";
+                sql = " Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,UpdateTag XiWaMaxNumber ,'0' tag,[Order]  From SIZE";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "SIZE", connectstr, EditionName);
                 if (!result)
                 {
@@ -1284,7 +1284,7 @@ namespace DBUtility.PhoneInterface
 
                 #region 尺码组
 
-                sql = " select sizegroupid,name,remark,  updatetag IxveRixMaxNumber,'0' tag  from sizegroup";
+                sql = " select sizegroupid,name,remark,  updatetag XiWaMaxNumber,'0' tag  from sizegroup";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "sizegroup", connectstr, EditionName);
                 if (!result)
                 {
@@ -1303,7 +1303,7 @@ namespace DBUtility.PhoneInterface
 
                 #region 颜色
 
-                sql = " Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag IxveRixMaxNumber,'0' tag,[Order] From Color";
+                sql = " Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag XiWaMaxNumber,'0' tag,[Order] From Color";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "Color", connectstr, EditionName);
                 if (!result)
                 {
@@ -1355,7 +1355,7 @@ namespace DBUtility.PhoneInterface
                 #endregion
 
                 #region 往来单位
-                sql = " Select B.BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address as Area,tel1 as Tel,Person,tel2 as MoPhone,PostCode,taxno as TaxNumber,Account as BankAccount, Bank as BankName,faxno as Fax,Email,NamePy,Case bb.PriceTypeid When 'LSSJ1' Then 'RetailPrice' ELSE bb.PriceTypeid   End  AS PriceType,Comment,0 ROWINDEX,ARTotal,APTotal,'0' AS ArApDate,'0' as IsClient  ,'' Address ,CASE WHEN typeid LIKE '00001%' OR TypeId LIKE '00007%' THEN '2' WHEN typeid LIKE '00002%' OR TypeId LIKE '00006%' THEN '1' WHEN typeid LIKE '00004%' THEN '4' ELSE '3' END AS ZT ,0 ROWINDEX ,Address,b.updatetag IxveRixMaxNumber,'' ETypeID   ,  isnull(bb.DiscountTypeId,'0')  AS DiscountType,b.ARWarnUp ARLimit From BType b LEFT JOIN BtypeDistribute bb  ON b.TypeId=bb.BtypeId    where TypeID<>'00000' and (  TypeId LIKE '00001%' OR TypeId LIKE '00002%' OR TypeId LIKE '00003%'  OR TypeId LIKE '00006%' OR TypeId LIKE '00004%' OR TypeId LIKE '00007%')  and deleted='0' and stop='0'     group by TypeID,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address,tel1,Person,tel2,PostCode,taxno,Account    ,Bank,faxno,Email,NamePy ,bb.PriceTypeid,Comment,ARTotal,APTotal,typeid ,UpdateTag, bb.DiscountTypeId,b.ARWarnUp,B.BranchID ";
+                sql = " Select B.BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address as Area,tel1 as Tel,Person,tel2 as MoPhone,PostCode,taxno as TaxNumber,Account as BankAccount, Bank as BankName,faxno as Fax,Email,NamePy,Case bb.PriceTypeid When 'LSSJ1' Then 'RetailPrice' ELSE bb.PriceTypeid   End  AS PriceType,Comment,0 ROWINDEX,ARTotal,APTotal,'0' AS ArApDate,'0' as IsClient  ,'' Address ,CASE WHEN typeid LIKE '00001%' OR TypeId LIKE '00007%' THEN '2' WHEN typeid LIKE '00002%' OR TypeId LIKE '00006%' THEN '1' WHEN typeid LIKE '00004%' THEN '4' ELSE '3' END AS ZT ,0 ROWINDEX ,Address,b.updatetag XiWaMaxNumber,'' ETypeID   ,  isnull(bb.DiscountTypeId,'0')  AS DiscountType,b.ARWarnUp ARLimit From BType b LEFT JOIN BtypeDistribute bb  ON b.TypeId=bb.BtypeId    where TypeID<>'00000' and (  TypeId LIKE '00001%' OR TypeId LIKE '00002%' OR TypeId LIKE '00003%'  OR TypeId LIKE '00006%' OR TypeId LIKE '00004%' OR TypeId LIKE '00007%')  and deleted='0' and stop='0'     group by TypeID,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address,tel1,Person,tel2,PostCode,taxno,Account    ,Bank,faxno,Email,NamePy ,bb.PriceTypeid,Comment,ARTotal,APTotal,typeid ,UpdateTag, bb.DiscountTypeId,b.ARWarnUp,B.BranchID ";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "BType", connectstr, EditionName);
                 if (!result)
                 {
@@ -1365,7 +1365,7 @@ namespace DBUtility.PhoneInterface
 
                 #region 员工
 
-                sql = " Select BranchId as STypeID_,Case when TypeID='00000' Then '0' Else '1' End as IsEmployee, TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Tel,address as Area,'' as Birthday,NamePy,Comment,0 ROWINDEX,updatetag IxveRixMaxNumber From Employee where deleted='0' and stop='0'   ";
+                sql = " Select BranchId as STypeID_,Case when TypeID='00000' Then '0' Else '1' End as IsEmployee, TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Tel,address as Area,'' as Birthday,NamePy,Comment,0 ROWINDEX,updatetag XiWaMaxNumber From Employee where deleted='0' and stop='0'   ";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "Employee", connectstr, EditionName);
                 if (!result)
                 {
@@ -1374,7 +1374,7 @@ namespace DBUtility.PhoneInterface
                 #endregion
                 #region 仓库
 
-                sql = " Select BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,0 ROWINDEX,updatetag IxveRixMaxNumber From Stock where TypeID!='00000' and TypeID!='99999' and Deleted='0'";
+                sql = " Select BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,0 ROWINDEX,updatetag XiWaMaxNumber From Stock where TypeID!='00000' and TypeID!='99999' and Deleted='0'";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "Stock", connectstr, EditionName);
                 if (!result)
                 {
@@ -1383,7 +1383,7 @@ namespace DBUtility.PhoneInterface
                 #endregion
                 #region 部门
 
-                sql = " Select BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,0 ROWINDEX,updatetag IxveRixMaxNumber From Department where deleted='0' and TypeID!='00000' ";
+                sql = " Select BranchID as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,Comment,0 ROWINDEX,updatetag XiWaMaxNumber From Department where deleted='0' and TypeID!='00000' ";
                 result = SQLiteFill.SQLiteDataFill(cnn, sql, "Department", connectstr, EditionName);
                 if (!result)
                 {
@@ -1404,7 +1404,7 @@ namespace DBUtility.PhoneInterface
                 #region 仓店管理
 
                 sql = @"Select BranchType as BranchType,Branch.BranchID as TypeID_,'' AS Type,'' AS TypeName,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address, 
-                                        '' as Person,Tel,'' as MoPhone,NamePy as NamePy,Comment,UpdateTag IxveRixMaxNumber,
+                                        '' as Person,Tel,'' as MoPhone,NamePy as NamePy,Comment,UpdateTag XiWaMaxNumber,
                                        REPLACE(ISNULL(CASE WHEN retailorice.PriceTypeID ='ZDSJ' THEN '88881' WHEN retailorice.PriceTypeID ='LSSJ1' 
                                             THEN 'RetailPrice'  ELSE retailorice.PriceTypeID  END,''),' ','') RetailPriceType,
                                        REPLACE(ISNULL(retailorice.DiscountTypeId,''),' ','') RetailDiscountType,

@@ -28,7 +28,7 @@ namespace Model
         //子统计
         private string _soncount;
         //最大号
-        private string _IxveRixMaxNumber = "";
+        private string _xiwamaxnumber = "";
         //单据类型
         private string _type = "";
 
@@ -55,10 +55,10 @@ namespace Model
         /// <summary>
         /// 最大号
         /// </summary>
-        public string IxveRixMaxNumber
+        public string xiwamaxnumber
         {
-            get { return _IxveRixMaxNumber; }
-            set { _IxveRixMaxNumber = value; }
+            get { return _xiwamaxnumber; }
+            set { _xiwamaxnumber = value; }
         }
         /// <summary>
         /// 子列表

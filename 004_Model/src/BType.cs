@@ -102,10 +102,6 @@ namespace Model
         /// 子列表
         /// </summary>
         private string _typeid_;
-        /// <summary>
-        /// This backing field is exposed as IxveRixMaxNumber, not under its own name, so search by
-        /// the property name when tracing it.
-        /// </summary>
         private string _xiwamaxnumber = "";
         /// <summary>
         /// 商城ID
@@ -167,10 +163,8 @@ namespace Model
         /// <summary>
         /// 唯一标示
         /// </summary>
-        public string IxveRixMaxNumber
+        public string xiwamaxnumber
         {
-            // Returns the same field that another class in this namespace names xiwamaxnumber; the
-            // names differ per class.
             get { return _xiwamaxnumber; }
             set { _xiwamaxnumber = value; }
         }

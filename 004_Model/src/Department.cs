@@ -80,8 +80,6 @@ namespace Model
         /// </summary>
         public string xiwamaxnumber
         {
-            // xiwamaxnumber here has the same role and empty default as IxveRixMaxNumber on the
-            // partner class, under another name.
             get { return _xiwamaxnumber; }
             set { _xiwamaxnumber = value; }
         }

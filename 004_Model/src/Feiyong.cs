@@ -21,16 +21,16 @@ namespace Model
         /// <summary>
         /// 自定义码
         /// </summary>
-        private string _IxveRixMaxNumber = "";
+        private string _xiwamaxnumber = "";
         /// <summary>
         /// 自定义码
         /// </summary>
-        public string IxveRixMaxNumber
+        public string xiwamaxnumber
         {
-            // IxveRixMaxNumber starts empty; nothing here assigns or increments it, so the caller
+            // xiwamaxnumber starts empty; nothing here assigns or increments it, so the caller
             // supplies the value.
-            get { return _IxveRixMaxNumber; }
-            set { _IxveRixMaxNumber = value; }
+            get { return _xiwamaxnumber; }
+            set { _xiwamaxnumber = value; }
         }
         /// <summary>
         /// 主键

@@ -34,11 +34,7 @@ namespace Model
         private string _uselifeday;
         private string _permitno;
         private string _comment = "";
-        /// <summary>
-        /// The backing field is named _IxveRixMaxNumber but is exposed as xiwamaxnumber; bind by the
-        /// property name, not the field.
-        /// </summary>
-        private string _IxveRixMaxNumber = "";
+        private string _xiwamaxnumber = "";
         private string _RowIndex = "";
         private string _SizeGroupid = "";
         private string _IssueDate = "";
@@ -82,8 +78,8 @@ namespace Model
 
         public string xiwamaxnumber
         {
-            get { return _IxveRixMaxNumber; }
-            set { _IxveRixMaxNumber = value; }
+            get { return _xiwamaxnumber; }
+            set { _xiwamaxnumber = value; }
         }
 
         public string TypeID_

@@ -23,15 +23,11 @@ namespace Model
         private string _mophone = "";
         private string _namepy = "";
         private string _comment = "";
-        /// <summary>
-        /// Here the property is named IxveRixMaxNumber, whereas PType and Stock expose the same kind
-        /// of value as xiwamaxnumber.
-        /// </summary>
-        private string _IxveRixMaxNumber = "";
-        public string IxveRixMaxNumber
+        private string _xiwamaxnumber = "";
+        public string xiwamaxnumber
         {
-            get { return _IxveRixMaxNumber; }
-            set { _IxveRixMaxNumber = value; }
+            get { return _xiwamaxnumber; }
+            set { _xiwamaxnumber = value; }
         }
 
         public string TypeID_
