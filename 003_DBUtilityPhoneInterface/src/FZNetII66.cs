@@ -503,8 +503,7 @@ namespace DBUtility.PhoneInterface
             {
 
             }
-            strSucOrFail = "SUC";
-            return strSucOrFail;
+            return strSucOrFail == string.Empty ? "SUC" : strSucOrFail;
         }
 
         public override bool IfDataTrue(string DbName, string billnumberid, string BillType)//判断签借明细表和表头数据是否传输成功
