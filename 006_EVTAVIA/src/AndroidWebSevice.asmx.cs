@@ -1673,7 +1673,7 @@ namespace EVTAVIA
                 PhoneCheckedRootObject rootObject = (PhoneCheckedRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(PhoneCheckedRootObject));
                 if (rootObject.CodeWord.Trim() != "RalmevelWord")
                 {
-                    ReValue = "错误代码003";  //验证失败
+                    return JsonConvert.SerializeObject(new ResponseJson { Success = "1", ResData = "ServerFail" });  //验证失败
                 }
 
                 string file = System.Web.HttpRuntime.AppDomainAppPath.TrimEnd(new char[] { '\\' });
