@@ -148,6 +148,20 @@ namespace Backend.Tests
             Assert.Equal(0, SQLDBManger.getDbHelper("WebZT").Query("select * from Belrator_RegisterUser").Tables[0].Rows.Count);
         }
 
+        [Fact]
+        public void IPAD_Login_goes_to_the_iPad_settings_page_of_GUOYI_with_the_login_cookie()
+        {
+            var form = new NameValueCollection { { "LoginName", "Ann" }, { "ZtCode", "001" }, { "PassWord", "pw" }, { "ViewUrl", "IpadUserSet" } };
+            var controller = new IPADController();
+            var context = new FakeContext(form);
+            controller.ControllerContext = new ControllerContext(new RequestContext(context, new RouteData()), controller);
+
+            var result = (RedirectToRouteResult)controller.Login();
+
+            Assert.Equal(new object[] { "GUOYI", "IpadUserSet" }, new[] { result.RouteValues["controller"], result.RouteValues["action"] });
+            Assert.Equal("Ann,FZSIIV30,WebZT,001,pw,1", FormsAuthentication.Decrypt(context.Response.Cookies[FormsAuthentication.FormsCookieName].Value).Name);
+        }
+
         class FakeContext : HttpContextBase
         {
             readonly HttpRequestBase request;

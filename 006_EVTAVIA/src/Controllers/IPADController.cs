@@ -38,7 +38,7 @@ namespace EVTAVIA.Controllers
                 FormsAuthen(id, username, editionName, sqldatabase, ztcode, password, dtlogin.Rows[0]["SysType"].ToString());
             }
          
-            return RedirectToAction(Request["ViewUrl"]);
+            return RedirectToAction(Request["ViewUrl"], "GUOYI");
         }
 
 
