@@ -39,8 +39,11 @@ wait_for sqlserver listening
 start geocoding mono stubs/geocoding/bin/Debug/net48/GeocodingStandIn.exe "$GEO_PORT"
 wait_for geocoding listening
 
-# The site's settings: the server connection (plain text is taken as is) and the geocoder address.
+# The site's settings: the server connection (plain text is taken as is), the phone databases' folder
+# as the tray program's SetWebConfig writes it ("Data Source=<folder>\DB\") and the geocoder address.
 sed -i -E "s|(<add key=\"ConnectionString\" value=\")[^\"]*|\1server=127.0.0.1,$SQL_PORT;uid=sa;pwd=sa|" "$SITE/Web.config"
+sed -i -E "s|(<add key=\"SqliteFileData\" value=\")[^\"]*|\1Data Source=$SITE/\\\\DB\\\\|" "$SITE/Web.config"
+mkdir -p "$SITE/DB"
 grep -q 'key="GeocoderUrl"' "$SITE/Web.config" || sed -i -E 's|^(\s*)(<add key="RALMEVELVersion".*)$|\1\2\n\1<add key="GeocoderUrl" value="" />|' "$SITE/Web.config"
 sed -i -E "s|(<add key=\"GeocoderUrl\" value=\")[^\"]*|\1http://127.0.0.1:$GEO_PORT/geocoder/v2/|" "$SITE/Web.config"
 
