@@ -40,6 +40,8 @@ namespace SqlServerStandIn
             Bind("YEAR", 1, a => DatePart(a[0], d => d.Year));
             Bind("MONTH", 1, a => DatePart(a[0], d => d.Month));
             Bind("DAY", 1, a => DatePart(a[0], d => d.Day));
+            Bind("CONVERT", 2, ConvertTo);
+            Bind("CONVERT", 3, ConvertTo);
             Bind("CATALOGS", 0, a => "[" + string.Join(",", Directory.GetFiles(Folder, "*.db").Select(f => "\"" + Path.GetFileNameWithoutExtension(f) + "\"")) + "]");
             Exec("PRAGMA busy_timeout=10000");
             Exec("CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!'");
@@ -54,6 +56,34 @@ namespace SqlServerStandIn
         static string Text(object v) { return Convert.ToString(v, CultureInfo.InvariantCulture); }
         static string Left(string s, int n) { return s.Substring(0, Math.Max(0, Math.Min(n, s.Length))); }
         static string Right(string s, int n) { return s.Substring(s.Length - Math.Max(0, Math.Min(n, s.Length))); }
+
+        static readonly Dictionary<long, string> Styles = new Dictionary<long, string>
+        {
+            { 20, "yyyy-MM-dd HH:mm:ss" }, { 120, "yyyy-MM-dd HH:mm:ss" }, { 21, "yyyy-MM-dd HH:mm:ss.fff" }, { 121, "yyyy-MM-dd HH:mm:ss.fff" },
+            { 23, "yyyy-MM-dd" }, { 111, "yyyy/MM/dd" }, { 112, "yyyyMMdd" }
+        };
+
+        // CONVERT(type, value[, style]), the type as text (Sql.Rewrite quotes it): a character type takes a date
+        // in the style's form and cuts it to its length (30 when none), numeric/decimal round to the scale, the int types truncate.
+        static object ConvertTo(object[] a)
+        {
+            Match t = Regex.Match(Text(a[0]).ToLowerInvariant(), @"^\[?(\w+)\]?\s*(?:\(\s*(\d+|max)\s*(?:,\s*(\d+)\s*)?\))?$");
+            string type = t.Groups[1].Value, format;
+            object v = a[1];
+            DateTime d;
+            int n;
+            if (v is DBNull || !t.Success) return v;
+            if (type.EndsWith("char"))
+            {
+                string s = Text(v);
+                if (a.Length > 2 && v is string && Styles.TryGetValue(Convert.ToInt64(a[2]), out format) && DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+                    s = d.ToString(format, CultureInfo.InvariantCulture);
+                return t.Groups[2].Value == "max" ? s : Left(s, int.TryParse(t.Groups[2].Value, out n) ? n : 30);
+            }
+            if (type == "numeric" || type == "decimal") return Math.Round(Convert.ToDouble(v, CultureInfo.InvariantCulture), t.Groups[3].Success ? Math.Min(15, int.Parse(t.Groups[3].Value)) : 0);
+            if (type.EndsWith("int")) return (long)Convert.ToDouble(v, CultureInfo.InvariantCulture);
+            return v;
+        }
 
         static object DatePart(object v, Func<DateTime, int> part)
         {

@@ -22,6 +22,7 @@ namespace SqlServerStandIn
         const string Lead = @"^(?:\s|--[^\n]*|/\*.*?\*/)*"; // white space and comments before a statement
         static readonly Regex UseRx = new Regex(Lead + @"use\s+\[?(\w+)\]?[\s;]*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex CreateDbRx = new Regex(Lead + @"create\s+database\s+\[?(\w+)\]?", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex ExecRx = new Regex(Lead + @"exec(?:ute)?\s+(?:@\w+\s*=\s*)?(?!sp_executesql\b)([\w.\[\]]+)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex FirstWord = new Regex(Lead + @"(\w+)", RegexOptions.Singleline);
 
         readonly TcpClient client;
@@ -100,11 +101,11 @@ namespace SqlServerStandIn
             finally { inbox.CompleteAdding(); }
         }
 
-        // A pooled connection handed out again: back to the login catalog, open transaction rolled back.
+        // A pooled connection handed out again: back to the login catalog, open transaction rolled back, #temp tables gone.
         void Reset()
         {
-            if (!db.Conn.AutoCommit) db.Exec("ROLLBACK");
-            if (db.Name != loginDb) { db.Dispose(); db = new Catalog(loginDb); }
+            db.Dispose();
+            db = new Catalog(loginDb);
         }
 
         byte[] ReadMessage(out byte type, out byte status)
@@ -276,6 +277,8 @@ namespace SqlServerStandIn
                 new Catalog(m.Groups[1].Value).Dispose();
                 return -1;
             }
+            m = ExecRx.Match(statement);
+            if (m.Success) throw new SqlError(2812, "Could not find stored procedure '" + m.Groups[1].Value + "'.");
             string verb = FirstWord.Match(statement).Groups[1].Value.ToLowerInvariant();
             using (SQLiteDataReader r = db.Run(statement, parameters))
             {
@@ -383,7 +386,7 @@ namespace SqlServerStandIn
             else if ((decl.Contains("dec") || decl.Contains("numeric")) && nums)
             {
                 c.Kind = Kind.Decimal;
-                Match m = Regex.Match(decl, @"\(\s*(\d+)\s*(,\s*(\d+)\s*)?\)");
+                Match m = Regex.Match(decl, @"\(\s*(\d+)\s*(,\s*(\d+))?"); // [numeric](18, 4) comes back as numeric](18, 4
                 if (m.Success) { c.Precision = Math.Min(38, int.Parse(m.Groups[1].Value)); c.Scale = m.Groups[3].Success ? Math.Min(c.Precision, int.Parse(m.Groups[3].Value)) : 0; }
             }
             else if (decl.Contains("money") && nums) c.Kind = Kind.Money;
