@@ -221,4 +221,64 @@ namespace Backend.Tests
             Assert.Empty(none);
         }
     }
+
+    /// <summary>
+    /// The FZNetII66 sale and stock detail reports (issue 16): their CONVERT styles and string + reach SQLite through the stand-in.
+    /// </summary>
+    public class DetailReportTests : IDisposable
+    {
+        const string Db = "DetailShop";
+        readonly SqlStandIn server = SqlStandIn.Start();
+
+        public DetailReportTests()
+        {
+            string rights = "(Etypeid varchar(50), RightID varchar(50))";
+            server.Exec("Detail",
+                "create table Belrator_PRight" + rights + "; create table Belrator_BRight" + rights + "; create table Belrator_KRight" + rights +
+                "; create table Belrator_ARight" + rights + "; create table Belrator_SRight" + rights + "; create table Belrator_ERight" + rights + ";" +
+                " create table Belrator_UserLimitMain (SysID integer primary key, LoginID varchar(100), LimitID varchar(100), Main int);" +
+                " create table Ptype (TypeID varchar(50), ParID varchar(50), Sonnum int, UserCode varchar(50), FullName varchar(50), Unit1 varchar(10), RetailPrice numeric, ColorIDList varchar(100), SizeIDList varchar(100), Deleted int);" +
+                " insert into Ptype values ('0000100001','00001',0,'P1','Wool coat','pc',60,'1,2','1,2',0);" +
+                " create table Color (ColorID int, Name varchar(20)); insert into Color values (1,'Red'),(2,'Blue');" +
+                " create table Size (SizeID int, Name varchar(20)); insert into Size values (1,'M'),(2,'L');" +
+                " create table Stock (TypeID varchar(50), FullName varchar(50), BranchID varchar(50)); insert into Stock values ('K1','Main','00001');" +
+                " create table GoodsStocks (OrderId int, PtypeId varchar(50), KtypeId varchar(50)); insert into GoodsStocks values (1,'0000100001','K1');" +
+                " create table GoodsStockDetail (OrderId int, ColorID int, SizeID int, Qty numeric, Total numeric); insert into GoodsStockDetail values (1,1,1,5,250),(1,2,2,3,150);" +
+                " create table BType (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); insert into BType values ('B1','B1','East shop');" +
+                " create table Dlyndx (Vchcode varchar(20), VchType int, Date varchar(20), Draft int, Redold varchar(1), ETypeID varchar(50), BTypeID varchar(50), Dtypeid varchar(50));" +
+                " insert into Dlyndx values ('1001',11,'2024-03-05 00:00:00',2,'F','E1','B1','');" +
+                " create table DlyData (Vchcode varchar(20), DlyOrder int, PTypeID varchar(50), KtypeId varchar(50), BranchId varchar(50), Qty numeric, SaleMoney numeric, DiscountTotal numeric, CostTotal numeric);" +
+                " insert into DlyData values ('1001',1,'0000100001','K1','00001',-3,-150,-150,-90);" +
+                " create table DlyDataDetail (Vchcode varchar(20), DlyOrder int, ColorID int, SizeID int, Qty numeric, SaleMoney numeric); insert into DlyDataDetail values ('1001',1,1,1,-2,-100),('1001',1,2,1,-1,-50)");
+            SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Detail") };
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+        }
+
+        [Fact]
+        public void Sale_detail_report_lists_the_sold_colours_and_sizes_by_bill_date()
+        {
+            JToken rows = JToken.Parse(new AndroidWebSevice().GetSaleDetailReport(JObject.FromObject(new
+            {
+                DbName = Db, EditionName = "FZNetII66", LoginID = "u1", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID_ = "", KTypeID_ = "", PTypeID_ = "", ETypeID_ = "", BTypeID_ = "", DTypeID_ = "", CountNub = "1"
+            }).ToString()));
+
+            Assert.Equal(new[] { "2024-03-05:East shop:Red:M:2:100", "2024-03-05:East shop:Blue:M:1:50" }, rows.Select(r => r["BillDate"] + ":" + r["BTypeName"] + ":" + r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"] + ":" + r["Total"]).ToArray());
+        }
+
+        [Fact]
+        public void Stock_detail_report_counts_every_colour_and_size_of_the_product()
+        {
+            JToken report = JToken.Parse(new AndroidWebSevice().GetStockMXReport(JObject.FromObject(new
+            {
+                DbName = Db, EditionName = "FZNetII66", LoginID = "u1", PTypeID_ = "", KTypeID_ = "", STypeID_ = "", CountNub = "1", NotZreo = 0
+            }).ToString()))[0];
+
+            Assert.Equal(new[] { "Blue:L:3", "Blue:M:0", "Red:L:0", "Red:M:5" }, report["BodyList"].Select(r => r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"]).OrderBy(r => r).ToArray());
+            Assert.Equal("8", (string)report["SumQty"]);
+        }
+    }
 }

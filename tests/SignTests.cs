@@ -125,6 +125,22 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void UserBaiduSign_signs_in_at_a_store_and_out_again()
+        {
+            Func<string, string> sign = state => (string)JObject.Parse(service.UserBaiduSign(JsonConvert.SerializeObject(new
+            {
+                EditionName = "FZNetII66", DbName = Db, LoginID = "u2", DeviceID = "D1", BranchID = "S1", State = state, Latitude = "39.9", Longitude = "116.0", Address = "Main St"
+            })))["Success"];
+
+            Assert.Equal("1", sign("0"));
+            Assert.Equal("1", sign("1"));
+
+            DataRow visit = Rows("select * from Belrator_UserSignData").Rows[0];
+            Assert.StartsWith(today, visit["SignOutTime"].ToString());
+            Assert.Equal("Main St", visit["SignOutAddress"]);
+        }
+
+        [Fact]
         public void GetBaiduSignBySignType_returns_the_track_of_the_chosen_type_with_user_and_store_names()
         {
             server.Exec("Sign", "insert into Belrator_UserSignData (SignType, LoginID, StoreID, SignTime) values" +
