@@ -2356,6 +2356,9 @@ namespace EVTAVIA
                 if (rootObject.State == "1")
                 {
                         model.SignOutTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                        model.SignTime = model.SignOutTime;
+                        model.Longitude = rootObject.Longitude;
+                        model.Latitude = rootObject.Latitude;
                         model.SignOutLongitude = rootObject.Longitude;
                         model.SignOutLatitude = rootObject.Latitude;
                         model.SignOutAccuracy = rootObject.Accuracy;
