@@ -22,7 +22,12 @@ namespace Backend.Tests
             "CREATE TABLE Belrator_BillPay (SysID INTEGER PRIMARY KEY AUTOINCREMENT, BillNumberID varchar(100), PayType varchar(100), PayID varchar(100), PayName varchar(200), PayTotal varchar(100), Comment varchar(600) DEFAULT '');" +
             "create table BranchBtype (BranchID varchar(50), BtypeID varchar(50), ARTotal numeric(18,4), APTotal numeric(18,4), deposit numeric(18,4), prepayment numeric(18,4));" +
             " insert into BranchBtype values ('00001','B1',300,0,20,0);" +
-            "create table dlyndx (vchcode varchar(20), draft int)";
+            "create table dlyndx (vchcode varchar(20), draft int);" +
+            "CREATE TABLE Belrator_BillNameGrasp (SysID INTEGER PRIMARY KEY AUTOINCREMENT, Type int DEFAULT 0, TypeName varchar(50) DEFAULT '', BillTypeID int DEFAULT 0, BillType varchar(100) DEFAULT '', BillName varchar(100) DEFAULT '', IndexTable varchar(100) DEFAULT '', DetailTable varchar(100) DEFAULT '', Explain varchar(1000) DEFAULT '', Comment varchar(1000) DEFAULT '');" +
+            " insert into Belrator_BillNameGrasp (BillTypeID, BillType, BillName) values (11,'Sale','销售出库');" +
+            "create table BakDly (Vchcode varchar(20), VchType int, DlyOrder int, PtypeId varchar(50), KtypeId varchar(50), UsedType varchar(10), Comment varchar(100)); insert into BakDly values ('5001',11,1,'0000100001','K1','1','');" +
+            "create table BakDlyDetail (Vchcode varchar(20), DlyOrder int, ColorID int, SizeID int, Qty numeric); insert into BakDlyDetail values ('5001',1,1,1,-5),('5001',1,2,1,-2);" +
+            "create table Color (ColorID int, Name varchar(20)); insert into Color values (1,'Red'),(2,'Blue'); create table Size (SizeID int, Name varchar(20)); insert into Size values (1,'M')";
 
         readonly SqlStandIn server = SqlStandIn.Start();
         readonly AndroidWebSevice service = new AndroidWebSevice();
@@ -82,6 +87,17 @@ namespace Backend.Tests
             DataRow bill = Bill("M2");
             Assert.Equal(new[] { 20.0, 280.0, 430.0, 150.0 }, new[] { "YRYPTotal", "BeforeARAPTotal", "ARAPTotal", "BillArrears" }.Select(c => Convert.ToDouble(bill[c])).ToArray());
             Assert.Equal(2, Lines("M2").Length);
+        }
+
+        [Fact]
+        public void Check_bill_detail_takes_off_what_earlier_checks_counted()
+        {
+            server.Exec("Upload", "insert into Belrator_Billindex (BillNumberID, BillTypeCheck) values ('C1','SaleCheck');" +
+                "insert into Belrator_Billindex_List (BillNumberID, OrderID, PDAQty, UintRate, ColorID, SizeID) values ('C1','1',2,1,'1','1')");
+
+            JToken lines = JArray.Parse(service.GetCheckBillDetail(JsonConvert.SerializeObject(new { DbName = Db, EditionName = "FZNetII66", BillType = "Sale", BillNumberID = "5001" })));
+
+            Assert.Equal(new[] { "Red:M:3", "Blue:M:2" }, lines.Select(l => l["ColorName"] + ":" + l["SizeName"] + ":" + l["UnitQty"]).ToArray());
         }
 
         [Fact]

@@ -1,10 +1,10 @@
-// Stands in for SQL Server: splits a batch into statements and makes the small syntax rewrites the stand-in
-// allows: N'...' literals, dbo./master.dbo. prefixes, SELECT TOP n (also in a subquery) as LIMIT n, @@IDENTITY
-// as last_insert_rowid(), the type of CONVERT(type, x[, style]) as text for Catalog's CONVERT, DELETE/INSERT
-// without FROM/INTO, UPDATE alias SET ... FROM table alias ... as an update from a correlated subquery, + beside
-// a string literal or a CAST/CONVERT to a character type as ||, #name as the temporary table "#name", and a
-// number glued to a keyword (1=1ORDER). ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to
-// reach the functions that Catalog registers.
+// Stands in for SQL Server: splits a batch into statements (at ';', and before a DROP that T-SQL runs
+// without one) and makes the small syntax rewrites the stand-in allows: N'...' literals, dbo./master.dbo.
+// prefixes, SELECT TOP n (also in a subquery) as LIMIT n, @@IDENTITY as last_insert_rowid(), the type of
+// CONVERT(type, x[, style]) as text for Catalog's CONVERT, DELETE/INSERT without FROM/INTO, UPDATE alias SET
+// ... FROM table alias ... as an update from a correlated subquery, + beside a string literal or a CAST/CONVERT
+// to a character type as ||, #name as the temporary table "#name", and a number glued to a keyword (1=1ORDER).
+// ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions that Catalog registers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,17 +24,20 @@ namespace SqlServerStandIn
             return sqlite3_complete(Encoding.UTF8.GetBytes(sql + "\0")) != 0;
         }
 
-        // Statements end at a ';' where SQLite itself says the text so far is complete.
+        // Statements end at a ';' where SQLite itself says the text so far is complete, and (T-SQL needs no ';')
+        // before a DROP that follows text SQLite calls complete.
         public static List<string> Split(string batch)
         {
             List<string> list = new List<string>();
             int start = 0;
             for (int i = 0; i <= batch.Length; i++)
             {
-                if (i < batch.Length && (batch[i] != ';' || !Complete(batch.Substring(start, i + 1 - start)))) continue;
-                string piece = batch.Substring(start, Math.Min(i + 1, batch.Length) - start);
+                bool drop = i > start && i + 4 < batch.Length && char.IsWhiteSpace(batch[i - 1]) && At(batch, i, "drop") && char.IsWhiteSpace(batch[i + 4])
+                    && Complete(batch.Substring(start, i - start) + ";");
+                if (!drop && i < batch.Length && (batch[i] != ';' || !Complete(batch.Substring(start, i + 1 - start)))) continue;
+                string piece = batch.Substring(start, Math.Min(drop ? i : i + 1, batch.Length) - start);
                 if (Regex.Replace(piece, @"--[^\n]*|/\*.*?\*/|[\s;]", "", RegexOptions.Singleline).Length > 0) list.Add(piece);
-                start = i + 1;
+                start = drop ? i : i + 1;
             }
             return list;
         }
