@@ -223,14 +223,14 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// The FZNetII66 sale and stock detail reports (issue 16): their CONVERT styles and string + reach SQLite through the stand-in.
+    /// FZNetII66 report jobs whose T-SQL reaches SQLite through the stand-in (issue 16): sale and stock detail, audit history.
     /// </summary>
-    public class DetailReportTests : IDisposable
+    public class FZNetReportTests : IDisposable
     {
         const string Db = "DetailShop";
         readonly SqlStandIn server = SqlStandIn.Start();
 
-        public DetailReportTests()
+        public FZNetReportTests()
         {
             string rights = "(Etypeid varchar(50), RightID varchar(50))";
             server.Exec("Detail",
@@ -249,7 +249,16 @@ namespace Backend.Tests
                 " insert into Dlyndx values ('1001',11,'2024-03-05 00:00:00',2,'F','E1','B1','');" +
                 " create table DlyData (Vchcode varchar(20), DlyOrder int, PTypeID varchar(50), KtypeId varchar(50), BranchId varchar(50), Qty numeric, SaleMoney numeric, DiscountTotal numeric, CostTotal numeric);" +
                 " insert into DlyData values ('1001',1,'0000100001','K1','00001',-3,-150,-150,-90);" +
-                " create table DlyDataDetail (Vchcode varchar(20), DlyOrder int, ColorID int, SizeID int, Qty numeric, SaleMoney numeric); insert into DlyDataDetail values ('1001',1,1,1,-2,-100),('1001',1,2,1,-1,-50)");
+                " create table DlyDataDetail (Vchcode varchar(20), DlyOrder int, ColorID int, SizeID int, Qty numeric, SaleMoney numeric); insert into DlyDataDetail values ('1001',1,1,1,-2,-100),('1001',1,2,1,-1,-50);" +
+                " create table Belrator_BillNameGrasp (BillTypeID int, BillType varchar(100)); insert into Belrator_BillNameGrasp values (11,'Sale');" +
+                " create table Employee (TypeID varchar(50), FullName varchar(50), Dtypeid varchar(50)); insert into Employee values ('E1','Ann','D1'),('E2','Bob','D1');" +
+                " create table Department (TypeID varchar(50), FullName varchar(50)); insert into Department values ('D1','Sales');" +
+                " create table AuditingFlowSet (AuditingID int, BillType int, AuditingType int); insert into AuditingFlowSet values (5,11,1);" +
+                " create table AuditingFlowDetail (AuditingID int, AuditingDescription varchar(50), ETypeID varchar(50), AuditingStep int); insert into AuditingFlowDetail values (5,'Check','E1',1),(5,'Approve','E2',2);" +
+                " create table AuditingBill (VchCode int, BillDate varchar(20), IfAudit int, BillDetail varchar(2000), StepReasons varchar(200), AuditingID int, ETypeID varchar(50));" +
+                " insert into AuditingBill values (1001,'2024-03-05',0,'2024-03-05 10:00жCheckжAnnж1жokи','',5,'E1');" +
+                " alter table Dlyndx add CreateDate varchar(20); update Dlyndx set CreateDate='2024-03-05 09:00:00';" +
+                " create table DlyNdxOrder (Vchcode varchar(20), VchType int, CreateDate varchar(20)); create table DlyNdxNtf (Vchcode varchar(20), VchType int, CreateDate varchar(20))");
             SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Detail") };
         }
 
@@ -279,6 +288,14 @@ namespace Backend.Tests
 
             Assert.Equal(new[] { "Blue:L:3", "Blue:M:0", "Red:L:0", "Red:M:5" }, report["BodyList"].Select(r => r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"]).OrderBy(r => r).ToArray());
             Assert.Equal("8", (string)report["SumQty"]);
+        }
+
+        [Fact]
+        public void Audit_history_lists_every_step_of_the_flow_with_what_was_done_at_it()
+        {
+            JToken steps = JToken.Parse(new AndroidWebSevice().GetBillAuditHistory(JObject.FromObject(new { DbName = Db, EditionName = "FZNetII66", BillType = "Sale", BillNumberD = "1001" }).ToString()));
+
+            Assert.Equal(new[] { "发起:Ann::", "Check:Ann:1:ok", "Approve:Bob:-1:" }, steps.Select(s => s["AuditLevelName"] + ":" + s["AuditUser"] + ":" + s["AudState"] + ":" + s["AuditReson"]).ToArray());
         }
     }
 }

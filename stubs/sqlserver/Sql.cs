@@ -1,10 +1,11 @@
 // Stands in for SQL Server: splits a batch into statements (at ';', and before a DROP that T-SQL runs
 // without one) and makes the small syntax rewrites the stand-in allows: N'...' literals, dbo./master.dbo.
-// prefixes, SELECT TOP n (also in a subquery) as LIMIT n, @@IDENTITY as last_insert_rowid(), the type of
-// CONVERT(type, x[, style]) as text for Catalog's CONVERT, DELETE/INSERT without FROM/INTO, UPDATE alias SET
-// ... FROM table alias ... as an update from a correlated subquery, + beside a string literal or a CAST/CONVERT
-// to a character type as ||, #name as the temporary table "#name", and a number glued to a keyword (1=1ORDER).
-// ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions that Catalog registers.
+// prefixes, SELECT TOP n (also in a subquery or a UNION arm) as LIMIT n, @@IDENTITY as last_insert_rowid(),
+// the type of CONVERT(type, x[, style]) as text for Catalog's CONVERT, DELETE/INSERT without FROM/INTO,
+// UPDATE alias SET ... FROM table alias ... as an update from a correlated subquery, + beside a string literal
+// or a CAST/CONVERT to a character type as ||, #name as the temporary table "#name", and a number glued to a
+// keyword (1=1ORDER). ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions
+// that Catalog registers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,8 +56,9 @@ namespace SqlServerStandIn
         {
             StringBuilder sb = new StringBuilder(s.Length);
             Stack<int> opens = new Stack<int>();             // output positions of the open parentheses
-            List<string> limits = new List<string> { null }; // the LIMIT that a SELECT TOP n owes at each depth
+            List<Top> tops = new List<Top> { new Top() };    // the SELECT TOP n at each parenthesis depth
             string last = "", prior = "";                    // the last two words or marks
+            int select = 0;                                  // output position of the last SELECT
             int tail = 0, closed = -1, closedEnd = -1;       // output end of the last token; the last closed parenthesis
             Action<string, string> emit = (text, token) => { sb.Append(text); prior = last; last = token; tail = sb.Length; };
             int i = 0;
@@ -96,7 +98,8 @@ namespace SqlServerStandIn
                     Match m = lw == "top" ? TopCount.Match(s, end) : Match.Empty;
                     if (m.Success && (last == "select" || last == "distinct" && prior == "select"))
                     {
-                        limits[limits.Count - 1] = m.Groups[1].Value + m.Groups[2].Value;
+                        tops[tops.Count - 1].Limit = m.Groups[1].Value + m.Groups[2].Value;
+                        tops[tops.Count - 1].Select = select;
                         i = m.Index + m.Length;
                         continue;
                     }
@@ -118,20 +121,22 @@ namespace SqlServerStandIn
                         int comma = Outside(s, next + 1).First(k => s[k] == ',' || s[k] == ')');
                         emit(w, lw);
                         opens.Push(sb.Length);
-                        limits.Add(null);
+                        tops.Add(new Top());
                         emit("('" + s.Substring(next + 1, comma - next - 1).Trim() + "'", "'");
                         i = comma;
                         continue;
                     }
+                    if (Regex.IsMatch(lw, "^(union|except|intersect)$")) Limit(sb, tops[tops.Count - 1], tail, true);
+                    if (lw == "select") select = sb.Length;
                     emit(word, lw);
                     i = end;
                     continue;
                 }
-                else if (c == '(') { opens.Push(sb.Length); limits.Add(null); }
+                else if (c == '(') { opens.Push(sb.Length); tops.Add(new Top()); }
                 else if (c == ')' && opens.Count > 0)
                 {
-                    if (limits[limits.Count - 1] != null) sb.Append(" LIMIT " + limits[limits.Count - 1]);
-                    limits.RemoveAt(limits.Count - 1);
+                    Limit(sb, tops[tops.Count - 1], sb.Length, false);
+                    tops.RemoveAt(tops.Count - 1);
                     closed = opens.Pop();
                     closedEnd = sb.Length + 1;
                 }
@@ -145,8 +150,29 @@ namespace SqlServerStandIn
                 emit(s.Substring(i, end - i), c == '\'' ? "'" : s.Substring(i, 1));
                 i = end;
             }
-            if (limits[0] != null) sb.Insert(tail, " LIMIT " + limits[0]);
+            Limit(sb, tops[0], tail, false);
             return UpdateFrom(sb.ToString());
+        }
+
+        sealed class Top
+        {
+            public string Limit;
+            public int Select;
+            public bool Compound;
+        }
+
+        // The LIMIT a SELECT TOP n owes at 'at', where its SELECT ends; one arm of a UNION/EXCEPT/INTERSECT
+        // becomes SELECT * FROM (arm LIMIT n), as SQLite limits a whole compound otherwise.
+        static void Limit(StringBuilder sb, Top top, int at, bool arm)
+        {
+            if (top.Limit != null && (arm || top.Compound))
+            {
+                sb.Insert(at, " LIMIT " + top.Limit + ")");
+                sb.Insert(top.Select, "SELECT * FROM (");
+            }
+            else if (top.Limit != null) sb.Insert(at, " LIMIT " + top.Limit);
+            top.Limit = null;
+            top.Compound |= arm;
         }
 
         // After a '+': a string literal, or a CAST/CONVERT to a character type.
