@@ -43,24 +43,25 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void GetStatsBoardOfARAPTotalReport_runs_its_three_queries_on_one_parameter_list()
+        public void GetStatsBoardOfBuySaleTrendReport_runs_its_total_and_its_trend_on_one_parameter_list()
         {
-            string rights = "(Etypeid varchar(50), RightID varchar(50));";
+            string rights = "(Etypeid varchar(50), RightID varchar(50));", today = DateTime.Now.ToString("yyyy-MM-dd");
             server.Exec("Slips",
                 "create table Belrator_PRight" + rights + "create table Belrator_BRight" + rights + "create table Belrator_KRight" + rights +
                 "create table Belrator_ARight" + rights + "create table Belrator_ERight" + rights + "create table Belrator_SRight" + rights +
                 "insert into Belrator_SRight values ('u1','S1'),('u1','S2');" +
-                "create table BranchBtype (BTypeID varchar(50), BranchId varchar(50), ARTotal numeric, APTotal numeric, Deposit numeric, prepayment numeric);" +
-                "insert into BranchBtype values ('0000200001','S1',100,0,0,0),('0000100001','S1',0,40,0,0),('0000200001','S2',70,0,0,0);" +
-                "create table Btype (TypeId varchar(50), UserType varchar(1), FullName varchar(50), UserCode varchar(50), Tel1 varchar(20));" +
-                "insert into Btype values ('00002','0','Customers','C',''),('00001','1','Vendors','V',''),('0000200001','0','East shop','C1','0571-1'),('0000100001','1','Cloth mill','V1','0571-2')");
+                "create table dlydata (VchType varchar(10), Draft varchar(1), Redold varchar(1), BranchId varchar(50), Tax_total numeric(18,4), Date varchar(10));" +
+                "insert into dlydata values ('11','2','F','S1',-100,'" + today + "'),('45','2','F','S1',-50,'" + today + "'),('11','2','F','S2',-70,'" + today + "'),('34','2','F','S1',30,'" + today + "')");
+            Func<string, JToken> trend = dateType => JObject.Parse(service.GetStatsBoardOfBuySaleTrendReport(JsonConvert.SerializeObject(new
+            {
+                EditionName = "FZNetII66", DbName = Db, LoginID = "u1", STypeID = "S1", ReportName = "SaleTrendReport", DateType = dateType
+            })))["ResData"];
 
-            JObject report = JObject.Parse(service.GetStatsBoardOfARAPTotalReport(JsonConvert.SerializeObject(new { EditionName = "FZNetII66", DbName = Db, LoginID = "u1", STypeID = "S1" })));
+            JToken year = trend("Year"), week = trend("SevenDay");
 
-            Assert.Equal("1", (string)report["Success"]);
-            JToken ar = report["ResData"]["ARTotalReport"], ap = report["ResData"]["APTotalReport"];
-            Assert.Equal(new[] { "100", "East shop", "100" }, new[] { (string)ar["SumTotal"], (string)ar["BodyList"][0]["BTypeName"], (string)ar["BodyList"][0]["BTypeTotal"] });
-            Assert.Equal(new[] { "40", "Cloth mill", "40" }, new[] { (string)ap["SumTotal"], (string)ap["BodyList"][0]["BTypeName"], (string)ap["BodyList"][0]["BTypeTotal"] });
+            Assert.Equal(new[] { "150", "12", DateTime.Now.Month + "月", "150" },
+                new[] { (string)year["SumTotal"], year["BodyList"].Count().ToString(), (string)year["BodyList"][DateTime.Now.Month - 1]["ItemName"], (string)year["BodyList"][DateTime.Now.Month - 1]["ItemValue"] });
+            Assert.Equal(Enumerable.Range(0, 7).Select(k => DateTime.Now.AddDays(k - 6).Day + "号:" + (k == 6 ? "150" : "0")), week["BodyList"].Select(r => (string)r["ItemName"] + ":" + (string)r["ItemValue"]));
         }
 
         [Fact]

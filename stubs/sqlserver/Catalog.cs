@@ -1,5 +1,5 @@
 // Stands in for SQL Server: one catalog is one SQLite file <datafolder>/<catalog>.db, with the
-// T-SQL scalar functions the project's simple queries call and the sysobjects/sysdatabases views.
+// T-SQL scalar functions the project's simple queries call and the sysobjects/sysdatabases/spt_values views.
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -42,9 +42,11 @@ namespace SqlServerStandIn
             Bind("DAY", 1, a => DatePart(a[0], d => d.Day));
             Bind("CONVERT", 2, ConvertTo);
             Bind("CONVERT", 3, ConvertTo);
+            Bind("DATEADD", 3, DateAdd);
             Bind("CATALOGS", 0, a => "[" + string.Join(",", Directory.GetFiles(Folder, "*.db").Select(f => "\"" + Path.GetFileNameWithoutExtension(f) + "\"")) + "]");
             Exec("PRAGMA busy_timeout=10000");
             Exec("CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!'");
+            Exec("CREATE TEMP VIEW spt_values AS WITH RECURSIVE n(number) AS (SELECT 0 UNION ALL SELECT number + 1 FROM n WHERE number < 2047) SELECT NULL AS name, number, 'P' COLLATE NOCASE AS type FROM n");
             Exec("CREATE TEMP VIEW sysdatabases AS SELECT value COLLATE NOCASE AS name FROM json_each(catalogs())");
         }
 
@@ -83,6 +85,25 @@ namespace SqlServerStandIn
             if (type == "numeric" || type == "decimal") return Math.Round(Convert.ToDouble(v, CultureInfo.InvariantCulture), t.Groups[3].Success ? Math.Min(15, int.Parse(t.Groups[3].Value)) : 0);
             if (type.EndsWith("int")) return (long)Convert.ToDouble(v, CultureInfo.InvariantCulture);
             return v;
+        }
+
+        // DATEADD(datepart, n, date), the datepart as text (Sql.Rewrite quotes it), answered in GETDATE's form.
+        static object DateAdd(object[] a)
+        {
+            DateTime d;
+            if (a[1] is DBNull || !DateTime.TryParse(Text(a[2]), CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return DBNull.Value;
+            int n = Convert.ToInt32(a[1], CultureInfo.InvariantCulture);
+            switch (Text(a[0]).ToLowerInvariant())
+            {
+                case "year": case "yy": case "yyyy": d = d.AddYears(n); break;
+                case "month": case "mm": case "m": d = d.AddMonths(n); break;
+                case "week": case "wk": case "ww": d = d.AddDays(7 * n); break;
+                case "hour": case "hh": d = d.AddHours(n); break;
+                case "minute": case "mi": case "n": d = d.AddMinutes(n); break;
+                case "second": case "ss": case "s": d = d.AddSeconds(n); break;
+                default: d = d.AddDays(n); break;
+            }
+            return d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
         static object DatePart(object v, Func<DateTime, int> part)

@@ -1,7 +1,7 @@
 // Stands in for SQL Server: splits a batch into statements (at ';', and before a DROP that T-SQL runs
 // without one) and makes the small syntax rewrites the stand-in allows: N'...' literals, dbo./master.dbo.
-// prefixes, SELECT TOP n (also in a subquery or a UNION arm) as LIMIT n, @@IDENTITY as last_insert_rowid(),
-// the type of CONVERT(type, x[, style]) as text for Catalog's CONVERT, DELETE/INSERT without FROM/INTO,
+// and master.. prefixes, SELECT TOP n (also in a subquery or a UNION arm) as LIMIT n, @@IDENTITY as last_insert_rowid(),
+// the type of CONVERT(type, x[, style]) and the datepart of DATEADD as text for Catalog's functions, DELETE/INSERT without FROM/INTO,
 // UPDATE alias SET ... FROM table alias ... as an update from a correlated subquery, + beside a string literal
 // or a CAST/CONVERT to a character type as ||, #name as the temporary table "#name", and a number glued to a
 // keyword (1=1ORDER). ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions
@@ -91,6 +91,7 @@ namespace SqlServerStandIn
                     string w = s.Substring(i, end - i), lw = w.ToLowerInvariant();
                     if (lw == "n" && end < s.Length && s[end] == '\'') { i = end; continue; }
                     if (At(s, i, "master.dbo.")) { i += 11; continue; }
+                    if (At(s, i, "master..")) { i += 8; continue; }
                     if (At(s, i, "dbo.")) { i += 4; continue; }
                     int next = end;
                     while (next < s.Length && char.IsWhiteSpace(s[next])) next++;
@@ -115,9 +116,9 @@ namespace SqlServerStandIn
                     else if (Glued.IsMatch(w)) word = Glued.Replace(w, "$1 $2");
                     else if ((lw == "delete" || lw == "insert") && last == "" && !NextWord.Match(s, end).Groups[1].Value.Equals(lw == "delete" ? "from" : "into", StringComparison.OrdinalIgnoreCase))
                         word = w + (lw == "delete" ? " FROM" : " INTO");
-                    else if (lw == "convert" && call)
+                    else if ((lw == "convert" || lw == "dateadd") && call)
                     {
-                        // CONVERT(type, value[, style]): the type goes to Catalog's CONVERT as text.
+                        // CONVERT(type, value[, style]), DATEADD(datepart, n, date): the type or datepart goes to Catalog's function as text.
                         int comma = Outside(s, next + 1).First(k => s[k] == ',' || s[k] == ')');
                         emit(w, lw);
                         opens.Push(sb.Length);
