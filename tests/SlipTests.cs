@@ -1,17 +1,9 @@
 using System;
-using System.Collections.Specialized;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Security.Principal;
-using System.Web;
-using System.Web.Mvc;
-using System.Web.Routing;
-using System.Web.Security;
 using DBUtility;
 using DBUtility.DBManager;
 using EVTAVIA;
-using EVTAVIA.Controllers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -121,89 +113,6 @@ namespace Backend.Tests
             }), "RalmevelWord");
 
             Assert.Equal("BarCodeRepeat", JsonConvert.DeserializeObject<string>(answer));
-        }
-    }
-
-    /// <summary>
-    /// Issue 17: the slips whose path reads the registration catalog RalmevelSystemData (PhoneChecked, the iPad login).
-    /// </summary>
-    [Collection("RalmevelSystemData")]
-    public class SlipSiteTests : IDisposable
-    {
-        readonly SqlStandIn server = SqlStandIn.Start();
-        readonly string root = Path.Combine(Path.GetTempPath(), "site-" + Guid.NewGuid().ToString("N")) + "/";
-
-        public SlipSiteTests()
-        {
-            // The site as ASP.NET hosts it (FormsAuthentication reads the application's path): application "/" in the folder root.
-            Directory.CreateDirectory(root);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", root);
-            foreach (string catalog in new[] { "RalmevelSystemData", "WebZT" })
-                SQLDBManger.operClassesDict[catalog] = new DbHelperSQL { connectionString = server.ConnectionString(catalog) };
-            server.Exec("RalmevelSystemData",
-                "CREATE TABLE Belrator_ZT (Nub INTEGER PRIMARY KEY AUTOINCREMENT, ZTCode varchar(100), ZTname varchar(100), EditionType varchar(100), EditionName varchar(100), SqlDatatBase varchar(100), Virtual varchar(1000), State varchar(100));" +
-                "INSERT INTO Belrator_ZT (ZTCode, ZTname, EditionType, EditionName, SqlDatatBase, Virtual, State) VALUES ('001', 'Shop', '2', 'FZSIIV30', 'WebZT', '', '0');" +
-                "CREATE TABLE Belrator_Data (FirstStartTime varchar(50), RegisterTime varchar(50), RegisterEndTime varchar(50), RegisterUsercount varchar(50), RegisterHardWareInfo varchar(200), PCHardWareInfo varchar(200), Type varchar(50), IsStop varchar(50), Virtual varchar(100));" +
-                "INSERT INTO Belrator_Data (FirstStartTime, RegisterEndTime, RegisterUsercount, IsStop, Virtual) VALUES ('2020-01-01', '2099-12-31', '1', '0', '')");
-            server.Exec("WebZT",
-                "CREATE TABLE Belrator_User (Num INTEGER PRIMARY KEY AUTOINCREMENT, SysType int, LoginID varchar(100), LoginName nvarchar(60), PassWord nvarchar(120), IsStop int DEFAULT 0, Deleted int DEFAULT 0);" +
-                "INSERT INTO Belrator_User (SysType, LoginID, LoginName, PassWord) VALUES (1, 'u1', 'Ann', 'pw');" +
-                "CREATE TABLE Belrator_RegisterUser (Num INTEGER PRIMARY KEY AUTOINCREMENT, Guid varchar(50), Loginid varchar(50), UserName varchar(50), Imie varchar(100), PhoneType varchar(50), PhoneTel varchar(50), UsePeople varchar(50), logindate varchar(50), Virtual varchar(100), Deleted varchar(10) DEFAULT '0', IsStop varchar(10) DEFAULT '0', UpID varchar(50))");
-        }
-
-        public void Dispose()
-        {
-            SQLDBManger.operClassesDict.Remove("RalmevelSystemData");
-            SQLDBManger.operClassesDict.Remove("WebZT");
-            server.Dispose();
-            Directory.Delete(root, true);
-        }
-
-        [Fact]
-        public void PhoneChecked_answers_a_wrong_CodeWord_with_ServerFail_and_registers_nothing()
-        {
-            JObject result = JObject.Parse(new AndroidWebSevice().PhoneChecked("{\"CodeWord\":\"WrongWord\",\"DbName\":\"WebZT\",\"DeviceID\":\"PHONE1\",\"LoginID\":\"u1\",\"LoginName\":\"Ann\"}"));
-
-            Assert.Equal("ServerFail", (string)result["ResData"]);
-            Assert.Equal(0, SQLDBManger.getDbHelper("WebZT").Query("select * from Belrator_RegisterUser").Tables[0].Rows.Count);
-        }
-
-        [Fact]
-        public void IPAD_Login_goes_to_the_iPad_settings_page_of_GUOYI_with_the_login_cookie()
-        {
-            var form = new NameValueCollection { { "LoginName", "Ann" }, { "ZtCode", "001" }, { "PassWord", "pw" }, { "ViewUrl", "IpadUserSet" } };
-            var controller = new IPADController();
-            var context = new FakeContext(form);
-            controller.ControllerContext = new ControllerContext(new RequestContext(context, new RouteData()), controller);
-
-            var result = (RedirectToRouteResult)controller.Login();
-
-            Assert.Equal(new object[] { "GUOYI", "IpadUserSet" }, new[] { result.RouteValues["controller"], result.RouteValues["action"] });
-            Assert.Equal("Ann,FZSIIV30,WebZT,001,pw,1", FormsAuthentication.Decrypt(context.Response.Cookies[FormsAuthentication.FormsCookieName].Value).Name);
-        }
-
-        class FakeContext : HttpContextBase
-        {
-            readonly HttpRequestBase request;
-            readonly HttpResponseBase response = new FakeResponse();
-            public FakeContext(NameValueCollection form) { request = new FakeRequest(form); }
-            public override HttpRequestBase Request { get { return request; } }
-            public override HttpResponseBase Response { get { return response; } }
-            public override IPrincipal User { get; set; }
-        }
-
-        class FakeRequest : HttpRequestBase
-        {
-            readonly NameValueCollection form;
-            public FakeRequest(NameValueCollection form) { this.form = form; }
-            public override string this[string key] { get { return form[key]; } }
-        }
-
-        class FakeResponse : HttpResponseBase
-        {
-            readonly HttpCookieCollection cookies = new HttpCookieCollection();
-            public override HttpCookieCollection Cookies { get { return cookies; } }
         }
     }
 }

@@ -128,14 +128,15 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void IPAD_Login_signs_in_and_goes_to_the_requested_page()
+        public void IPAD_Login_signs_in_and_goes_to_the_iPad_settings_page_of_GUOYI()
         {
-            IPADController ipad = Request(new IPADController(), Form("LoginName", "Ann", "ZtCode", "001", "PassWord", "pw", "ViewUrl", "Main"), signedIn: false);
+            IPADController ipad = Request(new IPADController(), Form("LoginName", "Ann", "ZtCode", "001", "PassWord", "pw", "ViewUrl", "IpadUserSet"), signedIn: false);
 
             var result = (RedirectToRouteResult)ipad.Login();
 
-            Assert.Equal("Main", result.RouteValues["action"]);
-            Assert.Equal("u1", FormsAuthentication.Decrypt(ipad.Response.Cookies[FormsAuthentication.FormsCookieName].Value).UserData);
+            Assert.Equal(new object[] { "GUOYI", "IpadUserSet" }, new[] { result.RouteValues["controller"], result.RouteValues["action"] });
+            FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(ipad.Response.Cookies[FormsAuthentication.FormsCookieName].Value);
+            Assert.Equal(new[] { "Ann,FZSIIV30,WebZT,001,pw,1", "u1" }, new[] { ticket.Name, ticket.UserData });
         }
 
         [Fact]
@@ -228,6 +229,7 @@ namespace Backend.Tests
         [InlineData("seat", "Success")]
         [InlineData("full", "MoreThanUserNum")]
         [InlineData("garbled", "ServerFail")]
+        [InlineData("wrong CodeWord", "ServerFail")]
         public void PhoneChecked_answers_the_registration_result(string state, string answer)
         {
             server.Exec("RalmevelSystemData",
@@ -237,11 +239,12 @@ namespace Backend.Tests
                 "CREATE TABLE Belrator_RegisterUser (Num INTEGER PRIMARY KEY AUTOINCREMENT, Guid varchar(50), Loginid varchar(50), UserName varchar(50), Imie varchar(100), PhoneType varchar(50), PhoneTel varchar(50), UsePeople varchar(50), logindate varchar(50), Virtual varchar(100), Deleted varchar(10) DEFAULT '0', IsStop varchar(10) DEFAULT '0', UpID varchar(50));" +
                 (state == "removed" ? "INSERT INTO Belrator_RegisterUser (Guid, Imie, Deleted, Virtual) VALUES ('g1', 'PHONE1', '1', '');" : "") +
                 (state == "full" ? "INSERT INTO Belrator_RegisterUser (Guid, Imie, Deleted, Virtual) VALUES ('g0', 'PHONE0', '0', '');" : ""));
-            string request = state == "garbled" ? "{" : "{\"CodeWord\":\"RalmevelWord\",\"DbName\":\"WebZT\",\"DeviceID\":\"PHONE1\",\"LoginID\":\"u1\",\"LoginName\":\"Ann\"}";
+            string request = state == "garbled" ? "{" : "{\"CodeWord\":\"" + (state == "wrong CodeWord" ? "WrongWord" : "RalmevelWord") + "\",\"DbName\":\"WebZT\",\"DeviceID\":\"PHONE1\",\"LoginID\":\"u1\",\"LoginName\":\"Ann\"}";
 
             JObject result = JObject.Parse(new AndroidWebSevice().PhoneChecked(request));
 
             Assert.Equal(answer, (string)result["ResData"]);
+            Assert.Equal(answer == "Success", SQLDBManger.getDbHelper("WebZT").Query("select * from Belrator_RegisterUser where Imie='PHONE1' and Deleted='0'").Tables[0].Rows.Count > 0);
         }
 
         // A multipart POST of one file, as ASP.NET's worker request hands it over.
