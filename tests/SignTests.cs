@@ -141,6 +141,22 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void UserBaiduSign_sign_out_counts_the_mileage_and_the_time_since_the_days_sign_in()
+        {
+            server.Exec("Sign", "insert into Belrator_UserSignData (SignType, LoginID, StoreID, DeviceID, SignTime, Longitude, Latitude) values (0,'u1','S1','PHONE1','" + DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "','116.0','39.9')");
+
+            JObject answer = JObject.Parse(service.UserBaiduSign(JsonConvert.SerializeObject(new
+            {
+                EditionName = "FZNetII66", DbName = Db, CodeWord = "RalmevelWord", LoginID = "u1", DeviceID = "PHONE1", BranchID = "S1", State = "1", Longitude = "116.01", Latitude = "39.9", Address = "West gate"
+            })));
+
+            Assert.Equal("1", (string)answer["Success"]);
+            DataRow visit = Rows("select * from Belrator_UserSignData").Rows[0];
+            Assert.Equal(new[] { 854.0, 854.0 }, new[] { Convert.ToDouble(visit["Mileage"]), Convert.ToDouble(visit["DayMileage"]) });
+            Assert.InRange(Convert.ToDouble(visit["BetweenTime"]), 29.9, 30.1);
+        }
+
+        [Fact]
         public void GetBaiduSignBySignType_returns_the_track_of_the_chosen_type_with_user_and_store_names()
         {
             server.Exec("Sign", "insert into Belrator_UserSignData (SignType, LoginID, StoreID, SignTime) values" +

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Linq;
 using DBUtility;
 using DBUtility.DBManager;
@@ -27,11 +26,6 @@ namespace Backend.Tests
         public void Dispose()
         {
             server.Dispose();
-        }
-
-        DataTable Rows(string sql)
-        {
-            return SQLDBManger.getDbHelper(Db).Query(sql).Tables[0];
         }
 
         [Fact]
@@ -73,26 +67,6 @@ namespace Backend.Tests
             Assert.Equal("1", (string)answer["Success"]);
             JToken customer = ((JArray)answer["ResData"]["BType"]).Single();
             Assert.Equal(new[] { "0000200001", "7" }, new[] { (string)customer["TypeID_"], (string)customer["xiwamaxnumber"] });
-        }
-
-        [Fact]
-        public void UserBaiduSign_sign_out_counts_the_mileage_and_the_time_since_the_days_sign_in()
-        {
-            server.Exec("Slips",
-                "create table Belrator_UserSignData (SysID integer primary key, SignType int default 0, LoginID varchar(100), StoreID varchar(300) default '', DeviceID varchar(100), SignTime varchar(50)," +
-                " Longitude varchar(20), Latitude varchar(20), Accuracy varchar(20), Address varchar(500), Comment varchar(1000), SignOutTime varchar(50), SignOutLongitude varchar(20), SignOutLatitude varchar(20), SignOutAccuracy varchar(20), SignOutAddress varchar(500), SignOutComment varchar(1000)," +
-                " Mileage numeric(20,2) default 0, DayMileage numeric(20,2) default 0, BetweenTime numeric(20,2) default 0, LoadTime numeric(20,2) default 0);" +
-                "insert into Belrator_UserSignData (SignType, LoginID, StoreID, DeviceID, SignTime, Longitude, Latitude) values (0,'u1','S1','PHONE1','" + DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "','116.0','39.9')");
-
-            JObject answer = JObject.Parse(service.UserBaiduSign(JsonConvert.SerializeObject(new
-            {
-                EditionName = "FZNetII66", DbName = Db, CodeWord = "RalmevelWord", LoginID = "u1", DeviceID = "PHONE1", BranchID = "S1", State = "1", Longitude = "116.01", Latitude = "39.9", Address = "West gate"
-            })));
-
-            Assert.Equal("1", (string)answer["Success"]);
-            DataRow visit = Rows("select * from Belrator_UserSignData").Rows[0];
-            Assert.Equal(new[] { 854.0, 854.0 }, new[] { Convert.ToDouble(visit["Mileage"]), Convert.ToDouble(visit["DayMileage"]) });
-            Assert.InRange(Convert.ToDouble(visit["BetweenTime"]), 29.9, 30.1);
         }
 
         [Fact]
