@@ -1,4 +1,3 @@
-using System.IO;
 using DBUtility;
 using DBUtility.DBManager;
 using EVTAVIA;
@@ -13,7 +12,7 @@ namespace Backend.Tests
 
         public SeedTests()
         {
-            server.Exec("DemoZT", File.ReadAllText(Path.Combine(SqlStandIn.RepositoryRoot(), "scripts", "seed", "DemoZT.sql")));
+            server.Exec("DemoZT", SqlStandIn.DemoSeed());
             SQLDBManger.operClassesDict["DemoZT"] = new DbHelperSQL { connectionString = server.ConnectionString("DemoZT") };
         }
 

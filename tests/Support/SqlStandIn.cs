@@ -67,6 +67,12 @@ namespace Backend.Tests
             return dir;
         }
 
+        // The seed of the account set DemoZT that scripts/start-site.sh starts with.
+        public static string DemoSeed()
+        {
+            return File.ReadAllText(Path.Combine(RepositoryRoot(), "scripts", "seed", "DemoZT.sql"));
+        }
+
         // stubs/sqlserver/bin/<configuration>/net48/SqlServerStandIn.exe under the repository root.
         static string Exe()
         {
