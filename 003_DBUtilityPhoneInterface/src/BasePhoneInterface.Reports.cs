@@ -68,7 +68,7 @@ namespace DBUtility.PhoneInterface
         public virtual DataSet GetETypeBusinessReportByFZS(ReqJsonGetETypeBusinessReportByFZS json)
         {
             DbHelperSQL dbHelper = SQLDBManger.getDbHelper(json.DbName);
-            Func<SqlParameter[]> paras = () => new SqlParameter[]
+            SqlParameter[] paras = new SqlParameter[]
             {
                 new SqlParameter("@ParID", SqlDbType.VarChar) { Value = string.IsNullOrEmpty(json.ETypeID) ? "00000" : json.ETypeID },
                 new SqlParameter("@BeginDate", SqlDbType.VarChar) { Value = json.BeginDate ?? "" },
@@ -95,10 +95,10 @@ namespace DBUtility.PhoneInterface
                             GROUP BY e.TypeID,e.UserCode,e.FullName,e.ParID,e.Sonnum
                             ORDER BY e.TypeID";
             DataSet ds = new DataSet();
-            DataTable sumDT = dbHelper.Query("SELECT ISNULL(SUM(-b.Tax_Total),0) SumTotal " + SaleDetailFrom("") + where, paras()).Tables[0].Copy();
+            DataTable sumDT = dbHelper.Query("SELECT ISNULL(SUM(-b.Tax_Total),0) SumTotal " + SaleDetailFrom("") + where, paras).Tables[0].Copy();
             sumDT.TableName = "SumDT";
             ds.Tables.Add(sumDT);
-            DataTable listDT = dbHelper.sql_table(sql, Paging(json.CountNub), paras());
+            DataTable listDT = dbHelper.sql_table(sql, Paging(json.CountNub), paras);
             listDT.TableName = "ListDT";
             ds.Tables.Add(listDT);
             return ds;
@@ -136,11 +136,11 @@ namespace DBUtility.PhoneInterface
             string pTypeLen = (pTypeID.Length + len).ToString();
             string notZero = json.NotZero == "1" ? " WHERE t.Qty<>0 " : "";
 
-            dtk = dbHelper.Query("SELECT DISTINCT s.TypeID KTypeID_,s.FullName KTypeName " + from + " AND c.Qty+c.WayQty<>0 ORDER BY s.TypeID", Copy(list)).Tables[0].Copy();
+            dtk = dbHelper.Query("SELECT DISTINCT s.TypeID KTypeID_,s.FullName KTypeName " + from + " AND c.Qty+c.WayQty<>0 ORDER BY s.TypeID", list.ToArray()).Tables[0].Copy();
             dt1 = dbHelper.Query(@"SELECT SUBSTRING(a.PtypeId,1," + pTypeLen + @") PTypeID_,c.ColorID,c.SizeID,a.KtypeId KTypeID_,s.FullName KTypeName,
                                         SUM(c.Qty+c.WayQty) Qty,SUM(c.Total) Total " + from + @"
                                     GROUP BY SUBSTRING(a.PtypeId,1," + pTypeLen + @"),c.ColorID,c.SizeID,a.KtypeId,s.FullName
-                                    HAVING SUM(c.Qty+c.WayQty)<>0", Copy(list)).Tables[0].Copy();
+                                    HAVING SUM(c.Qty+c.WayQty)<>0", list.ToArray()).Tables[0].Copy();
             string sql = @"SELECT t.PTypeID_,p.UserCode PTypeCode,p.FullName PTypeName,t.ColorID,co.Name ColorName,t.SizeID,sz.Name SizeName,t.Qty,t.Total
                             FROM (SELECT SUBSTRING(a.PtypeId,1," + pTypeLen + ") PTypeID_,c.ColorID,c.SizeID,SUM(c.Qty+c.WayQty) Qty,SUM(c.Total) Total " + from + @"
                                     GROUP BY SUBSTRING(a.PtypeId,1," + pTypeLen + @"),c.ColorID,c.SizeID) t
@@ -148,7 +148,7 @@ namespace DBUtility.PhoneInterface
                                 LEFT JOIN Color co ON co.ColorID=t.ColorID
                                 LEFT JOIN Size sz ON sz.SizeID=t.SizeID " + notZero + @"
                             ORDER BY t.PTypeID_,t.ColorID,t.SizeID";
-            return dbHelper.Query(sql, Copy(list)).Tables[0];
+            return dbHelper.Query(sql, list.ToArray()).Tables[0];
         }
         #endregion
 
@@ -298,7 +298,7 @@ namespace DBUtility.PhoneInterface
         public virtual bool GetCheckDownLoadState(GetCheckDownLoadState json)
         {
             DbHelperSQL dbHelper = SQLDBManger.getDbHelper(json.DbName);
-            Func<SqlParameter[]> paras = () => new SqlParameter[]
+            SqlParameter[] paras = new SqlParameter[]
             {
                 new SqlParameter("@BillItem", SqlDbType.Int) { Value = Convert.ToInt32(string.IsNullOrEmpty(json.BillItem) ? "0" : json.BillItem) },
                 new SqlParameter("@BillType", SqlDbType.VarChar) { Value = json.BillType ?? "" },
@@ -306,12 +306,12 @@ namespace DBUtility.PhoneInterface
                 new SqlParameter("@LoginID", SqlDbType.VarChar) { Value = json.LoginID ?? "" },
                 new SqlParameter("@CreateTime", SqlDbType.VarChar) { Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }
             };
-            DataTable dt = dbHelper.Query("SELECT DownLoadUser FROM Belrator_BillCheckFillState WHERE BillItem=@BillItem AND BillNumberID=@BillNumberID", paras()).Tables[0];
+            DataTable dt = dbHelper.Query("SELECT DownLoadUser FROM Belrator_BillCheckFillState WHERE BillItem=@BillItem AND BillNumberID=@BillNumberID", paras).Tables[0];
             int rows;
             if (dt.Rows.Count == 0)
             {
                 rows = dbHelper.ExecuteSql(@"INSERT INTO Belrator_BillCheckFillState (BillItem,BillType,BillNumberID,BillState,DownLoadUser)
-                                                VALUES (@BillItem,@BillType,@BillNumberID,1,@LoginID)", paras());
+                                                VALUES (@BillItem,@BillType,@BillNumberID,1,@LoginID)", paras);
             }
             else
             {
@@ -320,12 +320,12 @@ namespace DBUtility.PhoneInterface
                 {
                     users.Add(json.LoginID);
                 }
-                List<SqlParameter> list = new List<SqlParameter>(paras());
+                List<SqlParameter> list = new List<SqlParameter>(paras);
                 list.Add(new SqlParameter("@DownLoadUser", SqlDbType.VarChar) { Value = string.Join(",", users) });
                 rows = dbHelper.ExecuteSql("UPDATE Belrator_BillCheckFillState SET DownLoadUser=@DownLoadUser WHERE BillItem=@BillItem AND BillNumberID=@BillNumberID", list.ToArray());
             }
             return rows > 0 && dbHelper.ExecuteSql(@"INSERT INTO Belrator_BillCheckFillDetail (BillItem,BillType,BillNumberID,SubType,CreateTime,LoginID)
-                                                        VALUES (@BillItem,@BillType,@BillNumberID,1,@CreateTime,@LoginID)", paras()) > 0;
+                                                        VALUES (@BillItem,@BillType,@BillNumberID,1,@CreateTime,@LoginID)", paras) > 0;
         }
 
         /// <summary>
@@ -379,14 +379,6 @@ namespace DBUtility.PhoneInterface
                 { "startIndex", Convert.ToInt32(string.IsNullOrEmpty(CountNub) ? "1" : CountNub) },
                 { "pageLength", 50 }
             };
-        }
-
-        /// <summary>
-        /// 参数的副本：一个 SqlParameter 只能属于一条命令，同一组参数用于几条查询时各用一份
-        /// </summary>
-        static SqlParameter[] Copy(List<SqlParameter> paras)
-        {
-            return paras.ConvertAll(p => (SqlParameter)((ICloneable)p).Clone()).ToArray();
         }
 
         /// <summary>
