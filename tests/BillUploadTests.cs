@@ -93,7 +93,7 @@ namespace Backend.Tests
 
             JToken lines = JArray.Parse(service.GetCheckBillDetail(JsonConvert.SerializeObject(new { DbName = Db, EditionName = "FZNetII66", BillType = "Sale", BillNumberID = "5001" })));
 
-            Assert.Equal(new[] { "Red:M:3", "Blue:M:2" }, lines.Select(l => l["ColorName"] + ":" + l["SizeName"] + ":" + l["UnitQty"]).ToArray());
+            Assert.Equal(new[] { "Red:M:3", "Blue:M:2" }, lines.Select(l => l["ColorName"] + ":" + l["SizeName"] + ":" + double.Parse((string)l["UnitQty"])).ToArray());
         }
 
         [Fact]

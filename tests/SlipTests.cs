@@ -10,7 +10,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Issue 17: slips of the web service seen when tried as a new user would (one account set, FZNetII66).
+    /// Issues 17 and 20: slips of the web service seen when tried as a new user would (one account set, FZNetII66).
     /// </summary>
     public class SlipTests : IDisposable
     {
@@ -48,6 +48,24 @@ namespace Backend.Tests
             Assert.Equal(new[] { "150", "12", DateTime.Now.Month + "月", "150" },
                 new[] { (string)year["SumTotal"], year["BodyList"].Count().ToString(), (string)year["BodyList"][DateTime.Now.Month - 1]["ItemName"], (string)year["BodyList"][DateTime.Now.Month - 1]["ItemValue"] });
             Assert.Equal(Enumerable.Range(0, 7).Select(k => DateTime.Now.AddDays(k - 6).Day + "号:" + (k == 6 ? "150" : "0")), week["BodyList"].Select(r => (string)r["ItemName"] + ":" + (string)r["ItemValue"]));
+        }
+
+        [Fact]
+        public void GetStatsBoardOfInventoryTopReport_answers_each_warehouses_share_of_the_stock_total()
+        {
+            string rights = "(Etypeid varchar(50), RightID varchar(50));";
+            server.Exec("Slips",
+                "create table Belrator_PRight" + rights + "create table Belrator_BRight" + rights + "create table Belrator_KRight" + rights +
+                "create table Belrator_ARight" + rights + "create table Belrator_ERight" + rights + "create table Belrator_SRight" + rights +
+                "insert into Belrator_SRight values ('u1','S1');" +
+                "create table Stock (TypeID varchar(50), UserCode varchar(50), FullName varchar(50), BranchId varchar(50));" +
+                "insert into Stock values ('K1','W1','Main','S1'),('K2','W2','Side','S1');" +
+                "create table GoodsStocks (KtypeId varchar(50), Qty [numeric](18, 4), Total [numeric](18, 4));" +
+                "insert into GoodsStocks values ('K1',10,200),('K1',5,100),('K2',4,100)");
+
+            JToken rows = JObject.Parse(service.GetStatsBoardOfInventoryTopReport(JsonConvert.SerializeObject(new { EditionName = "FZNetII66", DbName = Db, LoginID = "u1" })))["ResData"];
+
+            Assert.Equal(new[] { "W1:15:300:75", "W2:4:100:25" }, rows.Select(r => r["KTypeCode"] + ":" + r["SumQty"] + ":" + r["SumTotal"] + ":" + double.Parse((string)r["Percentage"])).ToArray());
         }
 
         [Fact]

@@ -66,7 +66,8 @@ namespace SqlServerStandIn
         };
 
         // CONVERT(type, value[, style]), the type as text (Sql.Rewrite quotes it): a character type takes a date
-        // in the style's form and cuts it to its length (30 when none), numeric/decimal round to the scale, the int types truncate.
+        // in the style's form and cuts it to its length (30 when none), numeric/decimal round to the scale, the int types truncate,
+        // float/real/money give a SQLite REAL, so that / keeps the fraction.
         static object ConvertTo(object[] a)
         {
             Match t = Regex.Match(Text(a[0]).ToLowerInvariant(), @"^\[?(\w+)\]?\s*(?:\(\s*(\d+|max)\s*(?:,\s*(\d+)\s*)?\))?$");
@@ -84,6 +85,7 @@ namespace SqlServerStandIn
             }
             if (type == "numeric" || type == "decimal") return Math.Round(Convert.ToDouble(v, CultureInfo.InvariantCulture), t.Groups[3].Success ? Math.Min(15, int.Parse(t.Groups[3].Value)) : 0);
             if (type.EndsWith("int")) return (long)Convert.ToDouble(v, CultureInfo.InvariantCulture);
+            if (type == "float" || type == "real" || type.EndsWith("money")) return Convert.ToDouble(v, CultureInfo.InvariantCulture);
             return v;
         }
 

@@ -4,8 +4,9 @@
 // the type of CONVERT(type, x[, style]) and the datepart of DATEADD as text for Catalog's functions, DELETE/INSERT without FROM/INTO,
 // UPDATE alias SET ... FROM table alias ... as an update from a correlated subquery, + beside a string literal
 // or a CAST/CONVERT to a character type as ||, #name as the temporary table "#name", and a number glued to a
-// keyword (1=1ORDER). ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions
-// that Catalog registers.
+// keyword (1=1ORDER), and a numeric/dec/decimal/money/smallmoney type in CREATE/ALTER TABLE or after AS (a CAST)
+// as "type REAL", so that its values are SQLite REALs and / keeps the fraction as SQL Server's decimal division
+// does. ISNULL/LEFT/RIGHT are SQLite keywords, so their calls are quoted to reach the functions that Catalog registers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,8 @@ namespace SqlServerStandIn
         static readonly Regex CharType = new Regex(@"^\s*'?n?(var)?char\b|\bas\s+\[?n?(var)?char\]?\s*(\(\s*(\d+|max)\s*\))?\s*$", RegexOptions.IgnoreCase);
         static readonly Regex CharCall = new Regex(@"\b(cast|convert)\s*$", RegexOptions.IgnoreCase);
         static readonly Regex UpdateSet = new Regex(@"^\s*update\s+(\w+)\s+set\s", RegexOptions.IgnoreCase);
+        static readonly Regex DecimalType = new Regex(@"^\[?(numeric|dec|decimal|money|smallmoney)\]?$", RegexOptions.IgnoreCase);
+        static readonly Regex TableDdl = new Regex(@"^\s*(create|alter)\s+table\b", RegexOptions.IgnoreCase);
         static readonly Regex FromItem = new Regex(@"\Gfrom\s+(\w+)(?:\s+(?:as\s+)?(?!(?:where|left|right|inner|full|cross|join)\b)(\w+))?", RegexOptions.IgnoreCase);
 
         public static string Rewrite(string s)
@@ -61,6 +64,7 @@ namespace SqlServerStandIn
             int select = 0;                                  // output position of the last SELECT
             int tail = 0, closed = -1, closedEnd = -1;       // output end of the last token; the last closed parenthesis
             Action<string, string> emit = (text, token) => { sb.Append(text); prior = last; last = token; tail = sb.Length; };
+            bool ddl = TableDdl.IsMatch(s);
             int i = 0;
             while (i < s.Length)
             {
@@ -105,7 +109,8 @@ namespace SqlServerStandIn
                         continue;
                     }
                     string word = w;
-                    if (call && Regex.IsMatch(w, "^(isnull|left|right)$", RegexOptions.IgnoreCase)) word = "\"" + w + "\"";
+                    if (DecimalType.IsMatch(w) && (ddl || last == "as")) word = w + " REAL";
+                    else if (call && Regex.IsMatch(w, "^(isnull|left|right)$", RegexOptions.IgnoreCase)) word = "\"" + w + "\"";
                     else if (lw == "@@identity") word = "last_insert_rowid()";
                     else if (w.Length > 1 && w[0] == '#')
                     {
@@ -148,7 +153,8 @@ namespace SqlServerStandIn
                     i = end;
                     continue;
                 }
-                emit(s.Substring(i, end - i), c == '\'' ? "'" : s.Substring(i, 1));
+                string text = s.Substring(i, end - i);
+                emit(c == '[' && DecimalType.IsMatch(text) && (ddl || last == "as") ? text + " REAL" : text, c == '\'' ? "'" : s.Substring(i, 1));
                 i = end;
             }
             Limit(sb, tops[0], tail, false);
