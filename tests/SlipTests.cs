@@ -15,6 +15,10 @@ namespace Backend.Tests
     public class SlipTests : IDisposable
     {
         const string Db = "SlipShop";
+        // The six rights tables that GetUserPower reads.
+        const string RightsTables = "create table Belrator_PRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_BRight (Etypeid varchar(50), RightID varchar(50));" +
+            " create table Belrator_KRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_ARight (Etypeid varchar(50), RightID varchar(50));" +
+            " create table Belrator_ERight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_SRight (Etypeid varchar(50), RightID varchar(50));";
         readonly SqlStandIn server = SqlStandIn.Start();
         readonly AndroidWebSevice service = new AndroidWebSevice();
 
@@ -31,10 +35,9 @@ namespace Backend.Tests
         [Fact]
         public void GetStatsBoardOfBuySaleTrendReport_runs_its_total_and_its_trend_on_one_parameter_list()
         {
-            string rights = "(Etypeid varchar(50), RightID varchar(50));", today = DateTime.Now.ToString("yyyy-MM-dd");
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
             server.Exec("Slips",
-                "create table Belrator_PRight" + rights + "create table Belrator_BRight" + rights + "create table Belrator_KRight" + rights +
-                "create table Belrator_ARight" + rights + "create table Belrator_ERight" + rights + "create table Belrator_SRight" + rights +
+                RightsTables +
                 "insert into Belrator_SRight values ('u1','S1'),('u1','S2');" +
                 "create table dlydata (VchType varchar(10), Draft varchar(1), Redold varchar(1), BranchId varchar(50), Tax_total numeric(18,4), Date varchar(10));" +
                 "insert into dlydata values ('11','2','F','S1',-100,'" + today + "'),('45','2','F','S1',-50,'" + today + "'),('11','2','F','S2',-70,'" + today + "'),('34','2','F','S1',30,'" + today + "')");
@@ -53,10 +56,8 @@ namespace Backend.Tests
         [Fact]
         public void GetStatsBoardOfInventoryTopReport_answers_each_warehouses_share_of_the_stock_total()
         {
-            string rights = "(Etypeid varchar(50), RightID varchar(50));";
             server.Exec("Slips",
-                "create table Belrator_PRight" + rights + "create table Belrator_BRight" + rights + "create table Belrator_KRight" + rights +
-                "create table Belrator_ARight" + rights + "create table Belrator_ERight" + rights + "create table Belrator_SRight" + rights +
+                RightsTables +
                 "insert into Belrator_SRight values ('u1','S1');" +
                 "create table Stock (TypeID varchar(50), UserCode varchar(50), FullName varchar(50), BranchId varchar(50));" +
                 "insert into Stock values ('K1','W1','Main','S1'),('K2','W2','Side','S1');" +

@@ -65,6 +65,7 @@ namespace SqlServerStandIn
             int tail = 0, closed = -1, closedEnd = -1;       // output end of the last token; the last closed parenthesis
             Action<string, string> emit = (text, token) => { sb.Append(text); prior = last; last = token; tail = sb.Length; };
             bool ddl = TableDdl.IsMatch(s);
+            Func<string, string> typed = t => DecimalType.IsMatch(t) && (ddl || last == "as") ? t + " REAL" : t;  // a decimal type as "type REAL"
             int i = 0;
             while (i < s.Length)
             {
@@ -109,8 +110,7 @@ namespace SqlServerStandIn
                         continue;
                     }
                     string word = w;
-                    if (DecimalType.IsMatch(w) && (ddl || last == "as")) word = w + " REAL";
-                    else if (call && Regex.IsMatch(w, "^(isnull|left|right)$", RegexOptions.IgnoreCase)) word = "\"" + w + "\"";
+                    if (call && Regex.IsMatch(w, "^(isnull|left|right)$", RegexOptions.IgnoreCase)) word = "\"" + w + "\"";
                     else if (lw == "@@identity") word = "last_insert_rowid()";
                     else if (w.Length > 1 && w[0] == '#')
                     {
@@ -134,7 +134,7 @@ namespace SqlServerStandIn
                     }
                     if (Regex.IsMatch(lw, "^(union|except|intersect)$")) Limit(sb, tops[tops.Count - 1], tail, true);
                     if (lw == "select") select = sb.Length;
-                    emit(word, lw);
+                    emit(typed(word), lw);
                     i = end;
                     continue;
                 }
@@ -153,8 +153,7 @@ namespace SqlServerStandIn
                     i = end;
                     continue;
                 }
-                string text = s.Substring(i, end - i);
-                emit(c == '[' && DecimalType.IsMatch(text) && (ddl || last == "as") ? text + " REAL" : text, c == '\'' ? "'" : s.Substring(i, 1));
+                emit(typed(s.Substring(i, end - i)), c == '\'' ? "'" : s.Substring(i, 1));
                 i = end;
             }
             Limit(sb, tops[0], tail, false);
