@@ -128,12 +128,10 @@ namespace BLL.Interface
                     {
                         model.DetailRowID = dt.Rows[n]["DetailRowID"].ToString();
                     }
-                    // DetailType_ is written into PTypeID_ first. When the PTypeID_ column is
-                    // non-empty it replaces that value, so DetailType_ only survives when PTypeID_
-                    // is empty.
-                    if (dt.Rows[n]["DetailType_"] != null && dt.Rows[n]["DetailType_"].ToString() != "")
+                    // DetailType_ and PTypeID_ are each mapped to their own property.
+                    if (dt.Rows[n]["DetailType"] != null && dt.Rows[n]["DetailType"].ToString() != "")
                     {
-                        model.PTypeID_ = dt.Rows[n]["DetailType_"].ToString();
+                        model.DetailType_ = dt.Rows[n]["DetailType"].ToString();
                     }
                     if (dt.Rows[n]["PTypeID_"] != null && dt.Rows[n]["PTypeID_"].ToString() != "")
                     {
