@@ -342,7 +342,7 @@ namespace BLL.Interface
             string[] result = new string[2];
             result[0] = "0";
             result[1] = "0";
-            string sql = @"  select  Longitude,Latitude,Mileage  from Belrator_UserSignData where SignTime=(  select max(SignTime)   from Belrator_UserSignData     where  substring(SignTime,0,11)='" + Convert.ToDateTime(model.SignTime).ToString("yyyy-MM-dd") + "')  ";
+            string sql = @"  select  Longitude,Latitude,Mileage  from Belrator_UserSignData where LoginID='" + SqlValue(model.LoginID) + "' and SignTime=(  select max(SignTime)   from Belrator_UserSignData     where LoginID='" + SqlValue(model.LoginID) + "' and substring(SignTime,0,11)='" + Convert.ToDateTime(model.SignTime).ToString("yyyy-MM-dd") + "')  ";
             DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
             if (dt.Rows.Count > 0)
             {
