@@ -262,8 +262,8 @@ namespace BLL.Interface
             dt = Billtype.GetBillTypeName(EditionName, obj.GetATypeTotalDetailList(DbName, BeginDate, EndDate, STypeID_, ATypeID_, UserID, ref FirstTable));
             // Adds the columns when the back end leaves them out, so that Compute and the row
             // reads below do not fail. The added columns stay empty and sum to "0".
-            if (!dt.Columns.Contains("Increase")) { dt.Columns.Add("Increase", typeof(string)); }
-            if (!dt.Columns.Contains("Reduce")) { dt.Columns.Add("Reduce", typeof(string)); }
+            if (!dt.Columns.Contains("Increase")) { dt.Columns.Add("Increase", typeof(double)); }
+            if (!dt.Columns.Contains("Reduce")) { dt.Columns.Add("Reduce", typeof(double)); }
             //资本汇总表统计的记录数
             int len = dt.Rows.Count;
             //List数目
@@ -307,8 +307,13 @@ namespace BLL.Interface
             sumAtypeTotalReport.SumTotal = (balatce + Convert.ToDouble(sumAtypeTotalReport.SumIncrease) - Convert.ToDouble(sumAtypeTotalReport.SumReduce)).ToString();
             double inc = 0.0;
             double red = 0.0;
-            // Total holds a running balance that starts from the opening balance and adds only the
-            // rows on this page, in table order. Balance is always left empty.
+            // Total holds a running balance that starts from the opening balance and adds every
+            // row up to and including the current one, in table order. Balance is always left empty.
+            for (int j = 0; j < minRow; j++)
+            {
+                balatce += double.Parse(dt.Rows[j]["Increase"].ToString().Trim() == "" ? "0" : dt.Rows[j]["Increase"].ToString().Trim())
+                    - double.Parse(dt.Rows[j]["Reduce"].ToString().Trim() == "" ? "0" : dt.Rows[j]["Reduce"].ToString().Trim());
+            }
             for (int i = minRow; i < maxRow; i++)
             {
                 inc = double.Parse(dt.Rows[i]["Increase"].ToString().Trim() == "" ? "0" : dt.Rows[i]["Increase"].ToString().Trim());
