@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Newtonsoft.Json;
 namespace BLL.Interface
 {
     /// <summary>
@@ -284,9 +285,8 @@ namespace BLL.Interface
             var obj = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             json.BillType = Billtype.ConverToGraspBillID(json.BillType, json.DbName);
             var Result = obj.GetBillAndits(json);
-            // The result is inserted into the JSON text without escaping, so a quote or backslash
-            // in it changes the JSON.
-            return "{\"Reason\":\"" + Result + "\"}";
+            // The result is escaped before it is inserted into the JSON text.
+            return "{\"Reason\":" + JsonConvert.ToString(Result) + "}";
         }
 
         /// <summary>
