@@ -444,6 +444,10 @@ namespace BLL.Interface
             DataTable dt = new DataTable();
 
             dt = baseinface.GetFZSaleDetailReport(back, "1", "1", "1");
+            if (!dt.Columns.Contains("BTypeID_"))
+            {
+                dt.Columns.Add("BTypeID_", typeof(string));
+            }
             if (!dt.Columns.Contains("SizeID"))
             {
                 dt.Columns.Add("SizeID", typeof(string));
@@ -560,7 +564,7 @@ namespace BLL.Interface
 
                     BillCode = dt.Rows[i]["BillCode"].ToString().Trim(),
                     BillName = dt.Rows[i]["BillName"].ToString().Trim(),
-                    BTypeID_ = dt.Rows[i]["BillName"].ToString().Trim(),
+                    BTypeID_ = dt.Rows[i]["BTypeID_"].ToString().Trim(),
                     BTypeName = dt.Rows[i]["bfullname"].ToString().Trim(),
                     BuserCode = dt.Rows[i]["busercode"].ToString().Trim(),
                     EtypeID = dt.Rows[i]["EtypeID"].ToString().Trim(),
@@ -601,6 +605,10 @@ namespace BLL.Interface
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
             DataTable dt = new DataTable();
             dt = baseinface.GetFZSaleDetaillxReport(DbName,sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
+            if (!dt.Columns.Contains("BTypeID_"))
+            {
+                dt.Columns.Add("BTypeID_", typeof(string));
+            }
             if (!dt.Columns.Contains("SizeID"))
             {
                 dt.Columns.Add("SizeID", typeof(string));
@@ -718,7 +726,7 @@ namespace BLL.Interface
                 {
                     BillCode = dt.Rows[i]["BillCode"].ToString().Trim(),
                     BillName = dt.Rows[i]["BillName"].ToString().Trim(),
-                    BTypeID_ = dt.Rows[i]["BillName"].ToString().Trim(),
+                    BTypeID_ = dt.Rows[i]["BTypeID_"].ToString().Trim(),
                     BTypeName = dt.Rows[i]["bfullname"].ToString().Trim(),
                     BuserCode = dt.Rows[i]["busercode"].ToString().Trim(),
                     EtypeID = dt.Rows[i]["EtypeID"].ToString().Trim(),
