@@ -38,7 +38,7 @@ namespace BLL.Interface
             }
             if (!BodyDt.Columns.Contains("AveTotal"))
             {
-                BodyDt.Columns.Add("AveTotal", typeof(string));
+                BodyDt.Columns.Add("AveTotal", typeof(decimal));
             }
             if (!BodyDt.Columns.Contains("PType"))
             {
