@@ -50,7 +50,7 @@ namespace BLL.Interface
             }
             if (!dt.Columns.Contains("AveTotal"))
             {
-                dt.Columns.Add("AveTotal", typeof(string));
+                dt.Columns.Add("AveTotal", typeof(decimal));
             }
             if (!dt.Columns.Contains("PType"))
             {
@@ -136,7 +136,7 @@ namespace BLL.Interface
             }
             if (!linearList.Columns.Contains("AveTotal"))
             {
-                linearList.Columns.Add("AveTotal", typeof(string));
+                linearList.Columns.Add("AveTotal", typeof(decimal));
             }
             if (!linearList.Columns.Contains("PType"))
             {
@@ -289,11 +289,11 @@ namespace BLL.Interface
             }
             if (!dt.Columns.Contains("ARTotal"))
             {
-                dt.Columns.Add("ARTotal", typeof(string));
+                dt.Columns.Add("ARTotal", typeof(decimal));
             }
             if (!dt.Columns.Contains("APTotal"))
             {
-                dt.Columns.Add("APTotal", typeof(string));
+                dt.Columns.Add("APTotal", typeof(decimal));
             }
             if (!dt.Columns.Contains("YPTotal"))
             {
@@ -484,11 +484,15 @@ namespace BLL.Interface
                 list.Add(item);
                 return list;
             }
-            for (int i = num; i < num3; i++)
+            for (int i = 0; i < num3; i++)
             {
                 double num7 = double.Parse(((dt.Rows[i]["increase"].ToString().Trim() == "") ? "0" : dt.Rows[i]["increase"].ToString().Trim()));
                 double num8 = double.Parse(((dt.Rows[i]["reduce"].ToString().Trim() == "") ? "0" : dt.Rows[i]["reduce"].ToString().Trim()));
                 num6 = (num6 + num7) - num8;
+                if (i < num)
+                {
+                    continue;
+                }
                 string billType = Billtype.GetBillType(EditionName, dt.Rows[i]["vchtype"].ToString());
                 source.Add(new BTypeDetailReport { BillNumberId = dt.Rows[i]["vchcode"].ToString().Trim(), BillDate = dt.Rows[i]["date"].ToString().Trim(), BillCode = dt.Rows[i]["number"].ToString().Trim(), Comment = dt.Rows[i]["Comment"].ToString().Trim(), Naddtotal = num7.ToString(), BillName = dt.Rows[i]["BillTypeName"].ToString().Trim(), BillType = billType, Rectotal = num8.ToString(), Nystotal = num6.ToString(), BeforeData = num5.ToString() });
             }
@@ -582,11 +586,15 @@ namespace BLL.Interface
                 list.Add(item);
                 return list;
             }
-            for (int i = num; i < num3; i++)
+            for (int i = 0; i < num3; i++)
             {
                 double num7 = double.Parse(((dt.Rows[i]["increase"].ToString().Trim() == "") ? "0" : dt.Rows[i]["increase"].ToString().Trim()));
                 double num8 = double.Parse(((dt.Rows[i]["reduce"].ToString().Trim() == "") ? "0" : dt.Rows[i]["reduce"].ToString().Trim()));
                 num6 = (num6 - num7) + num8;
+                if (i < num)
+                {
+                    continue;
+                }
                 string billType = Billtype.GetBillType(EditionName, dt.Rows[i]["vchtype"].ToString());
                 source.Add(new BTypeDetailReport { BillNumberId = dt.Rows[i]["vchcode"].ToString().Trim(), BillDate = dt.Rows[i]["date"].ToString().Trim(), BillCode = dt.Rows[i]["number"].ToString().Trim(), Comment = dt.Rows[i]["Comment"].ToString().Trim(), Naddtotal = num8.ToString(), BillName = dt.Rows[i]["BillTypeName"].ToString().Trim(), BillType = billType, Rectotal = num7.ToString(), Nystotal = num6.ToString(), BeforeData = num5.ToString() });
             }
