@@ -378,7 +378,7 @@ namespace BLL.Interface
             }
             if (!table.Columns.Contains("CZTotal"))//消费金额
             {
-                table.Columns.Add("CZTotal", typeof(string));
+                table.Columns.Add("CZTotal", typeof(decimal));
             }
             if (!table.Columns.Contains("SumTotal"))//累计消费金额
             {
@@ -867,7 +867,7 @@ namespace BLL.Interface
             string msg = "";
             try
             {
-                dt = jk.GetGetBillCodeFromGrasp(DbName, LoginID, nWork, BillType, oldBillCode, BillDate).Copy();
+                dt = jk.GetGetBillCodeFromGrasp(DbName, LoginID, nWork, billType, oldBillCode, BillDate).Copy();
             }
             catch (Exception ex)
             {
