@@ -100,6 +100,11 @@ namespace BLL.Interface
                 json.UserID = bpi.GetTypeidByLid(json.DbName, json.LoginID);
 
                 bool bResult = bpi.SubmitSendBillCheck(json);
+                if (!bResult)
+                {
+                    res.ToResJsonObj("验收失败");
+                    return res;
+                }
 
                 res.Success = "1";
 
