@@ -279,8 +279,12 @@ namespace BLL.Interface
             GetUserData getUserData = new GetUserData();
             var basePhoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             DataTable dt = basePhoneInterface.GetUserList(DBName, weichatid);
-            // This expects at least one row for the chat id; an empty table makes Rows[0] throw.
+            // A null or empty table for the chat id gives an object with no fields set.
             // Only the first row is used.
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return getUserData;
+            }
             getUserData.Comment = dt.Rows[0]["Comment"].ToString();
             getUserData.LoginID = dt.Rows[0]["LoginID"].ToString();
             getUserData.Mobile = dt.Rows[0]["Mobile"].ToString();
