@@ -19,7 +19,7 @@ namespace DBUtility.PhoneInterface
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(1) from Belrator_BillIndex_List");
-            strSql.Append(" where BillNumberID='" + BillNumberID + "' ");
+            strSql.Append(" where BillNumberID='" + SqlText.Escape(BillNumberID) + "' ");
             return DBManager.SQLDBManger.getDbHelper(DbName).Exists(strSql.ToString());
         }
 
@@ -33,17 +33,17 @@ namespace DBUtility.PhoneInterface
             if (model.BillNumberID != null)
             {
                 strSql1.Append("BillNumberID,");
-                strSql2.Append("'" + model.BillNumberID + "',");
+                strSql2.Append("'" + SqlText.Escape(model.BillNumberID) + "',");
             }
             if (model.SourceQty != null)
             {
                 strSql1.Append("SourceQty,");
-                strSql2.Append("'" + model.SourceQty + "',");
+                strSql2.Append("'" + SqlText.Escape(model.SourceQty) + "',");
             }
             if (model.StockQty != null)
             {
                 strSql1.Append("StockQty,");
-                strSql2.Append("'" + model.StockQty + "',");
+                strSql2.Append("'" + SqlText.Escape(model.StockQty) + "',");
             }
             else
             {
@@ -55,152 +55,152 @@ namespace DBUtility.PhoneInterface
             if (model.Stockuniqueid != null)
             {
                 strSql1.Append("stockuniqueid,");
-                strSql2.Append("'" + model.Stockuniqueid + "',");
+                strSql2.Append("'" + SqlText.Escape(model.Stockuniqueid) + "',");
             }
             if (model.DetailRowID != null)
             {
                 strSql1.Append("DetailRowID,");
-                strSql2.Append("'" + model.DetailRowID + "',");
+                strSql2.Append("'" + SqlText.Escape(model.DetailRowID) + "',");
             }
 
             if (model.DistTotal != null)
             {
                 strSql1.Append("DistTotal,");
-                strSql2.Append("'" + model.DistTotal + "',");
+                strSql2.Append("'" + SqlText.Escape(model.DistTotal) + "',");
             }
             if (EDITIONNAME.Contains("FZ"))
             {
                 if (model.PreferenTotal != null)
                 {
                     strSql1.Append("PreferenTotal,");
-                    strSql2.Append("'" + model.PreferenTotal + "',");
+                    strSql2.Append("'" + SqlText.Escape(model.PreferenTotal) + "',");
                 }
             }
             if (model.UsedType != null)
             {
                 strSql1.Append("UsedType,");
-                strSql2.Append("'" + model.UsedType + "',");
+                strSql2.Append("'" + SqlText.Escape(model.UsedType) + "',");
             }
             if (model.DetailType_ != null)
             {
                 strSql1.Append("DetailType,");
-                strSql2.Append("'" + model.DetailType_ + "',");
+                strSql2.Append("'" + SqlText.Escape(model.DetailType_) + "',");
             }
             if (model.PTypeID_ != null)
             {
                 strSql1.Append("PTypeID_,");
-                strSql2.Append("'" + model.PTypeID_ + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PTypeID_) + "',");
             }
             if (model.PTypeName != null)
             {
                 strSql1.Append("PTypeName,");
-                strSql2.Append("'" + model.PTypeName + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PTypeName) + "',");
             }
             if (model.KTypeID_ != null)
             {
                 strSql1.Append("KTypeID_,");
-                strSql2.Append("'" + model.KTypeID_ + "',");
+                strSql2.Append("'" + SqlText.Escape(model.KTypeID_) + "',");
             }
             if (model.KTypeID2_ != null)
             {
                 strSql1.Append("KTypeID2_,");
-                strSql2.Append("'" + model.KTypeID2_ + "',");
+                strSql2.Append("'" + SqlText.Escape(model.KTypeID2_) + "',");
             }
             if (model.UnitID_ != null)
             {
                 strSql1.Append("UnitID_,");
-                strSql2.Append("'" + model.UnitID_ + "',");
+                strSql2.Append("'" + SqlText.Escape(model.UnitID_) + "',");
             }
             if (model.UintNum != null)
             {
                 strSql1.Append("UintNum,");
-                strSql2.Append("'" + model.UintNum + "',");
+                strSql2.Append("'" + SqlText.Escape(model.UintNum) + "',");
             }
             if (model.UintName != null)
             {
                 strSql1.Append("UintName,");
-                strSql2.Append("'" + model.UintName + "',");
+                strSql2.Append("'" + SqlText.Escape(model.UintName) + "',");
             }
             if (model.UintRate != null)
             {
                 strSql1.Append("UintRate,");
-                strSql2.Append("'" + model.UintRate + "',");
+                strSql2.Append("'" + SqlText.Escape(model.UintRate) + "',");
             }
             if (model.PDAQty != null)
             {
                 strSql1.Append("PDAQty,");
-                strSql2.Append("'" + model.PDAQty + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PDAQty) + "',");
             }
             if (model.PDAPrice != null && model.PDAPrice.Trim().Length != 0)
             {
                 strSql1.Append("PDAPrice,");
-                strSql2.Append("'" + model.PDAPrice + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PDAPrice) + "',");
             }
             if (model.PDADiscount != null)
             {
                 strSql1.Append("PDADiscount,");
-                strSql2.Append("'" + model.PDADiscount + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PDADiscount) + "',");
             }
             if (model.PDADistPrice != null)
             {
                 strSql1.Append("PDADistPrice,");
-                strSql2.Append("'" + model.PDADistPrice + "',");
+                strSql2.Append("'" + SqlText.Escape(model.PDADistPrice) + "',");
             }
 
             if (model.GoodSorder != null)
             {
                 strSql1.Append("GoodSorder,");
-                strSql2.Append("'" + model.GoodSorder + "',");
+                strSql2.Append("'" + SqlText.Escape(model.GoodSorder) + "',");
             }
             if (model.GoodsNumber != null)
             {
                 strSql1.Append("GoodsNumber,");
-                strSql2.Append("'" + model.GoodsNumber + "',");
+                strSql2.Append("'" + SqlText.Escape(model.GoodsNumber) + "',");
             }
             if (model.ProduceDate != null)
             {
                 strSql1.Append("ProduceDate,");
-                strSql2.Append("'" + model.ProduceDate + "',");
+                strSql2.Append("'" + SqlText.Escape(model.ProduceDate) + "',");
             }
             if (model.ValidDate != null)
             {
                 strSql1.Append("ValidDate,");
-                strSql2.Append("'" + model.ValidDate + "',");
+                strSql2.Append("'" + SqlText.Escape(model.ValidDate) + "',");
             }
             if (model.Serial != null)
             {
                 strSql1.Append("Serial,");
-                strSql2.Append("'" + model.Serial + "',");
+                strSql2.Append("'" + SqlText.Escape(model.Serial) + "',");
             }
             if (model.ColorID != null)
             {
                 strSql1.Append("ColorID,");
-                strSql2.Append("'" + model.ColorID + "',");
+                strSql2.Append("'" + SqlText.Escape(model.ColorID) + "',");
             }
             if (model.ColorName != null)
             {
                 strSql1.Append("ColorName,");
-                strSql2.Append("'" + model.ColorName + "',");
+                strSql2.Append("'" + SqlText.Escape(model.ColorName) + "',");
             }
             if (model.SizeID != null)
             {
                 strSql1.Append("SizeID,");
-                strSql2.Append("'" + model.SizeID + "',");
+                strSql2.Append("'" + SqlText.Escape(model.SizeID) + "',");
             }
             if (model.SizeName != null)
             {
                 strSql1.Append("SizeName,");
-                strSql2.Append("'" + model.SizeName + "',");
+                strSql2.Append("'" + SqlText.Escape(model.SizeName) + "',");
             }
             if (model.OrderID != null)
             {
                 strSql1.Append("OrderID,");
-                strSql2.Append("'" + model.OrderID + "',");
+                strSql2.Append("'" + SqlText.Escape(model.OrderID) + "',");
             }
             if (model.Comment != null)
             {
                 strSql1.Append("Comment,");
-                strSql2.Append("'" + model.Comment + "',");
+                strSql2.Append("'" + SqlText.Escape(model.Comment) + "',");
             }
             strSql.Append("insert into Belrator_BillIndex_List(");
             strSql.Append(strSql1.ToString().Remove(strSql1.Length - 1));
@@ -213,8 +213,8 @@ namespace DBUtility.PhoneInterface
             object obj = DBManager.SQLDBManger.getDbHelper(DbName).GetSingle(strSql.ToString());
             if (obj == null)
             {
-                string sqlstr = "delete from Belrator_BillIndex where BillNumberID='" + model.BillNumberID + "';";
-                sqlstr += "delete from Belrator_BillIndex_list where BillNumberID='" + model.BillNumberID + "';";
+                string sqlstr = "delete from Belrator_BillIndex where BillNumberID='" + SqlText.Escape(model.BillNumberID) + "';";
+                sqlstr += "delete from Belrator_BillIndex_list where BillNumberID='" + SqlText.Escape(model.BillNumberID) + "';";
                 DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sqlstr);
                 return 0;
             }
@@ -234,12 +234,12 @@ namespace DBUtility.PhoneInterface
             strSql.Append("update Belrator_BillIndex_List set ");
             if (model.BillNumberID != null)
             {
-                strSql.Append("BillNumberID='" + model.BillNumberID + "',");
+                strSql.Append("BillNumberID='" + SqlText.Escape(model.BillNumberID) + "',");
             }
 
             if (model.DetailRowID != null)
             {
-                strSql.Append("DetailRowID=" + model.DetailRowID + ",");
+                strSql.Append("DetailRowID='" + SqlText.Escape(model.DetailRowID) + "',");
             }
             else
             {
@@ -247,7 +247,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.PTypeID_ != null)
             {
-                strSql.Append("PTypeID_='" + model.PTypeID_ + "',");
+                strSql.Append("PTypeID_='" + SqlText.Escape(model.PTypeID_) + "',");
             }
             else
             {
@@ -255,7 +255,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.PTypeName != null)
             {
-                strSql.Append("PTypeName='" + model.PTypeName + "',");
+                strSql.Append("PTypeName='" + SqlText.Escape(model.PTypeName) + "',");
             }
             else
             {
@@ -263,7 +263,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.KTypeID_ != null)
             {
-                strSql.Append("KTypeID_='" + model.KTypeID_ + "',");
+                strSql.Append("KTypeID_='" + SqlText.Escape(model.KTypeID_) + "',");
             }
             else
             {
@@ -271,7 +271,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.KTypeID2_ != null)
             {
-                strSql.Append("KTypeID2_='" + model.KTypeID2_ + "',");
+                strSql.Append("KTypeID2_='" + SqlText.Escape(model.KTypeID2_) + "',");
             }
             else
             {
@@ -279,7 +279,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.UnitID_ != null)
             {
-                strSql.Append("UnitID_='" + model.UnitID_ + "',");
+                strSql.Append("UnitID_='" + SqlText.Escape(model.UnitID_) + "',");
             }
             else
             {
@@ -287,7 +287,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.UintNum != null)
             {
-                strSql.Append("UintNum='" + model.UintNum + "',");
+                strSql.Append("UintNum='" + SqlText.Escape(model.UintNum) + "',");
             }
             else
             {
@@ -295,7 +295,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.UintName != null)
             {
-                strSql.Append("UintName='" + model.UintName + "',");
+                strSql.Append("UintName='" + SqlText.Escape(model.UintName) + "',");
             }
             else
             {
@@ -303,7 +303,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.UintRate != null)
             {
-                strSql.Append("UintRate=" + model.UintRate + ",");
+                strSql.Append("UintRate='" + SqlText.Escape(model.UintRate) + "',");
             }
             else
             {
@@ -311,15 +311,15 @@ namespace DBUtility.PhoneInterface
             }
             if (model.PDAQty != null)
             {
-                strSql.Append("PDAQty=" + model.PDAQty + ",");
+                strSql.Append("PDAQty='" + SqlText.Escape(model.PDAQty) + "',");
             }
             else
             {
                 strSql.Append("PDAQty= null ,");
             }
-            if (model.PDAPrice != null)
+            if (model.PDAPrice != null && model.PDAPrice.Trim().Length != 0)
             {
-                strSql.Append("PDAPrice=" + model.PDAPrice + ",");
+                strSql.Append("PDAPrice='" + SqlText.Escape(model.PDAPrice) + "',");
             }
             else
             {
@@ -328,7 +328,7 @@ namespace DBUtility.PhoneInterface
 
             if (model.DetailType_ != null)
             {
-                strSql.Append("DetailType=" + model.DetailType_ + ",");
+                strSql.Append("DetailType='" + SqlText.Escape(model.DetailType_) + "',");
             }
             else
             {
@@ -336,7 +336,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.PDADiscount != null)
             {
-                strSql.Append("PDADiscount=" + model.PDADiscount + ",");
+                strSql.Append("PDADiscount='" + SqlText.Escape(model.PDADiscount) + "',");
             }
             else
             {
@@ -344,7 +344,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.PDADistPrice != null)
             {
-                strSql.Append("PDADistPrice=" + model.PDADistPrice + ",");
+                strSql.Append("PDADistPrice='" + SqlText.Escape(model.PDADistPrice) + "',");
             }
             else
             {
@@ -352,7 +352,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.ColorID != null)
             {
-                strSql.Append("ColorID='" + model.ColorID + "',");
+                strSql.Append("ColorID='" + SqlText.Escape(model.ColorID) + "',");
             }
             else
             {
@@ -360,7 +360,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.ColorName != null)
             {
-                strSql.Append("ColorName='" + model.ColorName + "',");
+                strSql.Append("ColorName='" + SqlText.Escape(model.ColorName) + "',");
             }
             else
             {
@@ -368,7 +368,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.SizeID != null)
             {
-                strSql.Append("SizeID='" + model.SizeID + "',");
+                strSql.Append("SizeID='" + SqlText.Escape(model.SizeID) + "',");
             }
             else
             {
@@ -376,7 +376,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.SizeName != null)
             {
-                strSql.Append("SizeName='" + model.SizeName + "',");
+                strSql.Append("SizeName='" + SqlText.Escape(model.SizeName) + "',");
             }
             else
             {
@@ -384,7 +384,7 @@ namespace DBUtility.PhoneInterface
             }
             if (model.Comment != null)
             {
-                strSql.Append("Comment='" + model.Comment + "',");
+                strSql.Append("Comment='" + SqlText.Escape(model.Comment) + "',");
             }
             else
             {
@@ -412,7 +412,7 @@ namespace DBUtility.PhoneInterface
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("delete from Belrator_BillIndex_List ");
-            strSql.Append(" where BillNumberID='" + BillNumberID + "'");
+            strSql.Append(" where BillNumberID='" + SqlText.Escape(BillNumberID) + "'");
             int rows = DBManager.SQLDBManger.getDbHelper(DbName).ExecuteSql(strSql.ToString());
             if (rows > 0)
             {
@@ -450,7 +450,7 @@ namespace DBUtility.PhoneInterface
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  top 1  ");
-            strSql.Append(" Num,BillNumberID,DetailRowID,STypeID_,IsPayAType,PTypeID_,PTypeUserCode,PTypeName,KTypeID_,KTypeID2_,UnitID_,UintNum,UintName,UintRate,PDAQty,PDAPrice,PDADiscount,PDADistPrice,UnitPrice,GoodsNumber,ProduceDate,ValidDate,Serial,ColorID,ColorName,SizeID,SizeName,OrderCode,OrderDlyID,OrderBakID,CostPrice,RetailPrice,Discount,BillQTY,BillPrice,BillDistPrice,BillTotal,BillDistTotal,TaxRate,Tax,TaxTotal,PriceTrack,DlyOrder,Comment ");
+            strSql.Append(" Num,BillNumberID,DetailRowID,STypeID_,IsPayAType,DetailType,PTypeID_,PTypeUserCode,PTypeName,KTypeID_,KTypeID2_,UnitID_,UintNum,UintName,UintRate,PDAQty,PDAPrice,PDADiscount,PDADistPrice,UnitPrice,GoodsNumber,ProduceDate,ValidDate,Serial,ColorID,ColorName,SizeID,SizeName,OrderCode,OrderDlyID,OrderBakID,CostPrice,RetailPrice,Discount,BillQTY,BillPrice,BillDistPrice,BillTotal,BillDistTotal,TaxRate,Tax,TaxTotal,PriceTrack,DlyOrder,Comment ");
             strSql.Append(" from Belrator_BillIndex_List ");
             strSql.Append(" where Num=" + Num + "");
 
