@@ -22,7 +22,7 @@ namespace DBUtility.PhoneInterface
             string SQLWhere = "";
             if (xiwamaxtime.ToString().Trim() != "")
             {
-                SQLWhere = " and  xiwamaxtime>'" + xiwamaxtime + "' ";
+                SQLWhere = " and  xiwamaxtime>'" + xiwamaxtime.Replace("'", "''") + "' ";
             }
             string strSql = " select  PtypeID_  from Belrator_PtypeImage where 1=1 " + SQLWhere + "  group by PtypeID_ ";
             return DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
