@@ -11,7 +11,10 @@ namespace DBUtility.DBManager
         private static object obj = new object();
         public static DbHelperSQL getDbHelper(string DBName)
         {
-            if (!operClassesDict.Keys.Contains(DBName))
+            bool exists;
+            lock (obj)
+                exists = operClassesDict.Keys.Contains(DBName);
+            if (!exists)
             {
                 DbHelperSQL operObj = new DbHelperSQL();
                 SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(PubConstant.ConnectionDBString);
@@ -28,7 +31,8 @@ namespace DBUtility.DBManager
             else
             {
                 object operObj=null;
-                operClassesDict.TryGetValue(DBName, out operObj);
+                lock (obj)
+                    operClassesDict.TryGetValue(DBName, out operObj);
                 return operObj as DbHelperSQL;
             }
         }
