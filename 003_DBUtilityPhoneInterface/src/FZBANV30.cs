@@ -461,9 +461,9 @@ namespace DBUtility.PhoneInterface
                 
 
                 //检查条码编号
-                sqlstr = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + Esc(UPback.PTypeID_) + @"' and TypeID!='" + Esc(UPback.PTypeID_) + @"'  ";
+                sqlstr = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + Esc(UPback.Barcode) + @"' and TypeID!='" + Esc(UPback.PTypeID_) + @"'  ";
                 d = sql.Query(sqlstr).Tables[0];
-                if (int.Parse(d.Rows[0][0].ToString()) > 0)
+                if (UPback.Barcode.ToString() != "" && int.Parse(d.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -836,7 +836,10 @@ namespace DBUtility.PhoneInterface
             {
                 result = "FAI";
             }
-            result = "SUC";
+            if (result != "FAI")
+            {
+                result = "SUC";
+            }
             return result;
         }
 
@@ -1292,7 +1295,7 @@ namespace DBUtility.PhoneInterface
 						                                        Belrator_PTypeUnits e
 				                                        WHERE   B.ColorID = c.ColorID AND B.SizeID = d.SizeId AND e.PTypeID_ = A.TypeID 
 						                                        AND A.Stop = '0' AND A.deleted = '0' AND A.TypeID = B.PtypeID AND UnitNum = '1' AND b.BarCode<>''
-				                                        ORDER BY B.PtypeID,B.BarCode,B.ColorID,e.UnitID_,'', B.SizeID 
+				                                        ORDER BY B.PtypeID,B.BarCode,B.ColorID,e.UnitID_, B.SizeID 
                                                     ) T WHERE T.PTypeID_=B.PtypeID AND B.BarCode=T.FullBarCode AND B.ColorID=T.ColorID AND e.UnitID_=T.UnitID_ AND B.SizeID=T.SizeID 
 		                                        )
 		                                        ORDER BY B.PtypeID,B.BarCode,B.ColorID,e.UnitID_, B.SizeID ", 200000, index * 200000);
