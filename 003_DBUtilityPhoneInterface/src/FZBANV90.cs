@@ -426,7 +426,10 @@ namespace DBUtility.PhoneInterface
                 }
                 #endregion
                 //返回typeid
-                reString = dtPandp.Rows[0][0].ToString();
+                if (reString == "")
+                {
+                    reString = dtPandp.Rows[0][0].ToString();
+                }
                 return reString;
             }
             else
