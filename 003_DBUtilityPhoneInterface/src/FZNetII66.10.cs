@@ -44,10 +44,10 @@ namespace DBUtility.PhoneInterface
                 DistributionType = "   and T.Dtypeid ='" + QuoteSafe(back.DTypeID_) + "' ";
             }         
              string ColoSizHix = " ,b.Colorid,b.SizeID";
-            string SaleBillHix = "";
-            string ComSaleHix = "";
-            string SendHix = "";
-            string RetailHix = "";
+            string SaleBillHix = " LEFT JOIN SaleBillDataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string ComSaleHix = " LEFT JOIN CommStockBillDataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string SendHix = " LEFT JOIN SendbilldataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string RetailHix = " LEFT JOIN RetailBillDataDetail  B ON s.DlyOrder=b.DlyOrder ";
             string GroupColoSiz = "";
             string LeftJoin1 = "";
             string left2 = "";
@@ -237,7 +237,7 @@ namespace DBUtility.PhoneInterface
                                                                                                                                     " + RetailHix + @"
                                                                                                                         WHERE  s.[DATE] between '" + QuoteSafe(back.BeginDate) + @"' and '" + QuoteSafe(back.EndDate) + @"' AND s.BillType = 2 AND s.draft=2 AND s.redold = 'F'   
                                                                                                     ) a 
-                                                                                                    left JOIN  ( SELECT ptypeid,price,branchid FROM ptypeprice WHERE PriceTypeId='CKCB'    ) b ON a.ptypeid=b.ptypeid  
+                                                                                                    left JOIN  ( SELECT ptypeid,price,branchid FROM ptypeprice WHERE PriceTypeId='CKCB'    ) b ON a.ptypeid=b.ptypeid AND b.branchid=(CASE WHEN LEFT(a.branchid,5)='00001' THEN '' ELSE a.branchid END) 
                                                                                         ) T 
                                                                                         " + Bnum + @"
                                                                                         WHERE     qty > 0    AND  t.BTypeID LIKE '" + QuoteSafe(back.BTypeID_) + "%' AND t.EtypeId LIKE '" + QuoteSafe(back.ETypeID_) + @"%' " + DistributionType + @"" + SCondition + @"" + KCondition + @" 
