@@ -275,7 +275,7 @@ namespace Backend.Tests
                 DbName = Db, EditionName = "FZNetII66", LoginID = "u1", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID_ = "", KTypeID_ = "", PTypeID_ = "", ETypeID_ = "", BTypeID_ = "", DTypeID_ = "", CountNub = "1"
             }).ToString()));
 
-            Assert.Equal(new[] { "2024-03-05:East shop:Red:M:2:100:60", "2024-03-05:East shop:Blue:M:1:50:120" }, rows.Select(r => r["BillDate"] + ":" + r["BTypeName"] + ":" + r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"] + ":" + r["Total"] + ":" + r["MlRate"]).ToArray());
+            Assert.Equal(new[] { "2024-03-05:East shop:Red:M:2:100:40", "2024-03-05:East shop:Blue:M:1:50:40" }, rows.Select(r => r["BillDate"] + ":" + r["BTypeName"] + ":" + r["ColorName"] + ":" + r["SizeName"] + ":" + r["Qty"] + ":" + r["Total"] + ":" + r["MlRate"]).ToArray());
         }
 
         [Fact]

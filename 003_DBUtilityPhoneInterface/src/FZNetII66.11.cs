@@ -98,8 +98,9 @@ namespace DBUtility.PhoneInterface
 				                                            WHERE D.BillType='2' AND D.Draft='2' AND D.RedOld='F' {1}  --代表时间部门条件 AND D.Date BETWEEN '' AND ''
 				                                            UNION ALL
 				                                            SELECT D.Vchcode,D.BtypeId,D.EtypeId,D.KtypeId,D.Dtypeid,D.BranchId,D.PtypeId,D.Vchtype,D.IfSupply,
-						                                            DD.Qty,DD.BargainTotal,DD.TaxTotal,DD.Total,D.Retailprice,
-						                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal
+						                                            DD.Qty,DD.BargainTotal,
+						                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal,
+						                                            DD.TaxTotal,DD.Total,D.Retailprice
 				                                            FROM CommStockBillData D
 				                                            LEFT JOIN CommStockBillData CSBD ON D.OrdDlyorder=CSBD.DlyOrder and D.OrdVchcode=CSBD.vchcode  
 				                                            LEFT JOIN dbo.IniCommStockBillData ICSBD ON D.OrdDlyorder=ICSBD.DlyOrder and D.OrdVchcode=ICSBD.vchcode
@@ -129,7 +130,7 @@ namespace DBUtility.PhoneInterface
 			                                            SUM(ISNULL(T.SaleMoney, 0)) SaleMoney,SUM(ISNULL(T.TaxTotal, 0)) TaxTotal,SUM(ISNULL(T.Total, 0)) Total, SUM(ISNULL(T.BargainTotal, 0)) BargainTotal
 			                                            FROM (
 				                                            SELECT ND.BtypeId,ND.EtypeId,ND.KtypeId,ND.Dtypeid,ND.BranchId,ND.PtypeId,ND.Qty,ND.BargainTotal STotal,ND.Qty TQty,ND.BargainTotal TTotal,0 BQty,0 BTotal,
-						                                            ND.Qty SupplyQty,CASE WHEN ''='ReferenceCostPrice' THEN ISNULL(ND.Qty,0)*ISNULL(PP.Price,0) ELSE ND.CostTotal END CostTotal,
+						                                            ND.Qty SupplyQty,CASE WHEN '{3}'='ReferenceCostPrice' THEN ISNULL(ND.Qty,0)*ISNULL(PP.Price,0) ELSE ND.CostTotal END CostTotal,
 						                                            ND.BargainTotal SaleMoney,ND.TaxTotal,ND.Total,ND.BargainTotal,ND.IfSupply,ND.Vchtype 
 				                                            FROM (
 					                                            SELECT D.Vchcode,D.BtypeId,D.EtypeId,D.KtypeId,D.Dtypeid,D.BranchId,D.PtypeId,D.Vchtype,D.IfSupply,
@@ -139,8 +140,9 @@ namespace DBUtility.PhoneInterface
 					                                            WHERE D.BillType='2' AND D.Draft='2' AND D.RedOld='F' {1} --代表时间部门条件 
 					                                            UNION ALL
 					                                            SELECT D.Vchcode,D.BtypeId,D.EtypeId,D.KtypeId,D.Dtypeid,D.BranchId,D.PtypeId,D.Vchtype,D.IfSupply,
-							                                            DD.Qty,DD.BargainTotal,DD.TaxTotal,DD.Total,D.Retailprice,
-							                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal
+							                                            DD.Qty,DD.BargainTotal,
+							                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal,
+							                                            DD.TaxTotal,DD.Total,D.Retailprice
 					                                            FROM CommStockBillData D
 					                                            LEFT JOIN CommStockBillData CSBD ON D.OrdDlyorder=CSBD.DlyOrder and D.OrdVchcode=CSBD.vchcode  
 					                                            LEFT JOIN dbo.IniCommStockBillData ICSBD ON D.OrdDlyorder=ICSBD.DlyOrder and D.OrdVchcode=ICSBD.vchcode
@@ -170,7 +172,7 @@ namespace DBUtility.PhoneInterface
 			                                            SUM(ISNULL(T.SaleMoney, 0)) SaleMoney,SUM(ISNULL(T.TaxTotal, 0)) TaxTotal,SUM(ISNULL(T.Total, 0)) Total, SUM(ISNULL(T.BargainTotal, 0)) BargainTotal
 			                                            FROM (
 				                                            SELECT ND.BtypeId,ND.EtypeId,ND.KtypeId,ND.Dtypeid,ND.BranchId,ND.PtypeId,ND.Qty,ND.BargainTotal STotal,ND.Qty TQty,ND.BargainTotal TTotal,0 BQty,0 BTotal,
-						                                            ND.Qty SupplyQty,CASE WHEN ''='ReferenceCostPrice' THEN ISNULL(ND.Qty,0)*ISNULL(PP.Price,0) ELSE ND.CostTotal END CostTotal,
+						                                            ND.Qty SupplyQty,CASE WHEN '{3}'='ReferenceCostPrice' THEN ISNULL(ND.Qty,0)*ISNULL(PP.Price,0) ELSE ND.CostTotal END CostTotal,
 						                                            ND.BargainTotal SaleMoney,ND.TaxTotal,ND.Total,ND.BargainTotal,ND.IfSupply,ND.Vchtype 
 				                                            FROM (
 					                                            SELECT D.Vchcode,D.BtypeId,D.EtypeId,D.KtypeId,D.Dtypeid,D.BranchId,D.PtypeId,D.Vchtype,D.IfSupply,
@@ -180,8 +182,9 @@ namespace DBUtility.PhoneInterface
 					                                            WHERE D.BillType='2' AND D.Draft='2' AND D.RedOld='F' {1} --代表时间部门条件
 					                                            UNION ALL
 					                                            SELECT D.Vchcode,D.BtypeId,D.EtypeId,D.KtypeId,D.Dtypeid,D.BranchId,D.PtypeId,D.Vchtype,D.IfSupply,
-							                                            DD.Qty,DD.BargainTotal,DD.TaxTotal,DD.Total,D.Retailprice,
-							                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal
+							                                            DD.Qty,DD.BargainTotal,
+							                                            CAST(CASE WHEN CSBD.CostPrice IS NULL THEN ICSBD.CostPrice ELSE CSBD.costprice END  AS NUMERIC(24,10))*CAST(DD.Qty AS NUMERIC(24,10)) AS CostTotal,
+							                                            DD.TaxTotal,DD.Total,D.Retailprice
 					                                            FROM CommStockBillData D
 					                                            LEFT JOIN CommStockBillData CSBD ON D.OrdDlyorder=CSBD.DlyOrder and D.OrdVchcode=CSBD.vchcode  
 					                                            LEFT JOIN dbo.IniCommStockBillData ICSBD ON D.OrdDlyorder=ICSBD.DlyOrder and D.OrdVchcode=ICSBD.vchcode
@@ -228,8 +231,8 @@ namespace DBUtility.PhoneInterface
                                                 SELECT CONVERT(varchar(10),A.Date,121) AS BillDate,BT.TypeId AS BTypeID_,BT.UserCode AS BTypeCode,BT.FullName as BTypeName,P.TypeID AS PTypeID_,P.UserCode as PTypeCode,P.FullName as PTypeName, 
                                                         '' Type,  P.Unit1 as Unit, D.ColorID,D.Name Color,E.SizeID,E.Name Size, CAST(SUM(-c.Qty) as decimal(28,8))  as Qty, 
                                                         CASE WHEN SUM(-b.qty) = 0 THEN '0' ELSE CAST(SUM(-B.SaleMoney) / NULLIF(SUM(-B.qty),0) AS DECIMAL(28,8)) END AS Price,
-                                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(28,8)) AS Total,-SUM(B.DiscountTotal) + SUM(B.CostTotal) MTotal,
-                                                        CAST((-SUM(B.DiscountTotal) + SUM(B.CostTotal)) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(28,8)) AS MlRate
+                                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(28,8)) AS Total,-SUM(B.DiscountTotal * C.Qty / NULLIF(B.Qty,0)) + SUM(B.CostTotal * C.Qty / NULLIF(B.Qty,0)) MTotal,
+                                                        CAST((-SUM(B.DiscountTotal * C.Qty / NULLIF(B.Qty,0)) + SUM(B.CostTotal * C.Qty / NULLIF(B.Qty,0))) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(28,8)) AS MlRate
                                                 FROM Dlyndx A 
                                                             INNER JOIN DlyData B ON A.vchcode=B.vchcode
                                                             INNER JOIN DlyDataDetail C ON B.Vchcode =C.Vchcode  AND B.DlyOrder =C.DlyOrder    
