@@ -227,7 +227,7 @@ namespace DBUtility.PhoneInterface
             }
 
 
-            string sql = "SELECT  p.typeid AS ptypeid,p.SonNum,d.qty1 OrderQty,d.qty2 OrderToQty,NotToQty,d.Total OrderTotal, \r\n                                            CASE WHEN ( ( d.qty2 - d.qty1 ) >= 0 ) THEN 0  ELSE d.qty1 - d.qty2 END AS qty3 ,G.qty AS Stockqty,CosTTotal StockTotal, \r\n                                            CAST(d.qty2/(case d.qty1 when 0 then 0 else d.qty1 end)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode \r\n                                     FROM PType P\r\n                                                  " + GetLimitSqlStr(PNum, "PNum", "P.typeId", back.LoginID) + @"
+            string sql = "SELECT  p.typeid AS ptypeid,p.SonNum,d.qty1 OrderQty,d.qty2 OrderToQty,NotToQty,d.Total OrderTotal, \r\n                                            CASE WHEN ( ( d.qty2 - d.qty1 ) >= 0 ) THEN 0  ELSE d.qty1 - d.qty2 END AS qty3 ,G.qty AS Stockqty,CosTTotal StockTotal, \r\n                                            CAST(d.qty2/(case d.qty1 when 0 then null else d.qty1 end)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode \r\n                                     FROM PType P\r\n                                                  " + GetLimitSqlStr(PNum, "PNum", "P.typeId", back.LoginID) + @"
                                                   LEFT JOIN ( 
                                                                 SELECT  SUBSTRING(Ptypeid,1,len('" + SqlEscape(back.PTypeID_) + "')+" + j + @") AS PtypeID,SUM(qty1) AS qty1, 
                                                                         SUM(qty2) AS qty2,SUM(total) AS total ,SUM(NotToQty) NotToQty
@@ -353,7 +353,7 @@ namespace DBUtility.PhoneInterface
             sb.Append(" ISNULL(G.qty, 0) AS Stockqty, ");
             sb.Append("  CosTTotal StockTotal,   G.qty,p.Unit,p.PFullName,p.PUserCode,   ");
             sb.Append(" s.SizeId,s.Name SizeName,s.BarCode SizeCode,c.ColorID,c.Name ColorName,c.BarCode ColorCode, ");
-            sb.Append("  cast(d.qty2/(case d.qty1 when 0 then 0 else d.qty1 end)*100 as dec(18,2)) CompleteRate ");
+            sb.Append("  cast(d.qty2/(case d.qty1 when 0 then null else d.qty1 end)*100 as dec(18,2)) CompleteRate ");
             sb.Append("  FROM    ( SELECT    typeid ptypeid,   ps.sizeid,pc.colorid,porder,pa.Unit1 Unit,pa.FullName PFullName,pa.UserCode PUserCode  ");
             sb.Append("  FROM   " + UserStr);
             sb.Append(" LEFT JOIN PtypeColor pc ON pa.typeid = pc.ptypeid  ");
@@ -441,7 +441,7 @@ namespace DBUtility.PhoneInterface
 
             if (!string.IsNullOrEmpty(json.PTypeID_) && json.PTypeID_ != "00000")
             {
-                PidWhere1 = " and  ( p.ParID  like '%" + SqlEscape(json.PTypeID_) + "%'  OR ( p.TypeID = '" + SqlEscape(json.PTypeID_) + "' AND p.SonNum = '0' ))";
+                PidWhere1 = " and  ( p.ParID  like '" + SqlEscape(json.PTypeID_) + "%'  OR ( p.TypeID = '" + SqlEscape(json.PTypeID_) + "' AND p.SonNum = '0' ))";
             }
 
             if (json.PTypeID_ != "00000")
