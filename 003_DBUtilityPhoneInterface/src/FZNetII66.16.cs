@@ -236,7 +236,7 @@ namespace DBUtility.PhoneInterface
                sb.AppendLine("   CAST(CAST(ABS(bdtil.Qty) AS DECIMAL(20,2)) - ISNULL(tb.BaseCheckQty,0)  AS VARCHAR(2000)) UnitQty , ");
                sb.AppendLine("   bdtil.colorid,Color.name ColorName,bdtil.sizeid,size.name SizeName,a.Comment  ");
                sb.AppendLine("   FROM BakDlyOrder a  left join BakDlyOrderDetail  bdtil on bdtil.DlyOrder= a.DlyOrder  ");
-               sb.AppendLine("   LEFT JOIN Color on color.ColorID=a.ColorId left join size on size.SizeId=bdtil.SizeID   left join Stock  s on s.typeid =a.ktypeid   ");
+               sb.AppendLine("   LEFT JOIN Color on color.ColorID=bdtil.ColorID left join size on size.SizeId=bdtil.SizeID   left join Stock  s on s.typeid =a.ktypeid   ");
                sb.AppendLine("LEFT JOIN #Belrator_BaseCheckQty TB  on TB.OrderID = bdtil.DlyOrder AND tb.SizeID=bdtil.SizeID AND tb.ColorID=bdtil.ColorID ");
                sb.AppendLine("  WHERE   a.vchcode in (" + numberid + ") and a.vchtype='" + EscapeSqlQuote(json.BillTypeID)+"'  ");
            }
