@@ -236,7 +236,7 @@ namespace DBUtility.PhoneInterface
             string result = "";
 
             //查询商品信息
-            string sql = "select typeid from ptype where usercode='" + EscapeSqlText(UPback.UserCode) + "' and fullname='" + EscapeSqlText(UPback.FullName) + "' ";
+            string sql = "select typeid from ptype where usercode='" + EscapeSqlText(UPback.UserCode) + "' and fullname='" + EscapeSqlText(UPback.FullName) + "' and Deleted=0 ";
             DataTable queryDt = SQLDB.Query(sql).Tables[0];
             if (queryDt.Rows.Count == 1)
             {
