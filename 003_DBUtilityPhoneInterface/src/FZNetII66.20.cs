@@ -378,7 +378,7 @@ namespace DBUtility.PhoneInterface
             // The arrival-date filter applies only when both ends are given.
             if (!string.IsNullOrWhiteSpace(json.ArriveBeginDate) && !string.IsNullOrWhiteSpace(json.ArriveEndDate))
             {
-                WhereSql += " and a.todate>=@ArriveBeginDate and a.todate<=@ArriveEndDate";
+                WhereSql += " and a.todate>=@ArriveBeginDate and a.todate<=@ArriveEndDate ";
             }
 
             // For Ltypeid types the stock filter is matched against KtypeId2. The comment text
