@@ -33,8 +33,8 @@ namespace DBUtility.PhoneInterface
                                 SELECT A.Vchcode BillID,A.Number BillCode,CONVERT(varchar(10),A.Date,121) AS BillDate,ISNULL(BG.BillName,'') BillTypeName,ISNULL(BG.BillType,'') BillType,BT.TypeId AS BTypeID,BT.UserCode AS BTypeCode,BT.FullName as BTypeName,
                                         P.TypeID AS PTypeID,P.UserCode as PTypeCode,P.FullName as PTypeName,D.ColorID,D.Name ColorName,E.SizeID,E.Name SizeName, CAST(SUM(-c.Qty) as decimal(18,8))  as BaseQty, 
                                         CASE WHEN SUM(-b.qty) = 0 THEN '0' ELSE CAST(SUM(-B.SaleMoney) / NULLIF(SUM(-B.qty),0) AS DECIMAL(18,8)) END AS BasePrice,
-                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(18,8)) AS Total,-SUM(B.DiscountTotal) + SUM(B.CostTotal) MTotal,
-                                        CAST((-SUM(B.DiscountTotal) + SUM(B.CostTotal)) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(18,8)) AS MlRate
+                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(18,8)) AS Total,-SUM(B.DiscountTotal * C.Qty / NULLIF(B.Qty,0)) + SUM(B.CostTotal * C.Qty / NULLIF(B.Qty,0)) MTotal,
+                                        CAST((-SUM(B.DiscountTotal * C.Qty / NULLIF(B.Qty,0)) + SUM(B.CostTotal * C.Qty / NULLIF(B.Qty,0))) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(18,8)) AS MlRate
                                 FROM Dlyndx A 
                                             INNER JOIN DlyData B ON A.vchcode=B.vchcode
                                             INNER JOIN DlyDataDetail C ON B.Vchcode =C.Vchcode  AND B.DlyOrder =C.DlyOrder    
