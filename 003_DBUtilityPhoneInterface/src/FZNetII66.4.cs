@@ -374,11 +374,11 @@ namespace DBUtility.PhoneInterface
             // For the duration of the unit query, the RetailPrice row is renamed back to the ERP
             // ID LSSJ1, so UnitPrice is computed with the ERP's own price type ID.
             SQLDBManger.getDbHelper(DBName).ExecuteSql("UPDATE Belrator_PriceType SET PriceTypeid='LSSJ1',PriceType='LSSJ1' \r\n\t                                                                WHERE PriceTypeid='RetailPrice';");
-            // Pages through product units. Each call skips every product whose ID appears in the
-            // first index*n unit rows (ordered by PTypeID_), then returns the next n rows. For
-            // example, with n = 1000 and index 2, products among the first 2000 unit rows are
-            // excluded and up to 1000 further rows come back. Only leaf products (SonNum = 0) that
-            // are neither deleted nor stopped are included.
+            // Pages through product units. Each call skips the first index*n unit rows (ordered by
+            // PTypeID_ and UnitNum), then returns the next n rows. For example, with n = 1000 and
+            // index 2, the first 2000 unit rows are excluded and up to 1000 further rows come
+            // back. Only leaf products (SonNum = 0) that are neither deleted nor stopped are
+            // included.
             string strSql = string.Format(@"
                                             SELECT TOP {0} WPU.PTypeID_,WPU.UnitID_,WPU.UnitNum,WPU.UnitName,WPU.UnitRate,WPU.RateType,WPU.IsDefault,'' AS Comment,
                                             dbo.FN_Belrator_PTypePriceOfGrasp(WPU.PTypeID_,WPU.UnitID_) AS UnitPrice
@@ -386,12 +386,12 @@ namespace DBUtility.PhoneInterface
                                             WHERE 1=1 AND P.SonNum=0 AND P.Deleted=0 AND P.Stop=0 AND WPU.PTypeID_=P.TypeID 
                                             AND NOT EXISTS (
 	                                            SELECT 1 FROM (
-	                                            SELECT TOP {1} WPU.PTypeID_
+	                                            SELECT TOP {1} WPU.PTypeID_,WPU.UnitNum
 	                                            FROM Belrator_PTypeUnits WPU,PType P
 	                                            WHERE 1=1 AND P.SonNum=0 AND P.Deleted=0 AND P.Stop=0 AND WPU.PTypeID_=P.TypeID  
-	                                            ORDER BY WPU.PTypeID_ ) T WHERE T.PTypeID_=WPU.PTypeID_
+	                                            ORDER BY WPU.PTypeID_,WPU.UnitNum ) T WHERE T.PTypeID_=WPU.PTypeID_ AND T.UnitNum=WPU.UnitNum
                                             )
-                                            ORDER BY WPU.PTypeID_  ;
+                                            ORDER BY WPU.PTypeID_,WPU.UnitNum  ;
                                             ", n, index * n);
             DataTable dt = SQLDBManger.getDbHelper(DBName).Query(strSql).Tables[0];
             // Restores RetailPrice after the query. The rest of the sync expects the mobile name,
