@@ -26,11 +26,11 @@ namespace DBUtility.PhoneInterface
             }
             if (SaveBeginDate.Trim().Length != 0)
             {
-                szSql += "  and  a.accounttime >= ''  ";
+                szSql += "  and  a.accounttime >= '" + SqlText(SaveBeginDate) + "'  ";
             }
             if (SaveEnddate.Trim().Length != 0)
             {
-                szSql += "  and  a.accounttime <= '' ";
+                szSql += "  and  a.accounttime <= '" + SqlText(SaveEnddate) + "' ";
             }
             if (EtypeID_.Trim().Length != 0)
             {
@@ -48,9 +48,9 @@ namespace DBUtility.PhoneInterface
             {
                 szSql += "  and  a.KtypeId2 like '" + SqlText(KtypeID2_) + "%' ";
             }
-            if (KtypeID2_.Trim().Length != 0)
+            if (!string.IsNullOrWhiteSpace(PtypeID_))
             {
-                szSql += "  and  b.PtypeID_ like '" + SqlText(KtypeID2_) + "%' ";
+                szSql += "  and  b.ptypeid like '" + SqlText(PtypeID_) + "%' ";
             }
 
             if (State == "1")
@@ -420,7 +420,7 @@ namespace DBUtility.PhoneInterface
 
             string szSql = @" SELECT stock.FullName kTypeName,STOCK.UserCode KTypeCode, stock.SonNum Sonnum,stock.ParID ParID, kk.KtypeID KTypeID_,
                                                 CAST(kk.Qty AS DECIMAL(18,10)) Qty,CAST(kk.price AS DECIMAL(18,10)) Price,CAST(kk.Total  AS  DECIMAL(18,10) ) Total,
-                                                CAST(kk.MTotal AS DECIMAL(18,10) ) MTotal,cast(kk.MTotal/kk.Total*100 as dec(18,10))   AS MlRate 
+                                                CAST(kk.MTotal AS DECIMAL(18,10) ) MTotal,cast(kk.MTotal/NULLIF(kk.Total,0)*100 as dec(18,10))   AS MlRate 
                                         FROM  Stock 
                                                 " + GetLimitSqlStr(KNum, "KNum", "stock.typeId", back.LoginID) + @" 
                                                 LEFT JOIN (
