@@ -65,7 +65,7 @@ namespace DBUtility.PhoneInterface
 
                         Str.Append(" from Dlyndx a  LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
                         Str.Append(" left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-                        Str.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + str);
+                        Str.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + str.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     case "Woolprocess":
                         Str.Append(" select '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,a.VipCardID,VipCards.CardNo, a.BranchId STypeID,branch.FullName STypeName ,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.summary,'') AS  Commnet,a.etypeid AS eTypeID_,  ");
@@ -80,7 +80,7 @@ namespace DBUtility.PhoneInterface
 
                         Str.Append(" from Dlyndx a LEFT JOIN VipCards ON CardID=a.VipCardID  left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
                         Str.Append(" left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-                        Str.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + str);
+                        Str.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + str.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     case "Woolorder":
                         Str.Append("    select  '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,a.todate, a.BranchId STypeID,branch.FullName STypeName,a.Vchcode BillID,a.VchType BillType,a.inputno CheckID,e2.fullname CheckName, c.typeid bTypeID_,f.typeid eTypeID_, e.typeid dTypeID_, isnull(c.fullname,'') AS BTypeName,f.typeid as eTypeID_, isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,  isnull(e.fullname,'') AS DTypeName,  ");
@@ -88,7 +88,7 @@ namespace DBUtility.PhoneInterface
                         Str.Append("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                         Str.Append(" case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                         Str.Append(" case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                        Str.Append(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberList + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                        Str.Append(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.vchcode and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                         Str.Append("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");
                         Str.Append("  CASE WHEN Cast( abs(g.Total) as int)= abs(g.Total) THEN Cast(Cast( abs(g.Total) as decimal(20,8)) as varchar(20))  ELSE Cast(Cast(abs(g.Total) as decimal(20,8)) as varchar(2000)) END as SumTotal,    ");
                         Str.Append("  CASE WHEN Cast( abs(h.YouHui) as int)= abs(h.YouHui) THEN Cast(Cast( abs(h.YouHui) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(h.YouHui) as decimal(20,8)) as varchar(2000)) END  as FreeTotal ,  ");
@@ -106,7 +106,7 @@ namespace DBUtility.PhoneInterface
                         Str.Append("  (select SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
                         Str.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberList + ") ) i    ");
                         Str.Append("  where       ");
-                        Str.Append("  a.vchcode in(" + BillNumberList + ")  and vchtype='" + BillTypeID + "'   " + str);
+                        Str.Append("  a.vchcode in(" + BillNumberList + ")  and vchtype='" + BillTypeID + "'   " + str.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
                         break;
                     default:
                         Str.Append(" ");
@@ -261,11 +261,11 @@ namespace DBUtility.PhoneInterface
                     }
                     if (KNum == "1")
                     {
-                        BufferRight1 += " left join Stock d on a.ktypeid=dd.typeId ";
+                        BufferRight1 += " ";
                     }
                     else
                     {
-                        BufferRight1 = BufferRight1 + "   left join Belrator_KRight k on dd.typeid=k.RightID   and wb.Etypeid='" + UserID + "' and k.Etypeid='" + UserID + "' ";
+                        BufferRight1 = BufferRight1 + "   left join Belrator_KRight k on dd.typeid=k.RightID   and k.Etypeid='" + UserID + "' ";
                     }
                 }
                 string ptyperight = "";
@@ -419,17 +419,17 @@ namespace DBUtility.PhoneInterface
                         if (BNum == "1")
                         {
 
-                            BufferRight1 = "  ";
+                            BufferRight1 = " left join  btype c on a.btypeid=c.typeId";
                         }
                         else
                         {
-                            BufferRight1 = "  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  ";
+                            BufferRight1 = " left join  btype c on a.btypeid=c.typeId  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  ";
                             if (KNum == "1")
                             {
                             }
                             else
                             {
-                                BufferRight1 = "  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'" +
+                                BufferRight1 = " left join  btype c on a.btypeid=c.typeId  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'" +
                                     "  left join Belrator_KRight k on a.ktypeid=k.RightID    and k.Etypeid='" + UserID + "'  ";
                             }
                         }
@@ -458,7 +458,7 @@ namespace DBUtility.PhoneInterface
                     Str.Append("  end as Total,a.PrintNum,AccountTime,e.fullname as inputname , e1.fullname as inputname1, '' AS inputname2,  ");
                     Str.Append("  '' AS inputname3, '' AS inputname4,'' AS inputname5, a.vipcardid,a.ifcheck,	c.usercode BTypeCode,c.fullname BTypeName,  ");
 
-                    Str.Append("  k2.usercode KTypeCode,  DE.usercode DTypeCode,DE.fullname DTypeName,  k2.fullname KTypeName,c.fullname UserName,  ");
+                    Str.Append("  k2.usercode KTypeCode,  DE.usercode DTypeCode,DE.fullname DTypeName,  k2.fullname KTypeName,e.fullname UserName,  ");
                     Str.Append("  CASE (SELECT IfAudit FROM AuditingBill AB WHERE  exists(select 1 from AuditingFlowSet AF where AB.AuditingID=AF.AuditingID )   ");
                     Str.Append("  AND AB.VchCode=a.vchcode AND BillIndexType= '1')  WHEN 0 THEN '待审核' WHEN 1 THEN '审核通过' WHEN -1 THEN '审核未通过' ELSE '原始单据'   ");
                     Str.Append("  END AS auditFlag   from dlyndx a  " + PRight1Username + " left join vchtype v on a.vchtype=v.vchtype   ");
