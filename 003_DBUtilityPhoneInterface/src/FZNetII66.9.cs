@@ -91,7 +91,7 @@ namespace DBUtility.PhoneInterface
                 }
                 else if (json.SortID.ToString().Trim() == "5")
                 {
-                    sqlsort = " order by price  asc  ";
+                    sqlsort = " order by price desc  ";
                 }
                 else if (json.SortID.ToString().Trim() == "6")
                 {
@@ -153,7 +153,7 @@ namespace DBUtility.PhoneInterface
                     sqlStrsort = "ORDER BY Total  ASC";
                     break;
                 case "5":
-                    sqlStrsort = "ORDER BY price  ASC";
+                    sqlStrsort = "ORDER BY price DESC";
                     break;
                 case "6":
                     sqlStrsort = "ORDER BY price  ASC";
@@ -265,7 +265,7 @@ namespace DBUtility.PhoneInterface
                                                         AND A.Date<='" + EndDate + @"'  
                                                         AND P.TypeID LIKE  '" + PTypeID_ + @"%'  
                                                         AND A.ETypeID LIKE '" + ETypeID + @"%'
-                                                        " + StrConverToWhereLikes("B.BranchID", STypeID_) + StrConverToWhereLikes("B.KTypeID", KTypeID_) + @"
+                                                        " + StrConverToWhereLikes("B.BranchID", STypeID_) + StrConverToWhereLikes("B.KTypeID", KTypeID_) + StrConverToWhereLikes("A.DTypeID", DTypeID_ == "00000" ? "" : DTypeID_) + @"
                                                 Group By SubString(B.bTypeID,1,len('" + BTypeID_ + @"')+" + j + @")   
                                        ) B On BT.TypeID=SubString(B.BTypeID,1,len('" + BTypeID_ + @"')+" + j + @") 
                                     WHERE  (BT.ParID ='" + BTypeID_ + @"' Or (BT.TypeID='" + BTypeID_ + @"'  and BT.Sonnum='0')) and bt.usertype!='1' 
