@@ -8,6 +8,21 @@ namespace DBUtility.PhoneInterface
 	{
 		public override DataTable GetBusinessInReport(string DbName, string SortID, string STypeID_, string IsBusiness, string BTypeID_, string ETypeID_, string ETypeID2_, string KTypeID_, string DTypeID_, string BillCode, string BillType, string Comment, string BeginDate, string EndDate, string JHBeginDate, string JHEndDate, string ZT, string DJTQ, string UserID, string PTypeID_)
 		{
+			BillType = EscapeSqlText(BillType);
+			BTypeID_ = EscapeSqlText(BTypeID_);
+			STypeID_ = EscapeSqlText(STypeID_);
+			ETypeID_ = EscapeSqlText(ETypeID_);
+			ETypeID2_ = EscapeSqlText(ETypeID2_);
+			KTypeID_ = EscapeSqlText(KTypeID_);
+			DTypeID_ = EscapeSqlText(DTypeID_);
+			PTypeID_ = EscapeSqlText(PTypeID_);
+			BillCode = EscapeSqlText(BillCode);
+			Comment = EscapeSqlText(Comment);
+			BeginDate = EscapeSqlText(BeginDate);
+			EndDate = EscapeSqlText(EndDate);
+			JHBeginDate = EscapeSqlText(JHBeginDate);
+			JHEndDate = EscapeSqlText(JHEndDate);
+			ZT = EscapeSqlText(ZT);
 			StringBuilder stringBuilder = new StringBuilder();
 			string extraJoin = "";
 			string text = "";
@@ -168,15 +183,15 @@ namespace DBUtility.PhoneInterface
 						{
 							if (j == 0)
 							{
-								text2 = text2 + "  And ( (a.BranchID like '" + array2[j] + "%' or a.BranchID like '" + array2[j] + "%' )  ";
+								text2 = text2 + "  And ( (a.BranchID like '" + array2[j] + "%' or a.BranchID2 like '" + array2[j] + "%' )  ";
 							}
 							else if (j == array2.Length - 1)
 							{
-								text2 = text2 + "  or ( a.BranchID like '" + array2[j] + "%'or a.BranchID like '" + array2[j] + "%')  ) ";
+								text2 = text2 + "  or ( a.BranchID like '" + array2[j] + "%'or a.BranchID2 like '" + array2[j] + "%')  ) ";
 							}
 							else
 							{
-								text2 = text2 + "  or ( a.BranchID like '" + array2[j] + "%' or a.BranchID like '" + array2[j] + "%' )  ";
+								text2 = text2 + "  or ( a.BranchID like '" + array2[j] + "%' or a.BranchID2 like '" + array2[j] + "%' )  ";
 							}
 						}
 					}
@@ -234,7 +249,7 @@ namespace DBUtility.PhoneInterface
 						}
 						else
 						{
-							text18 = " left join Belrator_pRight kk on b.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
+							text18 = " left join Belrator_pRight kk on bb.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
 						}
 					}
 				}
@@ -294,6 +309,8 @@ namespace DBUtility.PhoneInterface
 		}
 		public override DataTable GetBusinessBillReport(string DbName, string SortID, string IsBusiness, string BillTypeID, string BillNumberID)
 		{
+			BillNumberID = CheckIdList(BillNumberID);
+			BillTypeID = EscapeSqlText(BillTypeID);
 			StringBuilder stringBuilder = new StringBuilder();
 			string orderBy = "";
 			if (SortID != null)
@@ -520,6 +537,7 @@ namespace DBUtility.PhoneInterface
 		}
 		public override DataTable GetBusinessBillListReport(string DbName, string SortID, string UsedType, string IsBusiness, string BillTypeID, string BillNumberID)
 		{
+			BillNumberID = CheckIdList(BillNumberID);
 			StringBuilder stringBuilder = new StringBuilder();
 			DataTable dataTable = new DataTable();
 			string text = "  ";
@@ -853,6 +871,12 @@ namespace DBUtility.PhoneInterface
 		{
 			DataTable dataTable = new DataTable();
 			string text = "";
+			VipCardCode = EscapeSqlText(VipCardCode);
+			VipCardName = EscapeSqlText(VipCardName);
+			VipCardPhone = EscapeSqlText(VipCardPhone);
+			CardType = EscapeSqlText(CardType);
+			StratDate = EscapeSqlText(StratDate);
+			EndDate = EscapeSqlText(EndDate);
 			string text3 = "";
 			if (!string.IsNullOrEmpty(VipCardCode))
 			{
@@ -882,6 +906,15 @@ namespace DBUtility.PhoneInterface
 		{
 			DataTable dataTable = new DataTable();
 			StringBuilder stringBuilder = new StringBuilder();
+			BeginDate = EscapeSqlText(BeginDate);
+			EndDate = EscapeSqlText(EndDate);
+			SaveBeginDate = EscapeSqlText(SaveBeginDate);
+			SaveEnddate = EscapeSqlText(SaveEnddate);
+			EtypeID_ = EscapeSqlText(EtypeID_);
+			BillCode = EscapeSqlText(BillCode);
+			KtypeID_ = EscapeSqlText(KtypeID_);
+			KtypeID2_ = EscapeSqlText(KtypeID2_);
+			PtypeID_ = EscapeSqlText(PtypeID_);
 			string text = "";
 			if (BeginDate.Trim().Length != 0)
 			{
@@ -958,6 +991,32 @@ namespace DBUtility.PhoneInterface
 				stringBuilder.AppendLine("       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   ");
 			}
 			return DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(stringBuilder.ToString(), dataTable);
+		}
+		private static string EscapeSqlText(string value)
+		{
+			return value == null ? null : value.Replace("'", "''");
+		}
+		private static string CheckIdList(string ids)
+		{
+			if (ids == null)
+			{
+				return ids;
+			}
+			// An item may come quoted, as in '12','13'; the quotes are dropped before the check.
+			string[] items = ids.Split(',');
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i] = items[i].Trim().Trim('\'');
+			}
+			ids = string.Join(",", items);
+			foreach (char c in ids)
+			{
+				if ((c < '0' || c > '9') && c != ',' && c != ' ')
+				{
+					throw new ArgumentException("BillNumberID");
+				}
+			}
+			return ids;
 		}
 	}
 }
