@@ -32,21 +32,21 @@ namespace DBUtility.PhoneInterface
             #region 加参数验证
             if (BeginDate.Trim().Length != 0)
             {
-                wherePublic = wherePublic + "  and  a.date >= '" + BeginDate.Replace("'", "''") + "' ";
+                strWhere = strWhere + "  and  a.date >= '" + BeginDate.Replace("'", "''") + "' ";
             }
             if (EndDate.Trim().Length != 0)
             {
-                wherePublic = wherePublic + "  and  a.date <= '" + EndDate.Replace("'", "''") + "' ";
+                strWhere = strWhere + "  and  a.date <= '" + EndDate.Replace("'", "''") + "' ";
             }
 
             //暂存认时间加where条件
             if (SaveBeginDate.Trim().Length != 0)
             {
-                wherePublic = wherePublic + "  and  a.accounttime >= ''  ";
+                wherePublic = wherePublic + "  and  a.accounttime >= '" + SaveBeginDate.Replace("'", "''") + "'  ";
             }
             if (SaveEnddate.Trim().Length != 0)
             {
-                wherePublic = wherePublic + "  and  a.accounttime <= '' ";
+                wherePublic = wherePublic + "  and  a.accounttime <= '" + SaveEnddate.Replace("'", "''") + "' ";
             }
 
             // Staff and warehouse ids match by prefix, so 001 also picks 00101. The bill number
@@ -67,9 +67,9 @@ namespace DBUtility.PhoneInterface
             {
                 wherePublic = wherePublic + "  and  a.KtypeId2 like '" + KtypeID2_.Replace("'", "''") + "%' ";
             }
-            if (KtypeID2_.Trim().Length != 0)
+            if (!string.IsNullOrWhiteSpace(PtypeID_))
             {
-                wherePublic = wherePublic + "  and  b.PtypeID_ like '" + KtypeID2_.Replace("'", "''") + "%' ";
+                wherePublic = wherePublic + "  and  b.ptypeid like '" + PtypeID_.Replace("'", "''") + "%' ";
             }
             // The branch filter is an exact match. It is skipped only for a null or empty
             // StypeID_, so a value of spaces is still applied.
@@ -106,7 +106,7 @@ namespace DBUtility.PhoneInterface
                 osb.Append("     FN_GetStockListOfBranchIni('00000','','') l where l.ktypeid=a.ktypeid OR l.ktypeid=a.ktypeid2) OR a.KtypeId = '' )  ");
                 osb.Append("       and ((a.checkandaccept=1  and a.checkdate >= '" + BeginDate.Replace("'", "''") + "' and a.checkdate <= '" + EndDate.Replace("'", "''") + "') ");
                 osb.Append("      or a.checkandaccept=0) and (a.draft =4 or (a.vchtype in (230,232,224) and a.draft=1)) and not exists(select 1 from AuditingBill ab ");
-                osb.Append("        where ab.vchcode=a.vchcode) ");
+                osb.Append("        where ab.vchcode=a.vchcode) " + wherePublic);
             }
             else if (State == "2")//已退回
             {
@@ -131,7 +131,7 @@ namespace DBUtility.PhoneInterface
                 osb.Append("         235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l where l.ktypeid=a.ktypeid OR    ");
                 osb.Append("         l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) and a.date >= '" + BeginDate.Replace("'", "''") + "' and a.date <= '" + EndDate.Replace("'", "''") + "' and ((a.checkandaccept=1     ");
                 osb.Append("       ) or a.checkandaccept=0) and (a.draft =2 and a.CheckAndAccept<>2    ");
-                osb.Append("       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   ");
+                osb.Append("       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   " + wherePublic);
             }
             else
             {
