@@ -106,10 +106,10 @@ namespace DBUtility.PhoneInterface
             string PayMoneyAccount = "";
             string atyeptotal = "";
             string FullName = "";
-            if (BillTypeID != "4" && BillTypeID != "66")
+            if (BillTypeID != "4" && BillTypeID != "66" && !string.IsNullOrEmpty(Dly))
             {
-                // Runs for every type except 4 and 66, which leave the three account strings
-                // empty. Totals keep their sign for types 12 and 100 and are made positive
+                // Runs for every type with a detail table except 4 and 66; the others leave the
+                // three account strings empty. Totals keep their sign for types 12 and 100 and are made positive
                 // otherwise. The bill id is compared here as one quoted value, so only a single id
                 // finds rows.
                 string sqlAtype = string.Format(@"select DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.fullname from {0} a,atype b where   a.BranchId=b.BranchID AND a.atypeid=b.typeid and vchcode='{1}'  AND  {2} AtypeId<>'0000100001' AND a.Total<>'0'  AND AtypeId<>'0000300001' AND AtypeId<>'0000100005' AND AtypeId<>'0000400001' and AtypeId<>'0000200001'  AND AtypeId<>'000030000200004'  " + where + "", Dly, BillNumberID, UsedType1);
@@ -628,7 +628,7 @@ namespace DBUtility.PhoneInterface
                         }
                         else
                         {
-                            sqlep = " left join Belrator_pRight kk on b.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
+                            sqlep = " left join Belrator_pRight kk on bb.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
                         }
 
                     }
