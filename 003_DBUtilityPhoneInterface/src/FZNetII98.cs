@@ -88,7 +88,7 @@ namespace DBUtility.PhoneInterface
                 {
                     dtInfo = SQLDBManger.getDbHelper(DbName).sql_table_erp("FN_FZSetVipCard", dtInfo, sq).Copy();
                 }
-                catch { }
+                catch { return "-1"; }
                 string listint = "";
                 if (dtInfo.Rows.Count > 0)
                 {
