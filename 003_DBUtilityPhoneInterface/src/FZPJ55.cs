@@ -1054,7 +1054,7 @@ namespace DBUtility.PhoneInterface
                     strsqlcx.Append("  THEN Cast(Cast( abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty / a.UnitRate else a.toqty end),'0') ) as decimal(18,2)) as decimal(18,2))  ");
                     strsqlcx.Append("   ELSE Cast(Cast(abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty /a.UnitRate else a.toqty end),'0') ) as  decimal(20,8)) as varchar(2000)) END) AS BarCode,  ");
                     strsqlcx.Append(" (CASE WHEN Cast( abs(a.ToQty) as int)= abs(a.ToQty) THEN Cast(Cast(abs(a.ToQty) as  decimal(20,8)) as varchar(2000))  ELSE Cast(Cast( abs(a.ToQty) as decimal(18,2)) as decimal(18,2)) END )- (CASE WHEN Cast( abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty / a.UnitRate else a.toqty end),'0') )  as int)=abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty / a.UnitRate else a.toqty end),'0') )   ");
-                    strsqlcx.Append(" THEN Cast(Cast( abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty / a.UnitRate else a.toqty end),'0') ) as decimal(18,2)) as decimal(18,2))  ELSE Cast(Cast(abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty /a.UnitRate else a.toqty end),'0') ) decimal(20,8)) as varchar(2000)) END) AS PassQty   ");
+                    strsqlcx.Append(" THEN Cast(Cast( abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty / a.UnitRate else a.toqty end),'0') ) as decimal(18,2)) as decimal(18,2))  ELSE Cast(Cast(abs(isnull((case when a.unit >= 1 and isnull(a.UnitRate,0) > 0 then a.toqty /a.UnitRate else a.toqty end),'0') ) as decimal(20,8)) as varchar(2000)) END) AS PassQty   ");
                     strsqlcx.Append(" from BakDlyOrder a  left join BakDlyOrderDetail  bdtil on bdtil.DlyOrder= a.DlyOrder   left join Color on color.ColorID=a.ColorId left join size on size.SizeId=bdtil.SizeID  left join Stock  s on s.typeid =a.ktypeid ,  ");
                     strsqlcx.Append("  ptype b   left join Belrator_Units wu on wu.FullName=b.unit1  ");
                     strsqlcx.Append("  where a.ptypeid=b.typeId   ");
@@ -1229,7 +1229,7 @@ namespace DBUtility.PhoneInterface
                 }
 
                 //查询商品条码是否重复
-                string strBarcode = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.PTypeID_) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
+                string strBarcode = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and BarCode<>'' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
                 DataTable SelectBarcode = dbRight.Query(strBarcode).Tables[0];
                 if (int.Parse(SelectBarcode.Rows[0][0].ToString()) > 0)
                 {
@@ -1521,10 +1521,11 @@ namespace DBUtility.PhoneInterface
                     //修改商品的条码
                     try
                     {
-                        // This sets every ptypebar row of the product to the request barcode and
-                        // to the raw colour and size lists, overwriting whatever GeneratePtypeBar
-                        // produced.
-                        dbRight.ExecuteSql(@" update  ptypebar set FullBarCode='" + SqlText(UPback.Barcode) + "',ColorID='" + SqlText(UPback.ColorIdList) + "',SizeID='" + SqlText(UPback.SizeIdList) + "' where PtypeID='" + dts.Rows[0][0].ToString() + "'");
+                        // For a single colour and a single size, this sets the product's ptypebar
+                        // row to the request barcode and to that colour and size, overwriting
+                        // whatever GeneratePtypeBar produced.
+                        if (!UPback.ColorIdList.Contains(",") && !UPback.SizeIdList.Contains(","))
+                            dbRight.ExecuteSql(@" update  ptypebar set FullBarCode='" + SqlText(UPback.Barcode) + "',ColorID='" + SqlText(UPback.ColorIdList) + "',SizeID='" + SqlText(UPback.SizeIdList) + "' where PtypeID='" + dts.Rows[0][0].ToString() + "'");
                     }
                     catch { }
 
@@ -1551,13 +1552,13 @@ namespace DBUtility.PhoneInterface
                                 t = "LSSJ1";
                             }
 
-                            // The delete uses the request's PriceType, not the mapped code. A
-                            // blank RetailPrice therefore sets Ptype.RetailPrice to 0 and deletes
-                            // the ptypeprice row typed RetailPrice, not LSSJ1. A failure stops the
-                            // remaining items, because one try wraps the whole loop.
+                            // The delete uses the mapped code. A blank RetailPrice therefore sets
+                            // Ptype.RetailPrice to 0 and deletes the ptypeprice row typed LSSJ1. A
+                            // failure stops the remaining items, because one try wraps the whole
+                            // loop.
                             if (string.IsNullOrWhiteSpace(item.PriceValue))//当客户此项价格类型 价格空白时，删除数据库中的配置
                             {
-                                string sqlstrtab = "DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(item.PriceType) + "'";
+                                string sqlstrtab = "DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(t) + "'";
                                 dbRight.ExecuteSql(sqlstrtab);
                             }
                             else
