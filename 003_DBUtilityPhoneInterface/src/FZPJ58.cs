@@ -66,9 +66,9 @@ namespace DBUtility.PhoneInterface
                     stopDate = dt.Rows[0]["StopDate"].ToString();
                 }
 
-                str = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(UPback.PTypeID_) + "' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
+                str = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(UPback.Barcode) + "' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
                 dt = dbHelperSQL.Query(str).Tables[0];
-                if (int.Parse(dt.Rows[0][0].ToString()) > 0)
+                if (UPback.Barcode.ToString() != "" && int.Parse(dt.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -376,8 +376,9 @@ namespace DBUtility.PhoneInterface
                     { }
                     try
                     {
-                        dbHelperSQL.ExecuteSql(" update  ptypebar set FullBarCode=@Barcode,ColorID=@ColorId,SizeID=@SizeId where PtypeID=@NewTypeID",
-                            new SqlParameter[] { Param("@Barcode", UPback.Barcode), Param("@ColorId", UPback.ColorIdList), Param("@SizeId", UPback.SizeIdList), Param("@NewTypeID", tab.Rows[0][0].ToString()) });
+                        if (!UPback.ColorIdList.Contains(",") && !UPback.SizeIdList.Contains(","))
+                            dbHelperSQL.ExecuteSql(" update  ptypebar set FullBarCode=@Barcode,ColorID=@ColorId,SizeID=@SizeId where PtypeID=@NewTypeID",
+                                new SqlParameter[] { Param("@Barcode", UPback.Barcode), Param("@ColorId", UPback.ColorIdList), Param("@SizeId", UPback.SizeIdList), Param("@NewTypeID", tab.Rows[0][0].ToString()) });
                     }
                     catch { }
 
@@ -412,7 +413,7 @@ namespace DBUtility.PhoneInterface
                             if (string.IsNullOrWhiteSpace(v.PriceValue))
                             {
                                 string delPtypeprice = "DELETE  ptypeprice WHERE ptypeid = @TypeID AND PriceTypeid=@PriceType";
-                                dbHelperSQL.ExecuteSql(delPtypeprice, new SqlParameter[] { Param("@TypeID", UPback.PTypeID_), Param("@PriceType", v.PriceType) });
+                                dbHelperSQL.ExecuteSql(delPtypeprice, new SqlParameter[] { Param("@TypeID", UPback.PTypeID_), Param("@PriceType", _PriceType) });
                             }
                             else
                             {
@@ -456,10 +457,10 @@ namespace DBUtility.PhoneInterface
 
                             SqlParameter[] p = { new SqlParameter("@image", imageByte), Param("@NewTypeID", tab.Rows[0][0].ToString()) };
 
-                            // The insert makes sure a row exists for the update that follows. Each
-                            // call inserts another row, and the update sets Graph on every row
-                            // with that id.
-                            str = "insert into PTypeGraph (PTypeID)  values (@NewTypeID) ";
+                            // The insert makes sure a row exists for the update that follows. It
+                            // adds a row only when none exists for that id, and the update sets
+                            // Graph on it.
+                            str = "if not exists (select 1 from PTypeGraph where PTypeID=@NewTypeID) insert into PTypeGraph (PTypeID)  values (@NewTypeID) ";
                             dbHelperSQL.ExecuteSql(str, new SqlParameter[] { Param("@NewTypeID", tab.Rows[0][0].ToString()) });
 
                             str = " update    PTypeGraph  set PTypeID=@NewTypeID,Graph=@image  where PTypeID =@NewTypeID";
