@@ -368,10 +368,10 @@ namespace DBUtility.PhoneInterface
                     Standard = dt1.Rows[0]["Standard"].ToString();
                     Area = dt1.Rows[0]["Area"].ToString();
                 }
-                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + UPback.PTypeID_ + "' and TypeID!='" + UPback.PTypeID_ + "'  ";
+                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + UPback.Barcode + "' and TypeID!='" + UPback.PTypeID_ + "'  ";
 
                 dt1 = db.Query(sql).Tables[0];
-                if (int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
+                if (UPback.Barcode.ToString() != "" && int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
                 if (UPback.UserCode.ToString() != "")
                 {
                     sql = " UPDATE ptype SET UserCode='" + UPback.UserCode + "'   WHERE TypeID='" + UPback.PTypeID_ + "' ";
@@ -444,7 +444,7 @@ namespace DBUtility.PhoneInterface
             }
             catch
             {
-
+                return "FAI";
             }
             try
             {
@@ -664,9 +664,13 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
 
-            strSql.Append("  select sizegroupid,name,remark,  updatetag xiwamaxnumber from sizegroup where updatetag>" + strWhere);
+            strSql.Append("  select sizegroupid,name,remark,  updatetag xiwamaxnumber from sizegroup where updatetag>" + UpdateMarker(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
 
+        }
+        private static string UpdateMarker(string strWhere)
+        {
+            return long.Parse(strWhere.Trim()).ToString();
         }
         public override DataTable GetColorCYList(string DbName,string strWhere)
         {
@@ -674,7 +678,7 @@ namespace DBUtility.PhoneInterface
             StringBuilder strSql = new StringBuilder();
             DataTable dt = new DataTable();
 
-            strSql.Append("  Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag xiwamaxnumber,[Order] From Color where updatetag>" + strWhere);
+            strSql.Append("  Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag xiwamaxnumber,[Order] From Color where updatetag>" + UpdateMarker(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
         }
         public override DataTable GetSIZECYList(string DbName,string strWhere)
@@ -682,7 +686,7 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
 
-            strSql.Append("  Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,updatetag xiwamaxnumber,[Order]  From SIZE where updatetag>" + strWhere);
+            strSql.Append("  Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,updatetag xiwamaxnumber,[Order]  From SIZE where updatetag>" + UpdateMarker(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
         }
         public override DataTable GetPTypeBarCodeCYList(string DbName,string strWhere)
@@ -695,7 +699,7 @@ namespace DBUtility.PhoneInterface
             strSql.Append(" from PType A,PtypeBar B,Color c,Size d,Belrator_PTypeUnits e ");
             strSql.Append(" where b.ColorID=c.ColorID and b.SizeID=d.SizeId and e.PTypeID_=a.TypeID ");
             strSql.Append(" and a.Stop='0' and a.deleted='0' and a.TypeID=b.PtypeID " +
-                "AND A.updatetag>" + strWhere);
+                "AND A.updatetag>" + UpdateMarker(strWhere));
 
 
             return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
@@ -704,7 +708,7 @@ namespace DBUtility.PhoneInterface
         {
             DataTable dt = new DataTable();
 
-            string sql = "EXEC PR_Belrator_UpdateUnitsPrice @SysType = '1',@IxveRixMaxNum = "+strWhere+"-- int";
+            string sql = "EXEC PR_Belrator_UpdateUnitsPrice @SysType = '1',@IxveRixMaxNum = "+UpdateMarker(strWhere)+"-- int";
             return SQLDBManger.getDbHelper(DbName).sql_table(sql, dt);
         }
 
@@ -1082,7 +1086,7 @@ namespace DBUtility.PhoneInterface
             dtTotal = SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, pra).Copy();
             if (dtTotal != null && dtTotal.Rows.Count > 0)
             {
-                int a = -Convert.ToInt32(dtTotal.Rows[0][0]);
+                decimal a = -Convert.ToDecimal(dtTotal.Rows[0][0]);
                 dtTotal.Rows[0][0] = a.ToString();
             }
             Dictionary<string, object> par = new Dictionary<string, object>
@@ -1896,7 +1900,8 @@ namespace DBUtility.PhoneInterface
             }
             string strSqlxzk = string.Format(@"SELECT  DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.FullName FROM " + strSql1 + " a LEFT JOIN dbo.Atype b on a.AtypeId=b.TypeID  AND  a.Vchcode='{0}' WHERE  " + WhereStr + " b.TypeID!='0000100001' and a.AtypeId<>'0000200001' " + xzk + " and a.Total<>'0' AND AtypeId<>'0000100005' AND AtypeId<>'0000300001'  AND AtypeId<>'0000400001'  AND AtypeId<>'000030000200004' ", BillNumberID);
             DataTable dt0 = new DataTable();
-            dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0);
+            if (strSql1 != "")
+                dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0);
             string AtypeId = string.Empty;
             string Total = string.Empty;
             string atypename = string.Empty;
