@@ -29,7 +29,7 @@ namespace DBUtility.PhoneInterface
 
         /// <summary>
         /// One static lock for the whole process, so full rebuilds run one at a time even for
-        /// different databases. The picture rebuild does not take it.
+        /// different databases. The picture rebuild takes it for its file steps.
         /// </summary>
         private static object LockObj = new object();
 
@@ -74,22 +74,27 @@ namespace DBUtility.PhoneInterface
 
             // 生成滴滴文件，压缩成Zip对压缩完成DB文件名进行删除 
             string errZiip = string.Empty;
-            try
+            lock (LockObj)
             {
-                // FileInfo.MoveTo throws if the target exists, so the fixed-name files are cleared
-                // first. File.Delete does not throw for a missing file.
-                File.Delete(tempDir + DbName + "_Pic.db");
-                File.Delete(tempDir + DbName + "_Pic.zip");
-                FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
-                fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + "_Pic.db" }));//文件改名
-                ZipFile(tempDir + DbName + "_Pic.db", tempDir + DbName + "_Pic.zip", out errZiip);//生成zip压缩文件
-                return DbName + "_Pic.zip";
-            }
-            catch (Exception Err)
-            {
-                // Drops the trailing "db" of the temp name, so "X<stamp>_Pic.db" becomes
-                // "X<stamp>_Pic.zip".
-                return fName.Substring(0, fName.Length - 2) + "zip";//返回zip压缩文件文件名
+                try
+                {
+                    // FileInfo.MoveTo throws if the target exists, so the fixed-name files are cleared
+                    // first. File.Delete does not throw for a missing file.
+                    File.Delete(tempDir + DbName + "_Pic.db");
+                    File.Delete(tempDir + DbName + "_Pic.zip");
+                    FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
+                    fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + "_Pic.db" }));//文件改名
+                    if (!ZipFile(tempDir + DbName + "_Pic.db", tempDir + DbName + "_Pic.zip", out errZiip))//生成zip压缩文件
+                    {
+                        return warn;
+                    }
+                    return DbName + "_Pic.zip";
+                }
+                catch (Exception Err)
+                {
+                    // The rename or zip step did not complete, so no zip can be offered.
+                    return warn;
+                }
             }
         }
 
@@ -186,7 +191,10 @@ namespace DBUtility.PhoneInterface
                     File.Delete(tempDir + DbName + ".zip");
                     FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
                     fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + ".db" }));//文件改名
-                    ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip);//生成zip压缩文件
+                    if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip))//生成zip压缩文件
+                    {
+                        return warn;
+                    }
                     // Once the zip exists, DbDateTimer is stamped again, this time with the web
                     // server clock.
                     DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExecuteSql("  update   belrator_sysdata set typevalues='" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'      where typename='DbDateTimer'  ");
@@ -219,13 +227,16 @@ namespace DBUtility.PhoneInterface
                         // first "DB". Without "DB" in the path Substring throws, and the empty
                         // catch below ends the retry.
                         string dpPath = tempDir.Substring(0, tempDir.IndexOf("DB")) + @"bin\" + "deleteDB.exe";
-                        // Process.Start does not wait, so the helper may still be running during
-                        // the rename and zip below.
-                        System.Diagnostics.Process.Start(dpPath, tempDir + DbName + ".zip");
+                        // The helper is waited for, so it has finished before the rename and zip
+                        // below.
+                        System.Diagnostics.Process.Start(dpPath, tempDir + DbName + ".zip").WaitForExit();
                         // 文件已经使用，无法生成压缩文件。返回值。执行删除文件操作，重新对文件进行名称变更
                         FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
                         fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + ".db" }));//文件改名
-                        ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip);//生成zip压缩文件
+                        if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip))//生成zip压缩文件
+                        {
+                            return warn;
+                        }
 
                         DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExecuteSql("  update   belrator_sysdata set typevalues='" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'      where typename='DbDateTimer'  ");
                         return DbName + ".zip";
@@ -233,8 +244,8 @@ namespace DBUtility.PhoneInterface
                     catch (Exception Err2)
                     {}
 
-                    // Same name rewrite as the picture path: "X<stamp>.db" becomes "X<stamp>.zip".
-                    return fName.Substring(0, fName.Length - 2) + "zip";//返回zip压缩文件文件名
+                    // Neither attempt produced the zip, so no zip can be offered.
+                    return warn;
                 }
             }
         }
