@@ -31,7 +31,7 @@ namespace DBUtility.PhoneInterface
 	                                                    ----存在原始草稿单据，将物联通的原始单据标记为删除（来自物联通的原单，当日报表统计用）   
 	                                                    UPDATE dbo.Belrator_Billindex SET Deleted='1' WHERE BillType='{0}' AND Vchcode='{1}';
 	                                                 END
-                                            end ", BillType, OrderCode, BillNumberID);
+                                            end ", BillType.Replace("'", "''"), OrderCode.Replace("'", "''"), BillNumberID.Replace("'", "''"));
             DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sqlstr);
         }
     }
