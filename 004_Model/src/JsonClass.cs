@@ -1913,10 +1913,10 @@ namespace Model
                 else if (DateType == "Week")
                 {
                     // DayOfWeek formatted with "d" gives its number, with Sunday 0 through
-                    // Saturday 6. Subtracting it from 1 moves back to Monday: a Wednesday (3)
-                    // moves by 1-3 = -2 days. On a Sunday the offset is +1, so the range starts on
-                    // the following Monday, not the one before.
-                    return dtNow.AddDays(1 - int.Parse(dtNow.DayOfWeek.ToString("d"))).ToString("yyyy-MM-dd");
+                    // Saturday 6. Shifting it so Monday is 0 and Sunday is 6 gives the days to
+                    // move back: a Wednesday (3) moves by -2 days, and a Sunday moves back 6 days
+                    // to the Monday before.
+                    return dtNow.AddDays(-((int.Parse(dtNow.DayOfWeek.ToString("d")) + 6) % 7)).ToString("yyyy-MM-dd");
                 }
                 else
                 {
@@ -1940,9 +1940,8 @@ namespace Model
                 {
                     // Uses the same Monday as GetBeginDate and adds 6 days to reach Sunday. The
                     // round trip through a date-only string drops the time of day before the
-                    // addition. On a Sunday this gives the Sunday a week ahead, because the start
-                    // has already moved forward.
-                    return Convert.ToDateTime(dtNow.AddDays(1 - int.Parse(dtNow.DayOfWeek.ToString("d"))).ToString("yyyy-MM-dd")).AddDays(6).ToString("yyyy-MM-dd");
+                    // addition. On a Sunday this gives that same Sunday.
+                    return Convert.ToDateTime(dtNow.AddDays(-((int.Parse(dtNow.DayOfWeek.ToString("d")) + 6) % 7)).ToString("yyyy-MM-dd")).AddDays(6).ToString("yyyy-MM-dd");
                 }
                 else
                 {
