@@ -1374,7 +1374,7 @@ namespace EVTAVIA
                     }
                     num++;
                     string filename = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    str6 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    str6 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "01.jpg";
                     bitmap.Save(HttpContext.Current.Server.MapPath(str6), ImageFormat.Jpeg);
                     bitmap.Dispose();
                 }
@@ -1390,7 +1390,7 @@ namespace EVTAVIA
                         Directory.CreateDirectory(str10);
                     }
                     string str11 = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    str7 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    str7 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "02.jpg";
                     bitmap2.Save(HttpContext.Current.Server.MapPath(str7), ImageFormat.Jpeg);
                     bitmap2.Dispose();
                 }
@@ -1406,7 +1406,7 @@ namespace EVTAVIA
                     }
                     num++;
                     string str13 = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    str8 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    str8 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.FullName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "03.jpg";
                     bitmap3.Save(HttpContext.Current.Server.MapPath(str8), ImageFormat.Jpeg);
                     bitmap3.Dispose();
                 }
@@ -1439,7 +1439,7 @@ namespace EVTAVIA
                     Directory.CreateDirectory(str4);
                 }
                 string filename = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                str = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                str = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "01.jpg";
                 bitmap.Save(HttpContext.Current.Server.MapPath(str), ImageFormat.Jpeg);
                 bitmap.Dispose();
             }
@@ -1454,7 +1454,7 @@ namespace EVTAVIA
                     Directory.CreateDirectory(str5);
                 }
                 string str6 = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                str2 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                str2 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "02.jpg";
                 bitmap2.Save(HttpContext.Current.Server.MapPath(str2), ImageFormat.Jpeg);
                 bitmap2.Dispose();
             }
@@ -1469,7 +1469,7 @@ namespace EVTAVIA
                     Directory.CreateDirectory(str7);
                 }
                 string str8 = HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + rootObject.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                str3 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                str3 = "UserData/KeHu/" + btypeBLL.Trim(rootObject.BTypeName) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "03.jpg";
                 bitmap3.Save(HttpContext.Current.Server.MapPath(str3), ImageFormat.Jpeg);
                 bitmap3.Dispose();
             }
