@@ -21,6 +21,10 @@ namespace MyCode.Properties {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static global::System.Resources.ResourceManager Manager {
             get {
+                if (object.ReferenceEquals(Resources.resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("MyCode.Properties.Resources", typeof(Resources).Assembly);
+                    Resources.resourceMan = temp;
+                }
                 return Resources.resourceMan;
             }
         }
