@@ -47,8 +47,8 @@ namespace LanvaTro
                 if (!string.IsNullOrEmpty(sql.Trim()))
                 {
                     int k;
-                    // Only a result below -1 counts as failure; an exception in the try is
-                    // swallowed and the method still returns true.
+                    // Only a result below -1 counts as failure; an exception in the try also
+                    // makes the method return false.
                     if (DbHelperSQL.ExecuteSql(sql) < -1)
                         k = 0;
                     else
@@ -57,7 +57,7 @@ namespace LanvaTro
                     sucess = (k == 0) ? false : true;
                 }
             }
-            catch { }
+            catch { sucess = false; }
 
             return sucess;
         }
