@@ -20,13 +20,13 @@ namespace LanvaTro
         {
             //设计管家婆业务上下移动、订货的处理器调用
             IDataParameter[] param =new IDataParameter[]{
-					new System.Data.SqlClient.SqlParameter("@SysType",'0'),
-					new System.Data.SqlClient.SqlParameter("@XiWaMaxNum",'0')
+					new System.Data.SqlClient.SqlParameter("@SysType","0"),
+					new System.Data.SqlClient.SqlParameter("@XiWaMaxNum","0")
                     };
 
             Dictionary<string, object> dics = new Dictionary<string, object>();
             // The stored procedure runs before any schema change in this method. Both parameters
-            // are passed as the character '0', not the number 0.
+            // are passed as the string "0", not the number 0.
             DbHelperSQL.IsRunProcedure("pr_Belrator_Updateunitsprice", param);
 
             StringBuilder sqlc = new StringBuilder();
