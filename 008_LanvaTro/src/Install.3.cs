@@ -98,8 +98,8 @@ namespace LanvaTro
                 aa= CreateSqlProcedure(Efsinfo,0,EditionName);
                 #endregion
                 SqlParameter[] prams ={  
-                    new SqlParameter("@SysType",'0'),
-                    new SqlParameter("@XiWaMaxNum",'0')
+                    new SqlParameter("@SysType","0"),
+                    new SqlParameter("@XiWaMaxNum","0")
                      };
                 Dictionary<string, object> OutList = new Dictionary<string, object>();
                 DbHelperSQL.IsRunProcedure("pr_Belrator_Updateunitsprice", prams);
@@ -382,7 +382,7 @@ namespace LanvaTro
         public bool CreateZt() {
             StringBuilder zb = new StringBuilder();
             zb.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-            zb.Append(" id = object_id(N'[dbo].[ Belrator_ZT]') And xtype='U')");
+            zb.Append(" id = object_id(N'[dbo].[Belrator_ZT]') And xtype='U')");
             zb.Append(" Begin ");
             zb.Append(" CREATE TABLE [Belrator_ZT] (  ");
             zb.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
