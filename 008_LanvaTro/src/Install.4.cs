@@ -137,10 +137,10 @@ namespace LanvaTro
                 sbSql.Append(" end");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
-                // Without BEGIN...END the IF covers only the CREATE TABLE. The CREATE INDEX after
-                // it runs on every call, and once the index exists it fails, ending the method
-                // with false.
+                // The BEGIN...END keeps the CREATE INDEX under the check, so the index is built
+                // only in the run that creates the table.
                 sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqindate')) ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE belrator_userkaoqindate( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                 sbSql.Append(" [KaoqinDate] [varchar] (150),");
@@ -150,13 +150,15 @@ namespace LanvaTro
                 // The index name differs in case from the table name. This works because SQL
                 // Server resolves the name under the database collation.
                 sbSql.Append(" CREATE INDEX Belrator_UserKaoQinDate_TeamID ON Belrator_UserKaoQinDate(TeamID);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
                 //考勤日期
                 sbSql = new System.Text.StringBuilder();
-                // As with the block above, the IF covers only the CREATE TABLE, and the CREATE
-                // INDEX on TeamID runs unconditionally on every call.
+                // As with the block above, the BEGIN...END keeps the CREATE INDEX on TeamID under
+                // the check.
                 sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqindata')) ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE belrator_userkaoqindata( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                 sbSql.Append(" [Kaoqinloginid] [varchar] (150),");
@@ -164,12 +166,13 @@ namespace LanvaTro
                 sbSql.Append(" [Kaoqinname] [varchar] (150) default '' ,  ");
                 sbSql.Append(" [TeamID] [varchar] (100) default '' )  ");
                 sbSql.Append(" CREATE INDEX Belrator_UserKaoQinData_TeamID ON Belrator_UserKaoQinData(TeamID);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
                 sbSql = new System.Text.StringBuilder();
-                // The IF covers only the CREATE TABLE, and the index on TeamID below is created on
-                // every call.
+                // The BEGIN...END keeps the index on TeamID below under the check as well.
                 sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqinset')) ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE belrator_userkaoqinset( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                 sbSql.Append(" [KaoqinWeeks] [varchar] (150),");
@@ -190,13 +193,14 @@ namespace LanvaTro
                 // Deleted defaults to 0, so rows inserted without it count as not deleted.
                 sbSql.Append(" [Deleted] [INT] DEFAULT 0) ");
                 sbSql.Append(" CREATE INDEX Belrator_UserKaoQinSet_TeamID ON Belrator_UserKaoQinSet(TeamID);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
 
                 //往来单位线路业务员关系中间表
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check. If Belrator_BtypeLode already exists, the
-                // CREATE fails and none of the later tables are created.
+                // The existence check skips the CREATE when Belrator_BtypeLode already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BtypeLode') and xtype='U') ");
                 sbSql.Append(" CREATE TABLE [Belrator_BtypeLode] ( ");
                 sbSql.Append(" [Num]  [int] IDENTITY (1, 1) NOT NULL ,   ");
                 sbSql.Append(" [UserCode] [nvarchar](60) DEFAULT (''),");
@@ -243,9 +247,8 @@ namespace LanvaTro
                 //促销促销主表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PromoRule]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoRule]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PromoRule] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -290,9 +293,8 @@ namespace LanvaTro
                 //促销促销赠品表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PromoRule_list]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoRule_list]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PromoRule_list] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -323,9 +325,8 @@ namespace LanvaTro
                 //促销促销作用仓库范围表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PromoStock]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoStock]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PromoStock] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -343,9 +344,8 @@ namespace LanvaTro
                 //促销促销作用往来范围表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PromoBtype]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoBtype]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PromoBtype] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -362,9 +362,8 @@ namespace LanvaTro
                 //促销范围表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PromoEtype]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoEtype]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PromoEtype] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -380,7 +379,7 @@ namespace LanvaTro
                 //促销商品范围表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // Unlike the promotion blocks just above, this check has no space inside the
+                // Like the promotion blocks just above, this check has no space inside the
                 // brackets.
                 sbSql.Append(" id = object_id(N'[dbo].[Belrator_PromoPtype]') And xtype='U')");
                 sbSql.Append(" Begin ");
@@ -683,9 +682,8 @@ namespace LanvaTro
 
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_UpdateCustomer]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_UpdateCustomer]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_UpdateCustomer] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -895,9 +893,8 @@ namespace LanvaTro
                 //商品图片表
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_PtypeImage]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_PtypeImage]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_PtypeImage] (  ");
                 sbSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -1492,9 +1489,10 @@ namespace LanvaTro
 
                 //考勤时间段设置
                 sbSql = new System.Text.StringBuilder();
-                // Without BEGIN...END the IF covers only the CREATE TABLE. The CREATE INDEX on
-                // TeamID runs on every call and fails once the index exists.
+                // The BEGIN...END keeps the CREATE INDEX on TeamID under the check, so it runs
+                // only with the table.
                 sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserKaoQinTime')) ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_UserKaoQinTime( ");
                 sbSql.Append(" [TimeID][int] IDENTITY(1, 1) NOT NULL, ");
                 sbSql.Append(" [TeamID][varchar](100) DEFAULT '', ");
@@ -1508,14 +1506,14 @@ namespace LanvaTro
                 // 03:04:05', which is 19 characters and fits VARCHAR(20).
                 sbSql.Append(" [XiWaMaxTime][varchar](100) DEFAULT CONVERT(VARCHAR(20), GETDATE(), 120) );");
                 sbSql.Append(" CREATE INDEX Belrator_UserKaoQinTime_TeamID ON Belrator_UserKaoQinTime(TeamID);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
                 //员工实时签到信息
                 sbSql = new System.Text.StringBuilder();
                 sbSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                // The OBJECT_ID text here has a space after the opening bracket, while the CREATE
-                // TABLE below uses the name without it.
-                sbSql.Append(" id = object_id(N'[dbo].[ Belrator_UserKaoQin]') And xtype='U')");
+                // The OBJECT_ID text here names the same table as the CREATE TABLE below.
+                sbSql.Append(" id = object_id(N'[dbo].[Belrator_UserKaoQin]') And xtype='U')");
                 sbSql.Append(" Begin ");
                 sbSql.Append("  CREATE TABLE Belrator_UserKaoQin (  ");
                 sbSql.Append("   [Num] [bigint] IDENTITY (1, 1) NOT NULL , ");
