@@ -217,7 +217,7 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSqltestNew(strDb.ToString());
             strDb = new StringBuilder();
             strDb.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-            strDb.Append(" id = object_id(N'[dbo].[ Belrator_ZT]') And xtype='U')");
+            strDb.Append(" id = object_id(N'[dbo].[Belrator_ZT]') And xtype='U')");
             strDb.Append(" Begin ");
             strDb.Append(" CREATE TABLE [Belrator_ZT] (  ");
             strDb.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -269,9 +269,9 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSqltestNew(strDb.ToString());
 
             strDb.Length = 0;
-            // SysID is not in the column list, yet it is NOT NULL in the table created above.
-            strDb.Append(" insert into  RalmevelSystemData.dbo.Belrator_UserPCInfo (Compary,Industry,Area,Person,Mobile,PCUrl,PCPort,Comment,WXSerUrl, virtual) ");
-            strDb.Append(" SELECT Compary,Industry,Area,Person,Mobile,PCUrl,PCPort,Comment,WXSerUrl,virtual   FROM master.dbo.Belrator_UserPCInfo  ");
+            // SysID is copied from master because it is NOT NULL in the table created above.
+            strDb.Append(" insert into  RalmevelSystemData.dbo.Belrator_UserPCInfo (SysID,Compary,Industry,Area,Person,Mobile,PCUrl,PCPort,Comment,WXSerUrl, virtual) ");
+            strDb.Append(" SELECT SysID,Compary,Industry,Area,Person,Mobile,PCUrl,PCPort,Comment,WXSerUrl,virtual   FROM master.dbo.Belrator_UserPCInfo  ");
             // Server rows are matched on WXSerUrl.
             strDb.Append(" WHERE WXSerUrl NOT IN (SELECT WXSerUrl FROM RalmevelSystemData.dbo.Belrator_UserPCInfo)  ");
             strDb.Append(" ORDER BY SysID ");
