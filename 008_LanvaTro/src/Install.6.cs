@@ -100,6 +100,7 @@ namespace LanvaTro
             strsql.Append(" Begin  ");
             strsql.Append(" Alter Table Belrator_UserKaoQinDate add [TeamID] [varchar] (100)  DEFAULT '' ; ");
             strsql.Append(" End ; ");
+            strsql.Append(" IF Not exists (select * from sysindexes where id=object_id('Belrator_UserKaoQinDate') and name='Belrator_UserKaoQinDate_TeamID') ");
             strsql.Append(" CREATE INDEX Belrator_UserKaoQinDate_TeamID ON Belrator_UserKaoQinDate(TeamID);");
             DbHelperSQL.ExecuteSql(strsql.ToString());
 
@@ -645,17 +646,17 @@ namespace LanvaTro
 
             //更改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='etypeid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='etypeid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append(" sp_rename 'Belrator_UserPriceLimit.etypeid','loginid','column' ; ");
+            strsql.Append(" EXEC sp_rename 'Belrator_UserPriceLimit.etypeid','loginid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
 
             //更改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='PriceID') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='PriceID') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append(" sp_rename 'Belrator_UserPriceLimit.PriceID','PriceType','column' ; ");
+            strsql.Append(" EXEC sp_rename 'Belrator_UserPriceLimit.PriceID','PriceType','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
 
@@ -705,37 +706,37 @@ namespace LanvaTro
 
             //改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BRight') and name='Loginid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_BRight') and name='Loginid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append("  sp_rename 'Belrator_BRight.Loginid','Etypeid','column' ; ");
+            strsql.Append("  EXEC sp_rename 'Belrator_BRight.Loginid','Etypeid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_SRight') and name='Loginid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_SRight') and name='Loginid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append("  sp_rename 'Belrator_SRight.Loginid','Etypeid','column' ; ");
+            strsql.Append("  EXEC sp_rename 'Belrator_SRight.Loginid','Etypeid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_ARight') and name='Loginid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_ARight') and name='Loginid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append("  sp_rename 'Belrator_ARight.Loginid','Etypeid','column' ; ");
+            strsql.Append("  EXEC sp_rename 'Belrator_ARight.Loginid','Etypeid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_KRight') and name='Loginid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_KRight') and name='Loginid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append("  sp_rename 'Belrator_KRight.Loginid','Etypeid','column' ; ");
+            strsql.Append("  EXEC sp_rename 'Belrator_KRight.Loginid','Etypeid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //改字段名
             strsql.Length = 0;
-            strsql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PRight') and name='Loginid') ");
+            strsql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_PRight') and name='Loginid') ");
             strsql.Append(" BEGIN  ");
-            strsql.Append("  sp_rename 'Belrator_PRight.Loginid','Etypeid','column' ; ");
+            strsql.Append("  EXEC sp_rename 'Belrator_PRight.Loginid','Etypeid','column' ; ");
             strsql.Append("   end ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //Belrator_PTypeUnits 单位销售价格
@@ -751,7 +752,9 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //Belrator_PTypeUnits 单位商品id创建索引
             strsql.Length = 0;
+            strsql.Append(" if not exists(select * from sysindexes where id=object_id('Belrator_PTypeUnits') and name='Belrator_PTypeUnits_PTypeID_') ");
             strsql.Append(" Create index Belrator_PTypeUnits_PTypeID_ on Belrator_PTypeUnits(PTypeID_);");
+            strsql.Append(" if not exists(select * from sysindexes where id=object_id('Belrator_PTypeUnits') and name='Belrator_PTypeUnits_UnitID_') ");
             strsql.Append(" Create index Belrator_PTypeUnits_UnitID_ on Belrator_PTypeUnits(UnitID_);");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //Belrator_ManageNotice 个人管理通知增加群发多人信息
@@ -1004,6 +1007,7 @@ namespace LanvaTro
             //调用数据库升级程序（修正数据）
             //需要升级表先放于这里
             strsql.Length = 0;
+            strsql.Append(" if not exists(select * from sysindexes where id=object_id('Belrator_PriceType') and name='PriceType11') ");
             strsql.Append(" Create index PriceType11 on Belrator_PriceType(PriceType);");
             DbHelperSQL.ExecuteSql(strsql.ToString());
 
@@ -1110,7 +1114,7 @@ namespace LanvaTro
                 strsql.Append(" End  ");
                 DbHelperSQL.ExecuteSql(strsql.ToString());
                 //为了新增字段单据状态增加判断
-                string exsqlupdate = "update Belrator_User set WeiXinisstop!='1'";
+                string exsqlupdate = "update Belrator_User set WeiXinisstop='1'";
                 DbHelperSQL.ExecuteSql(exsqlupdate);
             }
 
@@ -1193,9 +1197,10 @@ namespace LanvaTro
             DataTable dt = DbHelperSQL.Query(strsql.ToString()).Tables[0];
             // The query looks up the default constraint bound to PreferenceMoney. A row is
             // returned only when the column exists and has a default.
-            if (dt.Rows.Count > 0)
+            if (dt.Rows.Count == 0)
             {
                 strsql = new StringBuilder();
+                strsql.Append(" if not exists(select 1 from syscolumns  where id=object_id('Belrator_Billindex') and name='PreferenceMoney') ");
                 strsql.Append(" Alter Table Belrator_Billindex add PreferenceMoney  numeric(24,8) default ('0') ; ");
                 DbHelperSQL.ExecuteSql(strsql.ToString());
             }
@@ -1252,16 +1257,15 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSql(strsql.ToString());
             //重建小票BillImage字段
             strsql = new StringBuilder();
-            // Runs on every start-up when the column exists. BillImage is dropped and then added
-            // again by the next step, so any image data stored in it is discarded each time this
-            // method runs.
-            strsql.Append(" if  exists(select 1 from syscolumns  where id=object_id('belrator_billindex') and name='BillImage') ");
+            // Runs only when BillImage exists with a type other than image. It is then dropped and
+            // added again by the next step as an image column, so stored image data is kept.
+            strsql.Append(" if  exists(select 1 from syscolumns  where id=object_id('belrator_billindex') and name='BillImage' and xtype<>34) ");
             strsql.Append(" Begin  ");
             strsql.Append(" alter table belrator_billindex drop column BillImage");
             strsql.Append(" End  ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
             strsql = new StringBuilder();
-            // Re-creates BillImage straight after the drop above. It comes back as an empty
+            // Re-creates BillImage when the step above has dropped it. It comes back as an empty
             // nullable image column at the end of the table.
             strsql.Append(" if not exists(select 1 from syscolumns  where id=object_id('belrator_billindex') and name='BillImage') ");
             strsql.Append(" Begin  ");
@@ -1705,7 +1709,7 @@ namespace LanvaTro
                                     PRINT @SQL;
                                     EXEC(@SQL);
                                     --添加修改后的约束，注意此处空串的写法  
-                                    SET @SQL='ALTER TABLE '+ @TabName + ' ADD CONSTRAINT '+ @ConsName + '  FOR ['+@ColumnName +'];';
+                                    SET @SQL='ALTER TABLE '+ @TabName + ' ADD CONSTRAINT '+ @ConsName + ' DEFAULT '''' FOR ['+@ColumnName +'];';
                                     EXEC(@SQL); ");
             DbHelperSQL.ExecuteSql(strsql.ToString());
 
