@@ -89,7 +89,7 @@ namespace CalmeVik
                 {
                     tbxser.Text = ip.ToString() == "" ? "127.0.0.1,1433" : ip.ToString();
                     txtboxsqluser.Text = sqluser;
-                    tbxpwd.Text = sqlpwd;
+                    tbxpwd.Text = this.sqlpwd;
                 }
 
             }
