@@ -92,8 +92,9 @@ namespace CalmeVik.PubClass
                     foreach (DirectoryInfo dir in dirs)
                     {
                         string destinationDir = System.IO.Path.Combine(destination.FullName, dir.Name);
+                        System.IO.Directory.CreateDirectory(destinationDir);
                         //递归拷贝
-                        CopyDirectory(dir, new DirectoryInfo(destinationDir), copySubDirs);
+                        if (!CopyDirectory(dir, new DirectoryInfo(destinationDir), copySubDirs)) return false;
                     }
                 }
                 return true;
@@ -150,10 +151,10 @@ namespace CalmeVik.PubClass
                 {
                     if (reg.GetValue(key).ToString().Trim() == fileName)
                     {
-                        reg.DeleteValue(key); reg.SetValue(name, fileName); return;
+                        reg.DeleteValue(key); if (isAutoRun) reg.SetValue(name, fileName); return;
                     }
                 }
-                reg.SetValue(name, fileName);
+                if (isAutoRun) reg.SetValue(name, fileName);
 
                 if (reg != null) reg.Close();
             }
