@@ -41,11 +41,11 @@ namespace BLL.Interface
             if (!dt.Columns.Contains("Counts")) { dt.Columns.Add("Counts", typeof(string)); }
             if (!dt.Columns.Contains("PStandard")) { dt.Columns.Add("PStandard", typeof(string)); }
             if (!dt.Columns.Contains("PType")) { dt.Columns.Add("PType", typeof(string)); }
-            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(string)); }
+            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(decimal)); }
             if (!dt.Columns.Contains("MlRate")) { dt.Columns.Add("MlRate", typeof(string)); }
-            if (!dt.Columns.Contains("Qty")) { dt.Columns.Add("Qty", typeof(string)); }
-            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(string)); }
-            if (!dt.Columns.Contains("Total")) { dt.Columns.Add("Total", typeof(string)); }
+            if (!dt.Columns.Contains("Qty")) { dt.Columns.Add("Qty", typeof(decimal)); }
+            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(decimal)); }
+            if (!dt.Columns.Contains("Total")) { dt.Columns.Add("Total", typeof(decimal)); }
             // int.Parse throws if CountNub is missing or not a number. Pages are numbered from 1.
             int CountNubb = int.Parse(back.CountNub);
             int startNub;
