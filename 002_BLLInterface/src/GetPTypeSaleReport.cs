@@ -33,7 +33,7 @@ namespace BLL.Interface
 
             if (!dt.Columns.Contains("PStandard")) dt.Columns.Add("PStandard", typeof(String));
             if (!dt.Columns.Contains("PType")) dt.Columns.Add("PType", typeof(String));
-            if (!dt.Columns.Contains("MTotal")) dt.Columns.Add("MTotal", typeof(String));
+            if (!dt.Columns.Contains("MTotal")) dt.Columns.Add("MTotal", typeof(Decimal));
             if (!dt.Columns.Contains("MlRate")) dt.Columns.Add("MlRate", typeof(String));
             if (!dt.Columns.Contains("ColorID")) dt.Columns.Add("ColorID", typeof(String));
             if (!dt.Columns.Contains("ColorName")) dt.Columns.Add("ColorName", typeof(String));
