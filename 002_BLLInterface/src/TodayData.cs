@@ -35,9 +35,9 @@ namespace BLL.Interface
             if (!model.Columns.Contains("KtypeID"))
                 model.Columns.Add("KtypeID", typeof(string));
             if (!model.Columns.Contains("TrueTotal"))
-                model.Columns.Add("TrueTotal", typeof(string));
+                model.Columns.Add("TrueTotal", typeof(decimal));
             if (!model.Columns.Contains("SaleTotal"))
-                model.Columns.Add("SaleTotal", typeof(string));
+                model.Columns.Add("SaleTotal", typeof(decimal));
             if (!model.Columns.Contains("BuyTotal"))
                 model.Columns.Add("BuyTotal", typeof(string));
             if (!model.Columns.Contains("SaleBackTotal"))
