@@ -15,7 +15,10 @@ namespace DBUtility.WEBEditionName
 
         public static BaseWEBEditionName GetPhoneInterfaceVersion(string Version)
         {
-            if (!operClassesDict.Keys.Contains(Version))
+            bool exists;
+            lock (objs)
+                exists = operClassesDict.Keys.Contains(Version);
+            if (!exists)
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 var result = assembly.CreateInstance("DBUtility.WEBEditionName." + Version ?? "") as BaseWEBEditionName;
@@ -31,7 +34,8 @@ namespace DBUtility.WEBEditionName
             else
             {
                 object result = null;
-                operClassesDict.TryGetValue(Version, out result);
+                lock (objs)
+                    operClassesDict.TryGetValue(Version, out result);
                 return result as BaseWEBEditionName;
             }
         }
