@@ -403,7 +403,10 @@ namespace DBUtility.PhoneInterface
 
                 #endregion
                 // On success the new product's TypeID is returned to the caller.
-                result = dtc.Rows[0][0].ToString();
+                if (result == "")
+                {
+                    result = dtc.Rows[0][0].ToString();
+                }
                 return result;
             }
             else
