@@ -781,7 +781,7 @@ namespace DBUtility.PhoneInterface
                             // writing a new one. Other stored prices are not cleared here.
                             if (string.IsNullOrWhiteSpace(Pricelist.PriceValue))
                             {
-                                string deletedSql = "DELETE  ptypeprice WHERE ptypeid = '" + Esc(UPback.PTypeID_) + "' AND PriceTypeid='" + Esc(Pricelist.PriceType) + "'";
+                                string deletedSql = "DELETE  ptypeprice WHERE ptypeid = '" + Esc(UPback.PTypeID_) + "' AND PriceTypeid='" + Esc(Pricetype) + "'";
                                 sql.ExecuteSql(deletedSql);
                             }
                             else
@@ -826,7 +826,7 @@ namespace DBUtility.PhoneInterface
                             new SqlParameter("@image", image)
                         };
 
-                        strsql = "insert into PTypeGraph (PTypeID)  values ('" + dtc.Rows[0][0].ToString() + "') ";
+                        strsql = "if not exists (select 1 from PTypeGraph where PTypeID='" + dtc.Rows[0][0].ToString() + "') insert into PTypeGraph (PTypeID)  values ('" + dtc.Rows[0][0].ToString() + "') ";
                         sql.ExecuteSql(strsql);
                         strsql = " update    PTypeGraph  set PTypeID='" + dtc.Rows[0][0].ToString() + "',Graph=@image  where PTypeID ='" + dtc.Rows[0][0].ToString() + "'";
                         sql.ExecuteSql(strsql.ToString(), sqlp);
