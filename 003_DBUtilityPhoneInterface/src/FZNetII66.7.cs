@@ -28,30 +28,30 @@ namespace DBUtility.PhoneInterface
             {
                 if (SortID.ToString().Trim() == "1")
                 {
-                    // UnitQty, Total and Price are built as text, so they are cast back to
-                    // DECIMAL(20,8) to sort by value. Compared as text, '10.00000000' would sort
-                    // before '9.00000000'.
-                    Order = " order by cast(UnitQty as DECIMAL(20,8)) desc ";
+                    // UnitQty, Total and Price are built as text, so the rows are sorted by the
+                    // numbers they come from; SQL Server takes a select alias in ORDER BY only on
+                    // its own, not inside an expression such as a cast.
+                    Order = " order by abs(e.Qty) desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    Order = " order by cast(UnitQty as DECIMAL(20,8)) asc  ";
+                    Order = " order by abs(e.Qty) asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    Order = " order by cast(Total as DECIMAL(20,8)) desc  ";
+                    Order = " order by abs(e.total) desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    Order = " order by cast(Total as DECIMAL(20,8)) asc  ";
+                    Order = " order by abs(e.total) asc  ";
                 }
                 else if (SortID.ToString().Trim() == "5")
                 {
-                    Order = " order by cast(Price as DECIMAL(20,8)) desc  ";
+                    Order = " order by abs(a.Price) desc  ";
                 }
                 else if (SortID.ToString().Trim() == "6")
                 {
-                    Order = " order by cast(Price as DECIMAL(20,8)) asc  ";
+                    Order = " order by abs(a.Price) asc  ";
                 }
             }
 
@@ -361,7 +361,7 @@ namespace DBUtility.PhoneInterface
                     str.Append("    group by  bdtil.BargainTotal  ,  a.[Convert]  ,   ");
                     str.Append("   a.ptypeid,bdtil.discounttotal,a.Vchcode,b.typeid,b.Standard,b.Type,b.usercode,b.fullname,s.usercode  ");
                     str.Append(" ,s.fullname,bdtil.Qty,a.ToQty,a.Price,a.DiscountPrice, bdtil.total ");
-                    str.Append("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment  ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name    " + Order);
+                    str.Append("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment  ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name    " + Order.Replace("e.", "bdtil."));
 
                     break;
                 default:
