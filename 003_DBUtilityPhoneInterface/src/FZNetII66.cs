@@ -127,9 +127,9 @@ namespace DBUtility.PhoneInterface
                     Stopdate = pp.Rows[0]["StopDate"].ToString();
                 }
 
-                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.PTypeID_) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "' AND  Deleted=0  ";
+                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "' AND  Deleted=0  ";
                 pp = dbhelper.Query(sql).Tables[0];
-                if (int.Parse(pp.Rows[0][0].ToString()) > 0)
+                if (UPback.Barcode.ToString() != "" && int.Parse(pp.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -439,7 +439,7 @@ namespace DBUtility.PhoneInterface
                                 //写PTypePrice表
                                 if (string.IsNullOrWhiteSpace(item.PriceValue))
                                 {
-                                    string sql2 = @"DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(item.PriceType) + @"'";
+                                    string sql2 = @"DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(priceTypeid) + @"'";
                                     dbhelper.ExecuteSql(sql2);
                                 }
                                 else
