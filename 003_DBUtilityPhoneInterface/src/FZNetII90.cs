@@ -395,7 +395,7 @@ namespace DBUtility.PhoneInterface
 			string text4 = "";
 			string text5 = "";
 			string text6 = "";
-			if (BillTypeID != "4" && BillTypeID != "66")
+			if (BillTypeID != "4" && BillTypeID != "66" && !string.IsNullOrEmpty(text))
 			{
 				string cmdText = string.Format("select DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.fullname from {0} a,atype b where   a.BranchId=b.BranchID AND a.atypeid=b.typeid and vchcode='{1}'  AND  {2} AtypeId<>'0000100001' AND a.Total<>'0'  AND AtypeId<>'0000300001' AND AtypeId<>'0000100005' AND AtypeId<>'0000400001' and AtypeId<>'0000200001'  AND AtypeId<>'000030000200004'  " + text3 + " ", text, BillNumberID, text2);
 				DataTable dataTable = new DataTable();
