@@ -111,8 +111,8 @@ namespace DBUtility.PhoneInterface
             else if (State == "2")//已退回
             {
                 // State 2 lists returned bills: draft 2 and redold 'F', with checkandaccept 0 or 1
-                // and a.date between BeginDate and EndDate. Unlike State 1, bills with an
-                // AuditingBill row are not excluded.
+                // and a.date from BeginDate up to EndDate, or with no upper bound when EndDate is
+                // blank. Unlike State 1, bills with an AuditingBill row are not excluded.
                 osb.Append("  select distinct (select checkandaccept from branch where branchid=a.branchid) VerifyFlow,a.vchcode,a.vchtype VCHTYPE,VchType.Name vchname,  ");
                 osb.Append(" a.draft,a.date,a.number,CASE WHEN a.PHID='1' THEN '配货' WHEN a.PHID='2' THEN '退货' WHEN a.PHID='3' THEN '调配' ELSE '' END phname,a.inputno,a.InputNO1,a.InputNO2,a.InputNO3,a.InputNO4,a.redold,a.redword,a.acceptstate,a.checkandaccept,a.accounttime,a.branchid as   ");
                 osb.Append(" bctypeid,Branch.FullName stypename, a.branchid2 as bctypeid2,hh.Name stypename2, a.ktypeid,a.ktypeid2,a.btypeId,a.summary,a.comment,a.vipcardid,a.ifcheck,abs(a.qty) qty,a.total,  ");
@@ -129,7 +129,7 @@ namespace DBUtility.PhoneInterface
                 osb.Append("      from bakdly) b  on a.vchcode=b.vchcode left join Branch on Branch.BranchID=a.BranchId left join Branch hh on hh.BranchID=a.BranchId2     ");
                 osb.Append(" left join VchType on a.VchType=VchType.VchType Where 1=1  " + strWhere2 + " and a.vchtype in (  ");
                 osb.Append("         235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l where l.ktypeid=a.ktypeid OR    ");
-                osb.Append("         l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) and a.date >= '" + BeginDate.Replace("'", "''") + "' and a.date <= '" + EndDate.Replace("'", "''") + "' and ((a.checkandaccept=1     ");
+                osb.Append("         l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) and a.date >= '" + BeginDate.Replace("'", "''") + "'" + (EndDate.Trim().Length != 0 ? " and a.date <= '" + EndDate.Replace("'", "''") + "'" : "") + " and ((a.checkandaccept=1     ");
                 osb.Append("       ) or a.checkandaccept=0) and (a.draft =2 and a.CheckAndAccept<>2    ");
                 osb.Append("       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   " + wherePublic);
             }
