@@ -496,7 +496,8 @@ namespace DBUtility.PhoneInterface
 
             DataTable dttosqlcx = new DataTable();
 
-            dttosqlcx = SQLDBManger.getDbHelper(DbName).sql_table(strTosqlcx, dttosqlcx);
+            if (BillTable != "")
+                dttosqlcx = SQLDBManger.getDbHelper(DbName).sql_table(strTosqlcx, dttosqlcx);
             #region 相应摘要
             string AccountID = string.Empty;
             string AccountTotal = string.Empty;
@@ -1602,9 +1603,9 @@ namespace DBUtility.PhoneInterface
                             SqlParameter[] parameters ={  
                           new SqlParameter("@image", DistImg)   
                           };
-                            // Each update adds another PTypeGraph row, and the statement below
-                            // writes the picture into all rows for the product.
-                            strsqlss = "insert into PTypeGraph (PTypeID)  values ('" + dts.Rows[0][0].ToString() + "') ";
+                            // A PTypeGraph row is added only when none exists for the product,
+                            // and the statement below writes the picture into it.
+                            strsqlss = "if not exists (select 1 from PTypeGraph where PTypeID='" + dts.Rows[0][0].ToString() + "') insert into PTypeGraph (PTypeID)  values ('" + dts.Rows[0][0].ToString() + "') ";
                             dbRight.ExecuteSql(strsqlss);
                             //插入图片  
                             strsqlss = " update    PTypeGraph  set PTypeID='" + dts.Rows[0][0].ToString() + "',Graph=@image  where PTypeID ='" + dts.Rows[0][0].ToString() + "'";
