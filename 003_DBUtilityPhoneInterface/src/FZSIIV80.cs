@@ -560,7 +560,7 @@ namespace DBUtility.PhoneInterface
                             }
                             if (string.IsNullOrWhiteSpace(item.PriceValue))
                             {
-                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = '" + UPback.PTypeID_ + "' AND PriceTypeid='" + item.PriceType + "'";
+                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = '" + UPback.PTypeID_ + "' AND PriceTypeid='" + pricetype + "'";
                                 db.ExecuteSql(sql1);
                             }
                             else
@@ -589,7 +589,7 @@ namespace DBUtility.PhoneInterface
                                     ImageClass.DeletedPtypeImage(dtOldPath.Rows[0]["ImageUrl"].ToString());
                                 }
                                 SqlParameter[] sqlParam = { new SqlParameter("@image", buffer) };
-                                sql = "insert into PTypeGraph (PTypeID)  values ('" + dt2.Rows[0][0].ToString() + "') ";
+                                sql = "if not exists (select 1 from PTypeGraph where PTypeID='" + dt2.Rows[0][0].ToString() + "') insert into PTypeGraph (PTypeID)  values ('" + dt2.Rows[0][0].ToString() + "') ";
                                 db.ExecuteSql(sql);
                                 sql = " update    PTypeGraph  set PTypeID='" + dt2.Rows[0][0].ToString() + "',Graph=@image  where PTypeID ='" + dt2.Rows[0][0].ToString() + "'";
                                 db.ExecuteSql(sql.ToString(), sqlParam);
@@ -2194,6 +2194,7 @@ namespace DBUtility.PhoneInterface
                 }
                 catch
                 {
+                    return "-1";
                 }
                 string rt = "";
                 if (dt.Rows.Count > 0)
