@@ -74,6 +74,7 @@ namespace DBUtility.PhoneInterface
                 }
                 catch
                 {
+                    return "-1";
                 }
                 string cardid = "";
                 if (dt.Rows.Count > 0)
