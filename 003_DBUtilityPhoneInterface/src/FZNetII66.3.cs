@@ -319,7 +319,7 @@ namespace DBUtility.PhoneInterface
                 // is passed here unchecked as a parameter, so a non-numeric value gets past this
                 // step and then throws from SqlNumber below, outside this try.
                 IDataParameter[] parameters2 ={
-				                                 new SqlParameter("@SysType", '1'),                                  //库存传入1   销售传入2  
+				                                 new SqlParameter("@SysType", "1"),                                  //库存传入1   销售传入2  
                                                    new SqlParameter("@XiWaMaxNum", strWhere)
 
 						      };
