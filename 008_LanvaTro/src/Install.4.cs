@@ -439,8 +439,10 @@ namespace LanvaTro
 
                 //拍照类型表
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check. On a second run the CREATE fails, the method
-                // returns false, and the seed rows below are not inserted again.
+                // The existence check skips the CREATE and its seed rows when Belrator_ImageType
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_ImageType') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_ImageType( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 // SysType separates the one system photo type (1, used for sign-in photos) from
@@ -475,6 +477,7 @@ namespace LanvaTro
                 sbSql.Append(" values('0','00006','pop','POP','','0','0'); ");
                 sbSql.Append("  insert into Belrator_ImageType(SysType,TypelId ,Typeusercode,Typename,COMMENT ,deleted ,isstop ) ");
                 sbSql.Append(" values('0','00000','lssj','历史数据','','0','0'); ");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 // A fresh builder is needed here because the image-type batch above was already
                 // sent.
@@ -562,9 +565,10 @@ namespace LanvaTro
                 //用户信息
 
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so the CREATE fails if Belrator_Employee
-                // already exists, and the method returns false before any table below it is
-                // created.
+                // The existence check skips the CREATE and its index when Belrator_Employee
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_Employee') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_Employee] (  ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL , ");
                 sbSql.Append(" [TypeID_] [varchar] (100) NOT NULL , ");
@@ -605,13 +609,17 @@ namespace LanvaTro
                 sbSql.Append("  CONSTRAINT [PK_Belrator_Employee] PRIMARY KEY ");
                 sbSql.Append("  CLUSTERED  ([Num] )  ON [PRIMARY]  ) ON [PRIMARY]; ");
                 sbSql.Append("  Create index Belrator_EmployeeIndex on Belrator_Employee(TypeID_); ");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
 
                 //员工模块权限表
 
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE and its index when Belrator_PRight
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PRight') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_PRight( ");
                 sbSql.Append(" [Etypeid] [nvarchar](150),");
                 sbSql.Append(" [RightID] [nvarchar](150),");
@@ -620,6 +628,7 @@ namespace LanvaTro
                 // The composite index on (Etypeid, RightID) is non-unique, so the same right can
                 // be stored twice for one employee.
                 sbSql.Append(" Create index Belrator_PRightTrack1 on Belrator_PRight(Etypeid,RightID);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
                 //印章表
@@ -876,7 +885,10 @@ namespace LanvaTro
                 sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE and its index when Belrator_Units
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_Units') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_Units( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [UnitID_] [nvarchar](150),");
@@ -888,6 +900,7 @@ namespace LanvaTro
                 // The index name Units1 has no table prefix. Index names only need to be unique
                 // per table, so it does not clash with other tables.
                 sbSql.Append(" Create index Units1 on Belrator_Units(UnitID_);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
 
                 //商品图片表
@@ -908,7 +921,10 @@ namespace LanvaTro
                 sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE and its indexes when Belrator_PTypeUnits
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PTypeUnits') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_PTypeUnits( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [PTypeID_] [nvarchar](150) DEFAULT '',");
@@ -925,9 +941,13 @@ namespace LanvaTro
                 sbSql.Append(" );");
                 sbSql.Append(" Create index Belrator_PTypeUnits_PTypeID_ on Belrator_PTypeUnits(PTypeID_);");
                 sbSql.Append(" Create index Belrator_PTypeUnits_UnitID_ on Belrator_PTypeUnits(UnitID_);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE and its indexes when Belrator_PriceType
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PriceType') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_PriceType( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [PriceTypeID] [nvarchar](150) DEFAULT (''),");
@@ -942,9 +962,13 @@ namespace LanvaTro
                 sbSql.Append(" );");
                 sbSql.Append(" Create index Belrator_PriceType_PriceTypeID on Belrator_PriceType(PriceTypeID);");
                 sbSql.Append(" Create index Belrator_PriceType_PriceType on Belrator_PriceType(PriceType);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE and its indexes when Belrator_PTypePrice
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PTypePrice') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE Belrator_PTypePrice( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [PTypeID_] [nvarchar](150) DEFAULT '',");
@@ -956,9 +980,12 @@ namespace LanvaTro
                 sbSql.Append(" );");
                 sbSql.Append(" Create index Belrator_PTypePrice_PTypeID_ on Belrator_PTypePrice(PTypeID_);");
                 sbSql.Append(" Create index Belrator_PTypePrice_UnitID_ on Belrator_PTypePrice(UnitID_);");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 sbSql = new System.Text.StringBuilder();
                 //单据头表
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_Billindex') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_Billindex] (  ");
                 sbSql.Append(" [Num] BIGINT IDENTITY (1, 1) NOT NULL ,  ");
                 // BillNumberID is the primary key, so each bill ID can appear once. Num is an
@@ -1042,11 +1069,14 @@ namespace LanvaTro
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_BTypeID_ ON Belrator_BillIndex(BTypeID_); ");
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_KTypeID_ ON Belrator_BillIndex(KTypeID_); ");
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_ETypeID_ ON Belrator_BillIndex(ETypeID_); ");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 //创建单据明细表
                 sbSql = new System.Text.StringBuilder();
                 // Num is the primary key here, not BillNumberID, because one bill has many detail
                 // rows with the same BillNumberID.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_Billindex_List') and xtype='U') ");
+                sbSql.Append(" Begin ");
                 sbSql.Append(" CREATE TABLE [Belrator_Billindex_List] ( ");
                 sbSql.Append(" [Num] BIGINT IDENTITY(1, 1) PRIMARY KEY NOT NULL, ");
                 // BillNumberID is NOT NULL with no default, so every detail row must name its
@@ -1131,10 +1161,13 @@ namespace LanvaTro
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_List_KTypeID2_ ON Belrator_BillIndex_List(KTypeID2_); ");
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_List_ColorID ON Belrator_BillIndex_List(ColorID); ");
                 sbSql.Append(" CREATE INDEX Index_Belrator_BillIndex_List_SizeID ON Belrator_BillIndex_List(SizeID); ");
+                sbSql.Append(" End ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 //创建带负检查单据头
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE when Belrator_BillCheckIndex
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BillCheckIndex') and xtype='U') ");
                 sbSql.Append(" CREATE TABLE Belrator_BillCheckIndex(");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [BillNumberID] [nvarchar] (100) NOT NULL ,");
@@ -1169,7 +1202,9 @@ namespace LanvaTro
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(sbSql.ToString());
                 //创建带负检查单据明细表
                 sbSql = new System.Text.StringBuilder();
-                // This block has no existence check, so a second run fails at this CREATE.
+                // The existence check skips the CREATE when Belrator_BillCheckIndex_List
+                // already exists.
+                sbSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BillCheckIndex_List') and xtype='U') ");
                 sbSql.Append(" CREATE TABLE Belrator_BillCheckIndex_List ( ");
                 sbSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL ,  ");
                 sbSql.Append(" [BillNumberID] [nvarchar] (100) default '' ,");
