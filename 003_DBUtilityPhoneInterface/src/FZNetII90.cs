@@ -425,7 +425,7 @@ namespace DBUtility.PhoneInterface
 				stringBuilder.AppendLine(" from Dlyndx a  LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
 				stringBuilder.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid   left join Branch br on br.BranchID=a.BranchId2 ");
 				stringBuilder.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
-				stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy);
+				stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy.Replace("SumQty", "CASE WHEN a.vchtype='12' THEN a.qty ELSE abs(a.qty) END").Replace("SumTotal", "a.Preferential+a.Total"));
 				break;
 			case "NoticeBill":
 			case "Woolaudit":
@@ -447,7 +447,7 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine("  UsedType='2')gg  ");
 					stringBuilder.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
 					stringBuilder.AppendLine("  on kk.Vchcode=a.Vchcode ");
-					stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy);
+					stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
 				}
 				else
 				{
@@ -466,7 +466,7 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine("  UsedType='2')gg  ");
 					stringBuilder.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
 					stringBuilder.AppendLine("  on kk.Vchcode=a.Vchcode ");
-					stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy);
+					stringBuilder.AppendLine(" where a.vchcode in (" + BillNumberID + ")  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
 				}
 				break;
 			case "Woolprocess":
@@ -483,7 +483,7 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine("  ELSE Cast(Cast(a.AtypeTotal   as decimal(20,8)) as varchar(2000)) END  as ReTotal    ");
 					stringBuilder.AppendLine(" from Dlyndx a LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
 					stringBuilder.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-					stringBuilder.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy);
+					stringBuilder.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
 				}
 				else
 				{
@@ -498,7 +498,7 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine("  ELSE Cast(Cast(a.AtypeTotal   as decimal(20,8)) as varchar(2000)) END  as ReTotal    ");
 					stringBuilder.AppendLine(" from Dlyndx a LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    left join Branch br on br.BranchID=a.BranchId2  ");
 					stringBuilder.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-					stringBuilder.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy);
+					stringBuilder.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + orderBy.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
 				}
 				break;
 			case "Woolorder":
@@ -526,7 +526,7 @@ namespace DBUtility.PhoneInterface
 				stringBuilder.AppendLine("  left join (select Vchcode,SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
 				stringBuilder.AppendLine("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberID + ") GROUP BY Vchcode ) i  ON i.Vchcode=a.Vchcode   ");
 				stringBuilder.AppendLine("  where       ");
-				stringBuilder.AppendLine("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + orderBy);
+				stringBuilder.AppendLine("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + orderBy.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
 				break;
 			default:
 				stringBuilder.AppendLine(" ");
@@ -545,27 +545,27 @@ namespace DBUtility.PhoneInterface
 			{
 				if (SortID.ToString().Trim() == "1")
 				{
-					text = " order by cast(UnitQty as DECIMAL(20,8)) desc ";
+					text = " order by abs(e.Qty) desc ";
 				}
 				else if (SortID.ToString().Trim() == "2")
 				{
-					text = " order by cast(UnitQty as DECIMAL(20,8)) asc  ";
+					text = " order by abs(e.Qty) asc  ";
 				}
 				else if (SortID.ToString().Trim() == "3")
 				{
-					text = " order by cast(Total as DECIMAL(20,8)) desc  ";
+					text = " order by abs(e.total) desc  ";
 				}
 				else if (SortID.ToString().Trim() == "4")
 				{
-					text = " order by cast(Total as DECIMAL(20,8)) asc  ";
+					text = " order by abs(e.total) asc  ";
 				}
 				else if (SortID.ToString().Trim() == "5")
 				{
-					text = " order by cast(Price as DECIMAL(20,8)) desc  ";
+					text = " order by abs(a.Price) desc  ";
 				}
 				else if (SortID.ToString().Trim() == "6")
 				{
-					text = " order by cast(Price as DECIMAL(20,8)) asc  ";
+					text = " order by abs(a.Price) asc  ";
 				}
 			}
 			switch (IsBusiness)
@@ -686,14 +686,14 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
 					stringBuilder.AppendLine(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
 					stringBuilder.AppendLine(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode from MoneyBillA a,Expenses at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
-					stringBuilder.AppendLine(" and a.xtypeid=at.typeid  AND a.BranchId=at.BranchID" + text);
+					stringBuilder.AppendLine(" and a.xtypeid=at.typeid  AND a.BranchId=at.BranchID" + (text.Contains("e.total") ? text.Replace("e.total", "a.total") : ""));
 				}
 				else if (BillTypeID == "66" || BillTypeID == "84" || BillTypeID == "85")
 				{
 					stringBuilder.AppendLine(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.fullname PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
 					stringBuilder.AppendLine(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
 					stringBuilder.AppendLine(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode from MoneyBillA a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
-					stringBuilder.AppendLine(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + text);
+					stringBuilder.AppendLine(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + (text.Contains("e.total") ? text.Replace("e.total", "a.total") : ""));
 				}
 				else if (BillTypeID == "125")
 				{
@@ -702,7 +702,7 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine(" as decimal(22, 8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode");
 					stringBuilder.AppendLine(" , (SELECT    fullname FROM  atype WHERE     branchid = a.branchid AND typeid = LEFT(a.atypeid, 5) ) AS FirstATypeName");
 					stringBuilder.AppendLine(" from MoneyBillA a  JOIN Atype at ON a.atypeid = at.typeid  AND a.BranchId = at.BranchID   LEFT JOIN btype b ON b.typeid = a.BtypeId where a.vchcode in (" + BillNumberID + ") and a.vchtype = '" + BillTypeID + "'");
-					stringBuilder.AppendLine(" " + text);
+					stringBuilder.AppendLine(" " + (text.Contains("e.total") ? text.Replace("abs(e.total)", "a.total") : ""));
 				}
 				else if (BillTypeID == "131" || BillTypeID == "132" || BillTypeID == "133" || BillTypeID == "134")
 				{
@@ -761,14 +761,14 @@ namespace DBUtility.PhoneInterface
 					stringBuilder.AppendLine(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
 					stringBuilder.AppendLine(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
 					stringBuilder.AppendLine(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice,  '0' AS Remark,'' BarCode from MoneyBillA a,Expenses at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
-					stringBuilder.AppendLine(" and a.xtypeid=at.typeid AND a.BranchId=at.BranchID " + text);
+					stringBuilder.AppendLine(" and a.xtypeid=at.typeid AND a.BranchId=at.BranchID " + (text.Contains("e.total") ? text.Replace("e.total", "a.total") : ""));
 				}
 				else if (BillTypeID == "66" || BillTypeID == "125")
 				{
 					stringBuilder.AppendLine(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
 					stringBuilder.AppendLine(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
 					stringBuilder.AppendLine(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice,  '0' AS Remark,'' BarCode from MoneyBillA a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
-					stringBuilder.AppendLine(" and a.atypeid=at.typeid AND a.BranchId=at.BranchID " + text);
+					stringBuilder.AppendLine(" and a.atypeid=at.typeid AND a.BranchId=at.BranchID " + (text.Contains("e.total") ? text.Replace("e.total", "a.total") : ""));
 				}
 				else if (BillTypeID == "24")
 				{
@@ -858,7 +858,7 @@ namespace DBUtility.PhoneInterface
 				stringBuilder.AppendLine("    group by    a.BargainTotal ,  bdtil.[Convert],bdtil.Tax_Total, ");
 				stringBuilder.AppendLine("   a.ptypeid,a.discounttotal,a.Vchcode,b.typeid,b.Standard,b.Type,b.usercode,b.fullname,s.usercode  ");
 				stringBuilder.AppendLine(" ,s.fullname,bdtil.Qty,a.ToQty,a.Price,a.DiscountPrice, bdtil.total ");
-				stringBuilder.AppendLine("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment  ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name,bdtil.ToQty    " + text);
+				stringBuilder.AppendLine("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment  ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name,bdtil.ToQty    " + text.Replace("e.", "bdtil."));
 				break;
 			default:
 				stringBuilder.AppendLine(" ");
