@@ -25,9 +25,10 @@ namespace DBUtility.PhoneInterface
             StringBuilder stb = new StringBuilder();
             string UsedType2 = "";
             // SortID "1" to "4" sorts by quantity or amount, descending then ascending; any other
-            // value, or null, leaves the rows unordered. The cast matters because SumQty and
-            // SumTotal are varchar in most selects, and text order would put "10.00000000" before
-            // "9.00000000".
+            // value, or null, leaves the rows unordered. SumQty and SumTotal are varchar in most
+            // selects, and text order would put "10.00000000" before "9.00000000", so each query
+            // below sorts by the numbers its select builds them from: SQL Server takes a select
+            // alias in ORDER BY only on its own, not inside an expression such as this cast.
             if (SortID != null)
             {
                 if (SortID.ToString().Trim() == "1")
@@ -153,7 +154,7 @@ namespace DBUtility.PhoneInterface
                     stb.AppendLine(" from Dlyndx a  LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
                     stb.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid   left join Branch br on br.BranchID=a.BranchId2 ");
                     stb.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
-                    stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2 + "");
+                    stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")   and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2.Replace("SumQty", "CASE WHEN a.vchtype='12' THEN a.qty ELSE abs(a.qty) END").Replace("SumTotal", "a.Preferential+a.Total") + "");
                     break;
                 case "NoticeBill":
                 case "Woolaudit":
@@ -182,7 +183,7 @@ namespace DBUtility.PhoneInterface
                         stb.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         stb.AppendLine("  on kk.Vchcode=a.Vchcode ");
                         stb.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
-                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")   " + sql33 + " and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2 + "");
+                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")   " + sql33 + " and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total") + "");
 
                     }
                     else if (BillTypeID == "131" || BillTypeID == "132" || BillTypeID == "133" || BillTypeID == "134")
@@ -196,7 +197,7 @@ namespace DBUtility.PhoneInterface
                         stb.AppendLine(" LEFT JOIN (SELECT SUM(Total) BillTotal,Vchcode BillID FROM DlyNtf GROUP BY Vchcode )T ON t.BillID=a.Vchcode");
                         stb.AppendLine(" LEFT JOIN (SELECT CAST(OgnVchCode AS BIGINT) SourceBillID From DlyNdx ) dly on dly.SourceBillID=a.VchCode");
                         stb.AppendLine(" left join Stock d2 on a.ktypeid2 = d2.typeId left join btype c on a.btypeid = c.typeId left join Stock d on a.ktypeid = d.typeId  left join employee f on f.typeid = a.etypeid   left join Branch br on br.BranchID = a.BranchId2");
-                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")    and VchType = '" + BillTypeID + "' " + UsedType2 + "");
+                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ")    and VchType = '" + BillTypeID + "' " + UsedType2.Replace("SumQty", "CASE WHEN a.vchtype='12' THEN a.qty ELSE abs(a.qty) END").Replace("SumTotal", "ISNULL(BillTotal,0)") + "");
                     }
                     else
                     {
@@ -216,7 +217,7 @@ namespace DBUtility.PhoneInterface
                         stb.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         stb.AppendLine("  on kk.Vchcode=a.Vchcode ");
                         stb.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
-                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ") " + sql33 + " and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2 + "");
+                        stb.AppendLine(" where a.vchcode in (" + BillNumberID + ") " + sql33 + " and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2.Replace("SumQty", "CASE WHEN a.vchtype='12' THEN a.qty ELSE abs(a.qty) END").Replace("SumTotal", "a.Preferential+a.Total") + "");
 
                     }
                     break;
@@ -238,7 +239,7 @@ namespace DBUtility.PhoneInterface
                         stb.AppendLine("  ELSE Cast(Cast(a.AtypeTotal   as decimal(20,8)) as varchar(2000)) END  as ReTotal    ");
                         stb.AppendLine(" from Dlyndx a LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
                         stb.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-                        stb.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2 + "");
+                        stb.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total") + "");
                     }
                     else
                     {
@@ -253,7 +254,7 @@ namespace DBUtility.PhoneInterface
                         stb.AppendLine("  ELSE Cast(Cast(a.AtypeTotal   as decimal(20,8)) as varchar(2000)) END  as ReTotal    ");
                         stb.AppendLine(" from Dlyndx a LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
                         stb.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid   left join Branch br on br.BranchID=a.BranchId2 ");
-                        stb.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2 + "");
+                        stb.AppendLine(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + UsedType2.Replace("SumQty", "CASE WHEN a.vchtype='12' THEN a.qty ELSE abs(a.qty) END").Replace("SumTotal", "a.Preferential+a.Total") + "");
                     }
                     break;
                 case "Woolorder":
@@ -288,7 +289,7 @@ namespace DBUtility.PhoneInterface
                     stb.AppendLine("  left join (select Vchcode,SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
                     stb.AppendLine("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberID + ") GROUP BY Vchcode ) i  ON i.Vchcode=a.Vchcode   ");
                     stb.AppendLine("  where       ");
-                    stb.AppendLine("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + UsedType2 + "");
+                    stb.AppendLine("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + UsedType2.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)") + "");
                     break;
                 // An unknown mode sends a whitespace-only command to the database.
                 default:
