@@ -552,7 +552,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("  UsedType='2')gg  ");
                         strsqlcx.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     else if (BillTypeID == "12")
@@ -575,7 +575,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("  UsedType='3')gg  ");
                         strsqlcx.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     else if (BillTypeID == "17"||BillTypeID == "24")
@@ -599,7 +599,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("  UsedType='3')gg  ");
                         strsqlcx.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     else 
@@ -622,7 +622,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("  UsedType='3')gg  ");
                         strsqlcx.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='1' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     #endregion
@@ -648,7 +648,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("   UsedType='2')gg  ");
                         strsqlcx.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                     }
                     else if (BillTypeID == "12")
                     {
@@ -668,7 +668,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("   UsedType='2')gg  ");
                         strsqlcx.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     else if (BillTypeID == "17" || BillTypeID == "24")
@@ -691,7 +691,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("   UsedType='2')gg  ");
                         strsqlcx.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
 
                         #endregion
                     }
@@ -713,7 +713,7 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append("   UsedType='2')gg  ");
                         strsqlcx.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strsqlcx.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr);
+                        strsqlcx.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + SortIDStr.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         #endregion
                     }
                     #endregion
@@ -759,7 +759,7 @@ namespace DBUtility.PhoneInterface
                     strsqlcx.Append("  (select SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
                     strsqlcx.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberList + ") ) i    ");
                     strsqlcx.Append("  where       ");
-                    strsqlcx.Append("  a.vchcode in(" + BillNumberList + ")  and vchtype='" + BillTypeID + "'   " + SortIDStr);
+                    strsqlcx.Append("  a.vchcode in(" + BillNumberList + ")  and vchtype='" + BillTypeID + "'   " + SortIDStr.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
                     #endregion
                     break;
                 // Any other IsBusiness value sends a blank command.
@@ -799,20 +799,23 @@ namespace DBUtility.PhoneInterface
             BillNumberID = SqlText(BillNumberID);
             //排序
             var SortIDStr = "";
+            // UnitQty, Total and Price are built as text, so the rows are sorted by the numbers
+            // they come from; SQL Server takes a select alias in ORDER BY only on its own, not
+            // inside an expression such as a cast.
             if (SortID != null)
             {
                 if (SortID.ToString().Trim() == "1")
-                    SortIDStr = " order by cast(UnitQty as DECIMAL(20,8)) desc ";
+                    SortIDStr = " order by abs(e.Qty) desc ";
                 else if (SortID.ToString().Trim() == "2")
-                    SortIDStr = " order by cast(UnitQty as DECIMAL(20,8)) asc  ";
+                    SortIDStr = " order by abs(e.Qty) asc  ";
                 else if (SortID.ToString().Trim() == "3")
-                    SortIDStr = " order by cast(Total as DECIMAL(20,8)) desc  ";
+                    SortIDStr = " order by abs(e.total) desc  ";
                 else if (SortID.ToString().Trim() == "4")
-                    SortIDStr = " order by cast(Total as DECIMAL(20,8)) asc  ";
+                    SortIDStr = " order by abs(e.total) asc  ";
                 else if (SortID.ToString().Trim() == "5")
-                    SortIDStr = " order by cast(Price as DECIMAL(20,8)) desc  ";
+                    SortIDStr = " order by abs(a.Price) desc  ";
                 else if (SortID.ToString().Trim() == "6")
-                    SortIDStr = " order by cast(Price as DECIMAL(20,8)) asc  ";
+                    SortIDStr = " order by abs(a.Price) asc  ";
             }
             switch (IsBusiness)
             {
@@ -874,7 +877,8 @@ namespace DBUtility.PhoneInterface
                         strsqlcx.Append(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
                         strsqlcx.Append(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
                         strsqlcx.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode from BakDly a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberList + ") and a.vchtype='" + BillTypeID + "' ");
-                        strsqlcx.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + SortIDStr);
+                        // UnitQty and Price are blank here, so only SortID 3 and 4 sort the lines.
+                        strsqlcx.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + (SortIDStr.Contains("e.total") ? SortIDStr.Replace("e.total", "a.total") : ""));
 
                     }
                     else if (BillTypeID == "4" || BillTypeID == "66" || BillTypeID == "36")
@@ -1064,7 +1068,7 @@ namespace DBUtility.PhoneInterface
                     strsqlcx.Append("    group by   bdtil.ToQty,a.BargainTotal ,  bdtil.[Convert],bdtil.Tax_Total,");
                     strsqlcx.Append("   a.ptypeid,a.discounttotal,a.Vchcode,b.typeid,b.Standard,b.Type,b.usercode,b.fullname,s.usercode  ");
                     strsqlcx.Append(" ,s.fullname,bdtil.Qty,a.ToQty,a.Price,a.DiscountPrice, a.total ");
-                    strsqlcx.Append("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name,a.Qty     " + SortIDStr);
+                    strsqlcx.Append("  ,a.discount, a.toqty,wu.UnitID_ ,b.Unit1  ,a.DlyOrder,a.UnitRate,a.unit,a.comment ,a.ColorId  ,color.Name  ,bdtil.SizeID  ,size.Name,a.Qty     " + SortIDStr.Replace("e.Qty", "bdtil.Qty").Replace("e.total", "a.total"));
                     #endregion
                     break;
                 default:
