@@ -143,7 +143,8 @@ namespace Backend.Tests
         [Fact]
         public void UserBaiduSign_sign_out_counts_the_mileage_and_the_time_since_the_days_sign_in()
         {
-            server.Exec("Sign", "insert into Belrator_UserSignData (SignType, LoginID, StoreID, DeviceID, SignTime, Longitude, Latitude) values (0,'u1','S1','PHONE1','" + DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "','116.0','39.9')");
+            server.Exec("Sign", "insert into Belrator_UserSignData (SignType, LoginID, StoreID, DeviceID, SignTime, Longitude, Latitude) values (0,'u1','S1','PHONE1','" + DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "','116.0','39.9');" +
+                "insert into Belrator_UserSignData (SignType, LoginID, StoreID, DeviceID, SignTime, Longitude, Latitude, Mileage) values (0,'u2','S1','PHONE2','" + Ago(10) + "','116.03','39.9',500)");
 
             JObject answer = JObject.Parse(service.UserBaiduSign(JsonConvert.SerializeObject(new
             {
@@ -151,7 +152,7 @@ namespace Backend.Tests
             })));
 
             Assert.Equal("1", (string)answer["Success"]);
-            DataRow visit = Rows("select * from Belrator_UserSignData").Rows[0];
+            DataRow visit = Rows("select * from Belrator_UserSignData where LoginID='u1'").Rows[0];
             Assert.Equal(new[] { 854.0, 854.0 }, new[] { Convert.ToDouble(visit["Mileage"]), Convert.ToDouble(visit["DayMileage"]) });
             Assert.InRange(Convert.ToDouble(visit["BetweenTime"]), 29.9, 30.1);
         }
