@@ -171,6 +171,7 @@ namespace Backend.Tests
             JObject user = JObject.Parse(service.GetUserInfoList(Json(new { DbName = ListData.Db, EditionName = Edition, WechatID = "wx-ann" })));
 
             Assert.Equal(new[] { "1", "u1", "13800000001", "Ann", "1", "boss" }, new[] { "SysID", "LoginID", "Mobile", "Person", "State", "Comment" }.Select(n => (string)user[n]).ToArray());
+            Assert.Null((string)JObject.Parse(service.GetUserInfoList(Json(new { DbName = ListData.Db, EditionName = Edition, WechatID = "wx-nobody" })))["LoginID"]);
         }
 
         [Fact]
