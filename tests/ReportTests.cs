@@ -43,7 +43,7 @@ namespace Backend.Tests
                 " insert into DlyA values ('1001','00001','000010000300001',100),('1005','00001','0000400001',30),('1005','00001','0000400002',20);" +
                 " create table Atype (TypeID varchar(50), ParID varchar(50), Sonnum int, UserCode varchar(50), FullName varchar(50), BranchID varchar(50), Deleted int);" +
                 " insert into Atype values ('00004','00000',2,'66','Expenses','00001',0),('0000400001','00004',0,'6601','Rent','00001',0),('0000400002','00004',0,'6602','Travel','00001',0);" +
-                " create table Belrator_BillNameGrasp (BillTypeID varchar(10), BillType varchar(50), BillName varchar(50)); insert into Belrator_BillNameGrasp values ('11','Sale','销售出库');" +
+                " create table Belrator_BillNameGrasp (BillTypeID varchar(10), BillType varchar(50), BillName varchar(50)); insert into Belrator_BillNameGrasp values ('11','Sale','销售出库'),('8','SaleOrder','销售订单');" +
                 " create table VchType (VchType int, Name varchar(20)); insert into VchType values (11,'销售单');" +
                 " create table VipCards (CardID int, CardNo varchar(20), HolderName varchar(20)); insert into VipCards values (7,'VIP007','Lily');" +
                 " create table GoodsStocks (OrderId int, PtypeId varchar(50), KtypeId varchar(50)); insert into GoodsStocks values (1,'0000100001','K1'),(2,'0000100001','K2');" +
@@ -54,7 +54,7 @@ namespace Backend.Tests
                 " create table StockPdState (KtypeId varchar(50), PdDate varchar(20)); insert into StockPdState values ('K1','2024-03-01');" +
                 " create table Belrator_User (LoginID varchar(50), TypeID_ varchar(50)); insert into Belrator_User values ('u1','0000100001');" +
                 " create table Belrator_BillIndex (BillNumberID varchar(50), STypeID_ varchar(50)); insert into Belrator_BillIndex values ('M1','00001');" +
-                " create table AuditingBill (VchCode varchar(20), BillDetail varchar(2000));" +
+                " create table AuditingBill (VchCode varchar(20), BillDetail varchar(2000), IfAudit int);" +
                 " create table Allbilldata (BranchId varchar(50), Vchcode varchar(20), DlyOrder int, OrdVchcode varchar(20), OrdDlyorder int, NtfVchcode varchar(20), NtfDlyOrder int, Vchtype int, Qty numeric, Usedtype int, OpID varchar(20), PTypeID varchar(50), RetailPrice numeric, Price numeric, Discount numeric, DiscountPrice numeric, VipDiscount numeric, Comment varchar(100));" +
                 " insert into Allbilldata values ('00001','1003',3,'',0,'',0,11,-10,1,'','0000100001',60,50,100,50,100,'draft');" +
                 " create table AllBillDatadetail (Vchcode varchar(20), DlyOrder int, ColorID int, SizeID int, Qty numeric, DiscountTotal numeric, Total numeric, [Convert] numeric, BargainTotal numeric);" +
@@ -62,7 +62,11 @@ namespace Backend.Tests
                 " create table OperationInfo (BranchID varchar(50), OpID varchar(20), OperName varchar(20)); create table PtypeBar (PtypeID varchar(50), ColorID int, SizeID int, FullBarCode varchar(50));" +
                 " create table Belrator_PTypeUnits (PTypeID_ varchar(50), IsDefault varchar(1), UnitID_ varchar(20), UnitNum int, UnitName varchar(20), UnitRate numeric);" +
                 " create table RetailBillData (Vchcode varchar(20), DlyOrder int, Ptypestate int); create table SaleBillData (Vchcode varchar(20), DlyOrder int, Ptypestate int); create table SendBillData (Vchcode varchar(20), DlyOrder int, Ptypestate int);" +
-                " insert into AuditingBill values ('1001','2024-03-05 10:00ж1ж0000100001ж1жokи2024-03-06 09:00ж2ж0000100002ж1жи')");
+                " create table Branch (BranchID varchar(50), UserCode varchar(50), FullName varchar(50)); create table BType (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); create table Department (TypeID varchar(50), UserCode varchar(50), FullName varchar(50));" +
+                " create table DlyNdxOrder (Vchcode varchar(20), VchType int, Number varchar(20), Date varchar(20), ToDate varchar(20), BranchId varchar(50), BranchId2 varchar(50), KtypeID varchar(50), KtypeId2 varchar(50), BtypeID varchar(50), EtypeId varchar(50)," +
+                "  DtypeID varchar(50), InputNo varchar(50), Qty numeric, Summary varchar(100), Comment varchar(100), IsOver int, PHID int, SourceVchType int, BillSource varchar(20), OgnVchCode varchar(20)); create table BakDlyOrder (Vchcode varchar(20), Tax_Total numeric);" +
+                " insert into DlyNdxOrder values ('3001',8,'SO-1','2024-03-05','2024-03-12','00001','','K1','','B1','0000100001','','0000100001',4,'','',0,0,0,'','0'),('3002',8,'SO-2','2024-03-05','2024-03-20','00001','','K1','','B1','0000100001','','0000100001',2,'','',0,0,0,'','0');" +
+                " insert into AuditingBill values ('1001','2024-03-05 10:00ж1ж0000100001ж1жokи2024-03-06 09:00ж2ж0000100002ж1жи',null)");
             SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = Server.ConnectionString("Reports") };
         }
 
@@ -163,6 +167,15 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Order_bill_list_keeps_the_orders_arriving_between_the_two_arrival_dates()
+        {
+            JToken res = Call(w => w.GetBillReportOfBillList, new { DbName = Db, EditionName = "FZNetII66", LoginID = "u1", Business = "OrderBill", BillType = "SaleOrder", BeginDate = "2024-03-01", EndDate = "2024-03-31", ArriveBeginDate = "2024-03-10", ArriveEndDate = "2024-03-15", CountNub = "1" });
+
+            JToken bill = Assert.Single(res["ResData"]);
+            Assert.Equal("SO-1:2024-03-12:销售订单", bill["BillCode"] + ":" + bill["ArriveDate"] + ":" + bill["BillName"]);
+        }
+
+        [Fact]
         public void Audit_business_becomes_the_bill_query_business_of_its_bill_type()
         {
             BasePhoneInterface phone = PhoneInterfaceManger.getPhoneInterfaceVersion(Edition);
@@ -233,12 +246,15 @@ namespace Backend.Tests
         public FZNetReportTests()
         {
             string rights = "(Etypeid varchar(50), RightID varchar(50))";
+            string bill = "(Vchcode varchar(20), DlyOrder int, Date varchar(20), BillType int, Draft int, Redold varchar(1), VchType int, IfSupply int, BtypeId varchar(50), EtypeId varchar(50), KtypeId varchar(50)," +
+                " Dtypeid varchar(50), BranchId varchar(50), PtypeId varchar(50), RetailPrice numeric, OrdVchcode varchar(20), OrdDlyorder int, CostPrice numeric)";
+            string lines = "(DlyOrder int, ColorID int, SizeID int, Qty numeric, BargainTotal numeric, CostTotal numeric, TaxTotal numeric, Total numeric)";
             server.Exec("Detail",
                 "create table Belrator_PRight" + rights + "; create table Belrator_BRight" + rights + "; create table Belrator_KRight" + rights +
                 "; create table Belrator_ARight" + rights + "; create table Belrator_SRight" + rights + "; create table Belrator_ERight" + rights + ";" +
                 " create table Belrator_UserLimitMain (SysID integer primary key, LoginID varchar(100), LimitID varchar(100), Main int);" +
-                " create table Ptype (TypeID varchar(50), ParID varchar(50), Sonnum int, UserCode varchar(50), FullName varchar(50), Unit1 varchar(10), RetailPrice numeric, ColorIDList varchar(100), SizeIDList varchar(100), Deleted int);" +
-                " insert into Ptype values ('0000100001','00001',0,'P1','Wool coat','pc',60,'1,2','1,2',0);" +
+                " create table Ptype (TypeID varchar(50), ParID varchar(50), Sonnum int, UserCode varchar(50), FullName varchar(50), Unit1 varchar(10), RetailPrice numeric, ColorIDList varchar(100), SizeIDList varchar(100), Deleted int, StockType int);" +
+                " insert into Ptype values ('0000100001','00001',0,'P1','Wool coat','pc',60,'1,2','1,2',0,0);" +
                 " create table Color (ColorID int, Name varchar(20)); insert into Color values (1,'Red'),(2,'Blue');" +
                 " create table Size (SizeID int, Name varchar(20)); insert into Size values (1,'M'),(2,'L');" +
                 " create table Stock (TypeID varchar(50), FullName varchar(50), BranchID varchar(50)); insert into Stock values ('K1','Main','00001');" +
@@ -253,12 +269,17 @@ namespace Backend.Tests
                 " create table Belrator_BillNameGrasp (BillTypeID int, BillType varchar(100)); insert into Belrator_BillNameGrasp values (11,'Sale');" +
                 " create table Employee (TypeID varchar(50), FullName varchar(50), Dtypeid varchar(50)); insert into Employee values ('E1','Ann','D1'),('E2','Bob','D1');" +
                 " create table Department (TypeID varchar(50), FullName varchar(50)); insert into Department values ('D1','Sales');" +
-                " create table AuditingFlowSet (AuditingID int, BillType int, AuditingType int); insert into AuditingFlowSet values (5,11,1);" +
+                " create table AuditingFlowSet (AuditingID int, BillType int, AuditingType int, BranchID varchar(50), IfUse int); insert into AuditingFlowSet values (5,11,1,'00001',1);" +
                 " create table AuditingFlowDetail (AuditingID int, AuditingDescription varchar(50), ETypeID varchar(50), AuditingStep int); insert into AuditingFlowDetail values (5,'Check','E1',1),(5,'Approve','E2',2);" +
                 " create table AuditingBill (VchCode int, BillDate varchar(20), IfAudit int, BillDetail varchar(2000), StepReasons varchar(200), AuditingID int, ETypeID varchar(50));" +
-                " insert into AuditingBill values (1001,'2024-03-05',0,'2024-03-05 10:00жCheckжAnnж1жokи','',5,'E1');" +
+                " insert into AuditingBill values (1001,'2024-03-05',0,'2024-03-05 10:00жCheckжAnnж1жokи','1ж请\"加急\"处理и',5,'E1');" +
                 " alter table Dlyndx add CreateDate varchar(20); update Dlyndx set CreateDate='2024-03-05 09:00:00';" +
-                " create table DlyNdxOrder (Vchcode varchar(20), VchType int, CreateDate varchar(20)); create table DlyNdxNtf (Vchcode varchar(20), VchType int, CreateDate varchar(20))");
+                " create table DlyNdxOrder (Vchcode varchar(20), VchType int, CreateDate varchar(20)); create table DlyNdxNtf (Vchcode varchar(20), VchType int, CreateDate varchar(20));" +
+                " create table SaleBillData" + bill + "; create table CommStockBillData" + bill + "; create table IniCommStockBillData" + bill + "; create table SendBillData" + bill + "; create table RetailBillData" + bill + ";" +
+                " create table SaleBillDataDetail" + lines + "; create table CommStockBillDataDetail" + lines + "; create table SendBillDataDetail" + lines + "; create table RetailBillDataDetail" + lines + ";" +
+                " create table PtypePrice (PtypeId varchar(50), Price numeric, BranchId varchar(50), PriceTypeId varchar(10));" +
+                " insert into SaleBillData values ('1001',1,'2024-03-05',2,2,'F',11,0,'B1','E1','K1','','00001','0000100001',60,'',0,0);" +
+                " insert into SaleBillDataDetail values (1,1,1,-2,-100,-60,-100,-100),(1,2,1,-1,-50,-30,-50,-50)");
             SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Detail") };
         }
 
@@ -291,11 +312,31 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Product_sale_report_without_grouping_answers_the_sold_quantity_and_money()
+        {
+            JToken report = JToken.Parse(new AndroidWebSevice().GetPTypeSaleReport(JObject.FromObject(new
+            {
+                DbName = Db, EditionName = "FZNetII66", LoginID = "u1", ClassLinear = "0", PTypeID_ = "00001", BeginDate = "2024-03-01", EndDate = "2024-03-31", STypeID_ = "", KTypeID_ = "", BTypeID_ = "", ETypeID_ = "", DTypeID_ = "", SortID = "", CountNub = "1", NotZreo = 1
+            }).ToString()))[0];
+
+            JToken row = Assert.Single(report["BodyList"]);
+            Assert.Equal("Wool coat:3:150", row["PTypeName"] + ":" + row["Qty"] + ":" + row["Total"]);
+        }
+
+        [Fact]
         public void Audit_history_lists_every_step_of_the_flow_with_what_was_done_at_it()
         {
             JToken steps = JToken.Parse(new AndroidWebSevice().GetBillAuditHistory(JObject.FromObject(new { DbName = Db, EditionName = "FZNetII66", BillType = "Sale", BillNumberD = "1001" }).ToString()));
 
             Assert.Equal(new[] { "发起:Ann::", "Check:Ann:1:ok", "Approve:Bob:-1:" }, steps.Select(s => s["AuditLevelName"] + ":" + s["AuditUser"] + ":" + s["AudState"] + ":" + s["AuditReson"]).ToArray());
+        }
+
+        [Fact]
+        public void Audit_reason_of_the_auditors_step_comes_back_as_json_with_its_quotes()
+        {
+            JToken res = JToken.Parse(new AndroidWebSevice().GetBillAndits(JObject.FromObject(new { DbName = Db, EditionName = "FZNetII66", BillType = "Sale", BillNumberID = "1001", UserID_ = "E1" }).ToString()));
+
+            Assert.Equal("请\"加急\"处理;", (string)res["Reason"]);
         }
     }
 }
