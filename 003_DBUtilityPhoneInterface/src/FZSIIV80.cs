@@ -1594,31 +1594,34 @@ namespace DBUtility.PhoneInterface
             #region Sort
             string strSort = " order by a.phrows,a.dlyorder   ";
 
+            // UnitQty, Total and Price are built as text, so the rows are sorted by the numbers
+            // they come from; SQL Server takes a select alias in ORDER BY only on its own, not
+            // inside an expression such as a cast.
             if (SortID != null)
             {
                 if (SortID.ToString().Trim() == "1")
                 {
-                    strSort = " order by cast(UnitQty as DECIMAL(20,8)) desc ";
+                    strSort = " order by abs(e.Qty) desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    strSort = " order by cast(UnitQty as DECIMAL(20,8)) asc  ";
+                    strSort = " order by abs(e.Qty) asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    strSort = " order by cast(Total as DECIMAL(20,8)) desc  ";
+                    strSort = " order by abs(e.total) desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    strSort = " order by cast(Total as DECIMAL(20,8)) asc  ";
+                    strSort = " order by abs(e.total) asc  ";
                 }
                 else if (SortID.ToString().Trim() == "5")
                 {
-                    strSort = " order by cast(Price as DECIMAL(20,8)) desc  ";
+                    strSort = " order by abs(a.Price) desc  ";
                 }
                 else if (SortID.ToString().Trim() == "6")
                 {
-                    strSort = " order by cast(Price as DECIMAL(20,8)) asc  ";
+                    strSort = " order by abs(a.Price) asc  ";
                 }
             }
 
@@ -1699,7 +1702,8 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
                         strSql.Append(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
                         strSql.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice,  '0' AS Remark,'' BarCode from BakDly a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
-                        strSql.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + strSort);
+                        // UnitQty and Price are blank here, so SortID 1, 2, 5 and 6 keep the line order.
+                        strSql.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + (strSort.Contains("e.Qty") || strSort.Contains("a.Price") ? " order by a.phrows,a.dlyorder   " : strSort.Replace("e.total", "a.total")));
                     }
                     else
                     {
@@ -1937,7 +1941,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else if (BillTypeID == "12")
@@ -1957,7 +1961,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else if (BillTypeID == "17" || BillTypeID == "24")
@@ -1977,7 +1981,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else
@@ -1997,7 +2001,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
 
@@ -2019,7 +2023,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
 
                     }
@@ -2040,7 +2044,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else
@@ -2060,7 +2064,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort);
+                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
 
@@ -2088,7 +2092,7 @@ namespace DBUtility.PhoneInterface
                     strSql.Append("  left join (select  Vchcode,SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
                     strSql.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberID + ")  GROUP BY Vchcode ) i   ON i.Vchcode=a.Vchcode ");
                     strSql.Append("  where       ");
-                    strSql.Append("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + strSort);
+                    strSql.Append("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + strSort.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
                     break;
 
 
