@@ -162,22 +162,22 @@ namespace DBUtility.PhoneInterface
       switch (back.SortID)
       {
         case "1":
-          orderby = " order by cast(Qty as DECIMAL(10,2)) desc ";
+          orderby = " order by Qty desc ";
           break;
         case "2":
-          orderby = " order by cast(Qty as DECIMAL(10,2)) asc  ";
+          orderby = " order by Qty asc  ";
           break;
         case "3":
-          orderby = " order by cast(Total as DECIMAL(10,2)) desc  ";
+          orderby = " order by Total desc  ";
           break;
         case "4":
-          orderby = " order by cast(Total as DECIMAL(10,2)) asc  ";
+          orderby = " order by Total asc  ";
           break;
         case "5":
-          orderby = " order by cast(Price as DECIMAL(10,2)) desc  ";
+          orderby = " order by Price desc  ";
           break;
         case "6":
-          orderby = " order by cast(Price as DECIMAL(10,2)) asc  ";
+          orderby = " order by Price asc  ";
           break;
       }
 
@@ -294,22 +294,22 @@ namespace DBUtility.PhoneInterface
       switch (back.SortID)
       {
         case "1":
-          orderby = " order by cast(Qty as DECIMAL(10,2)) desc ";
+          orderby = " order by Qty desc ";
           break;
         case "2":
-          orderby = " order by cast(Qty as DECIMAL(10,2)) asc  ";
+          orderby = " order by Qty asc  ";
           break;
         case "3":
-          orderby = " order by cast(Total as DECIMAL(10,2)) desc  ";
+          orderby = " order by Total desc  ";
           break;
         case "4":
-          orderby = " order by cast(Total as DECIMAL(10,2)) asc  ";
+          orderby = " order by Total asc  ";
           break;
         case "5":
-          orderby = " order by cast(Price as DECIMAL(10,2)) desc  ";
+          orderby = " order by Price desc  ";
           break;
         case "6":
-          orderby = " order by cast(Price as DECIMAL(10,2)) asc  ";
+          orderby = " order by Price asc  ";
           break;
       }
 
