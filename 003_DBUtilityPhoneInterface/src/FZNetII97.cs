@@ -265,9 +265,9 @@ namespace DBUtility.PhoneInterface
                     stb.AppendLine("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                     stb.AppendLine(" case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                     stb.AppendLine(" case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                    // A scalar subquery. More than one matching UsedType '2' line makes SQL Server
-                    // raise an error, and no line gives NULL.
-                    stb.AppendLine(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberID + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount1, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                    // A scalar subquery over the order's own UsedType '2' lines: the first one gives
+                    // the name, and no line gives NULL.
+                    stb.AppendLine(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.vchcode and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount1, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                     stb.AppendLine("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");
                     stb.AppendLine("  CASE WHEN Cast( abs(g.Total) as int)= abs(g.Total) THEN Cast(Cast( abs(g.Total) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.Total) as decimal(20,8)) as varchar(2000)) END as SumTotal,    ");
                     stb.AppendLine("  CASE WHEN Cast( abs(h.YouHui) as int)= abs(h.YouHui) THEN Cast(Cast( abs(h.YouHui) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(h.YouHui) as decimal(20,8)) as varchar(2000)) END  as FreeTotal ,  ");
