@@ -9,7 +9,7 @@ using System.Xml;
 namespace Renrevex.DBUtility
 {
     /// <summary>
-    /// 调用注册服务 (MD5Decrypt.asmx) 的SOAP客户端; Install.7 以 zhuce 之名调用
+    /// 调用注册服务 (MD5Decrypt.asmx) 的SOAP客户端; Install.Registration.cs 以 zhuce 之名调用
     /// </summary>
     public class LineWay
     {

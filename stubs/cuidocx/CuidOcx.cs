@@ -1,5 +1,5 @@
 // Stand-in for the Windows COM/OCX component CuidOcx.CuidOcx (class CuidOcx, method GetCuid), which the
-// data layer (FZNetII66.20.cs), the business layer (BillPosting.cs) and the web service call for a new
+// data layer (FZNetII66.WeChatVip.cs), the business layer (BillPosting.cs) and the web service call for a new
 // voucher id ("perusalcheck"/"newvchcode"). It computes the id from this machine: the machine id
 // (/etc/machine-id, else the machine name), the time and a counter, hashed into a 19-digit number
 // that fits a SQL Server bigint (the callers cut the id to 19 characters).
