@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the solution and assembles the install folder run/site/ (coord.md "Install folder"):
+# Builds the solution and assembles the install folder run/site/:
 # the web site root (Global.asax, AndroidWebSevice.asmx, Web.config, Views/, bin/ with all dlls)
 # and SystemConfig/Web_Space.config, the template that the tray program copies to Web.config;
 # and the tray program beside it.

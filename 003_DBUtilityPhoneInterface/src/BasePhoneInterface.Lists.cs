@@ -9,7 +9,7 @@ using Model.JsonClass;
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
-    /// 微信与基础资料列表：members no edition implements (issue 6).
+    /// 微信与基础资料列表：members no edition implements.
     /// </summary>
     public partial class BasePhoneInterface
     {

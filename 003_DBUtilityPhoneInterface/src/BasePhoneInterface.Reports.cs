@@ -9,7 +9,7 @@ using Model.JsonClass;
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
-    /// 报表与单据状态：members no edition implements (issue 8).
+    /// 报表与单据状态：members no edition implements.
     /// 销售数据取已过账(Draft=2)、未红冲(RedWord='F')的销售类单据：DlyNdx 单据头，DlyData 明细，DlyDataDetail 颜色尺码明细（销售数量、金额为负）。
     /// </summary>
     public partial class BasePhoneInterface

@@ -867,7 +867,7 @@ namespace DBUtility.PhoneInterface
             result = SQLDBManger.getDbHelper(DbName).ExecuteSql(strsql.ToString());
             if (result < 0) return b;
 
-            #region 23.1299 - 调用PriceType表的DisplayName字段的值
+            #region 调用PriceType表的DisplayName字段的值
             strsql.Length = 0;
             // After this step PriceTypeID holds the mobile code ('88881', 'RetailPrice' or the
             // unchanged server ID). The DisplayName join below therefore matches only codes that
@@ -886,7 +886,7 @@ namespace DBUtility.PhoneInterface
             if (result < 0) return b;
             #endregion
 
-            #region 23.944修改价格权限表的数据问题
+            #region 修改价格权限表的数据问题
 
             strsql.Length = 0;
             // Login '00000' is rebuilt on every run to hold every price type in

@@ -10,7 +10,7 @@ namespace DBUtility.PhoneInterface
   partial class FZNetII66 : BasePhoneInterface
   {
     /// <summary>
-    /// 资金汇总表-明细：(168版改版:发生额编号：0000225600003868)
+    /// 资金汇总表-明细
     /// </summary>
     /// <param name="DbName">数据库名称</param>
     /// <param name="BeginDate">起始日期</param>
