@@ -25,11 +25,11 @@ namespace BLL.Interface
             int totalCount = dt.Rows.Count;
             // CountNub is the page number, not a count. A non-numeric value makes int.Parse throw
             // before any paging happens.
-            int pageSize = int.Parse(CountNub);
+            int pageNumber = int.Parse(CountNub);
             int start;
             int end;
             // Page 1 takes rows 0 to 17, which is 18 rows.
-            if (pageSize == 1)
+            if (pageNumber == 1)
             {
                 start = 0;
                 end = 18;
@@ -39,8 +39,8 @@ namespace BLL.Interface
             {
                 // Later pages step by 20. For example, page 2 gives start 18 and end 38, and page
                 // 3 gives start 38 and end 58.
-                start = 20 * (pageSize - 1) - 1 - 1;
-                end = 20 * (pageSize) - 1 - 1;
+                start = 20 * (pageNumber - 1) - 1 - 1;
+                end = 20 * (pageNumber) - 1 - 1;
             }
             
             // A page that starts past the last row returns an empty list instead of indexing out

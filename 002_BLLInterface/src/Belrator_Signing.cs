@@ -334,12 +334,12 @@ namespace BLL.Interface
         /// <summary>
         /// 获取距离
         /// </summary>
-        public string[] GetDstance(string EditionName, string DbName, Model.Belrator_Signing model)
+        public string[] GetDistanceAndDayMileage(string EditionName, string DbName, Model.Belrator_Signing model)
         {
             BasePhoneInterface PhoneVersion = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             // The distance result is an array of strings built by the edition. Its length and
             // order are set there.
-            return PhoneVersion.GetDstance(DbName, model);
+            return PhoneVersion.GetDistanceAndDayMileage(DbName, model);
         }
 
         public DataTable GetSignTotalDatadal(string DbName, string EditionName, string BeginDate, string EndDate, string LoginID, string UserID)

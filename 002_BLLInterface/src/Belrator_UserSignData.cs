@@ -104,12 +104,12 @@ namespace BLL.Interface
                     string sql = string.Format(@"insert into  Belrator_UpLoadImage 
                                                 (BillId,StoreID,billdate,DeviceID,GPS,etypeid,COMMENT,deleted,isstop,address,SignID) 
                                                 values ('{0}','{1}','{2}','{3}','{4}','{7}','','0','0','{5}','{6}');", BillId, SqlValue(model.BranchID), SaveDate, SqlValue(model.DeviceID), SqlValue(model.Longitude + "," + model.Latitude), SqlValue(model.Address), SqlValue(SignID), SqlValue(model.LoginID));
-                    SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sql);
+                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sql);
 
 
                     string sql2 = string.Format(@"insert into Belrator_UpLoadImage_list(BillId,ImageTypeID,Times,ImgIn,DetailRowID)
                                                 values('{0}','99999',CONVERT(VARCHAR(20),GETDATE(),120),'{1}','1')", BillId, ImgPath);
-                    SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sql2);
+                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sql2);
 
                 }
                 if (!string.IsNullOrEmpty(Image2))
@@ -125,7 +125,7 @@ namespace BLL.Interface
                     //影像显示
                     string sql2 = string.Format(@"insert into Belrator_UpLoadImage_list(BillId,ImageTypeID,Times,ImgIn,DetailRowID)
                                                 values('{0}','99999',CONVERT(VARCHAR(20),GETDATE(),120),'{1}','2')", BillId, ImgPath);
-                    SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sql2);
+                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sql2);
 
 
                 }
@@ -142,7 +142,7 @@ namespace BLL.Interface
                     //影像显示
                     string sql2 = string.Format(@"insert into Belrator_UpLoadImage_list(BillId,ImageTypeID,Times,ImgIn,DetailRowID)
                                                 values('{0}','99999',CONVERT(VARCHAR(20),GETDATE(),120),'{1}','3')", BillId, ImgPath);
-                    SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sql2);
+                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sql2);
 
                 }
             }
@@ -337,7 +337,7 @@ namespace BLL.Interface
         /// <param name="DbName"></param>
         /// <param name="model"></param>
         /// <returns></returns>
-        public string[] GetDstance(string EditionName, string DbName, Model.Belrator_UserSignData model)
+        public string[] GetDistanceAndDayMileage(string EditionName, string DbName, Model.Belrator_UserSignData model)
         {
             string[] result = new string[2];
             result[0] = "0";
@@ -426,7 +426,7 @@ namespace BLL.Interface
                 List<ResBaiduSignBySignType> ResBaiduSignBySignTypeList = new List<ResBaiduSignBySignType>();
                 foreach (DataRow dr in resUser.Rows)
                 {
-                    ResBaiduSignBySignType myitmes = new ResBaiduSignBySignType()
+                    ResBaiduSignBySignType item = new ResBaiduSignBySignType()
                     {
                         UserID = dr["LoginID"].ToString(),
                         UserName = dr["LoginName"].ToString(),
@@ -448,7 +448,7 @@ namespace BLL.Interface
                         LoadTime = dr["LoadTime"].ToString(),
                         Comment = dr["Comment"].ToString()
                     };
-                    ResBaiduSignBySignTypeList.Add(myitmes);
+                    ResBaiduSignBySignTypeList.Add(item);
                 }
                 resInfo.ToResJsonObj(ResBaiduSignBySignTypeList);
             }

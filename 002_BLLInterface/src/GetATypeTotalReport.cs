@@ -291,12 +291,12 @@ namespace BLL.Interface
             {
                 maxRow = len;
             }
-            double balatce = 0.0;
+            double balance = 0.0;
             // The opening balance comes from the first row of FirstTable. If it is blank or there
             // is no row, the balance is 0.
             if (FirstTable.Rows.Count > 0)
             {
-                balatce = double.Parse(FirstTable.Rows[0]["Total"].ToString().Trim() == "" ? "0" : FirstTable.Rows[0]["Total"].ToString().Trim());
+                balance = double.Parse(FirstTable.Rows[0]["Total"].ToString().Trim() == "" ? "0" : FirstTable.Rows[0]["Total"].ToString().Trim());
             }
             string sumreduce = dt.Compute("sum(Reduce)", "true").ToString();
             string sumincrease = dt.Compute("sum(Increase)", "true").ToString();
@@ -304,21 +304,21 @@ namespace BLL.Interface
             sumAtypeTotalReport.SumReduce = string.IsNullOrEmpty(sumreduce) ? "0" : sumreduce;
             // The overall total is opening + all increases - all reductions. For example, 100 + 50
             // - 30 gives 120.
-            sumAtypeTotalReport.SumTotal = (balatce + Convert.ToDouble(sumAtypeTotalReport.SumIncrease) - Convert.ToDouble(sumAtypeTotalReport.SumReduce)).ToString();
+            sumAtypeTotalReport.SumTotal = (balance + Convert.ToDouble(sumAtypeTotalReport.SumIncrease) - Convert.ToDouble(sumAtypeTotalReport.SumReduce)).ToString();
             double inc = 0.0;
             double red = 0.0;
             // Total holds a running balance that starts from the opening balance and adds every
             // row up to and including the current one, in table order. Balance is always left empty.
             for (int j = 0; j < minRow; j++)
             {
-                balatce += double.Parse(dt.Rows[j]["Increase"].ToString().Trim() == "" ? "0" : dt.Rows[j]["Increase"].ToString().Trim())
+                balance += double.Parse(dt.Rows[j]["Increase"].ToString().Trim() == "" ? "0" : dt.Rows[j]["Increase"].ToString().Trim())
                     - double.Parse(dt.Rows[j]["Reduce"].ToString().Trim() == "" ? "0" : dt.Rows[j]["Reduce"].ToString().Trim());
             }
             for (int i = minRow; i < maxRow; i++)
             {
                 inc = double.Parse(dt.Rows[i]["Increase"].ToString().Trim() == "" ? "0" : dt.Rows[i]["Increase"].ToString().Trim());
                 red = double.Parse(dt.Rows[i]["Reduce"].ToString().Trim() == "" ? "0" : dt.Rows[i]["Reduce"].ToString().Trim());
-                balatce += inc - red;
+                balance += inc - red;
                 ATypeReport.Add(
                        new ATypeDetailTotalReport()
                        {
@@ -331,7 +331,7 @@ namespace BLL.Interface
                            AfullName = dt.Rows[i]["AfullName"].ToString().Trim(),
                            EtypeID = dt.Rows[i]["EtypeID"].ToString().Trim(),
                            ETypeName = dt.Rows[i]["EfullName"].ToString().Trim(),
-                           Total = balatce.ToString(),
+                           Total = balance.ToString(),
                            Increase = inc.ToString(),
                            Reduce = red.ToString(),
                            BillCode = dt.Rows[i]["Number"].ToString().Trim(),

@@ -182,17 +182,17 @@ namespace BLL.Interface
                 // Reversal uses the converted back-end bill ID, whereas audit uses the index type
                 // from GetBillIndexType.
                 json.BillIType = Billtype.ConverToGraspBillID(json.BillIType, json.DbName);
-                var resaulttgt = phoneobj.UnCheckBill(json);
+                var result = phoneobj.UnCheckBill(json);
                 // "0" from UnCheckBill means success. Any other value is passed back to the caller
                 // as the detail text.
-                switch (resaulttgt)
+                switch (result)
                 {
                     case "0":
                         retObj.Detail = "反审核成功";
                         retObj.Success = "1";
                         break;
                     default:
-                        retObj.Detail = resaulttgt;
+                        retObj.Detail = result;
                         break;
                 }
             }
@@ -206,22 +206,22 @@ namespace BLL.Interface
         /// </summary>
         public void BillAuditingDeal(SubmitBillAudit json, ref SubmitBillAuditData sub, BasePhoneInterface obj)
         {
-            var resaulttg = obj.BillAuditingDeal(json);
-            if (resaulttg == "0")
+            var result = obj.BillAuditingDeal(json);
+            if (result == "0")
             {
                 sub.Detail = "审核成功";
                 sub.MsgType = "1";
                 sub.Success = "1";
             }
-            else if (resaulttg == "-18")
+            else if (result == "-18")
             {
                 sub.MsgType = "此单据的审核记录不存在";
             }
-            else if (resaulttg == "-10")
+            else if (result == "-10")
             {
                 sub.MsgType = "此单据已审核";
             }
-            else if (resaulttg == "-13")
+            else if (result == "-13")
             {
                 sub.MsgType = "单据审核不通过，无需再审核";
             }

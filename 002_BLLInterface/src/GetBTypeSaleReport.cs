@@ -47,21 +47,21 @@ namespace BLL.Interface
             if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(decimal)); }
             if (!dt.Columns.Contains("Total")) { dt.Columns.Add("Total", typeof(decimal)); }
             // int.Parse throws if CountNub is missing or not a number. Pages are numbered from 1.
-            int CountNubb = int.Parse(back.CountNub);
+            int pageNumber = int.Parse(back.CountNub);
             int startNub;
             int endNub;
             // Page 1 covers rows 0-17 (18 rows). Page n covers rows 20(n-1)-2 up to, but not
             // including, 20n-2. For example, page 2 covers rows 18-37, so the pages follow on with
             // no gaps.
-            if (CountNubb == 1)
+            if (pageNumber == 1)
             {
                 startNub = 0;
                 endNub = 17 + 1;
             }
             else
             {
-                startNub = 20 * (CountNubb - 1) - 1 - 1;
-                endNub = 20 * (CountNubb) - 1 - 1;
+                startNub = 20 * (pageNumber - 1) - 1 - 1;
+                endNub = 20 * (pageNumber) - 1 - 1;
             }
 
             // A start past the row count returns one summary with an empty BodyList instead of

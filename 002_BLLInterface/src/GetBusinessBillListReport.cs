@@ -214,18 +214,18 @@ namespace BLL.Interface
            // read again here.
            dt = bfi.GetProcurementSupplierStat(DbName, stypeId, StartDate, EndDate, KTypeId, PTypeId, ETypeId, BTypeId, DTypeId, j, UserId).Copy();//生成表结构副本
            int Rcount = dt.Rows.Count;
-           int CountNubb = int.Parse(CountNub);
+           int pageNumber = int.Parse(CountNub);
            int startNub;
            int endNub;
-           if (CountNubb == 1)
+           if (pageNumber == 1)
            {
                startNub = 0;
                endNub = 17 + 1;
            }
            else
            {
-               startNub = 20 * (CountNubb - 1) - 1 - 1;
-               endNub = 20 * (CountNubb) - 1 - 1;
+               startNub = 20 * (pageNumber - 1) - 1 - 1;
+               endNub = 20 * (pageNumber) - 1 - 1;
            }
 
            // Past the last page the result is an empty list, not a summary.

@@ -170,10 +170,10 @@ namespace BLL.Interface
         /// </summary>
         public List<StockSaleBranchReportData> GetStockSaleBranchReport(GetStockSaleBranchReport json)
         {
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             json.STypeID_ = string.IsNullOrEmpty(json.STypeID_) ? " like '%' " : " IN('" + json.STypeID_.Replace("'", "''").Replace(",", "','") + "') ";
             System.Data.DataTable SumDT = new System.Data.DataTable();
-            System.Data.DataTable dt = intferface.GetStockSaleBranchReport(json, ref SumDT);
+            System.Data.DataTable dt = phoneInterface.GetStockSaleBranchReport(json, ref SumDT);
             List<StockSaleBranchReportList> BodyList = new List<StockSaleBranchReportList>();
             foreach (DataRow dr in dt.Rows)
             {
@@ -205,9 +205,9 @@ namespace BLL.Interface
         public ReturnJSon GetStockSaleStockReport(GetStockSaleStockReport json)
         {
             ReturnJSon Rjson = new ReturnJSon();
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             List<StockSaleStockReportData> s1 = new List<StockSaleStockReportData>();
-            DataTable dt = intferface.GetStockSaleStockReport(json);
+            DataTable dt = phoneInterface.GetStockSaleStockReport(json);
             if (dt.Rows.Count > 0 && dt != null)
             {
                 foreach (DataRow dr in dt.Rows)
@@ -238,11 +238,11 @@ namespace BLL.Interface
         public ReturnJSon GetStockSalePTypeDistrReport(GetStockSalePTypeDistrReport json)
         {
             ReturnJSon Rjson = new ReturnJSon();
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             json.STypeID_ = string.IsNullOrEmpty(json.STypeID_) ? " like '%' " : " in('" + json.STypeID_.Replace("'", "''").Replace(",", "','") + "')";
             json.KTypeID_ = string.IsNullOrEmpty(json.KTypeID_) ? " like '%' " : " in('" + json.KTypeID_.Replace("'", "''").Replace(",", "','") + "')";
             DataTable ColorSizeDt = new DataTable();
-            DataTable dt = intferface.GetStockSalePTypeDistrReport(json, ref ColorSizeDt);
+            DataTable dt = phoneInterface.GetStockSalePTypeDistrReport(json, ref ColorSizeDt);
             List<StockSalePTypeDistrReportData> s1 = new List<StockSalePTypeDistrReportData>();
             if (dt.Rows.Count > 0 && dt != null)
             {
@@ -293,11 +293,11 @@ namespace BLL.Interface
         /// </summary>
         public List<StockSalePTypeReportData> GetStockSalePTypeReport(GetStockSalePTypeReport json)
         {
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             json.STypeID_ = string.IsNullOrEmpty(json.STypeID_) ? " like '%' " : " in('" + json.STypeID_.Replace("'", "''").Replace(",", "','") + "')";
             json.KTypeID_ = string.IsNullOrEmpty(json.KTypeID_) ? " like '%' " : " in('" + json.KTypeID_.Replace("'", "''").Replace(",", "','") + "')";
             System.Data.DataTable SumDT = new System.Data.DataTable();
-            DataTable dt = intferface.GetStockSalePTypeReport(json, ref SumDT);
+            DataTable dt = phoneInterface.GetStockSalePTypeReport(json, ref SumDT);
             List<StockSalePTypeReportListData> list1 = new List<StockSalePTypeReportListData>();
             foreach (DataRow dr in dt.Rows)
             {
@@ -332,9 +332,9 @@ namespace BLL.Interface
         /// </summary>
         public CostBranchReportData GetCostBranchReport(GetCostBranchReport json)
         {
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
             System.Data.DataTable SumDT = new System.Data.DataTable();
-            DataTable dt = intferface.GetCostBranchReport(json, ref SumDT);
+            DataTable dt = phoneInterface.GetCostBranchReport(json, ref SumDT);
             CostBranchReportData Body = new CostBranchReportData();
             List<CostBranchReportListData> list1 = new List<CostBranchReportListData>();
             foreach (DataRow dr in dt.Rows)
@@ -359,8 +359,8 @@ namespace BLL.Interface
         public ReturnJSon GetCostATypeReport(GetCostATypeReport json)
         {
             ReturnJSon Rjson = new ReturnJSon();
-            var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-            DataTable dt = intferface.GetCostATypeReport(json);
+            var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            DataTable dt = phoneInterface.GetCostATypeReport(json);
             List<CostATypeReportData> list1 = new List<CostATypeReportData>();
             if (dt.Rows.Count > 0 && dt != null)
             {
@@ -392,8 +392,8 @@ namespace BLL.Interface
             ResponseJson Rjson = new ResponseJson();
             try
             {
-                var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-                DataSet ds = intferface.GetStatsBoardOfBuySaleTrendReport(json);
+                var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+                DataSet ds = phoneInterface.GetStatsBoardOfBuySaleTrendReport(json);
                 // 科目列表
                 List<CollectionReportListData> list1 = new List<CollectionReportListData>();
                 DataTable dtBody = ds.Tables["ItemBodyDt"];
@@ -439,8 +439,8 @@ namespace BLL.Interface
             ResponseJson Rjson = new ResponseJson();
             try
             {
-                var intferface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-                Rjson.ToResJsonObj(intferface.GetPTypeSaleBillDetailReport(json));
+                var phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+                Rjson.ToResJsonObj(phoneInterface.GetPTypeSaleBillDetailReport(json));
             }
             catch (Exception ex)
             {

@@ -117,11 +117,11 @@ namespace BLL.Interface
         }
         public  List<SaleDetailReport> GetList(string EditionName, string sortid, string stypeid_, string BeginDate, string EndDate, string KTypeID_, string PTypeID_, string ETypeID, string BTypeID_, string CountNub, string UserId, string PNum, string BNum, string ENum, string DbName, int NotZreo,string Dtypeid)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
             DataTable dt = new DataTable();
 
-            dt = baseinface.GetSaleDetailReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1", NotZreo, Dtypeid);
+            dt = phoneInterface.GetSaleDetailReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1", NotZreo, Dtypeid);
             if (!dt.Columns.Contains("SizeID"))
             {
                 dt.Columns.Add("SizeID", typeof(string));
@@ -284,10 +284,10 @@ namespace BLL.Interface
         }
         public List<SaleDetailReport> GetlxList(string EditionName, string sortid, string stypeid_, string BeginDate, string EndDate, string KTypeID_, string PTypeID_, string ETypeID, string BTypeID_, string CountNub, string UserId, string PNum, string BNum, string DbName)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
             DataTable dt = new DataTable();
-            dt = baseinface.GetSaleDetaillxReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
+            dt = phoneInterface.GetSaleDetaillxReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
             if (!dt.Columns.Contains("SizeID"))
             {
                 dt.Columns.Add("SizeID", typeof(string));
@@ -439,11 +439,11 @@ namespace BLL.Interface
         }
         public List<SaleDetailReport> GetFZSaleDetailReport(Model.JsonClass.GetSaleDetailReportRootObject back,string PNum, string BNum, string ENum)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(back.EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(back.EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
             DataTable dt = new DataTable();
 
-            dt = baseinface.GetFZSaleDetailReport(back, "1", "1", "1");
+            dt = phoneInterface.GetFZSaleDetailReport(back, "1", "1", "1");
             if (!dt.Columns.Contains("BTypeID_"))
             {
                 dt.Columns.Add("BTypeID_", typeof(string));
@@ -601,10 +601,10 @@ namespace BLL.Interface
         }
         public List<SaleDetailReport> GetFZlxList(string EditionName, string sortid, string stypeid_, string BeginDate, string EndDate, string KTypeID_, string PTypeID_, string ETypeID, string BTypeID_, string CountNub, string UserId, string PNum, string BNum, string ENum, string DbName)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
             DataTable dt = new DataTable();
-            dt = baseinface.GetFZSaleDetaillxReport(DbName,sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
+            dt = phoneInterface.GetFZSaleDetaillxReport(DbName,sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
             if (!dt.Columns.Contains("BTypeID_"))
             {
                 dt.Columns.Add("BTypeID_", typeof(string));
@@ -759,10 +759,10 @@ namespace BLL.Interface
         }
         public List<yaohuoSaleDetailReport> GetFZFZGetBillCourse(string EditionName, string BeginDate, string EndDate, string State, string EtypeID_, string BillCode, string KtypeID_, string KtypeID2_, string PtypeID_, string SaveBeginDate, string SaveEnddate, string CountNub, string LoginID, string StypeID_, string DbName)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<yaohuoSaleDetailReport> GetFZFZGetBillCourseList = new List<yaohuoSaleDetailReport>();
             DataTable dt = new DataTable();
-            dt = baseinface.GetFZFZGetBillCourse(DbName, BeginDate, EndDate, State, EtypeID_, BillCode, KtypeID_, KtypeID2_, PtypeID_, SaveBeginDate, SaveEnddate, LoginID, StypeID_);
+            dt = phoneInterface.GetFZFZGetBillCourse(DbName, BeginDate, EndDate, State, EtypeID_, BillCode, KtypeID_, KtypeID2_, PtypeID_, SaveBeginDate, SaveEnddate, LoginID, StypeID_);
             if (!dt.Columns.Contains("STFullName"))
             {
                 dt.Columns.Add("STFullName", typeof(string));
@@ -855,10 +855,10 @@ namespace BLL.Interface
         }
         public List<yaohuodetailSaleDetailReport> GetFZFZGetBillCourseDetail(string EditionName, string Vchcode, string CountNub, string DbName)
         {
-            BasePhoneInterface baseinface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<yaohuodetailSaleDetailReport> GetFZFZGetBillCourseDetailList = new List<yaohuodetailSaleDetailReport>();
             DataTable dt = new DataTable();
-            dt = baseinface.GetFZFZGetBillCourseDetail(DbName, Vchcode).Copy();
+            dt = phoneInterface.GetFZFZGetBillCourseDetail(DbName, Vchcode).Copy();
             if (!dt.Columns.Contains("STFullName"))
             {
                 dt.Columns.Add("STFullName", typeof(string));

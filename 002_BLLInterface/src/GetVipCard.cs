@@ -232,12 +232,12 @@ namespace BLL.Interface
             public string billdate { get; set; }
 
         }
-        public List<GetVipCardRechargeModel> GetVipCardRecharge(string DbName, string EditionName, string VipCardCode, string LoginId, string StratDate, string EndDate, string CountNub)
+        public List<GetVipCardRechargeModel> GetVipCardRecharge(string DbName, string EditionName, string VipCardCode, string LoginId, string StartDate, string EndDate, string CountNub)
         {
             List<GetVipCardRechargeModel> GetVipCardRechargeList = new List<GetVipCardRechargeModel>();
 
             BasePhoneInterface jk = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
-            DataTable table = jk.GetVipCardRecharge(DbName, VipCardCode, LoginId, StratDate, EndDate, CountNub);
+            DataTable table = jk.GetVipCardRecharge(DbName, VipCardCode, LoginId, StartDate, EndDate, CountNub);
 
             foreach (DataRow model in table.Rows)
             {
@@ -358,20 +358,20 @@ namespace BLL.Interface
         /// <param name="EditionName">机构名</param>
         /// <param name="VipCardCode">会员卡号</param>
         /// <param name="LoginId">登录员Id</param>
-        /// <param name="StratDate">开始时间</param>
+        /// <param name="StartDate">开始时间</param>
         /// <param name="EndDate">结束时间</param>
         /// <param name="CardType">会员类型</param>
         /// <param name="VipCardName">会员名称</param>
         /// <param name="VipCardPhone">会员电话</param>
         /// <param name="CountNub">页码</param>
-        public List<SumGetVipCardConsumptionModel> GetVipCardConsumption(string DbName, string EditionName, string VipCardCode, string LoginId, string StratDate, string EndDate, string CardType, string VipCardName, string VipCardPhone, string CountNub)
+        public List<SumGetVipCardConsumptionModel> GetVipCardConsumption(string DbName, string EditionName, string VipCardCode, string LoginId, string StartDate, string EndDate, string CardType, string VipCardName, string VipCardPhone, string CountNub)
         {
             List<SumGetVipCardConsumptionModel> sumGetVipCardConsumptionList = new List<SumGetVipCardConsumptionModel>();
-            SumGetVipCardConsumptionModel sumGetVipCardConsumet = new SumGetVipCardConsumptionModel();
+            SumGetVipCardConsumptionModel sumGetVipCardConsumption = new SumGetVipCardConsumptionModel();
             List<GetVipCardConsumptionModel> GetVipCardConsumptionList = new List<GetVipCardConsumptionModel>();
 
             BasePhoneInterface jk = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
-            DataTable table =Billtype.GetBillTypeName(EditionName,jk.GetVipCardConsumption(DbName, VipCardCode, LoginId, StratDate, EndDate, CardType, VipCardName, VipCardPhone));
+            DataTable table =Billtype.GetBillTypeName(EditionName,jk.GetVipCardConsumption(DbName, VipCardCode, LoginId, StartDate, EndDate, CardType, VipCardName, VipCardPhone));
             if (!table.Columns.Contains("VipCardName"))//会员名称
             {
                 table.Columns.Add("VipCardName", typeof(string));
@@ -414,8 +414,8 @@ namespace BLL.Interface
                 }
                 if (firstIndex > i)
                 {
-                    sumGetVipCardConsumet.BodyList = new List<GetVipCardConsumptionModel>();
-                    sumGetVipCardConsumptionList.Add(sumGetVipCardConsumet);
+                    sumGetVipCardConsumption.BodyList = new List<GetVipCardConsumptionModel>();
+                    sumGetVipCardConsumptionList.Add(sumGetVipCardConsumption);
                     return sumGetVipCardConsumptionList;
                 }
                 else if (secondIndex > i)
@@ -453,15 +453,15 @@ namespace BLL.Interface
             }
             if (table.Rows.Count > 0)
             {
-                sumGetVipCardConsumet.SumConsumeTotal = table.Rows[0]["SumTotal"].ToString();
+                sumGetVipCardConsumption.SumConsumeTotal = table.Rows[0]["SumTotal"].ToString();
             }
             else
             {
-                sumGetVipCardConsumet.SumConsumeTotal = "0";
+                sumGetVipCardConsumption.SumConsumeTotal = "0";
             }
-            sumGetVipCardConsumet.SumCZTotal = table.Compute("sum(CZTotal)", "true").ToString();
-            sumGetVipCardConsumet.BodyList = GetVipCardConsumptionList;
-            sumGetVipCardConsumptionList.Add(sumGetVipCardConsumet);
+            sumGetVipCardConsumption.SumCZTotal = table.Compute("sum(CZTotal)", "true").ToString();
+            sumGetVipCardConsumption.BodyList = GetVipCardConsumptionList;
+            sumGetVipCardConsumptionList.Add(sumGetVipCardConsumption);
             return sumGetVipCardConsumptionList;
         }
 
@@ -739,7 +739,7 @@ namespace BLL.Interface
         public List<SumGetFZVipCardConsumptionModel> GetFZVipCardConsumptionDetail(VipCardFZConsumptionObject back)
         {
             List<SumGetFZVipCardConsumptionModel> sumGetFZVipCardConsumptionList = new List<SumGetFZVipCardConsumptionModel>();
-            SumGetFZVipCardConsumptionModel sumGetVipCardConsumet = new SumGetFZVipCardConsumptionModel();
+            SumGetFZVipCardConsumptionModel sumGetVipCardConsumption = new SumGetFZVipCardConsumptionModel();
             List<GetFZVipCardConsumptionModel> GetVipCardConsumptionList = new List<GetFZVipCardConsumptionModel>();
 
             BasePhoneInterface jk = PhoneInterfaceManger.getPhoneInterfaceVersion(back.EditionName);
@@ -780,8 +780,8 @@ namespace BLL.Interface
                 }
                 if (firstIndex > i)
                 {
-                    sumGetVipCardConsumet.BodyList = new List<GetFZVipCardConsumptionModel>();
-                    sumGetFZVipCardConsumptionList.Add(sumGetVipCardConsumet);
+                    sumGetVipCardConsumption.BodyList = new List<GetFZVipCardConsumptionModel>();
+                    sumGetFZVipCardConsumptionList.Add(sumGetVipCardConsumption);
                     return sumGetFZVipCardConsumptionList;
                 }
                 else if (secondIndex > i)
@@ -819,10 +819,10 @@ namespace BLL.Interface
 
                 GetVipCardConsumptionList.Add(GetVipCardConsumptionNewObject);
             }
-            sumGetVipCardConsumet.SumConsumeTotal = table.Compute("sum(qty)", "true").ToString();
-            sumGetVipCardConsumet.SumCZTotal = table.Compute("sum(Total)", "true").ToString();
-            sumGetVipCardConsumet.BodyList = GetVipCardConsumptionList;
-            sumGetFZVipCardConsumptionList.Add(sumGetVipCardConsumet);
+            sumGetVipCardConsumption.SumConsumeTotal = table.Compute("sum(qty)", "true").ToString();
+            sumGetVipCardConsumption.SumCZTotal = table.Compute("sum(Total)", "true").ToString();
+            sumGetVipCardConsumption.BodyList = GetVipCardConsumptionList;
+            sumGetFZVipCardConsumptionList.Add(sumGetVipCardConsumption);
             return sumGetFZVipCardConsumptionList;
         }
 

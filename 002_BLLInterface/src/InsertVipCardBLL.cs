@@ -15,7 +15,7 @@ namespace BLL.Interface
         /// </summary>
         public string InsertVipCard(string DbName, string EditionName, InsertVip back)
         {
-            List<InsertVip> listvipCrad = new List<InsertVip>();
+            List<InsertVip> listVipCard = new List<InsertVip>();
             BasePhoneInterface jk = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
 
             back.Email = string.IsNullOrEmpty(back.Email) ? "" : back.Email;

@@ -31,9 +31,9 @@ namespace BLL.Interface
             return dal.Posting(DbName, vchcode, newvchcode);
 
         }
-        public bool FzGetDaata(string DbName, string DbNameid)
+        public bool FzGetData(string DbName, string DbNameid)
         {
-            return dal.FzGetDaata(DbName, DbNameid);
+            return dal.FzGetData(DbName, DbNameid);
         }
         public string GerVchcodeById(string DbName, string billnumberid)
         {

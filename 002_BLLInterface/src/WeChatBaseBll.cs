@@ -302,12 +302,12 @@ namespace BLL.Interface
         /// <param name="EditionName"></param>
         /// <param name="DBName"></param>
         /// <returns></returns>
-        public List<ReportDaySumMaryModel> GetToDayReport(string EditionName, string DBName, string stradate, string enddate)
+        public List<ReportDaySumMaryModel> GetToDayReport(string EditionName, string DBName, string startDate, string enddate)
         {
             List<ReportDaySumMaryModel>  reportDaySumMaryModelList= new List<ReportDaySumMaryModel>();
             ReportDaySumMaryModel reportDaySumMaryModel = null;
             var basePhoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
-            DataTable dt = basePhoneInterface.GetToDayReport(DBName, stradate, enddate);
+            DataTable dt = basePhoneInterface.GetToDayReport(DBName, startDate, enddate);
             // " 1=1 " is passed as a filter that matches every user, so every user is listed.
             DataTable dt_User = basePhoneInterface.GetBelrator_User(DBName," 1=1 ");
             if (dt != null && dt.Rows.Count != 0)

@@ -176,13 +176,13 @@ namespace DBUtility.PhoneInterface
         /// <summary>
         /// 今日抄单汇总：各用户在日期范围内的手机单据，按销售（销售单、销售订单）、销售退货、收款单汇总数量与金额
         /// </summary>
-        public virtual DataTable GetToDayReport(string DBName, string stradate, string enddate)
+        public virtual DataTable GetToDayReport(string DBName, string startDate, string enddate)
         {
             string sql = "SELECT loginid,loginname,billtype,SUM(qty) qty,SUM(total) total FROM ("
                 + " SELECT LoginID loginid,LoginName loginname,CASE WHEN BillType IN ('Sale','SaleOrder') THEN 'saleorsaleorder' ELSE BillType END billtype,DlySumQty qty,DlySumTotal total"
                 + " FROM Belrator_BillIndex WHERE Deleted=0 AND BillType IN ('Sale','SaleOrder','SaleBack','CollectionBill')"
                 + " AND substring(BillDate,1,10)>=@BeginDate AND substring(BillDate,1,10)<=@EndDate ) t GROUP BY loginid,loginname,billtype";
-            return SQLDBManger.getDbHelper(DBName).Query(sql, TextParameter("@BeginDate", stradate), TextParameter("@EndDate", enddate)).Tables[0];
+            return SQLDBManger.getDbHelper(DBName).Query(sql, TextParameter("@BeginDate", startDate), TextParameter("@EndDate", enddate)).Tables[0];
         }
 
         /// <summary>

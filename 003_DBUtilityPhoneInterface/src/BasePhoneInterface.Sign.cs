@@ -116,7 +116,7 @@ namespace DBUtility.PhoneInterface
         /// <summary>
         /// 里程：[0] 距今天上一个签到点的米数，[1] 今日至该点的总里程
         /// </summary>
-        public virtual string[] GetDstance(string DbName, Model.Belrator_Signing model)
+        public virtual string[] GetDistanceAndDayMileage(string DbName, Model.Belrator_Signing model)
         {
             string[] result = { "0", "0" };
             string sql = "SELECT TOP 1 longitude,latitude,DayMileage FROM Belrator_Signing WHERE EmployeeID=@EmployeeID AND substring(Time,1,10)=@Date ORDER BY Time DESC";

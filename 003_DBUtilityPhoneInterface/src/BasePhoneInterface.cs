@@ -289,9 +289,9 @@ namespace DBUtility.PhoneInterface
         public virtual System.Data.DataTable GetVipCard(GetVipCardRootObject json) { throw new NotSupportedException(); }
         public virtual DataTable GetVipCardBirthday(string DbName, string STypeID_, string BeginDate, string EndDate) { throw new NotSupportedException(); }
         public virtual DataTable GetVipCardConsumeReport(ReqJsonGetVipCardConsumeReport json) { throw new NotSupportedException(); }
-        public virtual DataTable GetVipCardConsumption(string DbName, string VipCardCode, string LoginId, string StratDate, string EndDate, string CardType, string VipCardName, string VipCardPhone) { throw new NotSupportedException(); }
+        public virtual DataTable GetVipCardConsumption(string DbName, string VipCardCode, string LoginId, string StartDate, string EndDate, string CardType, string VipCardName, string VipCardPhone) { throw new NotSupportedException(); }
         public virtual System.Data.DataTable GetVipCardInfo(string vipCardNo, string DbName) { throw new NotSupportedException(); }
-        public virtual DataTable GetVipCardRecharge(string DbName, string VipCardCode, string LoginId, string StratDate, string EndDate,string CountNub) { throw new NotSupportedException(); }
+        public virtual DataTable GetVipCardRecharge(string DbName, string VipCardCode, string LoginId, string StartDate, string EndDate,string CountNub) { throw new NotSupportedException(); }
         public virtual DataTable GetVipStoredCard(ReqJsonGetVipStoredCard json) { throw new NotSupportedException(); }
         public virtual bool IfDataTrue(string DbName, string billnumberid, string BillType) { throw new NotSupportedException(); }
         public virtual bool IfEXistsBillcode(string DbName, string billnumberid, string billtypeid) { throw new NotSupportedException(); }

@@ -215,7 +215,7 @@ namespace DBUtility.PhoneInterface
             {
                 string sqlstr = "delete from Belrator_BillIndex where BillNumberID='" + SqlText.Escape(model.BillNumberID) + "';";
                 sqlstr += "delete from Belrator_BillIndex_list where BillNumberID='" + SqlText.Escape(model.BillNumberID) + "';";
-                DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sqlstr);
+                DBManager.SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sqlstr);
                 return 0;
             }
             else

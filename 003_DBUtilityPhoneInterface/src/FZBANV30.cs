@@ -380,7 +380,7 @@ namespace DBUtility.PhoneInterface
                         // The old file is deleted only after the new row is written. NubCount '1'
                         // keeps one row per product in that slot, and xiwamaxtime uses style 121
                         // (yyyy-mm-dd hh:mi:ss.mmm).
-                        bool b = (sql.ExcueNoQuery(strsql) > 0);
+                        bool b = (sql.ExecuteNonQuery(strsql) > 0);
                         if (b && dtimg.Rows.Count>0 && dtimg!=null)
                         {
                             ImageClass.DeletedPtypeImage(dtimg.Rows[0]["ImageUrl"].ToString());
@@ -616,7 +616,7 @@ namespace DBUtility.PhoneInterface
                     // Every listed column is overwritten with the value sent, empty values
                     // included. Only btypeid1 falls back to the stored value. FORMATID comes from
                     // the plan lookup and defaults to "1".
-                    sql.ExcueNoQuery(sqlstr);
+                    sql.ExecuteNonQuery(sqlstr);
 
 
 
@@ -642,7 +642,7 @@ namespace DBUtility.PhoneInterface
                             // Removes the existing barcode rows so the regeneration below does not
                             // add to them.
                             string sql1 = @" DELETE ptypebar  WHERE Ptypeid = '" + Esc(UPback.PTypeID_) + "'";
-                            sql.ExcueNoQuery(sql1);
+                            sql.ExecuteNonQuery(sql1);
 
                             Pars = new Dictionary<string, object>
                         {
@@ -815,7 +815,7 @@ namespace DBUtility.PhoneInterface
 
                         //本地
                         string strsql = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + Esc(UPback.PTypeID_) + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + Esc(UPback.PTypeID_) + "','1','" + urladdr + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                        bool b = (sql.ExcueNoQuery(strsql) > 0);
+                        bool b = (sql.ExecuteNonQuery(strsql) > 0);
                         if (b && dtimg.Rows.Count > 0 && dtimg != null)
                         {
                             ImageClass.DeletedPtypeImage(dtimg.Rows[0]["ImageUrl"].ToString());
@@ -1459,7 +1459,7 @@ namespace DBUtility.PhoneInterface
                             var movedTimeReader = new BinaryReader(movedTime);
                             imageZoom = movedTimeReader.ReadBytes(Convert.ToInt32(movedTime.Length));
                             string strImage = "  insert into VIPGraph(CardID,Graph) values('" + typeidstr + "',@image ) ";
-                            int jg = SQLDBManger.getDbHelper(DbName).Writre(strImage, imageZoom);
+                            int jg = SQLDBManger.getDbHelper(DbName).WriteImage(strImage, imageZoom);
 
                         }
 

@@ -399,7 +399,7 @@ namespace DBUtility.PhoneInterface
                         // The delete and insert go in one batch, keeping a single NubCount '1' row
                         // per product.
                         string str = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + pty + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + pty + "','1','" + SqlText(SImageUrl) + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                        bool fh = DbHelp.ExcueNoQuery(str) > 0;
+                        bool fh = DbHelp.ExecuteNonQuery(str) > 0;
 
                         // The previous file is deleted only when the batch affected rows and an
                         // earlier image row existed.

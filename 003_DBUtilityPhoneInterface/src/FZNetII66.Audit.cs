@@ -250,61 +250,61 @@ namespace DBUtility.PhoneInterface
                     }
                     #endregion
                 }
-                string voistr = string.Empty;
+                string message = string.Empty;
                 #region 状态
                 switch (count)
                 {
                     case "0":
-                        voistr = "0";
+                        message = "0";
                         break;
                     case "-1":
-                        voistr = "审核不通过，无需反审核！";
+                        message = "审核不通过，无需反审核！";
                         break;
                     case "-2":
-                        voistr = "您不是审核人，不能进行反审核！";
+                        message = "您不是审核人，不能进行反审核！";
                         break;
                     case "-3":
-                        voistr = "该单据已经过账，不能进行反审核！";
+                        message = "该单据已经过账，不能进行反审核！";
                         break;
                     case "-4":
-                        voistr = "订单已经被调用过，不能进行反审核！";
+                        message = "订单已经被调用过，不能进行反审核！";
                         break;
                     case "-5":
-                        voistr = "反审核失败，请确认后重试！";
+                        message = "反审核失败，请确认后重试！";
                         break;
                     case "-6":
-                        voistr = "该种单据没有设置审核，无需进行反审核！";
+                        message = "该种单据没有设置审核，无需进行反审核！";
                         break;
                     case "-7":
-                        voistr = "该单据没有提交审核，役有审核记录，无需进行反审核！";
+                        message = "该单据没有提交审核，役有审核记录，无需进行反审核！";
                         break;
                     case "-8":
-                        voistr = "该单隔已经在智能配货中暂存，现在不能进行反审核！";
+                        message = "该单隔已经在智能配货中暂存，现在不能进行反审核！";
                         break;
                     case "-9":
-                        voistr = "重新处理通知数失败！";
+                        message = "重新处理通知数失败！";
                         break;
                     case "-10":
-                        voistr = "单据存在下游单据，无法反审核";
+                        message = "单据存在下游单据，无法反审核";
                         break;
                     case "-11":
-                        voistr = "委外订单已经被调用过，不能进行反审核！";
+                        message = "委外订单已经被调用过，不能进行反审核！";
                         break;
                     case "-12":
-                        voistr = "收货检验单已经被调用过，不能进行反审核！";
+                        message = "收货检验单已经被调用过，不能进行反审核！";
                         break;
                     case "-13":
-                        voistr = "由 366Ec 订货生成的订单不能反审核！";
+                        message = "由 366Ec 订货生成的订单不能反审核！";
                         break;
                     case "-14":
-                        voistr = "物料需求单已经被调用过，不能进行反审核！";
+                        message = "物料需求单已经被调用过，不能进行反审核！";
                         break;
                     default:
-                        voistr = "单据反审核失败，请确认后重试！";
+                        message = "单据反审核失败，请确认后重试！";
                         break;
                 }
                 #endregion
-                return voistr;
+                return message;
             }
         }
 
@@ -414,25 +414,25 @@ namespace DBUtility.PhoneInterface
                 string fanhui = "";
                 string isrea = "0";
                 //根据审核类型判断（特别审核、顺序审核、任意审核）
-                string Leav = json.GraspUserID == "00000" ? "0" : dt.Rows[0]["AuditingType"].ToString();
-                switch (Leav)
+                string auditingType = json.GraspUserID == "00000" ? "0" : dt.Rows[0]["AuditingType"].ToString();
+                switch (auditingType)
                 {
                     case "0":
-                        Leav = "特别审核";
+                        auditingType = "特别审核";
                         break;
                     case "1":
-                        Leav = "顺序审核";
+                        auditingType = "顺序审核";
                         break;
                     case "2":
-                        Leav = "任意审核";
+                        auditingType = "任意审核";
                         break;
                     default:
-                        Leav = "会签审核";
+                        auditingType = "会签审核";
                         break;
                 }
                 string Step = json.GraspUserID == "00000" ? "0" : dt.Rows[0]["AuditingStep"].ToString();
                 //如果是顺序审核，找系统已经审核的最大级别
-                if (Leav == "顺序审核" && json.GraspUserID != "00000")
+                if (auditingType == "顺序审核" && json.GraspUserID != "00000")
                 {
                     string billdetailstr = dtable1.Rows[0]["BillDetail"].ToString();
                     if (!string.IsNullOrWhiteSpace(billdetailstr))
@@ -462,7 +462,7 @@ namespace DBUtility.PhoneInterface
                         fanhui += itemvoid[1] + ";";
                     }
                 }
-                voidstr = Leav + "," + isrea + "," + fanhui;
+                voidstr = auditingType + "," + isrea + "," + fanhui;
             }
             return voidstr;
         }

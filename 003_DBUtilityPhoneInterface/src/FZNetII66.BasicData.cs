@@ -214,7 +214,7 @@ namespace DBUtility.PhoneInterface
                     // The batch deletes before it inserts, so each BTypeID keeps a single
                     // Belrator_BTypeEditMain row. Adding the same customer again replaces its log
                     // row with one carrying a fresh BillID.
-                    DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sql2);
+                    DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sql2);
 
 
 

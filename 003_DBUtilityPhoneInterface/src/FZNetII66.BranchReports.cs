@@ -52,10 +52,10 @@ namespace DBUtility.PhoneInterface
                 wherestring2 += " and  CASE WHEN VchType=222 THEN BranchId2 ELSE BranchId END  in(" + ateArray[0].ToString() + ")";
             }
 
-            string wsring = "";
+            string aTypeRightWhere = "";
             if (ANum != "1")
             {
-                wsring += " and   b.AtypeId IN (SELECT RightID FROM Belrator_ARight WHERE Etypeid=@loginID )";
+                aTypeRightWhere += " and   b.AtypeId IN (SELECT RightID FROM Belrator_ARight WHERE Etypeid=@loginID )";
             }
 
 
@@ -69,7 +69,7 @@ namespace DBUtility.PhoneInterface
                                                                 WHERE VchType IN (11,4,24,45,12,100,222,224) " + wherestring + wherestring2 + @"
                                                             ) A 
 	                                                    INNER JOIN DlyA B ON A.Vchcode = B.VchCode 
-	                                            where 1 = 1    AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + wsring + @"
+	                                            where 1 = 1    AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + aTypeRightWhere + @"
 		                                                AND A.[DATE]>=@beginDate AND A.[DATE]<=@endDate 
 		                                                AND EXISTS (SELECT 1 FROM (SELECT * FROM dbo.FN_GetPowerRangeAFull('00000','0000100003,0000100004,0000400003,0000299999,0000200887',''))#AListTemp WHERE (#AListTemp.TypeID = B.AtypeId AND #AListTemp.BranchID = A.BranchId)
 		                                                OR ((SELECT COUNT(1) FROM dbo.Employee WHERE TypeId = '00000' AND BranchId LIKE '00001%') = 1 AND A.BranchId NOT LIKE '00001%'))
@@ -90,7 +90,7 @@ namespace DBUtility.PhoneInterface
                                                                                     WHERE VchType IN (11,4,24,45,12,100,222,224) " + wherestring + wherestring2 + @"
                                                                                 ) A 
 	                                                                        INNER JOIN DlyA B ON A.Vchcode = B.VchCode 
-	                                                                where 1 = 1     AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + wsring + @"
+	                                                                where 1 = 1     AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + aTypeRightWhere + @"
 		                                                                    AND A.[DATE]>=@beginDate AND A.[DATE]<=@endDate 
 		                                                                    AND EXISTS (SELECT 1 FROM (SELECT * FROM dbo.FN_GetPowerRangeAFull('00000','0000100003,0000100004,0000400003,0000299999,0000200887',''))#AListTemp WHERE (#AListTemp.TypeID = B.AtypeId AND #AListTemp.BranchID = A.BranchId)
 		                                                                    OR ((SELECT COUNT(1) FROM dbo.Employee WHERE TypeId = '00000' AND BranchId LIKE '00001%') = 1 AND A.BranchId NOT LIKE '00001%'))
@@ -129,7 +129,7 @@ namespace DBUtility.PhoneInterface
                                                                                     WHERE VchType IN (11,4,24,45,12,100,222,224) " + wherestring + wherestring2 + @"
                                                                                 ) A 
 	                                                                        INNER JOIN DlyA B ON A.Vchcode = B.VchCode 
-	                                                                where 1 = 1  AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + wsring + @" 
+	                                                                where 1 = 1  AND (B.UsedType <> 3 OR B.VchType <> 12) AND A.Draft = 2 AND A.Redold = 'F' AND paytypeid >-1 " + aTypeRightWhere + @" 
 		                                                                    AND A.[DATE]>=@beginDate AND A.[DATE]<=@endDate 
 		                                                                    AND EXISTS (SELECT 1 FROM (SELECT * FROM dbo.FN_GetPowerRangeAFull('00000','0000100003,0000100004,0000400003,0000299999,0000200887',''))#AListTemp WHERE (#AListTemp.TypeID = B.AtypeId AND #AListTemp.BranchID = A.BranchId)
 		                                                                    OR ((SELECT COUNT(1) FROM dbo.Employee WHERE TypeId = '00000' AND BranchId LIKE '00001%') = 1 AND A.BranchId NOT LIKE '00001%'))

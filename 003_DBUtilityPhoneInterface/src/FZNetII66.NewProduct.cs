@@ -395,7 +395,7 @@ namespace DBUtility.PhoneInterface
                         string inertsql = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + pid
                         + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('"
                          + pid + "','1','" + path + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                        bool isIn = SQLDB.ExcueNoQuery(inertsql) > 0;
+                        bool isIn = SQLDB.ExecuteNonQuery(inertsql) > 0;
                         if (isIn && dtpic.Rows.Count > 0 && dtpic != null)
                         {
                             ImageClass.DeletedPtypeImage(dtpic.Rows[0]["ImageUrl"].ToString());

@@ -51,12 +51,12 @@ namespace DBUtility.PhoneInterface
             }
 
 
-            string strwherae = "";
+            string qtyWhere = "";
 
             //是否显示库存为0
             if (json.NotZreo == 1)
             {
-                strwherae = " and GS.Qty<>'0'  ";
+                qtyWhere = " and GS.Qty<>'0'  ";
             }
             string typid = "";
             //按名称、编号、拼音或条码查询商品
@@ -89,7 +89,7 @@ namespace DBUtility.PhoneInterface
                                                                 WHERE GS.Qty<>0  {KnumCondition}{SnumCondition}{StrConverToWhereLikes("GS.KTypeID", json.KTypeID_)}{StrConverToWhereLikes("st.BranchID", json.STypeID_)}
                                                             Group By  GS.PTypeID  
                                                  )GS On  GS.PTypeID =P.TypeID  
-                                        WHERE  P.Deleted='0' and P.sonnum=0 AND p.TypeID<>'00000' {strwherae}{typid}";
+                                        WHERE  P.Deleted='0' and P.sonnum=0 AND p.TypeID<>'00000' {qtyWhere}{typid}";
             sql += json.PTypeID_ == "00000" ? "" : " and (P.TypeID like '" + SqlEscape(json.PTypeID_) + "%' and P.sonnum='0' )";
             sql = $@"{ sql } ) T { OrderByCondition}";
 

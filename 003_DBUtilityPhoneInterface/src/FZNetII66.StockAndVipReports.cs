@@ -363,7 +363,7 @@ namespace DBUtility.PhoneInterface
         /// 注事报表  会员消费表
         /// </summary>
         public override DataTable GetVipCardConsumption(string DbName, string VipCardCode, string LoginId,
-            string StratDate, string EndDate, string CardType, string VipCardName, string VipCardPhone)
+            string StartDate, string EndDate, string CardType, string VipCardName, string VipCardPhone)
         {
             DataTable dt = new DataTable();
             string strsql = String.Empty;
@@ -385,9 +385,9 @@ namespace DBUtility.PhoneInterface
             {
                 strcol = strcol + " and d.CardTypeID='" + CardType + "'  ";
             }
-            if (!string.IsNullOrEmpty(StratDate) && !string.IsNullOrEmpty(EndDate))
+            if (!string.IsNullOrEmpty(StartDate) && !string.IsNullOrEmpty(EndDate))
             {
-                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between '" + StratDate.ToString() + "' and '" + EndDate.ToString() + "' ";
+                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between '" + StartDate.ToString() + "' and '" + EndDate.ToString() + "' ";
             }
 
             strsql = "  select  b.Vchcode BillID,b.VchType BillTypeID ,d.SaveMoney CZTotal,d.AllConsume SumTotal, d.HolderName VipCardName, b.vipCardID as CardID,d.cardno as cardno,d.CardTypeID as CardType,bb.name CardTypename,CONVERT(varchar(10),b.Date,121) as BillDate, " +
@@ -414,7 +414,7 @@ namespace DBUtility.PhoneInterface
         /// <summary>
         /// 代销储值卡查询
         /// </summary>
-        public override DataTable GetVipCardRecharge(string DbName, string VipCardCode, string LoginId, string StratDate,
+        public override DataTable GetVipCardRecharge(string DbName, string VipCardCode, string LoginId, string StartDate,
             string EndDate,string CountNub)
         {
             string strSql = string.Format(
@@ -434,7 +434,7 @@ namespace DBUtility.PhoneInterface
                                                     LEFT JOIN VipCardTypes t ON t.OrderID = v.CardTypeID
                                             WHERE  v.CardNo='" + VipCardCode + @"'-- AND a.FillType = '1'
                                                     --AND v.cardstate != 0
-                                                    AND CONVERT(varchar(10), a.FILLTIME, 20)  between '" + StratDate + "' and '" + EndDate + @"' ");
+                                                    AND CONVERT(varchar(10), a.FILLTIME, 20)  between '" + StartDate + "' and '" + EndDate + @"' ");
 
             Dictionary<string, object> dic = new Dictionary<string, object>
                 {

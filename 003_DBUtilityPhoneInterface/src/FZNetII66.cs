@@ -273,7 +273,7 @@ namespace DBUtility.PhoneInterface
                                                     ,Name='" + SqlText(UPback.NamePy) + "',UserCode='" + SqlText(UPback.UserCode) + "',Standard='" + SqlText(UPback.Standard) + "',Type='" + SqlText(UPback.Type) + "',Area='" + SqlText(UPback.Area) + @"'
                                                     ,Comment='" + SqlText(UPback.Comment) + @"', 
                                                     namepy='" + SqlText(UPback.NamePy) + "', Barcode='" + SqlText(UPback.Barcode) + "', sizegroupid='" + SqlText(UPback.Sizegroupid) + "', ColorIdList='" + SqlText(UPback.ColorIdList) + "', SizeIdList='" + SqlText(UPback.SizeIdList) + "' where TypeID='" + SqlText(UPback.PTypeID_) + "'";
-                    dbhelper.ExcueNoQuery(sqlUp);
+                    dbhelper.ExecuteNonQuery(sqlUp);
                 }
                 catch
                 {
@@ -294,7 +294,7 @@ namespace DBUtility.PhoneInterface
                         try
                         {
                             string sql11 = " DELETE ptypebar  WHERE Ptypeid = '" + SqlText(UPback.PTypeID_) + "'";
-                            dbhelper.ExcueNoQuery(sql11);
+                            dbhelper.ExecuteNonQuery(sql11);
                             dict2 = new Dictionary<string, object>()
                             {
                                 {"Formatid" , formatid},
@@ -464,7 +464,7 @@ namespace DBUtility.PhoneInterface
                             string strSelect = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_='" + SqlText(UPback.PTypeID_) + "' and NubCount='1'";
                             DataTable dtImageExists = dbhelper.Query(strSelect).Tables[0];
                             string str = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + SqlText(UPback.PTypeID_) + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + SqlText(UPback.PTypeID_) + "','1','" + SqlText(UrlPath) + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                            bool flag = dbhelper.ExcueNoQuery(str) > 0;
+                            bool flag = dbhelper.ExecuteNonQuery(str) > 0;
                             if (flag && dtImageExists.Rows.Count > 0 && dtImageExists != null)
                             {
                                 ImageClass.DeletedPtypeImage(dtImageExists.Rows[0]["ImageUrl"].ToString());//删除原来的图片

@@ -867,7 +867,7 @@ namespace DBUtility.PhoneInterface
 			dataTable = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(stringBuilder.ToString(), dataTable);
 			return dataTable;
 		}
-		public override DataTable GetVipCardConsumption(string DbName, string VipCardCode, string LoginId, string StratDate, string EndDate, string CardType, string VipCardName, string VipCardPhone)
+		public override DataTable GetVipCardConsumption(string DbName, string VipCardCode, string LoginId, string StartDate, string EndDate, string CardType, string VipCardName, string VipCardPhone)
 		{
 			DataTable dataTable = new DataTable();
 			string text = "";
@@ -875,7 +875,7 @@ namespace DBUtility.PhoneInterface
 			VipCardName = EscapeSqlText(VipCardName);
 			VipCardPhone = EscapeSqlText(VipCardPhone);
 			CardType = EscapeSqlText(CardType);
-			StratDate = EscapeSqlText(StratDate);
+			StartDate = EscapeSqlText(StartDate);
 			EndDate = EscapeSqlText(EndDate);
 			string text3 = "";
 			if (!string.IsNullOrEmpty(VipCardCode))
@@ -894,9 +894,9 @@ namespace DBUtility.PhoneInterface
 			{
 				text3 = text3 + " and d.CardTypeID='" + CardType + "'  ";
 			}
-			if (!string.IsNullOrEmpty(StratDate) && !string.IsNullOrEmpty(EndDate))
+			if (!string.IsNullOrEmpty(StartDate) && !string.IsNullOrEmpty(EndDate))
 			{
-				text3 = text3 + " and CONVERT(varchar(10), b.Date, 20)  between '" + StratDate.ToString() + "' and '" + EndDate.ToString() + "' ";
+				text3 = text3 + " and CONVERT(varchar(10), b.Date, 20)  between '" + StartDate.ToString() + "' and '" + EndDate.ToString() + "' ";
 			}
 			text = "  select  b.Vchcode BillID,b.VchType BillTypeID ,d.SaveMoney CZTotal,d.AllConsume SumTotal, d.HolderName VipCardName, b.vipCardID as CardID,d.cardno as cardno,d.CardTypeID as CardType,bb.name CardTypename,CONVERT(varchar(10),b.Date,121) as BillDate,  bn.name as BillName,b.number as billcode,CAST(abs(f.Qty) as numeric(12,0)) Qty,-CAST((f.total) as numeric(16,2)) Total,b.comment  from Dlyndx b  left join VipCards d on b.vipcardid=d.cardid left join VipCardTypes bb on d.CardTypeID=bb.OrderID  join (select sum(qty)as qty,sum(Tax_total) as total,vchcode from dlydata group by vchcode) f on b.vchcode=f.vchcode  join vchtype bn on b.vchtype=bn.vchtype  where b.vipCardID>0 " + text3 + "  UNION ALL   select b.Vchcode BillID,0 BillTypeID ,d.SaveMoney CZTotal,d.AllConsume SumTotal, d.HolderName VipCardName,  f.VipCardid as CardID,d.cardno as cardno,d.CardTypeID as CardType,bb.name CardTypename,CONVERT(varchar(10),b.Date,121) as BillDate,  'POS零售' as BillName,b.Number as billcode,CAST(b.Qty as numeric(12,2)) as qty,   CAST(b.Total as numeric(12,2)) as total,''as comment    from RetailPOSBillHis b    join (select  VipCardid ,vchcode from  RetailPOSBillDetailHis group by VipCardid,Vchcode) f on b.vchcode=f.vchcode    left join VipCards d on f.VipCardid=d.cardid  left join VipCardTypes bb on d.CardTypeID=bb.OrderID    where 1=1  and  f.vipCardID>0 " + text3;
 			dataTable = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(text, dataTable);

@@ -264,7 +264,7 @@ namespace DBUtility.PhoneInterface
                             // The card number is quoted into the SQL text, while the image bytes
                             // go in through @image.
                             string psSql = "  insert into VipCardsGraph(CardNo,Graph) values('" + ResID.Replace("'", "''") + "',@image ) ";
-                            int IResID = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Writre(psSql, bytes);
+                            int IResID = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).WriteImage(psSql, bytes);
                         }
                     }
                     else if (int.Parse(ResID) == -9)

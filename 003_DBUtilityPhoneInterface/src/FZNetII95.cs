@@ -123,7 +123,7 @@ namespace DBUtility.PhoneInterface
                             BinaryReader reader = new BinaryReader(ms);
                             bytes = reader.ReadBytes(Convert.ToInt32(ms.Length));
                             string psSql = "  insert into VipCardsGraph(CardNo,Graph) values('" + ResID.Replace("'", "''") + "',@image ) ";
-                            int IResID = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Writre(psSql, bytes);
+                            int IResID = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).WriteImage(psSql, bytes);
                         }
                     }
                     else if (int.Parse(ResID) == -9)

@@ -758,7 +758,7 @@ namespace DBUtility.PhoneInterface
             Preferential = string.IsNullOrEmpty(Preferential) ? "0" : Preferential;
             string state = "false";
             Dictionary<string, object> paraList = new Dictionary<string, object>();
-            DataTable tableTecord = new DataTable();
+            DataTable tableRecord = new DataTable();
 
             paraList["DateTime"] = DateTime.Now.ToString("yyyy-MM-dd");
             paraList["CardId"] = CardNO;
@@ -782,7 +782,7 @@ namespace DBUtility.PhoneInterface
             // by one if a second boundary falls between the calls.
             paraList["JMVchcode"] = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000;
             paraList["PayTypeids"] = "0,";
-            tableTecord = SQLDBManger.getDbHelper(DbName).sql_table_cz("FZCardsFillMoneyPro", tableTecord, paraList).Copy();
+            tableRecord = SQLDBManger.getDbHelper(DbName).sql_table_cz("FZCardsFillMoneyPro", tableRecord, paraList).Copy();
             // Reaching this line returns "true" whatever rows the procedure returned.
             state = "true";
 

@@ -102,7 +102,7 @@ namespace DBUtility.PhoneInterface
                         BinaryReader br = new BinaryReader(ms);
                         pBytes = br.ReadBytes(Convert.ToInt32(ms.Length));
                         var sqImage = "  insert into VipCardsGraph(CardNo,Graph) values('" + (back.CardNO ?? "").Replace("'", "''") + "',@image ) ";
-                        int res = SQLDBManger.getDbHelper(DbName).Writre(sqImage, pBytes);
+                        int res = SQLDBManger.getDbHelper(DbName).WriteImage(sqImage, pBytes);
                     }
                 }
                 if (listint.Trim() == "")

@@ -388,8 +388,8 @@ namespace DBUtility.PhoneInterface
                         // Delete and insert run in one batch, so the product keeps a single
                         // NubCount 1 row. xiwamaxtime is the server time in style 121, yyyy-mm-dd
                         // hh:mi:ss.mmm.
-                        string strfileNeme = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + PtypeID + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + PtypeID + "','1','" + ImageUrl + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                        bool bll = dbRight.ExcueNoQuery(strfileNeme) > 0 ? true : false;
+                        string imageSql = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + PtypeID + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + PtypeID + "','1','" + ImageUrl + "',CONVERT(VARCHAR(50),GETDATE(),121))";
+                        bool bll = dbRight.ExecuteNonQuery(imageSql) > 0 ? true : false;
                         // The old file is removed only when the batch reported affected rows and
                         // an earlier row existed.
                         if (bll && dtdel.Rows.Count > 0 && dtdel != null)
@@ -1171,10 +1171,10 @@ namespace DBUtility.PhoneInterface
                             ByteImg = br.ReadBytes(Convert.ToInt32(stream.Length));
 
                             // The new card id res is placed as text. The picture bytes are handed
-                            // to Writre separately.
+                            // to WriteImage separately.
                             string insert2 = @"  insert into VIPGraph(CardID,Graph) values('"+res+"',@image ) ";
 
-                            int updatedvipimg = SQLDBManger.getDbHelper(DbName).Writre(insert2, ByteImg);//插入图片
+                            int updatedvipimg = SQLDBManger.getDbHelper(DbName).WriteImage(insert2, ByteImg);//插入图片
                         }
                         #endregion
                     }
@@ -1383,7 +1383,7 @@ namespace DBUtility.PhoneInterface
                     // comes from the plan lookup.
                     queryString = "update ptype set Issuedate='" + SqlText(UPback.Issuedate) + "',btypeid1='" + SqlText(UPback.BTypeID_) + "',FullName='" + SqlText(UPback.FullName) + "', FORMATID='" + FormatID + "', Name='" + SqlText(UPback.NamePy) + "',UserCode='" + SqlText(UPback.UserCode) + "',Standard='" + SqlText(UPback.Standard) + "',Type='" + SqlText(UPback.Type) + "',Area='" + SqlText(UPback.Area) + "',Comment='" + SqlText(UPback.Comment) + "', namepy='" + SqlText(UPback.NamePy) + "', Barcode='" + SqlText(UPback.Barcode) + "', sizegroupid='" + SqlText(UPback.Sizegroupid) + "', ColorIdList='" + SqlText(UPback.ColorIdList) + "', SizeIdList='" + SqlText(UPback.SizeIdList) + "'  where TypeID='" + SqlText(UPback.PTypeID_) + "'";
                     
-                    dbRight.ExcueNoQuery(queryString);
+                    dbRight.ExecuteNonQuery(queryString);
 
 
 
@@ -1410,7 +1410,7 @@ namespace DBUtility.PhoneInterface
                             // Existing ptypebar rows are removed before GeneratePtypeBar, so
                             // generation starts from an empty set for this product.
                             string strsql = " DELETE ptypebar  WHERE Ptypeid = '" + SqlText(UPback.PTypeID_) + "'";
-                            dbRight.ExcueNoQuery(strsql);
+                            dbRight.ExecuteNonQuery(strsql);
                             #region 根据条码规则生成条码
                             //新方案：直接执行后台储储过程
                             dict1 = new Dictionary<string, object>();
@@ -1595,8 +1595,8 @@ namespace DBUtility.PhoneInterface
                             // delete the old file.
                             string strdel = @"select ImageUrl FROM  Belrator_PtypeImage where PtypeID_='" + SqlText(UPback.PTypeID_) + "' and NubCount='1'";
                             DataTable dtdel = dbRight.Query(strdel).Tables[0];
-                            string strfileNeme = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + SqlText(UPback.PTypeID_) + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + SqlText(UPback.PTypeID_) + "','1','" + ImageUrl + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                            bool bll = dbRight.ExcueNoQuery(strfileNeme) > 0 ? true : false;
+                            string imageSql = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + SqlText(UPback.PTypeID_) + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + SqlText(UPback.PTypeID_) + "','1','" + ImageUrl + "',CONVERT(VARCHAR(50),GETDATE(),121))";
+                            bool bll = dbRight.ExecuteNonQuery(imageSql) > 0 ? true : false;
                             if (bll && dtdel.Rows.Count > 0 && dtdel != null)
                             {
                                 ImageClass.DeletedPtypeImage(dtdel.Rows[0]["ImageUrl"].ToString());//删除上一条数据的物理图片

@@ -37,7 +37,7 @@ namespace DBUtility.PhoneInterface
             DbHelperSQL dbHelperSQL = SQLDBManger.getDbHelper(DbName);
 
             string temp = "";
-            Dictionary<string, object> pranm = new Dictionary<string, object>();
+            Dictionary<string, object> procedureArgs = new Dictionary<string, object>();
 
             DataTable tt = new DataTable();
             // The prefix is added before any check, so Comment is never empty afterwards and the
@@ -91,14 +91,14 @@ namespace DBUtility.PhoneInterface
 
                 try
                 {
-                    pranm = new Dictionary<string, object>();
-                    pranm["BaseType"] = "Ptype";
-                    pranm["UpdateTag"] = "";
+                    procedureArgs = new Dictionary<string, object>();
+                    procedureArgs["BaseType"] = "Ptype";
+                    procedureArgs["UpdateTag"] = "";
                     DataTable lis = new DataTable();
 
                     // XW_GetUpdateTag supplies the next update tag. A failure here is swallowed
                     // and the row keeps its old tag.
-                    lis = dbHelperSQL.sql_table_updatebtype("XW_GetUpdateTag", lis, pranm).Copy();
+                    lis = dbHelperSQL.sql_table_updatebtype("XW_GetUpdateTag", lis, procedureArgs).Copy();
                     str = "   UPDATE ptype SET UpdateTag=@UpdateTag WHERE TypeId=@TypeID;  ";
                     dbHelperSQL.ExecuteSql(str, new SqlParameter[] { Param("@UpdateTag", lis.Rows[0][0].ToString()), Param("@TypeID", UPback.PTypeID_) });
                 }
@@ -417,11 +417,11 @@ namespace DBUtility.PhoneInterface
                             }
                             else
                             {
-                                pranm = new Dictionary<string, object>()
+                                procedureArgs = new Dictionary<string, object>()
                                 {
                                     {"priceTypeid", _PriceType},{"Ptypeid", UPback.PTypeID_},{"price", v.PriceValue}
                                 };
-                                dbHelperSQL.sql_table_runfzz("fzWriteBasePrice", pranm);
+                                dbHelperSQL.sql_table_runfzz("fzWriteBasePrice", procedureArgs);
                             }
                         }
                     }
@@ -491,65 +491,64 @@ namespace DBUtility.PhoneInterface
         {
             try
             {
-                Dictionary<string, object> pranm = new Dictionary<string, object>();
-                Dictionary<string, object> Addpranm = new Dictionary<string, object>();
+                Dictionary<string, object> procedureArgs = new Dictionary<string, object>();
                 DataTable data = new DataTable();
-                pranm["CardId"] = "0";
-                pranm["HolderName"] = back.Person;
-                pranm["HolderTel"] = back.Mobile;
-                pranm["Birthday"] = back.Birthday;
-                pranm["HolderID"] = back.IDCard;
+                procedureArgs["CardId"] = "0";
+                procedureArgs["HolderName"] = back.Person;
+                procedureArgs["HolderTel"] = back.Mobile;
+                procedureArgs["Birthday"] = back.Birthday;
+                procedureArgs["HolderID"] = back.IDCard;
                 // Missing dates default to today (yyyy-MM-dd) for issue and 2099-01-01 for expiry.
-                pranm["HandOutDate"] = string.IsNullOrEmpty(back.BeginDate) ? DateTime.Now.ToString("yyyy-MM-dd") : back.BeginDate;
-                pranm["Email"] = back.Email;
-                pranm["sex"] = back.SexType;
-                pranm["HolderAdd"] = back.Address;
-                pranm["Holderwork"] = back.Company;
-                pranm["Comment"] = back.Comment;
-                pranm["AllConsume"] = "0";
-                pranm["AllIntegral"] = "0";
-                pranm["LJXFJFJE"] = "0";
-                pranm["isover"] = "0";
-                pranm["PassWord"] = FZSIIV30.SysPassWord(back.PWD, 1);
-                pranm["Custom1"] = "";
-                pranm["Custom2"] = "";
-                pranm["Custom3"] = "";
-                pranm["Custom4"] = "";
-                pranm["Custom5"] = "";
-                pranm["BranchID"] = back.STypeID;
-                pranm["CardNo"] = back.CardNO;
-                pranm["Typeid"] = back.CardTypeID;
-                pranm["makeDate"] = DateTime.Now.ToString("yyyy-MM-dd");
-                pranm["State"] = "1";
-                pranm["validDate"] = string.IsNullOrEmpty(back.EndDate) ? "2099-01-01" : back.EndDate;
-                pranm["HolderPY"] = GetChineseSpell.Convert(back.Person);
-                pranm["UndoIntegral"] = "0";
-                pranm["BirthType"] = "0";
-                pranm["etypeid"] = "";
-                pranm["momname"] = "";
-                pranm["expectbornday"] = "";
-                pranm["babyname"] = "";
-                pranm["babybirthday"] = "";
-                pranm["babyBirthType"] = "2";
-                pranm["babysex"] = back.SexType;
-                pranm["paperdiaper"] = "";
-                pranm["Milkpowder1"] = "";
-                pranm["Milkpowder2"] = "";
-                pranm["Milkpowder3"] = "";
-                pranm["Milkpowder4"] = "";
-                pranm["RecommendVipID"] = 0;
-                pranm["operatorid"] = "";
-                pranm["opbranchid "] = "";
-                pranm["opsiteid"] = 0;
-                pranm["AllowdibsMoney"] = 0;
-                pranm["jfold"] = 0;
-                pranm["jfnew"] = 0;
-                pranm["AllowOwed"] = 0;
+                procedureArgs["HandOutDate"] = string.IsNullOrEmpty(back.BeginDate) ? DateTime.Now.ToString("yyyy-MM-dd") : back.BeginDate;
+                procedureArgs["Email"] = back.Email;
+                procedureArgs["sex"] = back.SexType;
+                procedureArgs["HolderAdd"] = back.Address;
+                procedureArgs["Holderwork"] = back.Company;
+                procedureArgs["Comment"] = back.Comment;
+                procedureArgs["AllConsume"] = "0";
+                procedureArgs["AllIntegral"] = "0";
+                procedureArgs["LJXFJFJE"] = "0";
+                procedureArgs["isover"] = "0";
+                procedureArgs["PassWord"] = FZSIIV30.SysPassWord(back.PWD, 1);
+                procedureArgs["Custom1"] = "";
+                procedureArgs["Custom2"] = "";
+                procedureArgs["Custom3"] = "";
+                procedureArgs["Custom4"] = "";
+                procedureArgs["Custom5"] = "";
+                procedureArgs["BranchID"] = back.STypeID;
+                procedureArgs["CardNo"] = back.CardNO;
+                procedureArgs["Typeid"] = back.CardTypeID;
+                procedureArgs["makeDate"] = DateTime.Now.ToString("yyyy-MM-dd");
+                procedureArgs["State"] = "1";
+                procedureArgs["validDate"] = string.IsNullOrEmpty(back.EndDate) ? "2099-01-01" : back.EndDate;
+                procedureArgs["HolderPY"] = GetChineseSpell.Convert(back.Person);
+                procedureArgs["UndoIntegral"] = "0";
+                procedureArgs["BirthType"] = "0";
+                procedureArgs["etypeid"] = "";
+                procedureArgs["momname"] = "";
+                procedureArgs["expectbornday"] = "";
+                procedureArgs["babyname"] = "";
+                procedureArgs["babybirthday"] = "";
+                procedureArgs["babyBirthType"] = "2";
+                procedureArgs["babysex"] = back.SexType;
+                procedureArgs["paperdiaper"] = "";
+                procedureArgs["Milkpowder1"] = "";
+                procedureArgs["Milkpowder2"] = "";
+                procedureArgs["Milkpowder3"] = "";
+                procedureArgs["Milkpowder4"] = "";
+                procedureArgs["RecommendVipID"] = 0;
+                procedureArgs["operatorid"] = "";
+                procedureArgs["opbranchid "] = "";
+                procedureArgs["opsiteid"] = 0;
+                procedureArgs["AllowdibsMoney"] = 0;
+                procedureArgs["jfold"] = 0;
+                procedureArgs["jfnew"] = 0;
+                procedureArgs["AllowOwed"] = 0;
                 try
                 {
                     // A failure leaves data empty. CardNO then stays "", and int.Parse below
                     // throws, so the method returns "-1".
-                    data = SQLDBManger.getDbHelper(DbName).sql_table_erp("FN_FZSetVipCard", data, pranm).Copy();
+                    data = SQLDBManger.getDbHelper(DbName).sql_table_erp("FN_FZSetVipCard", data, procedureArgs).Copy();
                 }
                 catch { }
                 string CardNO = "";
@@ -572,7 +571,7 @@ namespace DBUtility.PhoneInterface
                             // only an integer.
                             string picsql = "  insert into VIPGraph(CardID,Graph) values('" + CardNO + "',@image ) ";
 
-                            int pic = DBManager.SQLDBManger.getDbHelper(DbName).Writre(picsql, photo);
+                            int pic = DBManager.SQLDBManger.getDbHelper(DbName).WriteImage(picsql, photo);
                         }
 
                           

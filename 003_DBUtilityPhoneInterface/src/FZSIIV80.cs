@@ -233,7 +233,7 @@ namespace DBUtility.PhoneInterface
                 try
                 {
                     string s = "update ptype set btypeid1='" + UPback.BTypeID_ + "' where TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                    SQLDBManger.getDbHelper(DbName).ExcueNoQuery(s);
+                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(s);
                     if (UPback.ColorIdList.Trim().Length > 0)
                     {
                         if (UPback.ColorIdList.Contains(","))
@@ -309,7 +309,7 @@ namespace DBUtility.PhoneInterface
                         string oldPath = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_='" + pTypeID + "' and NubCount='1'";
                         DataTable dtOldPath = dbSQL.Query(oldPath).Tables[0];
                         string imageSQL = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + pTypeID + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + pTypeID + "','1','" + imagePath + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                        bool is_saved = dbSQL.ExcueNoQuery(imageSQL) > 0;
+                        bool is_saved = dbSQL.ExecuteNonQuery(imageSQL) > 0;
                         if (is_saved && dtOldPath.Rows.Count > 0 && dtOldPath != null)
                         {
                             ImageClass.DeletedPtypeImage(dtOldPath.Rows[0]["ImageUrl"].ToString());
@@ -438,7 +438,7 @@ namespace DBUtility.PhoneInterface
                     "',Type='" + UPback.Type + "',Standard='" + UPback.Standard + "',Area='" + UPback.Area +
                     "', Comment='" + UPback.Comment + "', namepy='" + UPback.NamePy + "', Barcode='" +
                     UPback.Barcode + "', sizegroupid='" + UPback.Sizegroupid + "', ColorIdList='" + UPback.ColorIdList + "', SizeIdList='" + UPback.SizeIdList + "' where TypeID='" + UPback.PTypeID_ + "'";
-                db.ExcueNoQuery(sql);
+                db.ExecuteNonQuery(sql);
 
 
             }
@@ -455,7 +455,7 @@ namespace DBUtility.PhoneInterface
                     try
                     {
                         string Sql = " DELETE ptypebar  WHERE Ptypeid = '" + UPback.PTypeID_ + "'";
-                        db.ExcueNoQuery(Sql);
+                        db.ExecuteNonQuery(Sql);
                         par1 = new Dictionary<string, object>
                         {
                                 {"Formatid",strplanid},
@@ -583,7 +583,7 @@ namespace DBUtility.PhoneInterface
                                 string oldPath = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_='" + UPback.PTypeID_ + "' and NubCount='1'";
                                 DataTable dtOldPath = db.Query(oldPath).Tables[0];
                                 string imageSQL = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + UPback.PTypeID_ + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + UPback.PTypeID_ + "','1','" + imagePath + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                                bool is_saved = db.ExcueNoQuery(imageSQL) > 0;
+                                bool is_saved = db.ExecuteNonQuery(imageSQL) > 0;
                                 if (is_saved && dtOldPath.Rows.Count > 0 && dtOldPath != null)
                                 {
                                     ImageClass.DeletedPtypeImage(dtOldPath.Rows[0]["ImageUrl"].ToString());
@@ -2215,7 +2215,7 @@ namespace DBUtility.PhoneInterface
                             vs = ms.ReadBytes(System.Convert.ToInt32(stream.Length));
 
                             string ssImage = "  insert into VIPGraph(CardID,Graph) values('" + rt + "',@image ) ";
-                            int l = SQLDBManger.getDbHelper(DbName).Writre(ssImage, vs);
+                            int l = SQLDBManger.getDbHelper(DbName).WriteImage(ssImage, vs);
                         }
                     }
                     else if (int.Parse(rt) == -9)

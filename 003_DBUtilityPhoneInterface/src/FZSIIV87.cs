@@ -89,7 +89,7 @@ namespace DBUtility.PhoneInterface
                             System.IO.BinaryReader br = new System.IO.BinaryReader(stream);
                             bw = br.ReadBytes(Convert.ToInt32(stream.Length));
                             string sql = "  insert into VIPGraph(CardID,Graph) values('" + cardid + "',@image ) ";
-                            int r = SQLDBManger.getDbHelper(DbName).Writre(sql, bw);
+                            int r = SQLDBManger.getDbHelper(DbName).WriteImage(sql, bw);
                         }
                     }
                     else if (int.Parse(cardid) == -9)

@@ -8,19 +8,19 @@ namespace DBUtility.PhoneInterface
     {
         public bool GetLogin(string DbName, string UserID, string PassWord)
         {
-            bool resl = false;
+            bool result = false;
             string sql = " select * from Belrator_User where (loginid='" + SqlSafe(UserID) + "' or LoginName='" + SqlSafe(UserID) + "') and PassWord='" + SqlSafe(PassWord) + "' and IsStop='0' and Deleted='0';";
             DataTable dt=new DataTable();
             dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
             if (dt.Rows.Count > 0)
             {
-                resl = true;
+                result = true;
             }
-            return resl;
+            return result;
         }
         public string UpdatePassword(string DbName, string userid, string oldpwd,string newpwd)
         {
-            string resl = "";
+            string result = "";
             string sql = " select * from belrator_user where  LoginID ='"+SqlSafe(userid)+"' ";
             DataTable dt = new DataTable();
             dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
@@ -33,20 +33,20 @@ namespace DBUtility.PhoneInterface
                  int iii=   SQLDBManger.getDbHelper(DbName).ExecuteSql(sql1);
                  if (iii > 0)
                  {
-                     resl = "true";
+                     result = "true";
                  }
                  else
                  {
-                     resl = "fasle";
+                     result = "fasle";
                  }
 
                 }
                 else
                 {
-                    resl = "原密码不正确！";
+                    result = "原密码不正确！";
                 }
             }
-            return resl;
+            return result;
         }
 
         private static string SqlSafe(string value)

@@ -85,7 +85,7 @@ namespace DBUtility.PhoneInterface
         #region   往来单位其他信息（客户类别表Belrator_BtypeLode和往来单位客户类别权限表 Belrator_BtypeCusLode ）
 
         //往来单位客户登录用户信息()，
-        public DataSet GebelratorusertCYList(string DbName, string strWhere)
+        public DataSet GetBelratorUserCYList(string DbName, string strWhere)
         {
             StringBuilder WUnits = new StringBuilder();
             // Deleted users and users with SysType '8' are never sent. SysType comes back under

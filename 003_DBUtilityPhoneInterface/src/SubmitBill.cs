@@ -48,7 +48,7 @@ namespace DBUtility.PhoneInterface
         /// <param name="DbName"></param>
         /// <param name="stockid"></param>
         /// <returns></returns>
-        public bool FzGetDaata(string DbName, string stockid)
+        public bool FzGetData(string DbName, string stockid)
         {
             // Only the first row is read. The result is true only when its PdDate is non-empty,
             // and a NULL PdDate reads as "", so it counts as false.

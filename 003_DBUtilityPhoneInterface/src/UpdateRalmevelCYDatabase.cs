@@ -379,8 +379,8 @@ namespace DBUtility.PhoneInterface
                 case "Belrator_User":
                     {
                         Belrator_Userr Warehouses = new Belrator_Userr();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dtusers = Mtypeget.GebelratorusertCYList(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dtusers = ralmevelBtype.GetBelratorUserCYList(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Belrator_User = new List<Model.Belrator_User>();
                         Warehouses.Belrator_User.AddRange(SetGetList<Belrator_User>(dtusers));
 
@@ -419,8 +419,8 @@ namespace DBUtility.PhoneInterface
                         BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(editionname);
                         phoneInterface.Belrator_PriceType_BasicInfoData_FillSqlite(DbName, "", "1", editionname);
                         unitts Warehouses = new unitts();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dtunits = Mtypeget.GetBelratorUnitsCYList(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dtunits = ralmevelBtype.GetBelratorUnitsCYList(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Units = new List<Model.Belrator_Units>();
                         Warehouses.Units.AddRange(SetGetList<Belrator_Units>(dtunits));
                         return Warehouses;
@@ -430,8 +430,8 @@ namespace DBUtility.PhoneInterface
                     {
                         // UserSet 用户设置
                         sysdata Warehouses = new sysdata();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dt = Mtypeget.GetBelratorSysdataCYList(DbName, xiwamaxnumber).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dt = ralmevelBtype.GetBelratorSysdataCYList(DbName, xiwamaxnumber).Tables[0];
                         Warehouses.belrator_sysdata = new List<Model.Belrator_SysData>();
                         Warehouses.belrator_sysdata.AddRange(SetGetList<Belrator_SysData>(dt));
                         return Warehouses;
@@ -454,8 +454,8 @@ namespace DBUtility.PhoneInterface
                     {
                         // Belrator_DealersUserLimit 经销商限权
                         Belrator_DealersUserlimitt Warehouses = new Belrator_DealersUserlimitt();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dtlimit = Mtypeget.BelratorDealersUserlimitGetCYList(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dtlimit = ralmevelBtype.BelratorDealersUserlimitGetCYList(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Belrator_DealersUserlimit = new List<Model.Belrator_DealersUserlimit>();
                         Warehouses.Belrator_DealersUserlimit.AddRange(SetGetList<Belrator_DealersUserlimit>(dtlimit));
                         return Warehouses;
@@ -465,8 +465,8 @@ namespace DBUtility.PhoneInterface
                     {
                         // Belrator_DealersSysData 经销商设置
                         Dealerssysdata Warehouses = new Dealerssysdata();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dt = Mtypeget.GetBelrator_DealersSysdataListDealers(DbName,xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dt = ralmevelBtype.GetBelrator_DealersSysdataListDealers(DbName,xiwamaxtime).Tables[0];
                         Warehouses.belrator_Dealerssysdata = new List<Model.Belrator_DealersSysData>();
                         Warehouses.belrator_Dealerssysdata.AddRange(SetGetList<Belrator_DealersSysData>(dt));
                         return Warehouses;
@@ -476,8 +476,8 @@ namespace DBUtility.PhoneInterface
                     {
                         //Belrator_DealersPRight 经销商单据限权
                         ralmevel_Dprightt Warehouses = new ralmevel_Dprightt();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dt = Mtypeget.BelratorDealersPRightGetCYList(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dt = ralmevelBtype.BelratorDealersPRightGetCYList(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Belrator_DealersPRight = new List<Model.Belrator_DealersPRight>();
                         Warehouses.Belrator_DealersPRight.AddRange(SetGetList<Belrator_DealersPRight>(dt));
                         return Warehouses;
@@ -486,8 +486,8 @@ namespace DBUtility.PhoneInterface
                 case "Belrator_DealersARight":
                     {
                         ralmevel_Dealersarightt Warehouses = new ralmevel_Dealersarightt();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dt = Mtypeget.BelratorDealersARightDealers(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dt = ralmevelBtype.BelratorDealersARightDealers(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Belrator_DealersARight = new List<Model.Belrator_DealersARight>();
                         Warehouses.Belrator_DealersARight.AddRange(SetGetList<Belrator_DealersARight>(dt));
                         return Warehouses;
@@ -497,8 +497,8 @@ namespace DBUtility.PhoneInterface
                     {
                         //主页面工具栏显示权限
                         ralmevel_Dealerssrightt Warehouses = new ralmevel_Dealerssrightt();
-                        RalmevelBtype Mtypeget = new RalmevelBtype();
-                        dt = Mtypeget.Belrator_DealersSRightDealers(DbName, xiwamaxtime).Tables[0];
+                        RalmevelBtype ralmevelBtype = new RalmevelBtype();
+                        dt = ralmevelBtype.Belrator_DealersSRightDealers(DbName, xiwamaxtime).Tables[0];
                         Warehouses.Belrator_DealersSRight = new List<Model.Belrator_DealersSRight>();
                         Warehouses.Belrator_DealersSRight.AddRange(SetGetList<Belrator_DealersSRight>(dt));
                         return Warehouses;

@@ -73,7 +73,7 @@ namespace DBUtility.PhoneInterface
 
 
             // 生成滴滴文件，压缩成Zip对压缩完成DB文件名进行删除 
-            string errZiip = string.Empty;
+            string zipError = string.Empty;
             lock (LockObj)
             {
                 try
@@ -84,7 +84,7 @@ namespace DBUtility.PhoneInterface
                     File.Delete(tempDir + DbName + "_Pic.zip");
                     FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
                     fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + "_Pic.db" }));//文件改名
-                    if (!ZipFile(tempDir + DbName + "_Pic.db", tempDir + DbName + "_Pic.zip", out errZiip))//生成zip压缩文件
+                    if (!ZipFile(tempDir + DbName + "_Pic.db", tempDir + DbName + "_Pic.zip", out zipError))//生成zip压缩文件
                     {
                         return warn;
                     }
@@ -184,14 +184,14 @@ namespace DBUtility.PhoneInterface
                                                update  belrator_sysdata set typevalues=convert(varchar(100), getdate(), 120)   where typename='UpdateDBTimer'";   //更新计时器
                 SQLDBManger.getDbHelper(DbName).ExecuteSql(strSql);
                 // 生成滴滴文件，压缩成Zip对压缩完成DB文件名进行删除 
-                string errZiip = string.Empty;
+                string zipError = string.Empty;
                 try
                 {
                     File.Delete(tempDir + DbName + ".db");
                     File.Delete(tempDir + DbName + ".zip");
                     FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
                     fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + ".db" }));//文件改名
-                    if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip))//生成zip压缩文件
+                    if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out zipError))//生成zip压缩文件
                     {
                         return warn;
                     }
@@ -233,7 +233,7 @@ namespace DBUtility.PhoneInterface
                         // 文件已经使用，无法生成压缩文件。返回值。执行删除文件操作，重新对文件进行名称变更
                         FileInfo fileInf = new FileInfo(tempDir + fName);//文件信息
                         fileInf.MoveTo(System.IO.Path.Combine(new string[] { tempDir + DbName + ".db" }));//文件改名
-                        if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out errZiip))//生成zip压缩文件
+                        if (!ZipFile(tempDir + DbName + ".db", tempDir + DbName + ".zip", out zipError))//生成zip压缩文件
                         {
                             return warn;
                         }

@@ -32,7 +32,7 @@ namespace DBUtility.PhoneInterface
 	                                                    UPDATE dbo.Belrator_Billindex SET Deleted='1' WHERE BillType='{0}' AND Vchcode='{1}';
 	                                                 END
                                             end ", BillType.Replace("'", "''"), OrderCode.Replace("'", "''"), BillNumberID.Replace("'", "''"));
-            DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(sqlstr);
+            DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(sqlstr);
         }
     }
 }

@@ -105,7 +105,7 @@ namespace EVTAVIA
                 }
                 if (rootObject.Billndex.BillType == "StockCheck")
                 {
-                    if (!bill.FzGetDaata(rootObject.DbName, rootObject.Billndex.KTypeID_))
+                    if (!bill.FzGetData(rootObject.DbName, rootObject.Billndex.KTypeID_))
                     {
                         list.Add(new UpLoadBelratorBillServerData { Detail="盘点准备未开启", MsgType="盘点准备未开启", ReValue="", Success="0" });
                         return JsonConvert.SerializeObject(list);
@@ -482,7 +482,7 @@ namespace EVTAVIA
             string billnumberid = back.Billndex.BillNumberID;
             if (billtype == "StockCheck")
             {
-                if (bill.FzGetDaata(back.DbName, back.Billndex.KTypeID_))
+                if (bill.FzGetData(back.DbName, back.Billndex.KTypeID_))
                 {
                     flag = bill.IsSubmitBill(back.DbName, billnumberid, billtype, back.EditionName, x.BillImage);
                 }
@@ -1237,7 +1237,7 @@ namespace EVTAVIA
                 }
                 else
                 {
-                    string[] distanceAndDayMileage = signing.GetDstance(rootObject.EditionName, rootObject.DbName, model);
+                    string[] distanceAndDayMileage = signing.GetDistanceAndDayMileage(rootObject.EditionName, rootObject.DbName, model);
                     model.Mileage = distanceAndDayMileage[0].ToString();
                     model.DayMileage = distanceAndDayMileage[1].ToString();
                 }
@@ -2372,7 +2372,7 @@ namespace EVTAVIA
                         }
                         else
                         {
-                            string[] distanceAndDayMileage = signData.GetDstance(rootObject.EditionName, rootObject.DbName,model);
+                            string[] distanceAndDayMileage = signData.GetDistanceAndDayMileage(rootObject.EditionName, rootObject.DbName,model);
                             model.Mileage = distanceAndDayMileage[0].ToString();
                             model.DayMileage = distanceAndDayMileage[1].ToString();
                             model.BetweenTime = signData.GetBetweenTime(rootObject.EditionName, rootObject.DbName, model);

@@ -18,7 +18,7 @@ namespace LanvaTro
             int exec_srs = -1;
             string path = null;
 
-            bool sucess = true;
+            bool success = true;
 
             // The drop runs before the file is read, so if reading fails the procedure stays
             // missing. Its result is not checked, and a drop error is not caught because it sits
@@ -54,12 +54,12 @@ namespace LanvaTro
                     else
                         k = 1;
 
-                    sucess = (k == 0) ? false : true;
+                    success = (k == 0) ? false : true;
                 }
             }
-            catch { sucess = false; }
+            catch { success = false; }
 
-            return sucess;
+            return success;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace CalmeVik
         /// <summary>
         /// 数据库连接是否成功
         /// </summary>
-        public bool sucess = false;
+        public bool success = false;
         int port = -1;
         int port2 = -1;
 

@@ -7,7 +7,7 @@ namespace DBUtility
 {
     /// <summary>
     /// 数据访问类(SQL Server)。SQLDBManger 为每个账套建一个实例并共用，故每次调用各开一个连接。
-    /// ExecuteSql/ExcueNoQuery/ExecuteSqlTran/Writre 出错返回 -1，GetSingle 返回 null，
+    /// ExecuteSql/ExecuteNonQuery/ExecuteSqlTran/WriteImage 出错返回 -1，GetSingle 返回 null，
     /// IsRunProcedure 与 sql_table_run* 返回 false，sqltoname 返回 "-1"；查询出错时抛出 SqlException。
     /// </summary>
     public class DbHelperSQL
@@ -41,7 +41,7 @@ namespace DBUtility
             }
         }
 
-        public int ExcueNoQuery(string SQLString)
+        public int ExecuteNonQuery(string SQLString)
         {
             return ExecuteSql(SQLString);
         }
@@ -80,7 +80,7 @@ namespace DBUtility
         /// <summary>
         /// 向数据库里插入图像格式的字段(语句中的参数为 @image)
         /// </summary>
-        public int Writre(string strSQL, byte[] fs)
+        public int WriteImage(string strSQL, byte[] fs)
         {
             SqlParameter myParameter = new SqlParameter("@image", SqlDbType.Image);
             myParameter.Value = fs;

@@ -18,10 +18,10 @@ namespace DBUtility
         {
             string path = HttpContext.Current.Server.MapPath("~/UserData/" + DBName + "/Ptype");
             // Creates the Ptype folder when it is missing; an existing folder is left as it is.
-            var directroys = Directory.CreateDirectory(path).GetFileSystemInfos();
+            var entries = Directory.CreateDirectory(path).GetFileSystemInfos();
             // Only subfolders holding fewer than 4999 entries are reused, and the first one found
             // receives the image.
-            var di = from t in directroys where t is DirectoryInfo && (t as DirectoryInfo).GetFileSystemInfos().Length < 4999 select t;
+            var di = from t in entries where t is DirectoryInfo && (t as DirectoryInfo).GetFileSystemInfos().Length < 4999 select t;
             var di1 = di.ToList();
 
 
@@ -33,7 +33,7 @@ namespace DBUtility
             {
                 // The number counts every entry in Ptype, files included, so three subfolders give
                 // Image4.
-                path = Path.Combine(path, "Image" + (directroys.Length + 1));
+                path = Path.Combine(path, "Image" + (entries.Length + 1));
                 Directory.CreateDirectory(path);
                 return path + Path.DirectorySeparatorChar;
             }
@@ -71,23 +71,23 @@ namespace DBUtility
         /// <summary>
         /// 删除图片
         /// </summary>
-        /// <param name="ImagaPath"></param>
-        public static void DeletedPtypeImage(string ImagaPath)
+        /// <param name="imagePath"></param>
+        public static void DeletedPtypeImage(string imagePath)
         {
             string basePath = Path.GetFullPath(HttpContext.Current.Server.MapPath("~/UserData/"));
             if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 basePath += Path.DirectorySeparatorChar;
             }
-            ImagaPath = Path.GetFullPath(HttpContext.Current.Server.MapPath("~/" + ImagaPath));
+            imagePath = Path.GetFullPath(HttpContext.Current.Server.MapPath("~/" + imagePath));
             // Paths that resolve outside UserData, for example through "..", are ignored.
-            if (!ImagaPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
+            if (!imagePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
-            if (File.Exists(ImagaPath))
+            if (File.Exists(imagePath))
             {
-                File.Delete(ImagaPath);
+                File.Delete(imagePath);
             }
             
         }

@@ -41,7 +41,7 @@ namespace EVTAVIA.Controllers
             try
             {
                 string sql = string.Format("UPDATE BELRATOR_SYSDATA SET TYPEVALUES='{0}',XIWAMAXTIME='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' WHERE TYPENAME='{1}'", SqlEscape(Request["typevalues"]), SqlEscape(Request["typename"]));
-                if (DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).ExcueNoQuery(sql) > 0)
+                if (DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).ExecuteNonQuery(sql) > 0)
                 {
                     return Content("OK");
                 }
@@ -74,7 +74,7 @@ namespace EVTAVIA.Controllers
                     str.Append("UPDATE BELRATOR_PRICEPRIORITY SET SORT='" + sort + "' WHERE PRICEKEY='" + SqlEscape(item.ToString()) + "';");
                     sort++;
                 }
-                if (DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).ExcueNoQuery(str.ToString()) > 0)
+                if (DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).ExecuteNonQuery(str.ToString()) > 0)
                 {
 
                     return Content("OK");

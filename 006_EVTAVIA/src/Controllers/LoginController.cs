@@ -29,11 +29,11 @@ namespace EVTAVIA.Controllers
             DataTable dt = new DataTable();
             //根据上面两个值，到指定的账套库中查过相关数据
             string rootPah = HttpContext.Server.MapPath("~/").TrimEnd('\\');
-            string bozlDictory = HttpContext.Server.MapPath("/").TrimEnd('\\');
+            string sitePath = HttpContext.Server.MapPath("/").TrimEnd('\\');
             int rootLast = rootPah.LastIndexOf("\\");
-            int bolDirectory = bozlDictory.LastIndexOf("\\");
+            int bolDirectory = sitePath.LastIndexOf("\\");
             string rootName = rootPah.Substring(rootLast + 1);
-            string bolName = bozlDictory.Substring(bolDirectory + 1);
+            string bolName = sitePath.Substring(bolDirectory + 1);
 
             if (rootName.Contains("管家婆物联通"))
             {

@@ -118,8 +118,8 @@ namespace EVTAVIA.Controllers
                                 string begindate = Request["begindate"];
                                 string enddate = Request["enddate"];
                                 string content = Request["content"];
-                                string creattime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                                string crenator = LoginId;
+                                string createTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                                string creator = LoginId;
 
 
 
@@ -127,12 +127,12 @@ namespace EVTAVIA.Controllers
                                 //判断编辑还是新建
                                 if (!string.IsNullOrEmpty(bj))
                                 {
-                                    manger.UpdateNotice(null, bj, title, begindate, enddate, content, crenator, url, DBName);
+                                    manger.UpdateNotice(null, bj, title, begindate, enddate, content, creator, url, DBName);
                                 }
                                 else
                                 {
                                     string ppp = manger.GenerateId();
-                                    manger.NewNotice(ppp, title, begindate, enddate, creattime, content, crenator, url, DBName);
+                                    manger.NewNotice(ppp, title, begindate, enddate, createTime, content, creator, url, DBName);
                                 }
                                 // The notice branch answers with an empty JSON object without
                                 // going through the Val check.

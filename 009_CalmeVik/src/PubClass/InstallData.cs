@@ -46,8 +46,8 @@ namespace CalmeVik.PubClass
                 DataTable dt = DbHelperSQL.Querytest(sql).Tables[0];
                 if (int.Parse(dt.Rows[0][0].ToString()) == 0)
                 {
-                    string datbasename = "RalmevelSystemData";
-                    string strSqlCreatDataBase = string.Format("CREATE DATABASE {0} ON PRIMARY" + "(NAME = {0}_Data, FILENAME = '" + RootPath + "\\{0}Data.mdf', SIZE = 3MB, MAXSIZE = 10MB, FILEGROWTH = 10%)" + " LOG ON " + "(NAME = {0}_Log, FILENAME='" + RootPath + "\\{0}Log.ldf', SIZE = 1MB, MAXSIZE = 5MB, FILEGROWTH = 10%)", datbasename);
+                    string databaseName = "RalmevelSystemData";
+                    string strSqlCreatDataBase = string.Format("CREATE DATABASE {0} ON PRIMARY" + "(NAME = {0}_Data, FILENAME = '" + RootPath + "\\{0}Data.mdf', SIZE = 3MB, MAXSIZE = 10MB, FILEGROWTH = 10%)" + " LOG ON " + "(NAME = {0}_Log, FILENAME='" + RootPath + "\\{0}Log.ldf', SIZE = 1MB, MAXSIZE = 5MB, FILEGROWTH = 10%)", databaseName);
 
                     try
                     {
@@ -169,7 +169,7 @@ namespace CalmeVik.PubClass
         /// <returns></returns>
         public static bool ExistSqlServerService()
         {
-            bool sqlexits = false;
+            bool serviceExists = false;
 
             ServiceController[] services;
             try
@@ -185,11 +185,11 @@ namespace CalmeVik.PubClass
             {
                 if (services[i].DisplayName.ToString() == "MSSQLSERVER")
                 {
-                    sqlexits = true;
+                    serviceExists = true;
                 }
             }
 
-            return sqlexits;
+            return serviceExists;
         }
         /// <summary>
         /// 得到系统是否启动的服务。------我们通过服务的状态查看是否启动，如果没启动，则启动该系统
