@@ -313,7 +313,7 @@ namespace BLL.Interface
                         AuditReason = num[2],
                         Comment = ""
                     };
-                    resp.ToResJsonObj((object)model);
+                    resp.ToResJsonObj(model);
                 }
                 else
                 {

@@ -26,8 +26,7 @@ namespace BLL.Interface
             //用于调用Interface接口类
             BasePhoneInterface basePhone = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<BusinessBillReport> BBRList = new List<BusinessBillReport>();
-            DataTable rDt = new DataTable();
-            rDt = null;
+            DataTable rDt = null;
 
             #region 添加字段
             //标签单据此ID为单据类型，无法转换，业务系统查询此业务单据时用到

@@ -24,8 +24,7 @@ namespace BLL.Interface
           BasePhoneInterface phoneInterface=  PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
 
             List<BusinessInReport> lr = new List<BusinessInReport>();
-            DataTable dataTable = new DataTable();
-            dataTable = null;
+            DataTable dataTable = null;
             // If conversion yields a blank ID, the value passed in is used as it stands, so
             // callers may already send an edition-specific BillTypeID.
             string BillTypeID = DBUtility.Billtype.ConverToGraspBillID(BillType, DbName);

@@ -17,8 +17,7 @@ namespace BLL.Interface
         {
             BasePhoneInterface phone = PhoneInterfaceManger.getPhoneInterfaceVersion(editionname);
             List<GetCostReportt> lcost = new List<GetCostReportt>();
-            DataTable dataTable = new DataTable();
-            dataTable = null;
+            DataTable dataTable = null;
             // Copy() gives this method its own table, so paging reads are independent of whatever
             // instance the data layer returned.
             dataTable = phone.GetCostReport(DbName, STypeid, StartTime, EndTime, Etypeid_, ATypeID_,loginid).Copy();

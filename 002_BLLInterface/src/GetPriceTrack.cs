@@ -18,8 +18,7 @@ namespace BLL.Interface
             {
                 BasePhoneInterface myDal = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
                 List<PriceTrack> outputs = new List<PriceTrack>();
-                DataTable dt = new DataTable();
-                dt = myDal.GetPriceTrackOnLine(DbName, PTypeID, BTypeID, STYPEID).Copy();
+                DataTable dt = myDal.GetPriceTrackOnLine(DbName, PTypeID, BTypeID, STYPEID).Copy();
                
                 int count = dt.Rows.Count;
                 // Columns the query may not return are added empty before the row mapping, so

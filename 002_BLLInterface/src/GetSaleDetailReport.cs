@@ -286,8 +286,7 @@ namespace BLL.Interface
         {
             BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
-            DataTable dt = new DataTable();
-            dt = phoneInterface.GetSaleDetaillxReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
+            DataTable dt = phoneInterface.GetSaleDetaillxReport(DbName, sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
             if (!dt.Columns.Contains("SizeID"))
             {
                 dt.Columns.Add("SizeID", typeof(string));
@@ -603,8 +602,7 @@ namespace BLL.Interface
         {
             BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<SaleDetailReport> SaleDetailReportList = new List<SaleDetailReport>();
-            DataTable dt = new DataTable();
-            dt = phoneInterface.GetFZSaleDetaillxReport(DbName,sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
+            DataTable dt = phoneInterface.GetFZSaleDetaillxReport(DbName,sortid, stypeid_, BeginDate, EndDate, KTypeID_, PTypeID_, ETypeID, BTypeID_, UserId, "1", "1", "1");
             if (!dt.Columns.Contains("BTypeID_"))
             {
                 dt.Columns.Add("BTypeID_", typeof(string));
@@ -761,8 +759,7 @@ namespace BLL.Interface
         {
             BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<yaohuoSaleDetailReport> GetFZFZGetBillCourseList = new List<yaohuoSaleDetailReport>();
-            DataTable dt = new DataTable();
-            dt = phoneInterface.GetFZFZGetBillCourse(DbName, BeginDate, EndDate, State, EtypeID_, BillCode, KtypeID_, KtypeID2_, PtypeID_, SaveBeginDate, SaveEnddate, LoginID, StypeID_);
+            DataTable dt = phoneInterface.GetFZFZGetBillCourse(DbName, BeginDate, EndDate, State, EtypeID_, BillCode, KtypeID_, KtypeID2_, PtypeID_, SaveBeginDate, SaveEnddate, LoginID, StypeID_);
             if (!dt.Columns.Contains("STFullName"))
             {
                 dt.Columns.Add("STFullName", typeof(string));
@@ -857,8 +854,7 @@ namespace BLL.Interface
         {
             BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
             List<yaohuodetailSaleDetailReport> GetFZFZGetBillCourseDetailList = new List<yaohuodetailSaleDetailReport>();
-            DataTable dt = new DataTable();
-            dt = phoneInterface.GetFZFZGetBillCourseDetail(DbName, Vchcode).Copy();
+            DataTable dt = phoneInterface.GetFZFZGetBillCourseDetail(DbName, Vchcode).Copy();
             if (!dt.Columns.Contains("STFullName"))
             {
                 dt.Columns.Add("STFullName", typeof(string));

@@ -23,8 +23,7 @@ namespace BLL.Interface
             SumStockDetailReport sumStockTypeSumReport = new SumStockDetailReport();
             List<StockMXReport> StockMXReportList = new List<StockMXReport>();
             BasePhoneInterface _BasePhoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-            DataTable BodyDt = new DataTable();
-            BodyDt = _BasePhoneInterface.GetStockMXReport(json);
+            DataTable BodyDt = _BasePhoneInterface.GetStockMXReport(json);
             // These columns are created when the returned table lacks them, so the lookups by name
             // below and the AveTotal sum do not throw. An added column holds DBNull in every row,
             // which ToString turns into an empty string.

@@ -196,8 +196,7 @@ namespace BLL.Interface
             int num;
             List<StockAreaReport> list = new List<StockAreaReport>();
             BasePhoneInterface phoneInterfaceVersion = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName);
-            DataTable dt = new DataTable();
-            dt = phoneInterfaceVersion.GetStockAreaReport(DbName, SortID, KTypeID_, PTypeID_, STypeID_, "1", UserId, CargoID, ColorID, SizeID).Copy();
+            DataTable dt = phoneInterfaceVersion.GetStockAreaReport(DbName, SortID, KTypeID_, PTypeID_, STypeID_, "1", UserId, CargoID, ColorID, SizeID).Copy();
             if (!dt.Columns.Contains("AveTotal"))
             {
                 dt.Columns.Add("AveTotal", typeof(string));
@@ -279,8 +278,7 @@ namespace BLL.Interface
             SumBTypeAPTotalReport item = new SumBTypeAPTotalReport();
             List<BTypeAPTotalReport> source = new List<BTypeAPTotalReport>();
             BasePhoneInterface phoneInterfaceVersion = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-            DataTable dt = new DataTable();
-            dt = phoneInterfaceVersion.GetBTypeAPTotalReport(json, len);
+            DataTable dt = phoneInterfaceVersion.GetBTypeAPTotalReport(json, len);
             if ((dt == null) || (dt.Rows.Count < 1))
             {
                 item.BodyList = new List<BTypeAPTotalReport>();
@@ -346,8 +344,7 @@ namespace BLL.Interface
             SumBTypeAPTotalReport item = new SumBTypeAPTotalReport();
             List<BTypeAPTotalReport> source = new List<BTypeAPTotalReport>();
             BasePhoneInterface phoneInterfaceVersion = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
-            DataTable dt = new DataTable();
-            dt = phoneInterfaceVersion.GetBTypeAPTotalLinerReport(json, len);
+            DataTable dt = phoneInterfaceVersion.GetBTypeAPTotalLinerReport(json, len);
             if ((dt == null) || (dt.Rows.Count < 1))
             {
                 item.BodyList = new List<BTypeAPTotalReport>();

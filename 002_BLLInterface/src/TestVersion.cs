@@ -11,8 +11,7 @@ namespace BLL.Interface
         public string GetList(string DbName)
         {
             string str = "";
-            DataTable dt = new DataTable();
-            dt = dal.GetList(DbName).Copy();
+            DataTable dt = dal.GetList(DbName).Copy();
             int Rows = dt.Rows.Count;
             for (int i = 0; i < Rows; i++)
             {

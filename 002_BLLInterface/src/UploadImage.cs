@@ -19,8 +19,7 @@ namespace BLL.Interface
 
                 BasePhoneInterface  bpi = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
 
-                DataTable dt = new DataTable();
-                dt = bpi.GetPhotoList(json.LoginID, json.DbName, json.BeginDate, json.EndDate, json.ImageTypeID, json.UserID, json.BranchID, json.CountNub);
+                DataTable dt = bpi.GetPhotoList(json.LoginID, json.DbName, json.BeginDate, json.EndDate, json.ImageTypeID, json.UserID, json.BranchID, json.CountNub);
 
                 DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply rpHelper = new DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply();
 

@@ -261,7 +261,7 @@ namespace BLL.Interface
                     response.Success = "1";
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any exception from the lookup or the query ends up here with the fixed text
                 // "绑定失败". The exception itself is not passed back.
@@ -280,7 +280,7 @@ namespace BLL.Interface
                // call throws.
                response= iphone.Wx_UserModifyPassWord(json);              
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // If the interface call throws, this text goes on the response created at the top
                 // of the method.
@@ -335,7 +335,7 @@ namespace BLL.Interface
                 else
                 { response.Detail = "未找到会员卡信息"; }
             }
-            catch (Exception ex)
+            catch (Exception)
             { response.Detail = "未找到会员卡信息"; }
             return response;
         }

@@ -726,7 +726,7 @@ namespace DBUtility.PhoneInterface
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
 
@@ -746,7 +746,7 @@ namespace DBUtility.PhoneInterface
                         // sent this time.
                         sql.ExecuteSql(" DECLARE @StrSizeID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrSizeID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrSizeID = @StrSizeID+Cast(Cast(SizeID as FLOAT) as varchar(20))+@LinkStr  FROM PtypeSize WHERE PtypeId='" + Esc(UPback.PTypeID_) + "'\r\n                                                                    UPDATE Ptype SET SizeIdList=CASE WHEN Len(@StrSizeID)>0 THEN SUBSTRING(@StrSizeID,1,Len(@StrSizeID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID='" + Esc(UPback.PTypeID_) + "' ");
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
 

@@ -286,7 +286,7 @@ namespace DBUtility.PhoneInterface
                 // "-1", the same as for a product without a picture.
                 DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(sql, dtgraph);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -391,7 +391,6 @@ namespace DBUtility.PhoneInterface
         public override DataTable GetBTypeCYList(string DbName, string strWhere)
         {
             StringBuilder strSqlCmd = new StringBuilder();
-            string sToday = "";
             strSqlCmd.Append(@"  Select isnull(bb.DiscountTypeId,'0')  AS DiscountType,b.BranchId as STypeID_,TypeID as TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,Address as Area,tel1 as Tel,Person,tel2 as MoPhone,PostCode,taxno as TaxNumber,Account as BankAccount,");
 
             strSqlCmd.Append(@"  Bank as BankName,faxno as Fax,Email,NamePy,Case bb.PriceTypeid When 'LSSJ1' Then 'RetailPrice' ELSE bb.PriceTypeid   End  AS PriceType,Comment,ARTotal,APTotal,'0' AS ArApDate,'0' as IsClient ");

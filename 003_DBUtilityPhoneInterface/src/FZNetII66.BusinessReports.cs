@@ -184,7 +184,6 @@ namespace DBUtility.PhoneInterface
                 {
                     JHVchStr = JHVchStr + " and a.todate>='" + JHBeginDate + "' and a.todate<='" + JHEndDate + "'";
                 }
-                string StockStr = "";
 
                 if (STypeID_.ToString().Trim() == "")
                 {
@@ -222,7 +221,6 @@ namespace DBUtility.PhoneInterface
                 string sss = "asaa";
                 string str2 = "";
                 string str1 = "";
-                string RedStr = "";
                 if (BillType != "")
                 {
                     str1 = " and a.vchtype = '" + BillType + "'";
@@ -333,18 +331,14 @@ namespace DBUtility.PhoneInterface
             else
             {
 
-                string Buffercomment = "";
 
                 string StockStr = "";
                 string str2 = "";
                 string str1 = "";
-                string RedStr = "";
-                string ssss = "asaa";
                 if (BillType != "")
                 {
                     str1 = " and a.vchtype = '" + BillType + "'";
                 }
-                string JHVchStr = "";
                 string BufferRight1 = "";
                 string BufferRight2 = "";
                 string PTypeStr = "";
@@ -405,7 +399,6 @@ namespace DBUtility.PhoneInterface
 
 
                 }
-                string PRight2Username = "";
                 string PRight1Username = "";
                 if (PTypeID_.ToString() != "")
                 {
@@ -502,8 +495,7 @@ namespace DBUtility.PhoneInterface
 
                 }
             }
-            DataTable MyDt1 = new DataTable();
-            MyDt1 = SQLDBManger.getDbHelper(DbName).Query(Str.ToString()).Tables[0];
+            DataTable MyDt1 = SQLDBManger.getDbHelper(DbName).Query(Str.ToString()).Tables[0];
             return MyDt1;
         }
 

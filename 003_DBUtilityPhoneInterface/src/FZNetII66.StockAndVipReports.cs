@@ -60,7 +60,6 @@ namespace DBUtility.PhoneInterface
                 strCol = strCol + " and s.sizeid in (" + SizeID + ") ";
             }
             string tables_p = "";
-            string tables_k = "";
             string p_Sql = "";
             string k_Sql = "";
             string XT_K = "";
@@ -387,7 +386,7 @@ namespace DBUtility.PhoneInterface
             }
             if (!string.IsNullOrEmpty(StartDate) && !string.IsNullOrEmpty(EndDate))
             {
-                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between '" + StartDate.ToString() + "' and '" + EndDate.ToString() + "' ";
+                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between '" + StartDate + "' and '" + EndDate + "' ";
             }
 
             strsql = "  select  b.Vchcode BillID,b.VchType BillTypeID ,d.SaveMoney CZTotal,d.AllConsume SumTotal, d.HolderName VipCardName, b.vipCardID as CardID,d.cardno as cardno,d.CardTypeID as CardType,bb.name CardTypename,CONVERT(varchar(10),b.Date,121) as BillDate, " +

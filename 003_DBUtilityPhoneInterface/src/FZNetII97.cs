@@ -727,8 +727,7 @@ namespace DBUtility.PhoneInterface
 
 
             }
-            DataTable Dt = new DataTable();
-            Dt = SQLDBManger.getDbHelper(DbName).Query(stb.ToString()).Tables[0];
+            DataTable Dt = SQLDBManger.getDbHelper(DbName).Query(stb.ToString()).Tables[0];
             return Dt;
         }
 

@@ -1357,7 +1357,6 @@ namespace DBUtility.PhoneInterface
                     string PCustom5 = "";
                     int breakwarn = 0;//断码比例
                     int UseDays = 0;
-                    int mininumprice = 0;//最低售价
                     if (resp.Rows.Count > 0 && resp != null)
                     {
                         

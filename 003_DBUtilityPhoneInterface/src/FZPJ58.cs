@@ -315,7 +315,7 @@ namespace DBUtility.PhoneInterface
                                     new SqlParameter[] { Param("@TypeID", UPback.PTypeID_), Param("@ColorId", UPback.ColorIdList), Param("@NewTypeID", tab.Rows[0][0].ToString()) });
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
 
 
@@ -344,7 +344,7 @@ namespace DBUtility.PhoneInterface
                                     new SqlParameter[] { Param("@TypeID", UPback.PTypeID_), Param("@SizeId", UPback.SizeIdList), Param("@NewTypeID", tab.Rows[0][0].ToString()) });
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
 
 

@@ -10,8 +10,7 @@ namespace DBUtility.PhoneInterface
         {
             bool result = false;
             string sql = " select * from Belrator_User where (loginid='" + SqlSafe(UserID) + "' or LoginName='" + SqlSafe(UserID) + "') and PassWord='" + SqlSafe(PassWord) + "' and IsStop='0' and Deleted='0';";
-            DataTable dt=new DataTable();
-            dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
             if (dt.Rows.Count > 0)
             {
                 result = true;
@@ -22,8 +21,7 @@ namespace DBUtility.PhoneInterface
         {
             string result = "";
             string sql = " select * from belrator_user where  LoginID ='"+SqlSafe(userid)+"' ";
-            DataTable dt = new DataTable();
-            dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
 
             if (dt.Rows.Count > 0)
             {

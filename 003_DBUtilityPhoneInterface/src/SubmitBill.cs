@@ -53,8 +53,7 @@ namespace DBUtility.PhoneInterface
             // Only the first row is read. The result is true only when its PdDate is non-empty,
             // and a NULL PdDate reads as "", so it counts as false.
             string strsql = " select PdDate from StockPdState where KtypeId='" + SqlEscape(stockid) + "';";
-            DataTable dt = new DataTable();
-            dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strsql).Tables[0];
+            DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strsql).Tables[0];
             bool flag = false;
             if (dt.Rows.Count > 0)
             {

@@ -39,7 +39,6 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public string UpdateRalmevelPicDatabases(string DbName, string EditionName,string xiwamaxtime)
         {
-            bool IsTotalQuantity = false;//是否在出入库，销售，采购单据打出“总库存”
 
             string warn = "-1";
             int tableCount = 11;//对应阶段数
@@ -90,7 +89,7 @@ namespace DBUtility.PhoneInterface
                     }
                     return DbName + "_Pic.zip";
                 }
-                catch (Exception Err)
+                catch (Exception)
                 {
                     // The rename or zip step did not complete, so no zip can be offered.
                     return warn;
@@ -201,7 +200,7 @@ namespace DBUtility.PhoneInterface
 
                     return DbName + ".zip";
                 }
-                catch (Exception Err)
+                catch (Exception)
                 {
                     // Fallback step: removes files in tempDir created more than a day ago,
                     // ignoring each failed delete.
@@ -241,7 +240,7 @@ namespace DBUtility.PhoneInterface
                         DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExecuteSql("  update   belrator_sysdata set typevalues='" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'      where typename='DbDateTimer'  ");
                         return DbName + ".zip";
                     }
-                    catch (Exception Err2)
+                    catch (Exception)
                     {}
 
                     // Neither attempt produced the zip, so no zip can be offered.

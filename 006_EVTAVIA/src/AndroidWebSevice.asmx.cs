@@ -350,8 +350,7 @@ namespace EVTAVIA
                 {
                     Belrator_BillIndex_List list2 = new Belrator_BillIndex_List();
                     BLL.Interface.Belrator_BillIndex_List list3 = new BLL.Interface.Belrator_BillIndex_List();
-                    DataTable dataTable = new DataTable();
-                    dataTable = AndroidWebSevice.ToDataTable(back.BillList);
+                    DataTable dataTable = AndroidWebSevice.ToDataTable(back.BillList);
                     int count = dataTable.Rows.Count;
                     List<Belrator_BillIndex_List> list = new List<Belrator_BillIndex_List>();
                     for (int i = 0; i < count; i++)
@@ -726,8 +725,7 @@ namespace EVTAVIA
                 try
                 {
                     Belrator_BillIndex_List list3 = new Belrator_BillIndex_List();
-                    DataTable dataTable = new DataTable();
-                    dataTable = AndroidWebSevice.ToDataTable(rootObject.BillList);
+                    DataTable dataTable = AndroidWebSevice.ToDataTable(rootObject.BillList);
                     int count = dataTable.Rows.Count;
                     for (int i = 0; i < count; i++)
                     {
@@ -2210,8 +2208,7 @@ namespace EVTAVIA
                 try
                 {
                     string str2 = string.Empty;
-                    DataTable dataTable = new DataTable();
-                    dataTable = index.ToDataTable(rootObject.UPbillList);
+                    DataTable dataTable = index.ToDataTable(rootObject.UPbillList);
                     int count = dataTable.Rows.Count;
                     for (int i = 0; i < count; i++)
                     {

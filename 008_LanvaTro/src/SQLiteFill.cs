@@ -23,7 +23,6 @@ namespace LanvaTro
         {
             DataSet ds = new DataSet();
             string sqlInsert = "";
-            SQLiteTransaction sqlTransaction = null;
             try
             {
                 ds = DbHelperSQL.Query(sqlstr, TablesName);

@@ -31,8 +31,6 @@ namespace CalmeVik
         /// 数据库连接是否成功
         /// </summary>
         public bool success = false;
-        int port = -1;
-        int port2 = -1;
 
         public Frm_SetIntercalate()
         {

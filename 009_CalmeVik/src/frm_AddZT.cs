@@ -327,10 +327,8 @@ namespace CalmeVik
         {
             FrmLoad();
 
-            DataTable Dtt = new DataTable();
-            Dtt.Clear();
             WlgjBLL.Install bll = new WlgjBLL.Install();
-            Dtt = bll.GetSqlProcedure_SerEdition().Copy();
+            DataTable Dtt = bll.GetSqlProcedure_SerEdition().Copy();
             string SqlProcedureVerdef = "";
             string SqlProcedureVersion = "";
             string SqlProcedureVersionDatadef = "";
@@ -339,7 +337,7 @@ namespace CalmeVik
             // the other order it would read "[X]V2.6" and the comparison below would fail.
             for (int m1 = 0; m1 <= Dtt.Rows.Count - 1; m1++)
             {
-                switch (Dtt.Rows[m1]["TypeName"].ToString().ToString().Trim())
+                switch (Dtt.Rows[m1]["TypeName"].ToString().Trim())
                 {
                     case "SqlProcedureVer":
                         SqlProcedureVerdef = SqlProcedureVerdef + Dtt.Rows[m1]["TypeValues"].ToString().Trim();

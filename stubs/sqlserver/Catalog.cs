@@ -33,7 +33,7 @@ namespace SqlServerStandIn
             Bind("ISNULL", 2, a => a[0] is DBNull ? a[1] : a[0]);
             Bind("GETDATE", 0, a => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
             Bind("NEWID", 0, a => Guid.NewGuid().ToString().ToUpperInvariant());
-            Bind("LEN", 1, a => a[0] is DBNull ? a[0] : (object)Text(a[0]).TrimEnd(' ').Length);
+            Bind("LEN", 1, a => a[0] is DBNull ? a[0] : Text(a[0]).TrimEnd(' ').Length);
             Bind("LEFT", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)Left(Text(a[0]), Convert.ToInt32(a[1])));
             Bind("RIGHT", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)Right(Text(a[0]), Convert.ToInt32(a[1])));
             Bind("CHARINDEX", 2, a => a[0] is DBNull || a[1] is DBNull ? DBNull.Value : (object)(Text(a[1]).IndexOf(Text(a[0]), StringComparison.OrdinalIgnoreCase) + 1));

@@ -491,7 +491,7 @@ namespace SqlServerStandIn
                 case 0x6E: // MONEYN
                     p++; len = m[p++];
                     p += len;
-                    return len == 0 ? null : len == 4 ? BitConverter.ToInt32(m, p - 4) / 10000.0 : (object)((double)(((long)BitConverter.ToInt32(m, p - 8) << 32) | BitConverter.ToUInt32(m, p - 4)) / 10000.0);
+                    return len == 0 ? null : len == 4 ? BitConverter.ToInt32(m, p - 4) / 10000.0 : (object)((((long)BitConverter.ToInt32(m, p - 8) << 32) | BitConverter.ToUInt32(m, p - 4)) / 10000.0);
                 case 0x6F: // DATETIMN
                     p++; len = m[p++];
                     p += len;

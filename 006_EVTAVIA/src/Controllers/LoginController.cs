@@ -82,8 +82,7 @@ namespace EVTAVIA.Controllers
             //执行登录操作
             string editionName = string.Empty;
             string sqldatabase = string.Empty;
-            DataTable dt = new DataTable();
-            dt = new NewLoginBLL().GetZTInfoWithZTCode(ztcode);
+            DataTable dt = new NewLoginBLL().GetZTInfoWithZTCode(ztcode);
             foreach (DataRow row in dt.Rows)
             {
                 if (row["ZTCode"].ToString().Trim() == ztcode.Trim())
