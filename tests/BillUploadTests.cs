@@ -11,7 +11,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Bill uploads through the web service into the stand-in (issue 16): the bill tables of the seeded account set (scripts/seed/DemoZT.sql).
+    /// Bill uploads through the web service into the stand-in: the bill tables of the seeded account set (scripts/seed/DemoZT.sql).
     /// </summary>
     public class BillUploadTests : IDisposable
     {

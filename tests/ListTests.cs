@@ -10,7 +10,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// One stand-in catalog "Lists", seeded once for the phone and WeChat list jobs (issue 6).
+    /// One stand-in catalog "Lists", seeded once for the phone and WeChat list jobs.
     /// </summary>
     public sealed class ListData : IDisposable
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// One stand-in catalog "Reports", seeded once for the report, bill-state and audit jobs (issue 8).
+    /// One stand-in catalog "Reports", seeded once for the report, bill-state and audit jobs.
     /// </summary>
     public sealed class ReportData : IDisposable
     {
@@ -236,7 +236,7 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// FZNetII66 report jobs whose T-SQL reaches SQLite through the stand-in (issue 16): sale and stock detail, audit history.
+    /// FZNetII66 report jobs whose T-SQL reaches SQLite through the stand-in: sale and stock detail, audit history.
     /// </summary>
     public class FZNetReportTests : IDisposable
     {

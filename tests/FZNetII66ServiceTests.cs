@@ -10,11 +10,11 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Issues 17 and 20: slips of the web service seen when tried as a new user would (one account set, FZNetII66).
+    /// Web-service jobs on one FZNetII66 account set: the stats-board reports, the customers' diff download and the product update.
     /// </summary>
-    public class SlipTests : IDisposable
+    public class FZNetII66ServiceTests : IDisposable
     {
-        const string Db = "SlipShop";
+        const string Db = "ServiceShop";
         // The six rights tables that GetUserPower reads.
         const string RightsTables = "create table Belrator_PRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_BRight (Etypeid varchar(50), RightID varchar(50));" +
             " create table Belrator_KRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_ARight (Etypeid varchar(50), RightID varchar(50));" +
@@ -22,9 +22,9 @@ namespace Backend.Tests
         readonly SqlStandIn server = SqlStandIn.Start();
         readonly AndroidWebSevice service = new AndroidWebSevice();
 
-        public SlipTests()
+        public FZNetII66ServiceTests()
         {
-            SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Slips") };
+            SQLDBManger.operClassesDict[Db] = new DbHelperSQL { connectionString = server.ConnectionString("Service") };
         }
 
         public void Dispose()
@@ -36,7 +36,7 @@ namespace Backend.Tests
         public void GetStatsBoardOfBuySaleTrendReport_runs_its_total_and_its_trend_on_one_parameter_list()
         {
             string today = DateTime.Now.ToString("yyyy-MM-dd");
-            server.Exec("Slips",
+            server.Exec("Service",
                 RightsTables +
                 "insert into Belrator_SRight values ('u1','S1'),('u1','S2');" +
                 "create table dlydata (VchType varchar(10), Draft varchar(1), Redold varchar(1), BranchId varchar(50), Tax_total numeric(18,4), Date varchar(10));" +
@@ -56,7 +56,7 @@ namespace Backend.Tests
         [Fact]
         public void GetStatsBoardOfInventoryTopReport_answers_each_warehouses_share_of_the_stock_total()
         {
-            server.Exec("Slips",
+            server.Exec("Service",
                 RightsTables +
                 "insert into Belrator_SRight values ('u1','S1');" +
                 "create table Stock (TypeID varchar(50), UserCode varchar(50), FullName varchar(50), BranchId varchar(50));" +
@@ -72,7 +72,7 @@ namespace Backend.Tests
         [Fact]
         public void GetDifDloadInfoByBType_answers_each_customers_update_tag()
         {
-            server.Exec("Slips",
+            server.Exec("Service",
                 "create table BType (BranchId varchar(50), TypeID varchar(50), ParID varchar(50), Leveal int, Sonnum int, Soncount int, UserCode varchar(50), FullName varchar(50), Address varchar(100)," +
                 " tel1 varchar(20), Person varchar(20), tel2 varchar(20), PostCode varchar(20), taxno varchar(20), Account varchar(20), Bank varchar(20), faxno varchar(20), Email varchar(20), NamePy varchar(20)," +
                 " Comment varchar(20), ARTotal numeric, APTotal numeric, updatetag int, ARWarnUp numeric, deleted int, stop int);" +
@@ -91,7 +91,7 @@ namespace Backend.Tests
         [Fact]
         public void FZUpdatePtype_answers_BarCodeRepeat_when_another_product_holds_the_barcode()
         {
-            server.Exec("Slips",
+            server.Exec("Service",
                 "create table ptype (TypeID varchar(50), UserCode varchar(50), FullName varchar(50), Name varchar(50), Namepy varchar(50), BarCode varchar(50), Standard varchar(50), Type varchar(50), Area varchar(50)," +
                 " Comment varchar(200), IssueDate varchar(50), StopDate varchar(50), PtypeStr varchar(500), Deleted int, btypeid1 varchar(50), FORMATID varchar(10), sizegroupid varchar(10), ColorIdList varchar(100)," +
                 " SizeIdList varchar(100), UpdateTag int, MininumPrice numeric, RetailPrice numeric);" +
