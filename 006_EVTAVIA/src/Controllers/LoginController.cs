@@ -165,9 +165,9 @@ namespace EVTAVIA.Controllers
         {
             // ASP.NET Forms验证
             bool createPersistentCookie = false;
-            string contans = name + "," + editionName + "," + dBName + "," + ztcode + "," + pwd + "," + systype;
+            string loginData = name + "," + editionName + "," + dBName + "," + ztcode + "," + pwd + "," + systype;
             //保存在COOKIE
-            var cookie = FormsAuthentication.GetAuthCookie(contans,
+            var cookie = FormsAuthentication.GetAuthCookie(loginData,
                                                            createPersistentCookie);
             FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(cookie.Value);
 
