@@ -8,21 +8,21 @@ namespace DBUtility.PhoneInterface
 	{
 		public override DataTable GetBusinessInReport(string DbName, string SortID, string STypeID_, string IsBusiness, string BTypeID_, string ETypeID_, string ETypeID2_, string KTypeID_, string DTypeID_, string BillCode, string BillType, string Comment, string BeginDate, string EndDate, string JHBeginDate, string JHEndDate, string ZT, string DJTQ, string UserID, string PTypeID_)
 		{
-			BillType = EscapeSqlText(BillType);
-			BTypeID_ = EscapeSqlText(BTypeID_);
-			STypeID_ = EscapeSqlText(STypeID_);
-			ETypeID_ = EscapeSqlText(ETypeID_);
-			ETypeID2_ = EscapeSqlText(ETypeID2_);
-			KTypeID_ = EscapeSqlText(KTypeID_);
-			DTypeID_ = EscapeSqlText(DTypeID_);
-			PTypeID_ = EscapeSqlText(PTypeID_);
-			BillCode = EscapeSqlText(BillCode);
-			Comment = EscapeSqlText(Comment);
-			BeginDate = EscapeSqlText(BeginDate);
-			EndDate = EscapeSqlText(EndDate);
-			JHBeginDate = EscapeSqlText(JHBeginDate);
-			JHEndDate = EscapeSqlText(JHEndDate);
-			ZT = EscapeSqlText(ZT);
+			BillType = SqlText.Escape(BillType);
+			BTypeID_ = SqlText.Escape(BTypeID_);
+			STypeID_ = SqlText.Escape(STypeID_);
+			ETypeID_ = SqlText.Escape(ETypeID_);
+			ETypeID2_ = SqlText.Escape(ETypeID2_);
+			KTypeID_ = SqlText.Escape(KTypeID_);
+			DTypeID_ = SqlText.Escape(DTypeID_);
+			PTypeID_ = SqlText.Escape(PTypeID_);
+			BillCode = SqlText.Escape(BillCode);
+			Comment = SqlText.Escape(Comment);
+			BeginDate = SqlText.Escape(BeginDate);
+			EndDate = SqlText.Escape(EndDate);
+			JHBeginDate = SqlText.Escape(JHBeginDate);
+			JHEndDate = SqlText.Escape(JHEndDate);
+			ZT = SqlText.Escape(ZT);
 			StringBuilder stringBuilder = new StringBuilder();
 			string extraJoin = "";
 			string text = "";
@@ -310,7 +310,7 @@ namespace DBUtility.PhoneInterface
 		public override DataTable GetBusinessBillReport(string DbName, string SortID, string IsBusiness, string BillTypeID, string BillNumberID)
 		{
 			BillNumberID = CheckIdList(BillNumberID);
-			BillTypeID = EscapeSqlText(BillTypeID);
+			BillTypeID = SqlText.Escape(BillTypeID);
 			StringBuilder stringBuilder = new StringBuilder();
 			string orderBy = "";
 			if (SortID != null)
@@ -871,12 +871,12 @@ namespace DBUtility.PhoneInterface
 		{
 			DataTable dataTable = new DataTable();
 			string text = "";
-			VipCardCode = EscapeSqlText(VipCardCode);
-			VipCardName = EscapeSqlText(VipCardName);
-			VipCardPhone = EscapeSqlText(VipCardPhone);
-			CardType = EscapeSqlText(CardType);
-			StartDate = EscapeSqlText(StartDate);
-			EndDate = EscapeSqlText(EndDate);
+			VipCardCode = SqlText.Escape(VipCardCode);
+			VipCardName = SqlText.Escape(VipCardName);
+			VipCardPhone = SqlText.Escape(VipCardPhone);
+			CardType = SqlText.Escape(CardType);
+			StartDate = SqlText.Escape(StartDate);
+			EndDate = SqlText.Escape(EndDate);
 			string text3 = "";
 			if (!string.IsNullOrEmpty(VipCardCode))
 			{
@@ -906,15 +906,15 @@ namespace DBUtility.PhoneInterface
 		{
 			DataTable dataTable = new DataTable();
 			StringBuilder stringBuilder = new StringBuilder();
-			BeginDate = EscapeSqlText(BeginDate);
-			EndDate = EscapeSqlText(EndDate);
-			SaveBeginDate = EscapeSqlText(SaveBeginDate);
-			SaveEnddate = EscapeSqlText(SaveEnddate);
-			EtypeID_ = EscapeSqlText(EtypeID_);
-			BillCode = EscapeSqlText(BillCode);
-			KtypeID_ = EscapeSqlText(KtypeID_);
-			KtypeID2_ = EscapeSqlText(KtypeID2_);
-			PtypeID_ = EscapeSqlText(PtypeID_);
+			BeginDate = SqlText.Escape(BeginDate);
+			EndDate = SqlText.Escape(EndDate);
+			SaveBeginDate = SqlText.Escape(SaveBeginDate);
+			SaveEnddate = SqlText.Escape(SaveEnddate);
+			EtypeID_ = SqlText.Escape(EtypeID_);
+			BillCode = SqlText.Escape(BillCode);
+			KtypeID_ = SqlText.Escape(KtypeID_);
+			KtypeID2_ = SqlText.Escape(KtypeID2_);
+			PtypeID_ = SqlText.Escape(PtypeID_);
 			string text = "";
 			if (BeginDate.Trim().Length != 0)
 			{
@@ -991,10 +991,6 @@ namespace DBUtility.PhoneInterface
 				stringBuilder.AppendLine("       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   ");
 			}
 			return DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(stringBuilder.ToString(), dataTable);
-		}
-		private static string EscapeSqlText(string value)
-		{
-			return value == null ? null : value.Replace("'", "''");
 		}
 		private static string CheckIdList(string ids)
 		{
