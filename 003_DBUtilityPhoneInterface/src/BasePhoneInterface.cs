@@ -123,6 +123,16 @@ namespace DBUtility.PhoneInterface
         }
 
         /// <summary>
+        /// 逗号分隔的值 → IN 列表的参数占位 "@名0,@名1…"，参数加入 Parameters（每项去掉空格和两端的单引号）
+        /// </summary>
+        public static string InParameters(string Name, string Values, List<SqlParameter> Parameters)
+        {
+            string[] items = (Values ?? "").Split(',').Select(v => v.Trim().Trim('\'')).ToArray();
+            Parameters.AddRange(items.Select((v, i) => TextParameter(Name + i, v)));
+            return string.Join(",", items.Select((v, i) => Name + i));
+        }
+
+        /// <summary>
         /// 文本参数（null 作 ""）
         /// </summary>
         static SqlParameter TextParameter(string Name, string Value)

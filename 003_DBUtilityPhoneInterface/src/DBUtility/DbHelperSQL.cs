@@ -110,10 +110,10 @@ namespace DBUtility
         /// <summary>
         /// 返回第一行第一列
         /// </summary>
-        public object GetFirstCell(string SQLString)
+        public object GetFirstCell(string SQLString, params SqlParameter[] paraList)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(SQLString, connection))
+            using (SqlCommand cmd = BuildCommand(connection, SQLString, paraList))
             {
                 connection.Open();
                 return cmd.ExecuteScalar();
@@ -179,9 +179,9 @@ namespace DBUtility
             }
         }
 
-        public DataTable QueryTable(string SQLString)
+        public DataTable QueryTable(string SQLString, params SqlParameter[] paraList)
         {
-            return sql_table(SQLString, new DataTable());
+            return sql_table(SQLString, new DataTable(), paraList);
         }
 
         /// <summary>
@@ -192,12 +192,13 @@ namespace DBUtility
             return sql_table(SQLString, new DataTable());
         }
 
-        public DataTable sql_table(string SQLString, DataTable dt)
+        public DataTable sql_table(string SQLString, DataTable dt, params SqlParameter[] paraList)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
-            using (SqlCommand cmd = new SqlCommand(SQLString, connection))
+            using (SqlCommand cmd = BuildCommand(connection, SQLString, paraList))
             {
                 new SqlDataAdapter(cmd).Fill(dt);
+                cmd.Parameters.Clear();
                 return dt;
             }
         }
