@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
+using System.Data.SqlClient;
 using DBUtility.DBManager;
 using Model;
 using Model.JsonClass;
@@ -18,6 +19,7 @@ namespace DBUtility.PhoneInterface
             GetUserPower(DbName, LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
+            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@LoginID", LoginID), new SqlParameter("@PTypeID", (object)PTypeID_ ?? "") };
             string order = "";
             if (SortID != null)
             {
@@ -49,15 +51,15 @@ namespace DBUtility.PhoneInterface
             string strCol = "";
             if (!string.IsNullOrEmpty(PTypeID_))
             {
-                strCol = strCol + " and (P.ParID like '" + PTypeID_ + "%'  Or (P.TypeID like '" + PTypeID_ + "%' and P.sonnum='0')) ";
+                strCol = strCol + " and (P.ParID like @PTypeID+'%'  Or (P.TypeID like @PTypeID+'%' and P.sonnum='0')) ";
             }
             if (!string.IsNullOrEmpty(ColorID))
             {
-                strCol = strCol + " and c.colorid in (" + ColorID + ") ";
+                strCol = strCol + " and c.colorid in (" + InParameters("@ColorID", ColorID, parameters) + ") ";
             }
             if (!string.IsNullOrEmpty(SizeID))
             {
-                strCol = strCol + " and s.sizeid in (" + SizeID + ") ";
+                strCol = strCol + " and s.sizeid in (" + InParameters("@SizeID", SizeID, parameters) + ") ";
             }
             string tables_p = "";
             string p_Sql = "";
@@ -79,7 +81,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     tables_p = "   left join   Belrator_PRight Wp  on  Wp.RightID=gs.ptypeid   ";//限制商品权限
-                    XT_K = " and Wp.Etypeid='" + LoginID + "'  ";
+                    XT_K = " and Wp.Etypeid=@LoginID  ";
                 }
                 if (KNum == "1")
                 {
@@ -88,7 +90,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     k_Sql = "   left join   Belrator_KRight WK  on  Wk.RightID=gs.ktypeid  ";
-                    p_Sql = "   and WK.Etypeid='" + LoginID + "'  ";
+                    p_Sql = "   and WK.Etypeid=@LoginID  ";
 
                 }
             }
@@ -101,7 +103,7 @@ namespace DBUtility.PhoneInterface
             }
             else
             {
-                KTypeID = "  and gs.KTypeID   in (" + KTypeID_ + ")   ";
+                KTypeID = "  and gs.KTypeID   in (" + InParameters("@KTypeID", KTypeID_, parameters) + ")   ";
             }
             strSql.Append("  Select stock.TypeID  KTypeID_,stock.FullName KTypeName, P.TypeID as PTypeID_,P.ParID as ParID_,P.sonnum as Sonnum,p.UserCode as BarCode,P.FullName as PTypeName,c.ColorID,c.Name AS ColorName,s.SizeId,s.Name as SizeName, P.Unit1 as  Unit,    ");
             strSql.Append("  CASE WHEN Cast(IsNull(sum(gss.Qty),'0') as int)=IsNull(sum(gss.Qty),'0') THEN Cast(Cast(IsNull(sum(gss.Qty),'0') as decimal(18,8)) as varchar(20))  ELSE Cast(Cast(IsNull(sum(gss.Qty),'0') as decimal(18,8)) as varchar(20)) END as Qty,    ");
@@ -120,7 +122,7 @@ namespace DBUtility.PhoneInterface
             strSql.Append("   group by stock.TypeID ,stock.FullName, P.TypeID  ,P.ParID ,P.sonnum  ,p.UserCode  ,P.FullName  ,s.SizeId,c.ColorID,c.Name  ,s.Name  , P.Unit1   , p.RetailPrice  order by  stock.TypeID ,c.ColorID  "
                             );
 
-            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql.ToString()).Tables[0];
+            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql.ToString(), parameters.ToArray()).Tables[0];
         }
         /// <summary>
         /// 库存余额表 明细
@@ -130,24 +132,25 @@ namespace DBUtility.PhoneInterface
             DbHelperSQL dbHelper = DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName);
             GetUserPower(json.DbName, json.LoginID);
             string strCol = "";
+            SqlParameter[] parameters = { new SqlParameter("@PTypeID", (object)json.PTypeID_ ?? ""), new SqlParameter("@ColorID", (object)json.ColorID ?? ""), new SqlParameter("@SizeID", (object)json.SizeID ?? "") };
             if (!string.IsNullOrEmpty(json.PTypeID_) && json.PTypeID_ != "00000")
             {
-                strCol = strCol + " and (P.ParID like '" + json.PTypeID_ + "%'  Or (P.TypeID like '" + json.PTypeID_ + "%' and P.sonnum='0')) ";
+                strCol = strCol + " and (P.ParID like @PTypeID+'%'  Or (P.TypeID like @PTypeID+'%' and P.sonnum='0')) ";
             }
             if (!string.IsNullOrEmpty(json.ColorID))
             {
-                strCol = strCol + " and c.colorid='" + json.ColorID + "' ";
+                strCol = strCol + " and c.colorid=@ColorID ";
             }
             if (!string.IsNullOrEmpty(json.SizeID))
             {
-                strCol = strCol + " and s.sizeid='" + json.SizeID + "' ";
+                strCol = strCol + " and s.sizeid=@SizeID ";
             }
             string Rsql = "";
             if (json.NotZreo == 1)
             {
                 Rsql = " where a.Qty<>'0'  ";
             }
-            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID='" + json.LoginID + "' AND LimitID='StockReportOutOfBaseControl' AND Main=1"));
+            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", new SqlParameter("@LoginID", (object)json.LoginID ?? "")));
             string strSql = string.Format(@" SELECT CAST (CASE WHEN Qty=0 THEN 0 ELSE  Total/Qty END AS DECIMAL(18,10)) AS Price,* 
                                         FROM ( 
                                                       SELECT  Cast(sum(ISNULL(gss.total,'0'))  as decimal(18,8)) Total,   
@@ -171,7 +174,7 @@ namespace DBUtility.PhoneInterface
                                    , StrConverToWhereLikes("stock.BranchID", json.STypeID_)
                                    , strCol, Rsql);
 
-            return DBManager.SQLDBManger.getDbHelper(json.DbName).QueryTable(strSql);          
+            return DBManager.SQLDBManger.getDbHelper(json.DbName).QueryTable(strSql, parameters);          
         }
 
         /// <summary>
@@ -182,7 +185,7 @@ namespace DBUtility.PhoneInterface
             DbHelperSQL dbHelper = DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName);
             string STypeID = StrConverToWhereLikes("st.BranchID", json.STypeID_);
             string KTypeID = StrConverToWhereLikes("GS.KTypeID", json.KTypeID_);
-            string PTypeID = "   and (P.ParID = '" + json.PTypeID_ + "'  Or (P.TypeID = '" + json.PTypeID_ + "' and P.sonnum='0'))";//选择商品
+            string PTypeID = "   and (P.ParID = @PTypeID  Or (P.TypeID = @PTypeID and P.sonnum='0'))";//选择商品
             string OrderByStr = string.Empty;
             string P_Sql = string.Empty;
             string S_Sql = string.Empty;
@@ -199,7 +202,7 @@ namespace DBUtility.PhoneInterface
             }
             GetUserPower(json.DbName, json.LoginID);
             P_Sql = GetLimitSqlStr(PNum, "PNum", "P.typeId", json.LoginID);
-            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID='" + json.LoginID + "' AND LimitID='StockReportOutOfBaseControl' AND Main=1"));
+            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", new SqlParameter("@LoginID", (object)json.LoginID ?? "")));
             if (GSControl == 0)//权限控制是否按基础控制 ：0是 1：否
             {
                 S_Sql = GetLimitSqlStr("st.BranchID", "SNum", json.LoginID);
@@ -218,7 +221,7 @@ namespace DBUtility.PhoneInterface
                                         + " FROM  PType P " + P_Sql + " " +
                                                     "LEFT JOIN  " +
                                                     "( " +
-                                                        "SELECT SUBSTRING(GS.PTypeID,1,LEN('" + json.PTypeID_ + "') + " + len + ") AS PTypeID,ISNULL(SUM(GS.Qty),'0') AS Qty,"
+                                                        "SELECT SUBSTRING(GS.PTypeID,1,LEN(@PTypeID) + " + len + ") AS PTypeID,ISNULL(SUM(GS.Qty),'0') AS Qty,"
                                                             + "CASE WHEN SUM(GS.Qty) <> 0 THEN ISNULL(SUM(GS.Total) / SUM(GS.Qty),'0') ELSE '0' END AS Price,"
                                                             + "SUM(ISNULL(CAST(GS.Qty*a.Price as float),'0')) AS Total,"
                                                             + "CONVERT(NUMERIC(36,10),SUM(CONVERT(NUMERIC(36,10),p.retailprice) * CONVERT(NUMERIC(36,10),GS.Qty))) AS RetailTotal"
@@ -228,12 +231,12 @@ namespace DBUtility.PhoneInterface
                                                                 + " INNER JOIN PType  p on p.TypeID=gs.PtypeId "
                                                                 + P_Sql
                                                         + " WHERE   1=1 " + XT_K_Sql + S_Sql + KTypeID + STypeID + Rsql
-                                                        + " Group By SubString(GS.PTypeID,1,len('" + json.PTypeID_ + "')+" + len + ")   " +
-                                                    ")GS On SubString(GS.PTypeID,1,len('" + json.PTypeID_ + "')+" + len + ")=P.TypeID  " +
+                                                        + " Group By SubString(GS.PTypeID,1,len(@PTypeID)+" + len + ")   " +
+                                                    ")GS On SubString(GS.PTypeID,1,len(@PTypeID)+" + len + ")=P.TypeID  " +
                                         "Where  P.Deleted='0'  AND p.TypeID<>'00000' and p.StockType != '3' " + PTypeID + Rsql + " " +
                                 "    ) t  " + OrderByStr;
 
-            return dbHelper.QueryTable(strSql);
+            return dbHelper.QueryTable(strSql, new SqlParameter("@PTypeID", (object)json.PTypeID_ ?? ""));
         }
 
         /// <summary>
@@ -258,8 +261,8 @@ namespace DBUtility.PhoneInterface
                                                 VT.DisCountMode AS DiscountMode
                                         FROM  VipCards VS
                                                 left join VipCardTypes VT on VT.OrderID=VS.CardTypeID
-                                        where vs.CardNo='" + vipCardNo + "'";
-            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
+                                        where vs.CardNo=@CardNo";
+            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql, new SqlParameter("@CardNo", (object)vipCardNo ?? "")).Tables[0];
         }
         /// <summary>
         /// 会员卡查询报表
@@ -269,41 +272,43 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
             string sql = string.Empty;
+            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@SearchValue", (object)json.SearchValue ?? ""), new SqlParameter("@HolderName", (object)json.HolderName ?? ""), new SqlParameter("@HolderTel", (object)json.HolderTel ?? ""),
+                new SqlParameter("@VipCardNo", (object)json.VipCardNo ?? ""), new SqlParameter("@BeginDate", (object)json.BeginDate ?? ""), new SqlParameter("@EndDate", (object)json.EndDate ?? ""), new SqlParameter("@State", (object)json.State ?? ""), new SqlParameter("@CardTypeID", (object)json.CardTypeID ?? "") };
             if (!string.IsNullOrEmpty(json.SearchValue))
             {
-                sql = sql + "AND ( ISNULL(VS.CardNo,'') like '%" + json.SearchValue + "%' or   Vs.HolderTel like '%" + json.SearchValue + "%'  OR ISNULL(VS.HolderName,'') like '%" + json.SearchValue + "%') ";
+                sql = sql + "AND ( ISNULL(VS.CardNo,'') like '%'+@SearchValue+'%' or   Vs.HolderTel like '%'+@SearchValue+'%'  OR ISNULL(VS.HolderName,'') like '%'+@SearchValue+'%') ";
             }
             if (!string.IsNullOrEmpty(json.HolderName))
             {
-                sql = sql + "AND ISNULL(VS.HolderName,'') like '%" + json.HolderName + "%' ";
+                sql = sql + "AND ISNULL(VS.HolderName,'') like '%'+@HolderName+'%' ";
             }
             if (!string.IsNullOrEmpty(json.HolderTel))
             {
-                sql = sql + "AND Vs.HolderTel like '%" + json.HolderTel + "%' ";
+                sql = sql + "AND Vs.HolderTel like '%'+@HolderTel+'%' ";
             }
             if (!string.IsNullOrEmpty(json.VipCardNo))
             {
-                sql = sql + "AND  ISNULL(VS.CardNo,'')  like '%" + json.VipCardNo + "%' ";
+                sql = sql + "AND  ISNULL(VS.CardNo,'')  like '%'+@VipCardNo+'%' ";
             }
             if (!string.IsNullOrEmpty(json.BeginDate))
             {
-                sql = sql + "AND vs.HandOutDate >= '" + json.BeginDate + "' ";
+                sql = sql + "AND vs.HandOutDate >= @BeginDate ";
             }
             if (!string.IsNullOrEmpty(json.EndDate))
             {
-                sql = sql + "AND vs.HandOutDate <= '" + json.EndDate + "' ";
+                sql = sql + "AND vs.HandOutDate <= @EndDate ";
             }
             if (!string.IsNullOrEmpty(json.State))
             {
-                sql = sql + "AND vs.CardState= '" + json.State + "' ";
+                sql = sql + "AND vs.CardState= @State ";
             }
             if (!string.IsNullOrEmpty(json.CardTypeID))
             {
-                sql = sql + "AND  vs.CardTypeID= '" + json.CardTypeID + "' ";
+                sql = sql + "AND  vs.CardTypeID= @CardTypeID ";
             }
             if (!string.IsNullOrEmpty(json.STypeID))
             {
-                sql = sql + "AND  VS.HandOutDept in  (" + json.STypeID + ") ";
+                sql = sql + "AND  VS.HandOutDept in  (" + InParameters("@STypeID", json.STypeID, parameters) + ") ";
             }
             strSql.Append(@" SELECT  vs.ValidDate,vs.SaveMoney StoredTotal,VS.Deleted,CAST(CAST(vs.UndoIntegral AS DECIMAL(18,8)) AS VARCHAR(20)) AS Integral,vs.CardTypeID,CAST(IsAllowAdd AS VARCHAR(10)) AllowStored,
                                                                 vs.HandOutDate MakeDate,VS.Birthday Birthday,VS.HolderTel HolderTel, Vs.HandOutDept STypeID_,Branch.FullName STypeName, vs.CardNo,vs.CardID,vt.Name CardTypeName,vs.HolderName HolderName ,
@@ -328,7 +333,7 @@ namespace DBUtility.PhoneInterface
                 { "startIndex",int.Parse(json.CountNub) },
                 { "pageLength", 50 }
             };
-            dt = DBManager.SQLDBManger.getDbHelper(json.DbName).Sql_table(strSql.ToString(), dic);
+            dt = DBManager.SQLDBManger.getDbHelper(json.DbName).sql_table(strSql.ToString(), dic, parameters.ToArray());
             return dt;
         }
         /// <summary>
@@ -339,23 +344,24 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             string strSql_ = "";          
             string strsql = String.Empty;
+            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@BeginDate", BeginDate), new SqlParameter("@EndDate", EndDate) };
             if (BeginDate.Trim().Length != 0)
             {
-                strSql_ += "    and substring(Birthday,6,11)>='" + BeginDate + "' ";
+                strSql_ += "    and substring(Birthday,6,11)>=@BeginDate ";
             }
             if (EndDate.Trim().Length != 0)
             {
-                strSql_ += "    and substring(Birthday,6,11)<='" + EndDate + "' ";
+                strSql_ += "    and substring(Birthday,6,11)<=@EndDate ";
             }
             if (STypeID_.Trim().Length != 0)
             {
-                strSql_ += "  and VipCards.HandOutDept in ( " + STypeID_ + ") ";
+                strSql_ += "  and VipCards.HandOutDept in ( " + InParameters("@STypeID", STypeID_, parameters) + ") ";
             }
             strsql = " select CardNo VipCardCode,HandOutDate CardActivateDate,HolderName VipCardName,HolderTel VipCardPhone," +
                               "  CardTypeID CardType,CardState CardState,HolderAdd CardholderAddress,HolderID CardholderID,Birthday Birthday, Holderwork CardholderOrganization " +
                               "  from VipCards  left join  VipCardTypes on vipcards.CardTypeID =VipCardTypes.OrderID " +
                               "    where 1=1 and  VipCards.birthMD<>''  " + strSql_;
-            dt = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strsql.ToString(), dt);
+            dt = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strsql.ToString(), dt, parameters.ToArray());
             return dt;
         }
         /// <summary>
@@ -368,25 +374,27 @@ namespace DBUtility.PhoneInterface
             string strsql = String.Empty;
             string strSql = string.Empty;
             string strcol = "";
+            SqlParameter[] parameters = { new SqlParameter("@VipCardCode", (object)VipCardCode ?? ""), new SqlParameter("@VipCardName", (object)VipCardName ?? ""), new SqlParameter("@VipCardPhone", (object)VipCardPhone ?? ""),
+                new SqlParameter("@CardType", (object)CardType ?? ""), new SqlParameter("@StartDate", (object)StartDate ?? ""), new SqlParameter("@EndDate", (object)EndDate ?? "") };
             if (!string.IsNullOrEmpty(VipCardCode))
             {
-                strcol = strcol + " and d.cardno like '%" + VipCardCode + "%' ";
+                strcol = strcol + " and d.cardno like '%'+@VipCardCode+'%' ";
             }
             if (!string.IsNullOrEmpty(VipCardName))
             {
-                strcol = strcol + " and d.HolderName like '%" + VipCardName + "%'  ";
+                strcol = strcol + " and d.HolderName like '%'+@VipCardName+'%'  ";
             }
             if (!string.IsNullOrEmpty(VipCardPhone))
             {
-                strcol = strcol + " and d.HolderTel like '%" + VipCardPhone + "%'  ";
+                strcol = strcol + " and d.HolderTel like '%'+@VipCardPhone+'%'  ";
             }
             if (!string.IsNullOrEmpty(CardType))
             {
-                strcol = strcol + " and d.CardTypeID='" + CardType + "'  ";
+                strcol = strcol + " and d.CardTypeID=@CardType  ";
             }
             if (!string.IsNullOrEmpty(StartDate) && !string.IsNullOrEmpty(EndDate))
             {
-                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between '" + StartDate + "' and '" + EndDate + "' ";
+                strcol = strcol + " and CONVERT(varchar(10), b.Date, 20)  between @StartDate and @EndDate ";
             }
 
             strsql = "  select  b.Vchcode BillID,b.VchType BillTypeID ,d.SaveMoney CZTotal,d.AllConsume SumTotal, d.HolderName VipCardName, b.vipCardID as CardID,d.cardno as cardno,d.CardTypeID as CardType,bb.name CardTypename,CONVERT(varchar(10),b.Date,121) as BillDate, " +
@@ -407,7 +415,7 @@ namespace DBUtility.PhoneInterface
                           "join vchtype bn on b.vchtype=bn.vchtype " +
                           "where  b.vchtype='12' and  b.vipCardID>0 " + strcol ;
 
-            dt = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strsql.ToString(), dt);
+            dt = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strsql.ToString(), dt, parameters);
             return dt;
         }
         /// <summary>
@@ -431,9 +439,9 @@ namespace DBUtility.PhoneInterface
                                             FROM    dbo.CardFillList A
                                                     INNER JOIN VipCards v ON a.CardId = v.CardID
                                                     LEFT JOIN VipCardTypes t ON t.OrderID = v.CardTypeID
-                                            WHERE  v.CardNo='" + VipCardCode + @"'-- AND a.FillType = '1'
+                                            WHERE  v.CardNo=@CardNo-- AND a.FillType = '1'
                                                     --AND v.cardstate != 0
-                                                    AND CONVERT(varchar(10), a.FILLTIME, 20)  between '" + StartDate + "' and '" + EndDate + @"' ");
+                                                    AND CONVERT(varchar(10), a.FILLTIME, 20)  between @StartDate and @EndDate ");
 
             Dictionary<string, object> dic = new Dictionary<string, object>
                 {
@@ -442,7 +450,7 @@ namespace DBUtility.PhoneInterface
                     { "pageLength", 50 }
                 };
 
-            return DBManager.SQLDBManger.getDbHelper(DbName).Sql_table(strSql, dic);
+            return DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strSql, dic, new[] { new SqlParameter("@CardNo", (object)VipCardCode ?? ""), new SqlParameter("@StartDate", (object)StartDate ?? ""), new SqlParameter("@EndDate", (object)EndDate ?? "") });
         }
         /// <summary>
         /// 代销储值卡充值
@@ -451,8 +459,8 @@ namespace DBUtility.PhoneInterface
             string PayMoney, string Preferential, string Comment, string LoginID,string BillCode)
         {
             string Msg = "false";
-            string sql = string.Format(" SELECT COUNT(EtypeId) FROM EmployeePower WHERE  EtypeId = '" + ETypeID_ + "' AND ModuleId = '1005' AND ActionId = '088'; ");
-            if ((int)DBManager.SQLDBManger.getDbHelper(DbName).GetFirstCell(sql) == 0)
+            string sql = string.Format(" SELECT COUNT(EtypeId) FROM EmployeePower WHERE  EtypeId = @EtypeId AND ModuleId = '1005' AND ActionId = '088'; ");
+            if ((int)DBManager.SQLDBManger.getDbHelper(DbName).GetFirstCell(sql, new SqlParameter("@EtypeId", (object)ETypeID_ ?? "")) == 0)
             {
                 return "您没有修改优惠的权限,请到管家婆修改权限后再试!";
             }
