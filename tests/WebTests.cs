@@ -73,7 +73,7 @@ namespace Backend.Tests
         {
             IPrincipal user = new GenericPrincipal(new GenericIdentity(""), null);
             if (signedIn)
-                user = new GenericPrincipal(new FormsIdentity(new FormsAuthenticationTicket(1, "Ann,FZSIIV30,WebZT,001,pw,1", DateTime.Now, DateTime.Now.AddHours(1), false, "u1")), null);
+                user = new GenericPrincipal(new FormsIdentity(new FormsAuthenticationTicket(1, "Ann,FZSIIV30,WebZT,001,,1", DateTime.Now, DateTime.Now.AddHours(1), false, "u1")), null);
             var context = new FakeContext(new FakeRequest(form ?? new NameValueCollection(), body), root, user);
             controller.ControllerContext = new ControllerContext(new RequestContext(context, new RouteData()), controller);
             return controller;
@@ -104,7 +104,7 @@ namespace Backend.Tests
 
             Assert.Equal(0, (int)ok["Code"]);
             FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(login.Response.Cookies[FormsAuthentication.FormsCookieName].Value);
-            Assert.Equal("Ann,FZSIIV30,WebZT,001,pw,1", ticket.Name);
+            Assert.Equal("Ann,FZSIIV30,WebZT,001,,1", ticket.Name);
             Assert.Equal("u1", ticket.UserData);
             Assert.Equal(1, (int)wrong["Code"]);
         }
@@ -136,7 +136,7 @@ namespace Backend.Tests
 
             Assert.Equal(new object[] { "GUOYI", "IpadUserSet" }, new[] { result.RouteValues["controller"], result.RouteValues["action"] });
             FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(ipad.Response.Cookies[FormsAuthentication.FormsCookieName].Value);
-            Assert.Equal(new[] { "Ann,FZSIIV30,WebZT,001,pw,1", "u1" }, new[] { ticket.Name, ticket.UserData });
+            Assert.Equal(new[] { "Ann,FZSIIV30,WebZT,001,,1", "u1" }, new[] { ticket.Name, ticket.UserData });
         }
 
         [Fact]
@@ -210,7 +210,7 @@ namespace Backend.Tests
                 png = stream.ToArray();
             }
             HttpContext.Current = new HttpContext(new UploadRequest(root, "operation=commodities&ptypeid=P1", png));
-            HttpContext.Current.User = new GenericPrincipal(new FormsIdentity(new FormsAuthenticationTicket(1, "Ann,FZSIIV30,WebZT,001,pw,1", DateTime.Now, DateTime.Now.AddHours(1), false, "u1")), null);
+            HttpContext.Current.User = new GenericPrincipal(new FormsIdentity(new FormsAuthenticationTicket(1, "Ann,FZSIIV30,WebZT,001,,1", DateTime.Now, DateTime.Now.AddHours(1), false, "u1")), null);
             var uploader = new UploaderController();
             uploader.ControllerContext = new ControllerContext(new HttpContextWrapper(HttpContext.Current), new RouteData(), uploader);
 

@@ -5,7 +5,7 @@ namespace EVTAVIA.Controllers
 {
     /// <summary>
     /// 登录后页面的基类：登录信息取自 Login/FormsAuthen 写入的票据
-    /// （Name = "name,editionName,dBName,ztcode,pwd,systype"，UserData = LoginID）
+    /// （Name = "name,editionName,dBName,ztcode,,systype"，密码位留空；UserData = LoginID）
     /// </summary>
     public class BaseController : Controller
     {

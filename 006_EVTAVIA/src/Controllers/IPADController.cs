@@ -50,7 +50,7 @@ namespace EVTAVIA.Controllers
         {
             // ASP.NET Forms验证
             bool createPersistentCookie = false;
-            string loginData = name + "," + editionName + "," + dBName + "," + ztcode + "," + pwd + "," + systype;
+            string loginData = name + "," + editionName + "," + dBName + "," + ztcode + ",," + systype;//密码不写入票据
 
             //保存在COOKIE
             var cookie = FormsAuthentication.GetAuthCookie(loginData,
