@@ -76,10 +76,22 @@ namespace Backend.Tests
             doc.Load(WebConfig);
             Func<string, string> value = key => doc.SelectSingleNode("//appSettings/add[@key='" + key + "']/@value").Value;
             Assert.Equal("server=127.0.0.1,1433;uid=sa;pwd=sa ", DESEncryptHelper.Decrypt(value("ConnectionString"), PubClass.DES_Key_SqlConn));
-            Assert.Equal("server=127.0.0.1,1433;database=master;uid=sa;pwd=sa ", value("ConnectionTest"));
+            Assert.Equal("server=127.0.0.1,1433;database=master;uid=sa;pwd=sa ", DESEncryptHelper.Decrypt(value("ConnectionTest"), PubClass.DES_Key_SqlConn));
             Assert.Equal("FZNetII66", value("MdVersion"));
             Assert.Equal("Data Source=" + Dir + "\\DB\\", value("SqliteFileData"));
             Assert.Equal("V7.6.0~2021.11.11", value("GyVersion"));
+        }
+
+        [Fact]
+        public void Setup_form_writes_the_sites_master_connection_encrypted()
+        {
+            File.WriteAllText(WebConfig, "<configuration><appSettings><add key=\"ConnectionString\" value=\"\" /><add key=\"ConnectionTest\" value=\"\" /></appSettings></configuration>");
+
+            Assert.True(Frm_SetIntercalate.SetWebConfig("server=127.0.0.1,1433;uid=sa;pwd=sa ", "", "server=127.0.0.1,1433;database=master;uid=sa;pwd=sa "));
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(WebConfig);
+            Assert.Equal("server=127.0.0.1,1433;database=master;uid=sa;pwd=sa ", DESEncryptHelper.Decrypt(doc.SelectSingleNode("//appSettings/add[@key='ConnectionTest']/@value").Value, PubClass.DES_Key_SqlConn));
         }
 
         [Fact]

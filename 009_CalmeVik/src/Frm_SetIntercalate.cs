@@ -223,6 +223,7 @@ namespace CalmeVik
                 }
                 if (xc[0].Value == "ConnectionTest")
                 {
+                    strsqltest = DESEncryptHelper.Encrypt(strsqltest, PubClass.PubClass.DES_Key_SqlConn);
                     if (xc[1].Value != strsqltest)
                     {
                         xc[1].Value = strsqltest;

@@ -803,6 +803,7 @@ namespace CalmeVik
 			// Each appSettings/add element is read by position: attribute 0 must be the key and
 			// attribute 1 the value. A node written with value before key would be matched on the
 			// wrong text.
+			strsqltest = DESEncryptHelper.Encrypt(strsqltest, PubClass.PubClass.DES_Key_SqlConn);
 			foreach (XmlNode item in xmlNodeList)
 			{
 				XmlAttributeCollection attributes = item.Attributes;
@@ -810,7 +811,7 @@ namespace CalmeVik
 				{
 					// The ConnectionString entry receives the first argument encrypted with the
 					// same key used for the stored SQL settings. ConnectionTest below receives the
-					// third argument as plain text.
+					// third argument encrypted the same way.
 					strsql = DESEncryptHelper.Encrypt(strsql, PubClass.PubClass.DES_Key_SqlConn);
 					if (attributes[1].Value != strsql)
 					{
