@@ -273,10 +273,14 @@ namespace DBUtility.PhoneInterface
                                                     ,Name='" + SqlText(UPback.NamePy) + "',UserCode='" + SqlText(UPback.UserCode) + "',Standard='" + SqlText(UPback.Standard) + "',Type='" + SqlText(UPback.Type) + "',Area='" + SqlText(UPback.Area) + @"'
                                                     ,Comment='" + SqlText(UPback.Comment) + @"', 
                                                     namepy='" + SqlText(UPback.NamePy) + "', Barcode='" + SqlText(UPback.Barcode) + "', sizegroupid='" + SqlText(UPback.Sizegroupid) + "', ColorIdList='" + SqlText(UPback.ColorIdList) + "', SizeIdList='" + SqlText(UPback.SizeIdList) + "' where TypeID='" + SqlText(UPback.PTypeID_) + "'";
-                    dbhelper.ExecuteNonQuery(sqlUp);
+                    if (dbhelper.ExecuteNonQuery(sqlUp) < 0)
+                    {
+                        return "FAI";
+                    }
                 }
                 catch
                 {
+                    return "FAI";
                 }
 
                 string sql58 = "select typeid from ptype where usercode='" + SqlText(UPback.UserCode) + "' and fullname='" + SqlText(UPback.FullName) + "' ";
