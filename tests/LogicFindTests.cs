@@ -52,5 +52,14 @@ namespace Backend.Tests
             Assert.Equal("FAI", answer);
             Assert.Equal("1", Convert.ToString(SQLDBManger.getDbHelper(Db).GetSingle("select count(*) from ptype where TypeID='0000100001' and RetailPrice is null")));
         }
+
+        [Fact]
+        public void FZUpdatePtype_FZPJ58_answers_BarCodeRepeat_when_another_product_holds_the_products_id_as_barcode()
+        {
+            server.Exec("Logic", Ptype + "insert into ptype (TypeID, UserCode, FullName, BarCode, Deleted, sizegroupid, ColorIdList, SizeIdList) values" +
+                " ('0000100001','P1','Wool coat','6901',0,'1','1','1'),('0000100002','P2','Old coat','0000100001',1,'1','1','1')");
+
+            Assert.Equal("BarCodeRepeat", UpdateProduct("FZPJ58", "", new object[0]));
+        }
     }
 }

@@ -473,8 +473,8 @@ namespace DBUtility.PhoneInterface
                 }
 
             }
-            catch { }
-            temp = "SUC";
+            catch { temp = "FAI"; }
+            temp = temp == "" ? "SUC" : temp;
 
 
             return temp;
