@@ -61,5 +61,30 @@ namespace Backend.Tests
 
             Assert.Equal("BarCodeRepeat", UpdateProduct("FZPJ58", "", new object[0]));
         }
+
+        [Fact]
+        public void GetBusinessInReport_draft_bills_keep_only_those_holding_the_product()
+        {
+            server.Exec("Logic",
+                "create table Belrator_BillNameGrasp (BillTypeID varchar(10), BillType varchar(50), BillName varchar(50));" +
+                "create table dlyndx (Vchcode varchar(20), VchType int, Draft int, Date varchar(20), Number varchar(50), InputNo varchar(50), Account int, RedWord varchar(1), AcceptState int, CheckAndAccept int," +
+                " KtypeId varchar(50), EtypeId varchar(50), RedOld varchar(1), VipCardID int, Qty numeric, BranchId varchar(50), BranchId2 varchar(50), BtypeId varchar(50), Comment varchar(100), Summary varchar(100)," +
+                " Total numeric, PrintNum int, AccountTime varchar(20), IfCheck int, Dtypeid varchar(50));" +
+                "insert into dlyndx values ('2001',11,1,'2024-03-05','XS-1','E1',0,'F',0,0,'K1','E1','F',0,2,'00001','','B1','','',100,0,'2024-03-05 10:00',0,'D1')," +
+                " ('2002',11,1,'2024-03-06','XS-2','E1',0,'F',0,0,'K1','E1','F',0,1,'00001','','B1','','',40,0,'2024-03-06 10:00',0,'D1');" +
+                "create table BakDly (Vchcode varchar(20), PtypeId varchar(50)); insert into BakDly values ('2001','0000100001'),('2002','0000100002');" +
+                "create table vchtype (VchType int, Name varchar(20)); insert into vchtype values (11,'销售单');" +
+                "create table Stock (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); create table Department (TypeID varchar(50), UserCode varchar(50), FullName varchar(50));" +
+                "create table employee (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); create table btype (TypeID varchar(50), UserCode varchar(50), FullName varchar(50));" +
+                "create table AuditingBill (VchCode varchar(20), AuditingID int, IfAudit int, BillIndexType varchar(10)); create table AuditingFlowSet (AuditingID int)");
+
+            JArray rows = JArray.Parse(service.GetBusinessInReport(JsonConvert.SerializeObject(new
+            {
+                EditionName = "FZNetII66", DbName = Db, LoginID = "00000", IsBusiness = "Wooldraft", SortID = "", STypeID_ = "", BTypeID_ = "", ETypeID_ = "", ETypeID2_ = "", KTypeID_ = "", DTypeID_ = "",
+                BillCode = "", BillType = "", Comment = "", BeginDate = "2024-03-01", EndDate = "2024-03-31", JHBeginDate = "", JHEndDate = "", ZT = "", DJTQ = "1", CountNub = "1", PTypeID_ = "0000100001"
+            })));
+
+            Assert.Equal(new[] { "2001" }, rows.Select(r => (string)r["BillNumberID"]).ToArray());
+        }
     }
 }

@@ -436,6 +436,7 @@ namespace DBUtility.PhoneInterface
                                 "   and kk.Etypeid='" + UserID + "' ";
                         }
                     }
+                    PTypeStr = " and a.vchcode in (select Vchcode from " + (IsBusiness.Trim() == "Woolprocess" ? "DlyData" : "BakDly") + " where PtypeId like '" + PTypeID_ + "%') ";
                 }
                 if (IsBusiness.Trim() == "Woolprocess")
                 {
