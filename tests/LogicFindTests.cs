@@ -76,11 +76,14 @@ namespace Backend.Tests
                 "create table vchtype (VchType int, Name varchar(20)); insert into vchtype values (11,'销售单');" +
                 "create table Stock (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); create table Department (TypeID varchar(50), UserCode varchar(50), FullName varchar(50));" +
                 "create table employee (TypeID varchar(50), UserCode varchar(50), FullName varchar(50)); create table btype (TypeID varchar(50), UserCode varchar(50), FullName varchar(50));" +
-                "create table AuditingBill (VchCode varchar(20), AuditingID int, IfAudit int, BillIndexType varchar(10)); create table AuditingFlowSet (AuditingID int)");
+                "create table AuditingBill (VchCode varchar(20), AuditingID int, IfAudit int, BillIndexType varchar(10)); create table AuditingFlowSet (AuditingID int);" +
+                "create table Belrator_PRight (Etypeid varchar(50), RightID varchar(50)); insert into Belrator_PRight values ('u1','0000100001'),('u1','0000100002');" +
+                "create table Belrator_BRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_KRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_ARight (Etypeid varchar(50), RightID varchar(50));" +
+                "create table Belrator_SRight (Etypeid varchar(50), RightID varchar(50)); create table Belrator_ERight (Etypeid varchar(50), RightID varchar(50))");
 
             JArray rows = JArray.Parse(service.GetBusinessInReport(JsonConvert.SerializeObject(new
             {
-                EditionName = "FZNetII66", DbName = Db, LoginID = "00000", IsBusiness = "Wooldraft", SortID = "", STypeID_ = "", BTypeID_ = "", ETypeID_ = "", ETypeID2_ = "", KTypeID_ = "", DTypeID_ = "",
+                EditionName = "FZNetII66", DbName = Db, LoginID = "u1", IsBusiness = "Wooldraft", SortID = "", STypeID_ = "", BTypeID_ = "", ETypeID_ = "", ETypeID2_ = "", KTypeID_ = "", DTypeID_ = "",
                 BillCode = "", BillType = "", Comment = "", BeginDate = "2024-03-01", EndDate = "2024-03-31", JHBeginDate = "", JHEndDate = "", ZT = "", DJTQ = "1", CountNub = "1", PTypeID_ = "0000100001"
             })));
 

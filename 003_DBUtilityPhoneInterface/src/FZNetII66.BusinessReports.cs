@@ -436,7 +436,7 @@ namespace DBUtility.PhoneInterface
                                 "   and kk.Etypeid='" + UserID + "' ";
                         }
                     }
-                    PTypeStr = " and a.vchcode in (select Vchcode from " + (IsBusiness.Trim() == "Woolprocess" ? "DlyData" : "BakDly") + " where PtypeId like '" + PTypeID_ + "%') ";
+                    PTypeStr = " and a.vchcode in (select b.Vchcode from " + (IsBusiness.Trim() == "Woolprocess" ? "DlyData" : "BakDly") + " b " + PRight1Username + " where b.PtypeId like '" + PTypeID_ + "%') ";
                 }
                 if (IsBusiness.Trim() == "Woolprocess")
                 {
@@ -455,7 +455,7 @@ namespace DBUtility.PhoneInterface
                     Str.Append("  k2.usercode KTypeCode,  DE.usercode DTypeCode,DE.fullname DTypeName,  k2.fullname KTypeName,e.fullname UserName,  ");
                     Str.Append("  CASE (SELECT IfAudit FROM AuditingBill AB WHERE  exists(select 1 from AuditingFlowSet AF where AB.AuditingID=AF.AuditingID )   ");
                     Str.Append("  AND AB.VchCode=a.vchcode AND BillIndexType= '1')  WHEN 0 THEN '待审核' WHEN 1 THEN '审核通过' WHEN -1 THEN '审核未通过' ELSE '原始单据'   ");
-                    Str.Append("  END AS auditFlag   from dlyndx a  " + PRight1Username + " left join vchtype v on a.vchtype=v.vchtype   ");
+                    Str.Append("  END AS auditFlag   from dlyndx a   left join vchtype v on a.vchtype=v.vchtype   ");
                     Str.Append("  left join Stock k2 on a.KTypeId=k2.TypeId   ");
                     Str.Append(" left join Department DE on a.Dtypeid=DE.typeId    ");
                     Str.Append("  left join employee e on a.inputno=e.TypeId  " + str + "  ");
@@ -483,7 +483,7 @@ namespace DBUtility.PhoneInterface
                     Str.Append("  k2.usercode KTypeCode,  DE.usercode DTypeCode,DE.fullname DTypeName,  k2.fullname KTypeName,e.fullname UserName,  ");
                     Str.Append("  CASE (SELECT IfAudit FROM AuditingBill AB WHERE  exists(select 1 from AuditingFlowSet AF where AB.AuditingID=AF.AuditingID )   ");
                     Str.Append("  AND AB.VchCode=a.vchcode AND BillIndexType= '1')  WHEN 0 THEN '待审核' WHEN 1 THEN '审核通过' WHEN -1 THEN '审核未通过' ELSE '原始单据'   ");
-                    Str.Append("  END AS auditFlag   from dlyndx a " + PRight1Username + " left join vchtype v on a.vchtype=v.vchtype   ");
+                    Str.Append("  END AS auditFlag   from dlyndx a  left join vchtype v on a.vchtype=v.vchtype   ");
                     Str.Append(" left join Department DE on a.Dtypeid=DE.typeId    ");
                     Str.Append(" left join Stock k2 on a.KTypeId=k2.TypeId   ");
                     Str.Append(" left join employee e on a.inputno=e.TypeId  " + str + " ");
