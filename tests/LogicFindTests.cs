@@ -42,12 +42,14 @@ namespace Backend.Tests
             }), "RalmevelWord"));
         }
 
-        [Fact]
-        public void FZUpdatePtype_FZNetII66_answers_FAI_and_stops_when_the_product_update_fails()
+        [Theory]
+        [InlineData("FZNetII66")]
+        [InlineData("FZPJ58")]
+        public void FZUpdatePtype_answers_FAI_and_stops_when_the_product_update_fails(string edition)
         {
             server.Exec("Logic", Ptype + "insert into ptype (TypeID, UserCode, FullName, BarCode, Deleted, sizegroupid, ColorIdList, SizeIdList) values ('0000100001','P1','Wool coat','6901',0,'1','1','1')");
 
-            string answer = UpdateProduct("FZNetII66", "Lined for the coldest winter days", new object[] { new { PriceType = "RetailPrice", PriceValue = "99" } });
+            string answer = UpdateProduct(edition, "Lined for the coldest winter days", new object[] { new { PriceType = "RetailPrice", PriceValue = "99" } });
 
             Assert.Equal("FAI", answer);
             Assert.Equal("1", Convert.ToString(SQLDBManger.getDbHelper(Db).GetSingle("select count(*) from ptype where TypeID='0000100001' and RetailPrice is null")));

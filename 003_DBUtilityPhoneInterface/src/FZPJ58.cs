@@ -218,10 +218,10 @@ namespace DBUtility.PhoneInterface
                             UPback.Comment = tt.Rows[0]["Comment"].ToString();
                     }
                     // This writes every column at once, including the normalised colour and size
-                    // lists. Name and namepy both take NamePy. If this fails, the single-column
-                    // updates above stay in effect.
+                    // lists. Name and namepy both take NamePy. If this fails, the method answers
+                    // FAI; the single-column updates above stay in effect.
                     string sql_up = "update ptype set Issuedate=@Issuedate,btypeid1=@BTypeID,FullName=@FullName, FORMATID=@FormatId, Name=@NamePy,UserCode=@UserCode,Standard=@Standard,Type=@Type,Area=@Area,Comment=@Comment, namepy=@NamePy, Barcode=@Barcode, sizegroupid=@Sizegroupid, ColorIdList=@ColorIdList, SizeIdList=@SizeIdList  where TypeID=@TypeID";
-                    dbHelperSQL.ExecuteSql(sql_up, new SqlParameter[] {
+                    if (dbHelperSQL.ExecuteSql(sql_up, new SqlParameter[] {
                         Param("@Issuedate", Convert.ToString(UPback.Issuedate)),
                         Param("@BTypeID", Convert.ToString(UPback.BTypeID_)),
                         Param("@FullName", Convert.ToString(UPback.FullName)),
@@ -236,7 +236,10 @@ namespace DBUtility.PhoneInterface
                         Param("@Sizegroupid", Convert.ToString(UPback.Sizegroupid)),
                         Param("@ColorIdList", Convert.ToString(UPback.ColorIdList)),
                         Param("@SizeIdList", Convert.ToString(UPback.SizeIdList)),
-                        Param("@TypeID", Convert.ToString(UPback.PTypeID_)) });
+                        Param("@TypeID", Convert.ToString(UPback.PTypeID_)) }) < 0)
+                    {
+                        return "FAI";
+                    }
 
                 }
                 catch { }
