@@ -45,6 +45,8 @@ namespace Backend.Tests
         [Theory]
         [InlineData("FZNetII66")]
         [InlineData("FZPJ58")]
+        [InlineData("FZPJ55")]
+        [InlineData("FZBANV30")]
         public void FZUpdatePtype_answers_FAI_and_stops_when_the_product_update_fails(string edition)
         {
             server.Exec("Logic", Ptype + "insert into ptype (TypeID, UserCode, FullName, BarCode, Deleted, sizegroupid, ColorIdList, SizeIdList) values ('0000100001','P1','Wool coat','6901',0,'1','1','1')");

@@ -616,7 +616,10 @@ namespace DBUtility.PhoneInterface
                     // Every listed column is overwritten with the value sent, empty values
                     // included. Only btypeid1 falls back to the stored value. FORMATID comes from
                     // the plan lookup and defaults to "1".
-                    sql.ExecuteNonQuery(sqlstr);
+                    if (sql.ExecuteNonQuery(sqlstr) < 0)
+                    {
+                        return "FAI";
+                    }
 
 
 
@@ -839,7 +842,7 @@ namespace DBUtility.PhoneInterface
             {
                 result = "FAI";
             }
-            if (result != "FAI")
+            if (result == "")
             {
                 result = "SUC";
             }

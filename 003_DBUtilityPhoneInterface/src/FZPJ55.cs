@@ -1203,8 +1203,8 @@ namespace DBUtility.PhoneInterface
         /// <returns></returns>
         public override string UpdatePtypeFZ(string DbName, Model.JsonClass.UpdatePFZ UPback)
         {
-            // Updates a product in place from the request. Only the two duplicate checks can
-            // return early, and all later writes run one by one with their failures caught.
+            // Updates a product in place from the request. The two duplicate checks and a failed
+            // main update return early, and the later writes run one by one with their failures caught.
             DbHelperSQL dbRight = SQLDBManger.getDbHelper(DbName);
             string msg = "";
             Dictionary<string, object> dict = new Dictionary<string, object>();
@@ -1297,7 +1297,7 @@ namespace DBUtility.PhoneInterface
 
                 var cspz = "2";
                 var usermacspz = "1";
-                // These length checks throw on a null list. The outer catch then returns SUC
+                // These length checks throw on a null list. The outer catch then returns FAI
                 // without writing anything further.
                 if (UPback.ColorIdList.Length == 0)
                 {
@@ -1382,7 +1382,10 @@ namespace DBUtility.PhoneInterface
                     // comes from the plan lookup.
                     queryString = "update ptype set Issuedate='" + SqlText(UPback.Issuedate) + "',btypeid1='" + SqlText(UPback.BTypeID_) + "',FullName='" + SqlText(UPback.FullName) + "', FORMATID='" + FormatID + "', Name='" + SqlText(UPback.NamePy) + "',UserCode='" + SqlText(UPback.UserCode) + "',Standard='" + SqlText(UPback.Standard) + "',Type='" + SqlText(UPback.Type) + "',Area='" + SqlText(UPback.Area) + "',Comment='" + SqlText(UPback.Comment) + "', namepy='" + SqlText(UPback.NamePy) + "', Barcode='" + SqlText(UPback.Barcode) + "', sizegroupid='" + SqlText(UPback.Sizegroupid) + "', ColorIdList='" + SqlText(UPback.ColorIdList) + "', SizeIdList='" + SqlText(UPback.SizeIdList) + "'  where TypeID='" + SqlText(UPback.PTypeID_) + "'";
                     
-                    dbRight.ExecuteNonQuery(queryString);
+                    if (dbRight.ExecuteNonQuery(queryString) < 0)
+                    {
+                        return "FAI";
+                    }
 
 
 
@@ -1620,11 +1623,12 @@ namespace DBUtility.PhoneInterface
             }
             catch
             {
+                msg = "FAI";
             }
-            // The only other returns are the two duplicate messages. Every later failure, and any
-            // failure of those checks, is caught, so the method returns SUC whenever it gets past
-            // them.
-            msg = "SUC";
+            // Besides the two duplicate messages, the method answers FAI when the main update
+            // fails or a step outside its own catch throws, BarCodeRepeat when the product's id is
+            // another product's barcode, and SUC otherwise.
+            msg = msg == "" ? "SUC" : msg;
             return msg;
         }
         #endregion
