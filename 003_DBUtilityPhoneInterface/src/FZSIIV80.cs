@@ -24,8 +24,8 @@ namespace DBUtility.PhoneInterface
             {
                 if (UPback.UserCode.ToString() != "")
                 {
-                    string sql1 = "  SELECT COUNT(*) num FROM dbo.Ptype WHERE UserCode='" + UPback.UserCode.ToString() + "'  ";
-                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1).Tables[0];
+                    string sql1 = "  SELECT COUNT(*) num FROM dbo.Ptype WHERE UserCode=@UserCode  ";
+                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, new SqlParameter("@UserCode", (object)UPback.UserCode ?? "")).Tables[0];
                     if (int.Parse(dt1.Rows[0][0].ToString()) > 0)
                     {
                         return "商品编号重复!";
@@ -33,9 +33,9 @@ namespace DBUtility.PhoneInterface
                 }
                 if (UPback.Barcode.ToString() != "")
                 {
-                    string sql1 = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + UPback.Barcode + "'   ";
+                    string sql1 = " SELECT COUNT(*) num FROM ptype WHERE BarCode=@Barcode   ";
 
-                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1).Tables[0];
+                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, new SqlParameter("@Barcode", (object)UPback.Barcode ?? "")).Tables[0];
                     if (int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "BarCodeRepeat"; }
                 }
             }
@@ -186,8 +186,8 @@ namespace DBUtility.PhoneInterface
             dt = SQLDBManger.getDbHelper(DbName).sql_table_fzban("FzInsertP", dt, pra).Copy();
 
             string sizeplan = "";
-            string sql = "select typeid from ptype where usercode='" + UPback.UserCode + "' and fullname='" + UPback.FullName + "' ";
-            DataTable dt22 = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
+            string sql = "select typeid from ptype where usercode=@UserCode and fullname=@FullName ";
+            DataTable dt22 = SQLDBManger.getDbHelper(DbName).Query(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? "")).Tables[0];
             if (dt22.Rows.Count == 1)
             {
                 string sql0 = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + dt22.Rows[0][0].ToString() + "' and TypeID!='" + dt22.Rows[0][0].ToString() + "'  ";
@@ -232,8 +232,8 @@ namespace DBUtility.PhoneInterface
                 }
                 try
                 {
-                    string s = "update ptype set btypeid1='" + UPback.BTypeID_ + "' where TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                    SQLDBManger.getDbHelper(DbName).ExecuteNonQuery(s);
+                    string s = "update ptype set btypeid1=@BTypeID_ where TypeID='" + dt22.Rows[0][0].ToString() + "'";
+                    SQLDBManger.getDbHelper(DbName).ExecuteSql(s, new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""));
                     if (UPback.ColorIdList.Trim().Length > 0)
                     {
                         if (UPback.ColorIdList.Contains(","))
@@ -241,12 +241,12 @@ namespace DBUtility.PhoneInterface
                             string[] colorid = UPback.ColorIdList.Split(',');
                             for (int i = 0; i < colorid.Length; i++)
                             {
-                                SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "','" + colorid[i].ToString() + "' ) ");
+                                SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@ColorId ) ", new SqlParameter("@ColorId", colorid[i]));
                             }
                         }
                         else
                         {
-                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "','" + UPback.ColorIdList + "' ) ");
+                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@ColorId ) ", new SqlParameter("@ColorId", (object)UPback.ColorIdList ?? ""));
                         }
                     }
                 }
@@ -260,12 +260,12 @@ namespace DBUtility.PhoneInterface
                             string[] colorid = UPback.SizeIdList.Split(',');
                             for (int i = 0; i < colorid.Length; i++)
                             {
-                                SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "','" + colorid[i].ToString() + "') ");
+                                SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@SizeId) ", new SqlParameter("@SizeId", colorid[i]));
                             }
                         }
                         else
                         {
-                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "','" + UPback.SizeIdList + "' ) ");
+                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@SizeId ) ", new SqlParameter("@SizeId", (object)UPback.SizeIdList ?? ""));
                         }
 
                     }
@@ -279,14 +279,14 @@ namespace DBUtility.PhoneInterface
                     string pricetype = item.PriceType;
                     if (item.PriceType == "88881")
                     {
-                        string writepricesql = "UPDATE Ptype SET MininumPrice='" + pricevalue + "' WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                        cnn.ExecuteSql(writepricesql);
+                        string writepricesql = "UPDATE Ptype SET MininumPrice=@PriceValue WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
+                        cnn.ExecuteSql(writepricesql, new SqlParameter("@PriceValue", (object)pricevalue ?? ""));
                         pricetype = "ZDSJ";
                     }
                     if (item.PriceType == "RetailPrice")
                     {
-                        string sql1 = "UPDATE Ptype SET RetailPrice='" + pricevalue + "' WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                        cnn.ExecuteSql(sql1);
+                        string sql1 = "UPDATE Ptype SET RetailPrice=@PriceValue WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
+                        cnn.ExecuteSql(sql1, new SqlParameter("@PriceValue", (object)pricevalue ?? ""));
                         pricetype = "LSSJ1";
                     }
 
@@ -347,20 +347,20 @@ namespace DBUtility.PhoneInterface
             string strsize = "0";
             try
             {
-                string sql = " SELECT COUNT(*) num  FROM ptype WHERE UserCode='" + UPback.UserCode + "' and TypeID!='" + UPback.PTypeID_ + "' AND  Deleted=0 ";
-                DataTable dt1 = db.Query(sql).Tables[0];
+                string sql = " SELECT COUNT(*) num  FROM ptype WHERE UserCode=@UserCode and TypeID!=@PTypeID_ AND  Deleted=0 ";
+                DataTable dt1 = db.Query(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
                 if (int.Parse(dt1.Rows[0][0].ToString()) > 0)
                 {
                     return "商品编号重复!";
                 }
-                sql = " SELECT * FROM ptype WHERE TypeID='" + UPback.PTypeID_ + "' ";
-                dt1 = db.Query(sql).Tables[0];
+                sql = " SELECT * FROM ptype WHERE TypeID=@PTypeID_ ";
+                dt1 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
                 string Issuedate = "";
                 string StopDate = "";
                 string Standard = "";
                 string Area = "";
-                sql = " SELECT * FROM ptype WHERE TypeID='" + UPback.PTypeID_ + "' ";
-                dt1 = db.Query(sql).Tables[0];
+                sql = " SELECT * FROM ptype WHERE TypeID=@PTypeID_ ";
+                dt1 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
                 if (dt1.Rows.Count > 0)
                 {
                     Issuedate = dt1.Rows[0]["IssueDate"].ToString();
@@ -368,26 +368,26 @@ namespace DBUtility.PhoneInterface
                     Standard = dt1.Rows[0]["Standard"].ToString();
                     Area = dt1.Rows[0]["Area"].ToString();
                 }
-                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + UPback.Barcode + "' and TypeID!='" + UPback.PTypeID_ + "'  ";
+                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode=@Barcode and TypeID!=@PTypeID_  ";
 
-                dt1 = db.Query(sql).Tables[0];
+                dt1 = db.Query(sql, new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
                 if (UPback.Barcode.ToString() != "" && int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
                 if (UPback.UserCode.ToString() != "")
                 {
-                    sql = " UPDATE ptype SET UserCode='" + UPback.UserCode + "'   WHERE TypeID='" + UPback.PTypeID_ + "' ";
-                    db.ExecuteSql(sql);
+                    sql = " UPDATE ptype SET UserCode=@UserCode   WHERE TypeID=@PTypeID_ ";
+                    db.ExecuteSql(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                 }
                 if (UPback.FullName.ToString() != "")
                 {
-                    sql = " UPDATE ptype SET FullName='" + UPback.FullName + "'   WHERE TypeID='" + UPback.PTypeID_ + "' ";
-                    db.ExecuteSql(sql);
+                    sql = " UPDATE ptype SET FullName=@FullName   WHERE TypeID=@PTypeID_ ";
+                    db.ExecuteSql(sql, new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                 }
                 if (UPback.Barcode.ToString() != "")
                 {
-                    sql = " UPDATE ptype SET BarCode='" + UPback.Barcode + "'   WHERE TypeID='" + UPback.PTypeID_ + "' ";
-                    db.ExecuteSql(sql);
+                    sql = " UPDATE ptype SET BarCode=@Barcode   WHERE TypeID=@PTypeID_ ";
+                    db.ExecuteSql(sql, new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                 }
-                DataTable dt12 = db.Query("SELECT PlanId FROM BarCodePlan WHERE PlanDetail='" + UPback.BarPlan + "'").Tables[0];
+                DataTable dt12 = db.Query("SELECT PlanId FROM BarCodePlan WHERE PlanDetail=@BarPlan", new SqlParameter("@BarPlan", (object)UPback.BarPlan ?? "")).Tables[0];
                 if (dt12.Rows.Count > 0)
                 {
                     if (dt12.Rows[0][0].ToString() != "")
@@ -433,12 +433,13 @@ namespace DBUtility.PhoneInterface
                         strsize = "1";
                     }
                 }
-                sql = "update ptype set Issuedate='" + UPback.Issuedate + "',btypeid1='" + UPback.BTypeID_ + "'," +
-                    "FullName='" + UPback.FullName + "', FORMATID='" + strplanid + "', Name='" + UPback.NamePy + "',UserCode='" + UPback.UserCode +
-                    "',Type='" + UPback.Type + "',Standard='" + UPback.Standard + "',Area='" + UPback.Area +
-                    "', Comment='" + UPback.Comment + "', namepy='" + UPback.NamePy + "', Barcode='" +
-                    UPback.Barcode + "', sizegroupid='" + UPback.Sizegroupid + "', ColorIdList='" + UPback.ColorIdList + "', SizeIdList='" + UPback.SizeIdList + "' where TypeID='" + UPback.PTypeID_ + "'";
-                db.ExecuteNonQuery(sql);
+                sql = "update ptype set Issuedate=@Issuedate,btypeid1=@BTypeID_," +
+                    "FullName=@FullName, FORMATID='" + strplanid + "', Name=@NamePy,UserCode=@UserCode" +
+                    ",Type=@Type,Standard=@Standard,Area=@Area" +
+                    ", Comment=@Comment, namepy=@NamePy, Barcode=" +
+                    "@Barcode, sizegroupid=@Sizegroupid, ColorIdList=@ColorIdList, SizeIdList=@SizeIdList where TypeID=@PTypeID_";
+                db.ExecuteSql(sql, new SqlParameter("@Issuedate", (object)UPback.Issuedate ?? ""), new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@NamePy", (object)UPback.NamePy ?? ""), new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@Type", (object)UPback.Type ?? ""), new SqlParameter("@Standard", (object)UPback.Standard ?? ""),
+                    new SqlParameter("@Area", (object)UPback.Area ?? ""), new SqlParameter("@Comment", (object)UPback.Comment ?? ""), new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@Sizegroupid", (object)UPback.Sizegroupid ?? ""), new SqlParameter("@ColorIdList", (object)UPback.ColorIdList ?? ""), new SqlParameter("@SizeIdList", (object)UPback.SizeIdList ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
 
 
             }
@@ -448,14 +449,14 @@ namespace DBUtility.PhoneInterface
             }
             try
             {
-                string sql = "select typeid from ptype where typeid='" + UPback.PTypeID_ + "'  ";
-                DataTable dt2 = db.Query(sql).Tables[0];
+                string sql = "select typeid from ptype where typeid=@PTypeID_  ";
+                DataTable dt2 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
                 if (dt2.Rows.Count == 1)
                 {
                     try
                     {
-                        string Sql = " DELETE ptypebar  WHERE Ptypeid = '" + UPback.PTypeID_ + "'";
-                        db.ExecuteNonQuery(Sql);
+                        string Sql = " DELETE ptypebar  WHERE Ptypeid = @PTypeID_";
+                        db.ExecuteSql(Sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                         par1 = new Dictionary<string, object>
                         {
                                 {"Formatid",strplanid},
@@ -492,8 +493,8 @@ namespace DBUtility.PhoneInterface
                         };
                         DataTable dt3 = new DataTable();
                         dt3 = db.sql_table_updatebtype("XW_GetUpdateTag", dt3, pra).Copy();
-                        string s = "   UPDATE ptype SET UpdateTag='" + dt3.Rows[0][0].ToString() + "' WHERE TypeId='" + UPback.PTypeID_ + "';  ";
-                        db.ExecuteSql(s);
+                        string s = "   UPDATE ptype SET UpdateTag='" + dt3.Rows[0][0].ToString() + "' WHERE TypeId=@PTypeID_;  ";
+                        db.ExecuteSql(s, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                         try
                         {
                             if (UPback.ColorIdList.Trim().Length > 0)
@@ -503,12 +504,12 @@ namespace DBUtility.PhoneInterface
                                     string[] colorid = UPback.ColorIdList.Split(',');
                                     for (int i = 0; i < colorid.Length; i++)
                                     {
-                                        db.ExecuteSql("delete from PtypeColor where PtypeId='" + UPback.PTypeID_ + "' and ColorId='" + colorid[i].ToString() + "' ;INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + UPback.PTypeID_ + "','" + colorid[i].ToString() + "' ) ");
+                                        db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ;INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@ColorId", colorid[i]));
                                     }
                                 }
                                 else
                                 {
-                                    db.ExecuteSql("delete from PtypeColor where PtypeId='" + UPback.PTypeID_ + "' and ColorId='" + UPback.ColorIdList + "' ; INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + UPback.PTypeID_ + "','" + UPback.ColorIdList + "' ) ");
+                                    db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ; INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@ColorId", (object)UPback.ColorIdList ?? ""));
                                 }
                             }
                         }
@@ -522,12 +523,12 @@ namespace DBUtility.PhoneInterface
                                     string[] colorid = UPback.SizeIdList.Split(',');
                                     for (int i = 0; i < colorid.Length; i++)
                                     {
-                                        db.ExecuteSql("delete from PtypeSize where PtypeId='" + UPback.PTypeID_ + "' and SizeId='" + colorid[i].ToString() + "' ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + UPback.PTypeID_ + "','" + colorid[i].ToString() + "' ) ");
+                                        db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@SizeId", colorid[i]));
                                     }
                                 }
                                 else
                                 {
-                                    db.ExecuteSql("delete from PtypeSize where PtypeId='" + UPback.PTypeID_ + "' and SizeId='" + UPback.SizeIdList + "' ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + UPback.PTypeID_ + "','" + UPback.SizeIdList + "') ");
+                                    db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@SizeId", (object)UPback.SizeIdList ?? ""));
                                 }
 
                             }
@@ -535,8 +536,8 @@ namespace DBUtility.PhoneInterface
                         catch { }
                         try
                         {
-                            db.ExecuteSql(" DECLARE @StrColorID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrColorID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrColorID = @StrColorID+Cast(Cast(ColorId as FLOAT) as varchar(20))+@LinkStr  FROM PtypeColor WHERE PtypeId='" + UPback.PTypeID_ + "'\r\n                                                                    UPDATE Ptype SET ColorIdList=CASE WHEN Len(@StrColorID)>0 THEN SUBSTRING(@StrColorID,1,Len(@StrColorID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID='" + UPback.PTypeID_ + "'");
-                            db.ExecuteSql(" DECLARE @StrSizeID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrSizeID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrSizeID = @StrSizeID+Cast(Cast(SizeID as FLOAT) as varchar(20))+@LinkStr  FROM PtypeSize WHERE PtypeId='" + UPback.PTypeID_ + "'\r\n                                                                    UPDATE Ptype SET SizeIdList=CASE WHEN Len(@StrSizeID)>0 THEN SUBSTRING(@StrSizeID,1,Len(@StrSizeID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID='" + UPback.PTypeID_ + "' ");
+                            db.ExecuteSql(" DECLARE @StrColorID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrColorID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrColorID = @StrColorID+Cast(Cast(ColorId as FLOAT) as varchar(20))+@LinkStr  FROM PtypeColor WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET ColorIdList=CASE WHEN Len(@StrColorID)>0 THEN SUBSTRING(@StrColorID,1,Len(@StrColorID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                            db.ExecuteSql(" DECLARE @StrSizeID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrSizeID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrSizeID = @StrSizeID+Cast(Cast(SizeID as FLOAT) as varchar(20))+@LinkStr  FROM PtypeSize WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET SizeIdList=CASE WHEN Len(@StrSizeID)>0 THEN SUBSTRING(@StrSizeID,1,Len(@StrSizeID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_ ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                         }
                         catch (Exception)
                         {
@@ -548,20 +549,20 @@ namespace DBUtility.PhoneInterface
                             string pricetype = item.PriceType;
                             if (item.PriceType == "88881")
                             {
-                                string writepricesql = "UPDATE Ptype SET MininumPrice='" + pricevalue + "' WHERE TypeID='" + UPback.PTypeID_ + "'";
-                                db.ExecuteSql(writepricesql);
+                                string writepricesql = "UPDATE Ptype SET MininumPrice=@PriceValue WHERE TypeID=@PTypeID_";
+                                db.ExecuteSql(writepricesql, new SqlParameter("@PriceValue", (object)pricevalue ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                                 pricetype = "ZDSJ";
                             }
                             if (item.PriceType == "RetailPrice")
                             {
-                                string sql1 = "UPDATE Ptype SET RetailPrice='" + pricevalue + "' WHERE TypeID='" + UPback.PTypeID_ + "'";
-                                db.ExecuteSql(sql1);
+                                string sql1 = "UPDATE Ptype SET RetailPrice=@PriceValue WHERE TypeID=@PTypeID_";
+                                db.ExecuteSql(sql1, new SqlParameter("@PriceValue", (object)pricevalue ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
                                 pricetype = "LSSJ1";
                             }
                             if (string.IsNullOrWhiteSpace(item.PriceValue))
                             {
-                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = '" + UPback.PTypeID_ + "' AND PriceTypeid='" + pricetype + "'";
-                                db.ExecuteSql(sql1);
+                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = @PTypeID_ AND PriceTypeid=@PriceType";
+                                db.ExecuteSql(sql1, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@PriceType", (object)pricetype ?? ""));
                             }
                             else
                             {
@@ -580,10 +581,10 @@ namespace DBUtility.PhoneInterface
                             {
                                 byte[] buffer = Convert.FromBase64String(UPback.Img);
                                 string imagePath = ImageClass.SavePtypeImage(buffer, DbName);
-                                string oldPath = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_='" + UPback.PTypeID_ + "' and NubCount='1'";
-                                DataTable dtOldPath = db.Query(oldPath).Tables[0];
-                                string imageSQL = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_='" + UPback.PTypeID_ + "';  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values ('" + UPback.PTypeID_ + "','1','" + imagePath + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                                bool is_saved = db.ExecuteNonQuery(imageSQL) > 0;
+                                string oldPath = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_=@PTypeID_ and NubCount='1'";
+                                DataTable dtOldPath = db.Query(oldPath, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                                string imageSQL = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_=@PTypeID_;  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values (@PTypeID_,'1','" + imagePath + "',CONVERT(VARCHAR(50),GETDATE(),121))";
+                                bool is_saved = db.ExecuteSql(imageSQL, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")) > 0;
                                 if (is_saved && dtOldPath.Rows.Count > 0 && dtOldPath != null)
                                 {
                                     ImageClass.DeletedPtypeImage(dtOldPath.Rows[0]["ImageUrl"].ToString());
