@@ -1591,6 +1591,8 @@ namespace DBUtility.PhoneInterface
             StringBuilder strSql = new StringBuilder();
 
             DataTable dt = new DataTable();
+            List<SqlParameter> ps = new List<SqlParameter> { new SqlParameter("@BillTypeID", (object)BillTypeID ?? ""), new SqlParameter("@BillNumberID", (object)BillNumberID ?? "") };
+            string BillNumberIDList = InParameters("@BillNumberID", BillNumberID, ps);
 
             #region Sort
             string strSort = " order by a.phrows,a.dlyorder   ";
@@ -1646,7 +1648,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" bakdlydetail e,size c,color d,  ");
                         strSql.Append(" ptype b   where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID  and s.TypeID<>'99999'  ");
                         strSql.Append(" and  e.SizeID=c.SizeID  and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode in(" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'   " + strSort);
+                        strSql.Append("and a.vchcode in(" + BillNumberIDList + ") and a.vchtype=@BillTypeID   " + strSort);
                     }
                     if (BillTypeID == "24")
                     {
@@ -1663,7 +1665,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" bakdlydetail e,size c,color d,  ");
                         strSql.Append(" ptype b ,dlyndx l left join Stock  s on s.typeid =l.ktypeid left join stock on stock.TypeID=l.KtypeId2  where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID  and a.DlyOrder=e.DlyOrder   ");
-                        strSql.Append("and a.vchcode in(" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'  and a.Vchcode=l.Vchcode " + strSort);
+                        strSql.Append("and a.vchcode in(" + BillNumberIDList + ") and a.vchtype=@BillTypeID  and a.Vchcode=l.Vchcode " + strSort);
                     }
                     else if (BillTypeID == "4")
                     {
@@ -1679,7 +1681,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   ELSE Cast(Cast( abs(a.Price*(a.Discount/100)) as decimal(20,8)) as varchar(2000)) END AS DiscountTotal,      ");
                         strSql.Append("   '' Retailprice,    '0'  AS Remark, a.comment  ,'' BarCode, '' ColorID,'' Color,'' SizeID,'' Size  from      BakDly    a left join   ");
                         strSql.Append("     Stock  s on s.typeid =a.ktypeid    left join Atype on a.AtypeId=Atype.TypeID    ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'  GROUP by a.VipDiscount,a.DlyOrder ,a.vchcode ,a.AtypeId  ,atype.UserCode ,Atype.FullName,s.usercode, s.fullname , a.Price,a.total,a.Discount,a.comment ");
+                        strSql.Append(" where a.vchcode in(" + BillNumberIDList + ") and a.vchtype=@BillTypeID  GROUP by a.VipDiscount,a.DlyOrder ,a.vchcode ,a.AtypeId  ,atype.UserCode ,Atype.FullName,s.usercode, s.fullname , a.Price,a.total,a.Discount,a.comment ");
                     }
                     else if (BillTypeID == "12" || BillTypeID == "100")
                     {
@@ -1696,13 +1698,13 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" bakdlydetail e,size c,color d,  ");
                         strSql.Append(" ptype b  where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID  and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode in(" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'   " + strSort);
+                        strSql.Append("and a.vchcode in(" + BillNumberIDList + ") and a.vchtype=@BillTypeID   " + strSort);
                     }
                     else if (BillTypeID == "35" || BillTypeID == "36" || BillTypeID == "66")
                     {
                         strSql.Append(" select  a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
                         strSql.Append(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
-                        strSql.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice,  '0' AS Remark,'' BarCode from BakDly a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
+                        strSql.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice,  '0' AS Remark,'' BarCode from BakDly a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberIDList + ") and a.vchtype=@BillTypeID ");
                         // UnitQty and Price are blank here, so SortID 1, 2, 5 and 6 keep the line order.
                         strSql.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID" + (strSort.Contains("e.Qty") || strSort.Contains("a.Price") ? " order by a.phrows,a.dlyorder   " : strSort.Replace("e.total", "a.total")));
                     }
@@ -1721,7 +1723,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" bakdlydetail e,size c,color d,  ");
                         strSql.Append(" ptype b  where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID  and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode in(" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'   " + strSort);
+                        strSql.Append("and a.vchcode in(" + BillNumberIDList + ") and a.vchtype=@BillTypeID   " + strSort);
                     }
                     break;
                 case "Woolprocess":
@@ -1740,7 +1742,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" DlyDataDetail e,size c,color d,  ");
                         strSql.Append(" ptype b   where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID  and s.TypeID<>'99999'  and a.usedtype='1'    ");
                         strSql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder   ");
-                        strSql.Append("and a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "'   " + strSort);
+                        strSql.Append("and a.vchcode=@BillNumberID and a.vchtype=@BillTypeID   " + strSort);
                     }
                     if (BillTypeID == "24")
                     {
@@ -1756,7 +1758,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" DlyDataDetail e,size c,color d,  ");
                         strSql.Append(" ptype b, dlyndx l left join Stock  s on s.typeid =l.ktypeid left join stock on stock.TypeID=l.KtypeId2  where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "'   and a.Vchcode=l.Vchcode  " + strSort);
+                        strSql.Append("and a.vchcode=@BillNumberID and a.vchtype=@BillTypeID   and a.Vchcode=l.Vchcode  " + strSort);
                     }
                     else if (BillTypeID == "4")
                     {
@@ -1769,7 +1771,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("         '' DiscountTotal, ");
                         strSql.Append("                  '' Retailprice,   '0'  AS Remark,'' BarCode, '' ColorID,'' Color,'' SizeID,'' Size  from      DlyA    a ");
                         strSql.Append("   left join        Stock  s on s.typeid =a.ktypeid    left join Atype on a.AtypeId=Atype.TypeID  ");
-                        strSql.Append("   where a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "'  and a.UsedType<>''     ");
+                        strSql.Append("   where a.vchcode=@BillNumberID and a.vchtype=@BillTypeID  and a.UsedType<>''     ");
                         strSql.Append("     GROUP by a.DlyOrder ,a.vchcode ,a.AtypeId  ,atype.UserCode ,Atype.FullName,s.usercode, s.fullname ,a.total,a.comment ");
                     }
                     else if (BillTypeID == "12" || BillTypeID == "100")
@@ -1787,13 +1789,13 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" DlyDataDetail e,size c,color d,  ");
                         strSql.Append(" ptype b   where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "' " + strSort);
+                        strSql.Append("and a.vchcode=@BillNumberID and a.vchtype=@BillTypeID " + strSort);
                     }
                     else if (BillTypeID == "35" || BillTypeID == "36" || BillTypeID == "66" || BillTypeID == "125")
                     {
                         strSql.Append(" select '100' VipDiscount, a.Vchcode Vchcode,a.comment, a.dlyorder   OrderID,'' PassQty, '' AS PTypeId,at.UserCode PTypeCode, at.name PTypeName,'' KTypeCode,'' KTypeName,'' Unit,'' unitID_,'' UnitQty,'' Price,CASE WHEN Cast( abs(a.total)  as int)=  abs(a.total)");
                         strSql.Append(" THEN Cast(Cast(  abs(a.total)  as decimal(22,8)) as varchar(200))  ELSE Cast(Cast(  abs(a.total)  ");
-                        strSql.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode from DlyA a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberID + ") and a.vchtype='" + BillTypeID + "' ");
+                        strSql.Append(" as decimal(22,8)) as varchar(200)) END as Total,'' Discount,'' DiscountPrice,'' DiscountTotal,'' Retailprice, '0' AS Remark,'' BarCode from DlyA a,Atype at  where a.usedtype='1' and  a.vchcode in ( " + BillNumberIDList + ") and a.vchtype=@BillTypeID ");
                         strSql.Append(" and a.atypeid=at.typeid  AND a.BranchId=at.BranchID order by a.dlyorder");
                     }
                     else if (BillTypeID == "17")
@@ -1810,7 +1812,7 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" DlyDataDetail e,size c,color d,  ");
                         strSql.Append(" ptype b   where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "'" + strUsedType + "  " + strSort);
+                        strSql.Append("and a.vchcode=@BillNumberID and a.vchtype=@BillTypeID" + strUsedType + "  " + strSort);
                     }
                     else
                     {
@@ -1827,12 +1829,12 @@ namespace DBUtility.PhoneInterface
                         strSql.Append(" DlyDataDetail e,size c,color d,  ");
                         strSql.Append(" ptype b   where a.ptypeid=b.typeId    AND e.ColorID=d.ColorID   ");
                         strSql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder    ");
-                        strSql.Append("and a.vchcode='" + BillNumberID + "' and a.vchtype='" + BillTypeID + "'  " + strSort);
+                        strSql.Append("and a.vchcode=@BillNumberID and a.vchtype=@BillTypeID  " + strSort);
                     }
                     break;
 
                 case "Woolorder":
-                    strSql.Append("    select   abs(bdtil.Tax_Total) Tax_Total,'100' VipDiscount,abs(bdtil.BargainTotal) BargainTotal, abs(bdtil.[Convert]) Preferential,a.ColorId ColorID,color.Name Color,bdtil.SizeID SizeID,size.Name Size,  a.Vchcode,a.comment ,wu.UnitID_ unitID_, '1' UnitRate, a.DlyOrder OrderID ,a.DlyOrder,a.ptypeid AS PTypeId,'0.00' as distotal,isnull((select ac.fullname  from BakDly c,atype ac where c.vchcode=a.Vchcode and c.vchtype='" + BillTypeID + "' and ac.typeid=c.atypeid and c.usedtype='2' and c.atypeid!='000040000390000' ),'') as PayMoneyAccount,a.Vchcode AS OrderID, b.TypeId AS PTypeId,b.Standard AS PStandard,b.Type AS PType,b.usercode AS PTypeCode,b.fullname AS PTypeName,s.usercode KTypeCode, s.fullname AS KTypeName, b.unit1 AS Unit,  ");
+                    strSql.Append("    select   abs(bdtil.Tax_Total) Tax_Total,'100' VipDiscount,abs(bdtil.BargainTotal) BargainTotal, abs(bdtil.[Convert]) Preferential,a.ColorId ColorID,color.Name Color,bdtil.SizeID SizeID,size.Name Size,  a.Vchcode,a.comment ,wu.UnitID_ unitID_, '1' UnitRate, a.DlyOrder OrderID ,a.DlyOrder,a.ptypeid AS PTypeId,'0.00' as distotal,isnull((select ac.fullname  from BakDly c,atype ac where c.vchcode=a.Vchcode and c.vchtype=@BillTypeID and ac.typeid=c.atypeid and c.usedtype='2' and c.atypeid!='000040000390000' ),'') as PayMoneyAccount,a.Vchcode AS OrderID, b.TypeId AS PTypeId,b.Standard AS PStandard,b.Type AS PType,b.usercode AS PTypeCode,b.fullname AS PTypeName,s.usercode KTypeCode, s.fullname AS KTypeName, b.unit1 AS Unit,  ");
                     strSql.Append(" CASE WHEN Cast( abs(bdtil.Qty) as int)= abs(bdtil.Qty) THEN Cast(Cast(abs(bdtil.Qty) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast( abs(bdtil.Qty) as decimal(20,8)) as varchar(2000)) END as UnitQty,  ");
                     strSql.Append("  CASE WHEN Cast( abs(a.Price)  as int)=abs(a.Price)  THEN Cast(Cast(abs(a.Price)   as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(a.Price)   as decimal(20,8)) as varchar(2000)) END AS Price, ");
                     strSql.Append("  CASE WHEN Cast( abs(bdtil.total)  as int)=  abs(bdtil.total)  THEN Cast(Cast(  abs(bdtil.total)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(  abs(bdtil.total)  as decimal(20,8)) as varchar(2000)) END as Total, ");
@@ -1846,7 +1848,7 @@ namespace DBUtility.PhoneInterface
                     strSql.Append(" from BakDlyOrder a  left join BakDlyOrderDetail  bdtil on bdtil.DlyOrder= a.DlyOrder   left join Color on color.ColorID=a.ColorId left join size on size.SizeId=bdtil.SizeID  left join Stock  s on s.typeid =a.ktypeid ,  ");
                     strSql.Append("  ptype b   left join Belrator_Units wu on wu.FullName=b.unit1  ");
                     strSql.Append("  where a.ptypeid=b.typeId   ");
-                    strSql.Append("  and a.vchcode in (" + BillNumberID + ") and a.vchtype='" + BillTypeID + "'  ");
+                    strSql.Append("  and a.vchcode in (" + BillNumberIDList + ") and a.vchtype=@BillTypeID  ");
                     strSql.Append("    group by  bdtil.ToQty,bdtil.BargainTotal , bdtil.[Convert],bdtil.Tax_Total, ");
                     strSql.Append("   a.ptypeid,bdtil.discounttotal,a.Vchcode,b.typeid,b.Standard,b.Type,b.usercode,b.fullname,s.usercode  ");
                     strSql.Append(" ,s.fullname,bdtil.Qty,bdtil.ToQty,a.Price,a.DiscountPrice, bdtil.total ");
@@ -1858,12 +1860,14 @@ namespace DBUtility.PhoneInterface
                     break;
             }
 
-            return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
+            return SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt, ps.ToArray());
         }
 
         public override DataTable GetBusinessBillReport(string DbName, string SortID, string IsBusiness, string BillTypeID, string BillNumberID)
         {
             StringBuilder strSql = new StringBuilder();
+            List<SqlParameter> ps = new List<SqlParameter> { new SqlParameter("@BillTypeID", (object)BillTypeID ?? ""), new SqlParameter("@BillNumberID", (object)BillNumberID ?? "") };
+            string BillNumberIDList = InParameters("@BillNumberID", BillNumberID, ps);
 
 
             string strSort = "  ";
@@ -1903,10 +1907,10 @@ namespace DBUtility.PhoneInterface
             {
                 WhereStr = " UsedType='2' and ";
             }
-            string strSqlxzk = string.Format(@"SELECT  DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.FullName FROM " + strSql1 + " a LEFT JOIN dbo.Atype b on a.AtypeId=b.TypeID  AND  a.Vchcode='{0}' WHERE  " + WhereStr + " b.TypeID!='0000100001' and a.AtypeId<>'0000200001' " + xzk + " and a.Total<>'0' AND AtypeId<>'0000100005' AND AtypeId<>'0000300001'  AND AtypeId<>'0000400001'  AND AtypeId<>'000030000200004' ", BillNumberID);
+            string strSqlxzk = string.Format(@"SELECT  DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.FullName FROM " + strSql1 + " a LEFT JOIN dbo.Atype b on a.AtypeId=b.TypeID  AND  a.Vchcode=@BillNumberID WHERE  " + WhereStr + " b.TypeID!='0000100001' and a.AtypeId<>'0000200001' " + xzk + " and a.Total<>'0' AND AtypeId<>'0000100005' AND AtypeId<>'0000300001'  AND AtypeId<>'0000400001'  AND AtypeId<>'000030000200004' ");
             DataTable dt0 = new DataTable();
             if (strSql1 != "")
-                dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0);
+                dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0, new SqlParameter("@BillNumberID", (object)BillNumberID ?? ""));
             string AtypeId = string.Empty;
             string Total = string.Empty;
             string atypename = string.Empty;
@@ -1927,7 +1931,7 @@ namespace DBUtility.PhoneInterface
                 case "Wooldraft":
                     if (BillTypeID == "11")
                     {
-                        strSql.Append(" select '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
+                        strSql.Append(" select @BillTypeID BillTypeID,@BillNumberID BillID,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
                         strSql.Append(" ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(20,8)) as varchar(2000))  ");
@@ -1942,12 +1946,12 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode in(" + BillNumberIDList + ")  and (draft ='1' or draft ='10') and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else if (BillTypeID == "12")
                     {
-                        strSql.Append(" select  '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
+                        strSql.Append(" select  @BillTypeID BillTypeID,@BillNumberID BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
                         strSql.Append(" ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast((a.qty)  as int)= (a.qty)  THEN Cast(Cast((a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast((a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(20,8)) as varchar(2000))  ");
@@ -1962,12 +1966,12 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode in(" + BillNumberIDList + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else if (BillTypeID == "17" || BillTypeID == "24")
                     {
-                        strSql.Append(" select  '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
+                        strSql.Append(" select  @BillTypeID BillTypeID,@BillNumberID BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
                         strSql.Append(" ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(20,8)) as varchar(2000))  ");
@@ -1982,12 +1986,12 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10') and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode in(" + BillNumberIDList + ")  and  (draft ='1' or draft ='10') and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else
                     {
-                        strSql.Append(" select   ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,'" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
+                        strSql.Append(" select   ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,@BillTypeID BillTypeID,@BillNumberID BillID,a.VchType BillType,d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential, a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_, ");
                         strSql.Append(" ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(20,8)) as varchar(2000))  ");
@@ -2002,14 +2006,14 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("  UsedType='2')gg  ");
                         strSql.Append(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode ");
-                        strSql.Append(" where a.vchcode in(" + BillNumberID + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode in(" + BillNumberIDList + ")  and  (draft ='1' or draft ='10')  and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
 
                 case "Woolprocess":
                     if (BillTypeID == "11")
                     {
-                        strSql.Append(" select  '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
+                        strSql.Append(" select  @BillTypeID BillTypeID,@BillNumberID BillID,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
                         strSql.Append(" ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(20,8)) as varchar(2000))  ");
@@ -2024,13 +2028,13 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode=@BillNumberID  and draft ='2' and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
 
                     }
                     else if (BillTypeID == "17" || BillTypeID == "24")
                     {
-                        strSql.Append(" select   '" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID, d2.TypeID kTypeID_,d2.FullName KTypeName,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID2_,isnull(d.fullname,'') AS KTypeName2, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
+                        strSql.Append(" select   @BillTypeID BillTypeID,@BillNumberID BillID, d2.TypeID kTypeID_,d2.FullName KTypeName,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID2_,isnull(d.fullname,'') AS KTypeName2, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
                         strSql.Append(" ISNULL(a.summary ,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(18,2)) as varchar(20))  ");
@@ -2045,12 +2049,12 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode=@BillNumberID  and draft ='2' and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
                     else
                     {
-                        strSql.Append(" select  ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,'" + BillTypeID + "' BillTypeID,'" + BillNumberID + "' BillID, d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
+                        strSql.Append(" select  ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,@BillTypeID BillTypeID,@BillNumberID BillID, d2.TypeID kTypeID2_,d2.FullName KTypeName2,'" + AtypeId + "' PayMoneyAccount,'" + Total + "' atyeptotal,'" + atypename + "' FullName,a.VipCardID,VipCards.CardNo, a.Preferential,  a.BranchId STypeID,branch.FullName STypeName ,kk.AtypeId,kk.FullName,kk.UserCode,kk.atyeptotal,a.Preferential,c.typeid as bTypeID_,isnull(c.fullname,'') AS BTypeName,isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,isnull(e.FullName,'') AS DTypeName,d.typeid AS  kTypeID_,isnull(d.fullname,'') AS KTypeName, ISNULL(a.Comment,'') AS  Commnet, a.etypeid AS eTypeID_,  ");
                         strSql.Append(" ISNULL(a.summary ,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.Date,121) BillDate,  ");
                         strSql.Append(" CASE WHEN Cast(abs(a.qty)  as int)= abs(a.qty)  THEN Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) ELSE Cast(Cast(abs(a.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,   ");
                         strSql.Append(" CASE WHEN Cast( a.Preferential+a.Total as int)= a.Preferential+a.Total THEN Cast(Cast(a.Preferential+a.Total as decimal(18,2)) as varchar(20))  ");
@@ -2065,17 +2069,17 @@ namespace DBUtility.PhoneInterface
                         strSql.Append("   UsedType='2')gg  ");
                         strSql.Append("  left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk    ");
                         strSql.Append("  on kk.Vchcode=a.Vchcode  ");
-                        strSql.Append(" where a.vchcode='" + BillNumberID + "'  and draft ='2' and RedWord='F'    and VchType='" + BillTypeID + "'  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
+                        strSql.Append(" where a.vchcode=@BillNumberID  and draft ='2' and RedWord='F'    and VchType=@BillTypeID  " + strSort.Replace("SumQty", "abs(a.qty)").Replace("SumTotal", "a.Preferential+a.Total"));
                         break;
                     }
 
                 case "Woolorder":
-                    strSql.Append("  select  ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,CASE WHEN a.Subscription<>0 THEN 1 ELSE 0 END AS isUsed, '" + BillTypeID + "' BillTypeID,a.todate,  a.BranchId STypeID,branch.FullName STypeName,a.Vchcode BillID,a.VchType BillType, a.inputno CheckID,e2.fullname CheckName, c.typeid bTypeID_,a.etypeid eTypeID_,e.typeid dTypeID_, isnull(c.fullname,'') AS BTypeName, isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,  isnull(e.fullname,'') AS DTypeName,  ");
+                    strSql.Append("  select  ISNULL(br.BranchID,'') StypeID2,ISNULL(br.FullName,'') StypeName2,CASE WHEN a.Subscription<>0 THEN 1 ELSE 0 END AS isUsed, @BillTypeID BillTypeID,a.todate,  a.BranchId STypeID,branch.FullName STypeName,a.Vchcode BillID,a.VchType BillType, a.inputno CheckID,e2.fullname CheckName, c.typeid bTypeID_,a.etypeid eTypeID_,e.typeid dTypeID_, isnull(c.fullname,'') AS BTypeName, isnull(f.fullname,'') AS ETypeName,e.typeid as dTypeID_,  isnull(e.fullname,'') AS DTypeName,  ");
                     strSql.Append("  case when a.VchType='211' then a.KtypeId2 else   d.typeid end AS  kTypeID_,");
                     strSql.Append("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                     strSql.Append(" case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                     strSql.Append(" case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                    strSql.Append(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.vchcode and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount,  ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                    strSql.Append(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.vchcode and c.vchtype=@BillTypeID and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount,  ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                     strSql.Append("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");
                     strSql.Append("  CASE WHEN Cast( abs(g.Total) as int)= abs(g.Total) THEN Cast(Cast( abs(g.Total) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.Total) as decimal(20,8)) as varchar(2000)) END as SumTotal,    ");
                     strSql.Append("  CASE WHEN Cast( abs(h.YouHui) as int)= abs(h.YouHui) THEN Cast(Cast( abs(h.YouHui) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(h.YouHui) as decimal(20,8)) as varchar(2000)) END  as FreeTotal ,  ");
@@ -2088,12 +2092,12 @@ namespace DBUtility.PhoneInterface
                     strSql.Append("   left join  employee f on  f.typeid=a.etypeid left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId left join  ");
                     strSql.Append("   (select Vchcode,SUM(Qty) AS qty, SUM(Total) AS Total FROM     ");
                     strSql.Append("  BakDlyOrder      ");
-                    strSql.Append("   where Vchcode in(" + BillNumberID + ")  GROUP BY Vchcode ) g ON g.Vchcode=a.Vchcode LEFT JOIN    ");
-                    strSql.Append("  (select Vchcode,-SUM(qty*(1-Discount)) AS YouHui FROM BakDlyOrder where ATypeid='0000100001' and Vchcode in(" + BillNumberID + ")  GROUP BY Vchcode ) h ON  h.Vchcode=a.Vchcode   ");
+                    strSql.Append("   where Vchcode in(" + BillNumberIDList + ")  GROUP BY Vchcode ) g ON g.Vchcode=a.Vchcode LEFT JOIN    ");
+                    strSql.Append("  (select Vchcode,-SUM(qty*(1-Discount)) AS YouHui FROM BakDlyOrder where ATypeid='0000100001' and Vchcode in(" + BillNumberIDList + ")  GROUP BY Vchcode ) h ON  h.Vchcode=a.Vchcode   ");
                     strSql.Append("  left join (select  Vchcode,SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
-                    strSql.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberID + ")  GROUP BY Vchcode ) i   ON i.Vchcode=a.Vchcode ");
+                    strSql.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberIDList + ")  GROUP BY Vchcode ) i   ON i.Vchcode=a.Vchcode ");
                     strSql.Append("  where       ");
-                    strSql.Append("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + strSort.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
+                    strSql.Append("  a.vchcode in(" + BillNumberIDList + ")  and vchtype=@BillTypeID   " + strSort.Replace("SumQty", "abs(g.qty)").Replace("SumTotal", "abs(g.Total)"));
                     break;
 
 
@@ -2103,7 +2107,7 @@ namespace DBUtility.PhoneInterface
             }
 
             DataTable dt = new DataTable();
-            dt = SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt);
+            dt = SQLDBManger.getDbHelper(DbName).sql_table(strSql.ToString(), dt, ps.ToArray());
             return dt;
         }
         public override string VipCardRecharge(string DbName, string CardNO, string ETypeID_, string STypeID_, string PayAtypeID_, string PayMoney, string Preferential, string Comment, string LoginID, string BillCode)
