@@ -438,8 +438,11 @@ namespace DBUtility.PhoneInterface
                     ",Type=@Type,Standard=@Standard,Area=@Area" +
                     ", Comment=@Comment, namepy=@NamePy, Barcode=" +
                     "@Barcode, sizegroupid=@Sizegroupid, ColorIdList=@ColorIdList, SizeIdList=@SizeIdList where TypeID=@PTypeID_";
-                db.ExecuteSql(sql, new SqlParameter("@Issuedate", (object)UPback.Issuedate ?? ""), new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@NamePy", (object)UPback.NamePy ?? ""), new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@Type", (object)UPback.Type ?? ""), new SqlParameter("@Standard", (object)UPback.Standard ?? ""),
-                    new SqlParameter("@Area", (object)UPback.Area ?? ""), new SqlParameter("@Comment", (object)UPback.Comment ?? ""), new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@Sizegroupid", (object)UPback.Sizegroupid ?? ""), new SqlParameter("@ColorIdList", (object)UPback.ColorIdList ?? ""), new SqlParameter("@SizeIdList", (object)UPback.SizeIdList ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                if (db.ExecuteSql(sql, new SqlParameter("@Issuedate", (object)UPback.Issuedate ?? ""), new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@NamePy", (object)UPback.NamePy ?? ""), new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@Type", (object)UPback.Type ?? ""), new SqlParameter("@Standard", (object)UPback.Standard ?? ""),
+                    new SqlParameter("@Area", (object)UPback.Area ?? ""), new SqlParameter("@Comment", (object)UPback.Comment ?? ""), new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@Sizegroupid", (object)UPback.Sizegroupid ?? ""), new SqlParameter("@ColorIdList", (object)UPback.ColorIdList ?? ""), new SqlParameter("@SizeIdList", (object)UPback.SizeIdList ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")) < 0)
+                {
+                    return "FAI";
+                }
 
 
             }
