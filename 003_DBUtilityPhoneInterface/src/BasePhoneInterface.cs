@@ -135,7 +135,7 @@ namespace DBUtility.PhoneInterface
         /// <summary>
         /// 文本参数（null 作 ""）
         /// </summary>
-        static SqlParameter TextParameter(string Name, string Value)
+        protected static SqlParameter TextParameter(string Name, string Value)
         {
             return new SqlParameter(Name, SqlDbType.NVarChar) { Value = (object)Value ?? "" };
         }

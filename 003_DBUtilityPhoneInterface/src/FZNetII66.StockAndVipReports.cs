@@ -19,7 +19,7 @@ namespace DBUtility.PhoneInterface
             GetUserPower(DbName, LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
-            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@LoginID", LoginID), new SqlParameter("@PTypeID", (object)PTypeID_ ?? "") };
+            List<SqlParameter> parameters = new List<SqlParameter> { TextParameter("@LoginID", LoginID), TextParameter("@PTypeID", PTypeID_) };
             string order = "";
             if (SortID != null)
             {
@@ -132,7 +132,7 @@ namespace DBUtility.PhoneInterface
             DbHelperSQL dbHelper = DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName);
             GetUserPower(json.DbName, json.LoginID);
             string strCol = "";
-            SqlParameter[] parameters = { new SqlParameter("@PTypeID", (object)json.PTypeID_ ?? ""), new SqlParameter("@ColorID", (object)json.ColorID ?? ""), new SqlParameter("@SizeID", (object)json.SizeID ?? "") };
+            SqlParameter[] parameters = { TextParameter("@PTypeID", json.PTypeID_), TextParameter("@ColorID", json.ColorID), TextParameter("@SizeID", json.SizeID) };
             if (!string.IsNullOrEmpty(json.PTypeID_) && json.PTypeID_ != "00000")
             {
                 strCol = strCol + " and (P.ParID like @PTypeID+'%'  Or (P.TypeID like @PTypeID+'%' and P.sonnum='0')) ";
@@ -150,7 +150,7 @@ namespace DBUtility.PhoneInterface
             {
                 Rsql = " where a.Qty<>'0'  ";
             }
-            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", new SqlParameter("@LoginID", (object)json.LoginID ?? "")));
+            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", TextParameter("@LoginID", json.LoginID)));
             string strSql = string.Format(@" SELECT CAST (CASE WHEN Qty=0 THEN 0 ELSE  Total/Qty END AS DECIMAL(18,10)) AS Price,* 
                                         FROM ( 
                                                       SELECT  Cast(sum(ISNULL(gss.total,'0'))  as decimal(18,8)) Total,   
@@ -202,7 +202,7 @@ namespace DBUtility.PhoneInterface
             }
             GetUserPower(json.DbName, json.LoginID);
             P_Sql = GetLimitSqlStr(PNum, "PNum", "P.typeId", json.LoginID);
-            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", new SqlParameter("@LoginID", (object)json.LoginID ?? "")));
+            int GSControl = Convert.ToInt32(dbHelper.GetFirstCell("SELECT COUNT(SysID) FROM dbo.Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID='StockReportOutOfBaseControl' AND Main=1", TextParameter("@LoginID", json.LoginID)));
             if (GSControl == 0)//权限控制是否按基础控制 ：0是 1：否
             {
                 S_Sql = GetLimitSqlStr("st.BranchID", "SNum", json.LoginID);
@@ -236,7 +236,7 @@ namespace DBUtility.PhoneInterface
                                         "Where  P.Deleted='0'  AND p.TypeID<>'00000' and p.StockType != '3' " + PTypeID + Rsql + " " +
                                 "    ) t  " + OrderByStr;
 
-            return dbHelper.QueryTable(strSql, new SqlParameter("@PTypeID", (object)json.PTypeID_ ?? ""));
+            return dbHelper.QueryTable(strSql, TextParameter("@PTypeID", json.PTypeID_));
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace DBUtility.PhoneInterface
                                         FROM  VipCards VS
                                                 left join VipCardTypes VT on VT.OrderID=VS.CardTypeID
                                         where vs.CardNo=@CardNo";
-            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql, new SqlParameter("@CardNo", (object)vipCardNo ?? "")).Tables[0];
+            return DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql, TextParameter("@CardNo", vipCardNo)).Tables[0];
         }
         /// <summary>
         /// 会员卡查询报表
@@ -272,8 +272,8 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             StringBuilder strSql = new StringBuilder();
             string sql = string.Empty;
-            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@SearchValue", (object)json.SearchValue ?? ""), new SqlParameter("@HolderName", (object)json.HolderName ?? ""), new SqlParameter("@HolderTel", (object)json.HolderTel ?? ""),
-                new SqlParameter("@VipCardNo", (object)json.VipCardNo ?? ""), new SqlParameter("@BeginDate", (object)json.BeginDate ?? ""), new SqlParameter("@EndDate", (object)json.EndDate ?? ""), new SqlParameter("@State", (object)json.State ?? ""), new SqlParameter("@CardTypeID", (object)json.CardTypeID ?? "") };
+            List<SqlParameter> parameters = new List<SqlParameter> { TextParameter("@SearchValue", json.SearchValue), TextParameter("@HolderName", json.HolderName), TextParameter("@HolderTel", json.HolderTel),
+                TextParameter("@VipCardNo", json.VipCardNo), TextParameter("@BeginDate", json.BeginDate), TextParameter("@EndDate", json.EndDate), TextParameter("@State", json.State), TextParameter("@CardTypeID", json.CardTypeID) };
             if (!string.IsNullOrEmpty(json.SearchValue))
             {
                 sql = sql + "AND ( ISNULL(VS.CardNo,'') like '%'+@SearchValue+'%' or   Vs.HolderTel like '%'+@SearchValue+'%'  OR ISNULL(VS.HolderName,'') like '%'+@SearchValue+'%') ";
@@ -344,7 +344,7 @@ namespace DBUtility.PhoneInterface
             DataTable dt = new DataTable();
             string strSql_ = "";          
             string strsql = String.Empty;
-            List<SqlParameter> parameters = new List<SqlParameter> { new SqlParameter("@BeginDate", BeginDate), new SqlParameter("@EndDate", EndDate) };
+            List<SqlParameter> parameters = new List<SqlParameter> { TextParameter("@BeginDate", BeginDate), TextParameter("@EndDate", EndDate) };
             if (BeginDate.Trim().Length != 0)
             {
                 strSql_ += "    and substring(Birthday,6,11)>=@BeginDate ";
@@ -374,8 +374,8 @@ namespace DBUtility.PhoneInterface
             string strsql = String.Empty;
             string strSql = string.Empty;
             string strcol = "";
-            SqlParameter[] parameters = { new SqlParameter("@VipCardCode", (object)VipCardCode ?? ""), new SqlParameter("@VipCardName", (object)VipCardName ?? ""), new SqlParameter("@VipCardPhone", (object)VipCardPhone ?? ""),
-                new SqlParameter("@CardType", (object)CardType ?? ""), new SqlParameter("@StartDate", (object)StartDate ?? ""), new SqlParameter("@EndDate", (object)EndDate ?? "") };
+            SqlParameter[] parameters = { TextParameter("@VipCardCode", VipCardCode), TextParameter("@VipCardName", VipCardName), TextParameter("@VipCardPhone", VipCardPhone),
+                TextParameter("@CardType", CardType), TextParameter("@StartDate", StartDate), TextParameter("@EndDate", EndDate) };
             if (!string.IsNullOrEmpty(VipCardCode))
             {
                 strcol = strcol + " and d.cardno like '%'+@VipCardCode+'%' ";
@@ -450,7 +450,7 @@ namespace DBUtility.PhoneInterface
                     { "pageLength", 50 }
                 };
 
-            return DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strSql, dic, new[] { new SqlParameter("@CardNo", (object)VipCardCode ?? ""), new SqlParameter("@StartDate", (object)StartDate ?? ""), new SqlParameter("@EndDate", (object)EndDate ?? "") });
+            return DBManager.SQLDBManger.getDbHelper(DbName).sql_table(strSql, dic, new[] { TextParameter("@CardNo", VipCardCode), TextParameter("@StartDate", StartDate), TextParameter("@EndDate", EndDate) });
         }
         /// <summary>
         /// 代销储值卡充值
@@ -460,7 +460,7 @@ namespace DBUtility.PhoneInterface
         {
             string Msg = "false";
             string sql = string.Format(" SELECT COUNT(EtypeId) FROM EmployeePower WHERE  EtypeId = @EtypeId AND ModuleId = '1005' AND ActionId = '088'; ");
-            if ((int)DBManager.SQLDBManger.getDbHelper(DbName).GetFirstCell(sql, new SqlParameter("@EtypeId", (object)ETypeID_ ?? "")) == 0)
+            if ((int)DBManager.SQLDBManger.getDbHelper(DbName).GetFirstCell(sql, TextParameter("@EtypeId", ETypeID_)) == 0)
             {
                 return "您没有修改优惠的权限,请到管家婆修改权限后再试!";
             }

@@ -25,7 +25,7 @@ namespace DBUtility.PhoneInterface
                 if (UPback.UserCode.ToString() != "")
                 {
                     string sql1 = "  SELECT COUNT(*) num FROM dbo.Ptype WHERE UserCode=@UserCode  ";
-                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, new SqlParameter("@UserCode", (object)UPback.UserCode ?? "")).Tables[0];
+                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, TextParameter("@UserCode", UPback.UserCode)).Tables[0];
                     if (int.Parse(dt1.Rows[0][0].ToString()) > 0)
                     {
                         return "商品编号重复!";
@@ -35,7 +35,7 @@ namespace DBUtility.PhoneInterface
                 {
                     string sql1 = " SELECT COUNT(*) num FROM ptype WHERE BarCode=@Barcode   ";
 
-                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, new SqlParameter("@Barcode", (object)UPback.Barcode ?? "")).Tables[0];
+                    DataTable dt1 = SQLDBManger.getDbHelper(DbName).Query(sql1, TextParameter("@Barcode", UPback.Barcode)).Tables[0];
                     if (int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "BarCodeRepeat"; }
                 }
             }
@@ -187,7 +187,7 @@ namespace DBUtility.PhoneInterface
 
             string sizeplan = "";
             string sql = "select typeid from ptype where usercode=@UserCode and fullname=@FullName ";
-            DataTable dt22 = SQLDBManger.getDbHelper(DbName).Query(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? "")).Tables[0];
+            DataTable dt22 = SQLDBManger.getDbHelper(DbName).Query(sql, TextParameter("@UserCode", UPback.UserCode), TextParameter("@FullName", UPback.FullName)).Tables[0];
             if (dt22.Rows.Count == 1)
             {
                 string sql0 = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + dt22.Rows[0][0].ToString() + "' and TypeID!='" + dt22.Rows[0][0].ToString() + "'  ";
@@ -233,7 +233,7 @@ namespace DBUtility.PhoneInterface
                 try
                 {
                     string s = "update ptype set btypeid1=@BTypeID_ where TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                    SQLDBManger.getDbHelper(DbName).ExecuteSql(s, new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""));
+                    SQLDBManger.getDbHelper(DbName).ExecuteSql(s, TextParameter("@BTypeID_", UPback.BTypeID_));
                     if (UPback.ColorIdList.Trim().Length > 0)
                     {
                         if (UPback.ColorIdList.Contains(","))
@@ -246,7 +246,7 @@ namespace DBUtility.PhoneInterface
                         }
                         else
                         {
-                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@ColorId ) ", new SqlParameter("@ColorId", (object)UPback.ColorIdList ?? ""));
+                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@ColorId ) ", TextParameter("@ColorId", UPback.ColorIdList));
                         }
                     }
                 }
@@ -265,7 +265,7 @@ namespace DBUtility.PhoneInterface
                         }
                         else
                         {
-                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@SizeId ) ", new SqlParameter("@SizeId", (object)UPback.SizeIdList ?? ""));
+                            SQLDBManger.getDbHelper(DbName).ExecuteSql(" INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( '" + dt22.Rows[0][0].ToString() + "',@SizeId ) ", TextParameter("@SizeId", UPback.SizeIdList));
                         }
 
                     }
@@ -280,13 +280,13 @@ namespace DBUtility.PhoneInterface
                     if (item.PriceType == "88881")
                     {
                         string writepricesql = "UPDATE Ptype SET MininumPrice=@PriceValue WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                        cnn.ExecuteSql(writepricesql, new SqlParameter("@PriceValue", (object)pricevalue ?? ""));
+                        cnn.ExecuteSql(writepricesql, TextParameter("@PriceValue", pricevalue));
                         pricetype = "ZDSJ";
                     }
                     if (item.PriceType == "RetailPrice")
                     {
                         string sql1 = "UPDATE Ptype SET RetailPrice=@PriceValue WHERE TypeID='" + dt22.Rows[0][0].ToString() + "'";
-                        cnn.ExecuteSql(sql1, new SqlParameter("@PriceValue", (object)pricevalue ?? ""));
+                        cnn.ExecuteSql(sql1, TextParameter("@PriceValue", pricevalue));
                         pricetype = "LSSJ1";
                     }
 
@@ -348,19 +348,19 @@ namespace DBUtility.PhoneInterface
             try
             {
                 string sql = " SELECT COUNT(*) num  FROM ptype WHERE UserCode=@UserCode and TypeID!=@PTypeID_ AND  Deleted=0 ";
-                DataTable dt1 = db.Query(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                DataTable dt1 = db.Query(sql, TextParameter("@UserCode", UPback.UserCode), TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                 if (int.Parse(dt1.Rows[0][0].ToString()) > 0)
                 {
                     return "商品编号重复!";
                 }
                 sql = " SELECT * FROM ptype WHERE TypeID=@PTypeID_ ";
-                dt1 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                dt1 = db.Query(sql, TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                 string Issuedate = "";
                 string StopDate = "";
                 string Standard = "";
                 string Area = "";
                 sql = " SELECT * FROM ptype WHERE TypeID=@PTypeID_ ";
-                dt1 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                dt1 = db.Query(sql, TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                 if (dt1.Rows.Count > 0)
                 {
                     Issuedate = dt1.Rows[0]["IssueDate"].ToString();
@@ -370,24 +370,24 @@ namespace DBUtility.PhoneInterface
                 }
                 sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode=@Barcode and TypeID!=@PTypeID_  ";
 
-                dt1 = db.Query(sql, new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                dt1 = db.Query(sql, TextParameter("@Barcode", UPback.Barcode), TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                 if (UPback.Barcode.ToString() != "" && int.Parse(dt1.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
                 if (UPback.UserCode.ToString() != "")
                 {
                     sql = " UPDATE ptype SET UserCode=@UserCode   WHERE TypeID=@PTypeID_ ";
-                    db.ExecuteSql(sql, new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                    db.ExecuteSql(sql, TextParameter("@UserCode", UPback.UserCode), TextParameter("@PTypeID_", UPback.PTypeID_));
                 }
                 if (UPback.FullName.ToString() != "")
                 {
                     sql = " UPDATE ptype SET FullName=@FullName   WHERE TypeID=@PTypeID_ ";
-                    db.ExecuteSql(sql, new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                    db.ExecuteSql(sql, TextParameter("@FullName", UPback.FullName), TextParameter("@PTypeID_", UPback.PTypeID_));
                 }
                 if (UPback.Barcode.ToString() != "")
                 {
                     sql = " UPDATE ptype SET BarCode=@Barcode   WHERE TypeID=@PTypeID_ ";
-                    db.ExecuteSql(sql, new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                    db.ExecuteSql(sql, TextParameter("@Barcode", UPback.Barcode), TextParameter("@PTypeID_", UPback.PTypeID_));
                 }
-                DataTable dt12 = db.Query("SELECT PlanId FROM BarCodePlan WHERE PlanDetail=@BarPlan", new SqlParameter("@BarPlan", (object)UPback.BarPlan ?? "")).Tables[0];
+                DataTable dt12 = db.Query("SELECT PlanId FROM BarCodePlan WHERE PlanDetail=@BarPlan", TextParameter("@BarPlan", UPback.BarPlan)).Tables[0];
                 if (dt12.Rows.Count > 0)
                 {
                     if (dt12.Rows[0][0].ToString() != "")
@@ -438,8 +438,8 @@ namespace DBUtility.PhoneInterface
                     ",Type=@Type,Standard=@Standard,Area=@Area" +
                     ", Comment=@Comment, namepy=@NamePy, Barcode=" +
                     "@Barcode, sizegroupid=@Sizegroupid, ColorIdList=@ColorIdList, SizeIdList=@SizeIdList where TypeID=@PTypeID_";
-                if (db.ExecuteSql(sql, new SqlParameter("@Issuedate", (object)UPback.Issuedate ?? ""), new SqlParameter("@BTypeID_", (object)UPback.BTypeID_ ?? ""), new SqlParameter("@FullName", (object)UPback.FullName ?? ""), new SqlParameter("@NamePy", (object)UPback.NamePy ?? ""), new SqlParameter("@UserCode", (object)UPback.UserCode ?? ""), new SqlParameter("@Type", (object)UPback.Type ?? ""), new SqlParameter("@Standard", (object)UPback.Standard ?? ""),
-                    new SqlParameter("@Area", (object)UPback.Area ?? ""), new SqlParameter("@Comment", (object)UPback.Comment ?? ""), new SqlParameter("@Barcode", (object)UPback.Barcode ?? ""), new SqlParameter("@Sizegroupid", (object)UPback.Sizegroupid ?? ""), new SqlParameter("@ColorIdList", (object)UPback.ColorIdList ?? ""), new SqlParameter("@SizeIdList", (object)UPback.SizeIdList ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")) < 0)
+                if (db.ExecuteSql(sql, TextParameter("@Issuedate", UPback.Issuedate), TextParameter("@BTypeID_", UPback.BTypeID_), TextParameter("@FullName", UPback.FullName), TextParameter("@NamePy", UPback.NamePy), TextParameter("@UserCode", UPback.UserCode), TextParameter("@Type", UPback.Type), TextParameter("@Standard", UPback.Standard),
+                    TextParameter("@Area", UPback.Area), TextParameter("@Comment", UPback.Comment), TextParameter("@Barcode", UPback.Barcode), TextParameter("@Sizegroupid", UPback.Sizegroupid), TextParameter("@ColorIdList", UPback.ColorIdList), TextParameter("@SizeIdList", UPback.SizeIdList), TextParameter("@PTypeID_", UPback.PTypeID_)) < 0)
                 {
                     return "FAI";
                 }
@@ -453,13 +453,13 @@ namespace DBUtility.PhoneInterface
             try
             {
                 string sql = "select typeid from ptype where typeid=@PTypeID_  ";
-                DataTable dt2 = db.Query(sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                DataTable dt2 = db.Query(sql, TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                 if (dt2.Rows.Count == 1)
                 {
                     try
                     {
                         string Sql = " DELETE ptypebar  WHERE Ptypeid = @PTypeID_";
-                        db.ExecuteSql(Sql, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                        db.ExecuteSql(Sql, TextParameter("@PTypeID_", UPback.PTypeID_));
                         par1 = new Dictionary<string, object>
                         {
                                 {"Formatid",strplanid},
@@ -497,7 +497,7 @@ namespace DBUtility.PhoneInterface
                         DataTable dt3 = new DataTable();
                         dt3 = db.sql_table_updatebtype("XW_GetUpdateTag", dt3, pra).Copy();
                         string s = "   UPDATE ptype SET UpdateTag='" + dt3.Rows[0][0].ToString() + "' WHERE TypeId=@PTypeID_;  ";
-                        db.ExecuteSql(s, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                        db.ExecuteSql(s, TextParameter("@PTypeID_", UPback.PTypeID_));
                         try
                         {
                             if (UPback.ColorIdList.Trim().Length > 0)
@@ -507,12 +507,12 @@ namespace DBUtility.PhoneInterface
                                     string[] colorid = UPback.ColorIdList.Split(',');
                                     for (int i = 0; i < colorid.Length; i++)
                                     {
-                                        db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ;INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@ColorId", colorid[i]));
+                                        db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ;INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", TextParameter("@PTypeID_", UPback.PTypeID_), new SqlParameter("@ColorId", colorid[i]));
                                     }
                                 }
                                 else
                                 {
-                                    db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ; INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@ColorId", (object)UPback.ColorIdList ?? ""));
+                                    db.ExecuteSql("delete from PtypeColor where PtypeId=@PTypeID_ and ColorId=@ColorId ; INSERT INTO dbo.PtypeColor ( PtypeId, ColorId ) VALUES  ( @PTypeID_,@ColorId ) ", TextParameter("@PTypeID_", UPback.PTypeID_), TextParameter("@ColorId", UPback.ColorIdList));
                                 }
                             }
                         }
@@ -526,12 +526,12 @@ namespace DBUtility.PhoneInterface
                                     string[] colorid = UPback.SizeIdList.Split(',');
                                     for (int i = 0; i < colorid.Length; i++)
                                     {
-                                        db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId ) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@SizeId", colorid[i]));
+                                        db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId ) ", TextParameter("@PTypeID_", UPback.PTypeID_), new SqlParameter("@SizeId", colorid[i]));
                                     }
                                 }
                                 else
                                 {
-                                    db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId) ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@SizeId", (object)UPback.SizeIdList ?? ""));
+                                    db.ExecuteSql("delete from PtypeSize where PtypeId=@PTypeID_ and SizeId=@SizeId ; INSERT INTO dbo.PtypeSize ( PtypeId, SizeId ) VALUES  ( @PTypeID_,@SizeId) ", TextParameter("@PTypeID_", UPback.PTypeID_), TextParameter("@SizeId", UPback.SizeIdList));
                                 }
 
                             }
@@ -539,8 +539,8 @@ namespace DBUtility.PhoneInterface
                         catch { }
                         try
                         {
-                            db.ExecuteSql(" DECLARE @StrColorID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrColorID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrColorID = @StrColorID+Cast(Cast(ColorId as FLOAT) as varchar(20))+@LinkStr  FROM PtypeColor WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET ColorIdList=CASE WHEN Len(@StrColorID)>0 THEN SUBSTRING(@StrColorID,1,Len(@StrColorID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
-                            db.ExecuteSql(" DECLARE @StrSizeID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrSizeID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrSizeID = @StrSizeID+Cast(Cast(SizeID as FLOAT) as varchar(20))+@LinkStr  FROM PtypeSize WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET SizeIdList=CASE WHEN Len(@StrSizeID)>0 THEN SUBSTRING(@StrSizeID,1,Len(@StrSizeID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_ ", new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                            db.ExecuteSql(" DECLARE @StrColorID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrColorID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrColorID = @StrColorID+Cast(Cast(ColorId as FLOAT) as varchar(20))+@LinkStr  FROM PtypeColor WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET ColorIdList=CASE WHEN Len(@StrColorID)>0 THEN SUBSTRING(@StrColorID,1,Len(@StrColorID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_", TextParameter("@PTypeID_", UPback.PTypeID_));
+                            db.ExecuteSql(" DECLARE @StrSizeID VARCHAR(3000);\r\n                                                                    DECLARE @LinkStr VARCHAR(100);\r\n                                                                    SET @StrSizeID = '';\r\n                                                                    SET @LinkStr=',';\r\n                                                                    SELECT @StrSizeID = @StrSizeID+Cast(Cast(SizeID as FLOAT) as varchar(20))+@LinkStr  FROM PtypeSize WHERE PtypeId=@PTypeID_\r\n                                                                    UPDATE Ptype SET SizeIdList=CASE WHEN Len(@StrSizeID)>0 THEN SUBSTRING(@StrSizeID,1,Len(@StrSizeID)-1)  ELSE '' END \r\n                                                                    WHERE TypeID=@PTypeID_ ", TextParameter("@PTypeID_", UPback.PTypeID_));
                         }
                         catch (Exception)
                         {
@@ -553,19 +553,19 @@ namespace DBUtility.PhoneInterface
                             if (item.PriceType == "88881")
                             {
                                 string writepricesql = "UPDATE Ptype SET MininumPrice=@PriceValue WHERE TypeID=@PTypeID_";
-                                db.ExecuteSql(writepricesql, new SqlParameter("@PriceValue", (object)pricevalue ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                                db.ExecuteSql(writepricesql, TextParameter("@PriceValue", pricevalue), TextParameter("@PTypeID_", UPback.PTypeID_));
                                 pricetype = "ZDSJ";
                             }
                             if (item.PriceType == "RetailPrice")
                             {
                                 string sql1 = "UPDATE Ptype SET RetailPrice=@PriceValue WHERE TypeID=@PTypeID_";
-                                db.ExecuteSql(sql1, new SqlParameter("@PriceValue", (object)pricevalue ?? ""), new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""));
+                                db.ExecuteSql(sql1, TextParameter("@PriceValue", pricevalue), TextParameter("@PTypeID_", UPback.PTypeID_));
                                 pricetype = "LSSJ1";
                             }
                             if (string.IsNullOrWhiteSpace(item.PriceValue))
                             {
                                 string sql1 = "DELETE  ptypeprice WHERE ptypeid = @PTypeID_ AND PriceTypeid=@PriceType";
-                                db.ExecuteSql(sql1, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? ""), new SqlParameter("@PriceType", (object)pricetype ?? ""));
+                                db.ExecuteSql(sql1, TextParameter("@PTypeID_", UPback.PTypeID_), TextParameter("@PriceType", pricetype));
                             }
                             else
                             {
@@ -585,9 +585,9 @@ namespace DBUtility.PhoneInterface
                                 byte[] buffer = Convert.FromBase64String(UPback.Img);
                                 string imagePath = ImageClass.SavePtypeImage(buffer, DbName);
                                 string oldPath = "select ImageUrl FROM  Belrator_PtypeImage where PtypeID_=@PTypeID_ and NubCount='1'";
-                                DataTable dtOldPath = db.Query(oldPath, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")).Tables[0];
+                                DataTable dtOldPath = db.Query(oldPath, TextParameter("@PTypeID_", UPback.PTypeID_)).Tables[0];
                                 string imageSQL = " delete from Belrator_PtypeImage where NubCount='1' and PtypeID_=@PTypeID_;  insert into Belrator_PtypeImage (PtypeID_,NubCount,ImageUrl,xiwamaxtime) values (@PTypeID_,'1','" + imagePath + "',CONVERT(VARCHAR(50),GETDATE(),121))";
-                                bool is_saved = db.ExecuteSql(imageSQL, new SqlParameter("@PTypeID_", (object)UPback.PTypeID_ ?? "")) > 0;
+                                bool is_saved = db.ExecuteSql(imageSQL, TextParameter("@PTypeID_", UPback.PTypeID_)) > 0;
                                 if (is_saved && dtOldPath.Rows.Count > 0 && dtOldPath != null)
                                 {
                                     ImageClass.DeletedPtypeImage(dtOldPath.Rows[0]["ImageUrl"].ToString());
@@ -1594,7 +1594,7 @@ namespace DBUtility.PhoneInterface
             StringBuilder strSql = new StringBuilder();
 
             DataTable dt = new DataTable();
-            List<SqlParameter> ps = new List<SqlParameter> { new SqlParameter("@BillTypeID", (object)BillTypeID ?? ""), new SqlParameter("@BillNumberID", (object)BillNumberID ?? "") };
+            List<SqlParameter> ps = new List<SqlParameter> { TextParameter("@BillTypeID", BillTypeID), TextParameter("@BillNumberID", BillNumberID) };
             string BillNumberIDList = InParameters("@BillNumberID", BillNumberID, ps);
 
             #region Sort
@@ -1869,7 +1869,7 @@ namespace DBUtility.PhoneInterface
         public override DataTable GetBusinessBillReport(string DbName, string SortID, string IsBusiness, string BillTypeID, string BillNumberID)
         {
             StringBuilder strSql = new StringBuilder();
-            List<SqlParameter> ps = new List<SqlParameter> { new SqlParameter("@BillTypeID", (object)BillTypeID ?? ""), new SqlParameter("@BillNumberID", (object)BillNumberID ?? "") };
+            List<SqlParameter> ps = new List<SqlParameter> { TextParameter("@BillTypeID", BillTypeID), TextParameter("@BillNumberID", BillNumberID) };
             string BillNumberIDList = InParameters("@BillNumberID", BillNumberID, ps);
 
 
@@ -1913,7 +1913,7 @@ namespace DBUtility.PhoneInterface
             string strSqlxzk = string.Format(@"SELECT  DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.FullName FROM " + strSql1 + " a LEFT JOIN dbo.Atype b on a.AtypeId=b.TypeID  AND  a.Vchcode=@BillNumberID WHERE  " + WhereStr + " b.TypeID!='0000100001' and a.AtypeId<>'0000200001' " + xzk + " and a.Total<>'0' AND AtypeId<>'0000100005' AND AtypeId<>'0000300001'  AND AtypeId<>'0000400001'  AND AtypeId<>'000030000200004' ");
             DataTable dt0 = new DataTable();
             if (strSql1 != "")
-                dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0, new SqlParameter("@BillNumberID", (object)BillNumberID ?? ""));
+                dt0 = SQLDBManger.getDbHelper(DbName).sql_table(strSqlxzk, dt0, TextParameter("@BillNumberID", BillNumberID));
             string AtypeId = string.Empty;
             string Total = string.Empty;
             string atypename = string.Empty;
