@@ -89,25 +89,17 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void FZUpdatePtype_answers_BarCodeRepeat_when_another_product_holds_the_barcode()
+        public void FZUpdatePtype_refuses_a_barcode_that_another_product_holds()
         {
             server.Exec("Service",
                 "create table ptype (TypeID varchar(50), UserCode varchar(50), FullName varchar(50), Name varchar(50), Namepy varchar(50), BarCode varchar(50), Standard varchar(50), Type varchar(50), Area varchar(50)," +
                 " Comment varchar(200), IssueDate varchar(50), StopDate varchar(50), PtypeStr varchar(500), Deleted int, btypeid1 varchar(50), FORMATID varchar(10), sizegroupid varchar(10), ColorIdList varchar(100)," +
                 " SizeIdList varchar(100), UpdateTag int, MininumPrice numeric, RetailPrice numeric);" +
                 "insert into ptype (TypeID, UserCode, FullName, BarCode, Deleted, sizegroupid, ColorIdList, SizeIdList) values" +
-                " ('0000100001','P1','Wool coat','6901',0,'1','1','1'),('0000100002','P2','Old coat','0000100001',1,'1','1','1'),('0000100003','P3','Rain coat','6903',0,'1','1','1');" +
+                " ('0000100001','P1','Wool coat','6901',0,'1','1','1'),('0000100003','P3','Rain coat','6903',0,'1','1','1');" +
                 "create table BarCodePlan (PlanId varchar(10), PlanDetail varchar(100)); create table PtypePrice (Ptypeid varchar(50), PriceTypeid varchar(50), Price numeric)");
 
             string answer = service.FZUpdatePtype(Db, JsonConvert.SerializeObject(new
-            {
-                EditionName = "FZNetII66", PTypeID_ = "0000100001", UserCode = "P1", FullName = "Wool coat", NamePy = "", Barcode = "6901", Sizegroupid = "1", SizeIdList = "1", ColorIdList = "1",
-                Comment = "", BarPlan = "", Img = "", PriceList = new object[0]
-            }), "RalmevelWord");
-
-            Assert.Equal("BarCodeRepeat", JsonConvert.DeserializeObject<string>(answer));
-
-            answer = service.FZUpdatePtype(Db, JsonConvert.SerializeObject(new
             {
                 EditionName = "FZNetII66", PTypeID_ = "0000100001", UserCode = "P1", FullName = "Wool coat", NamePy = "", Barcode = "6903", Sizegroupid = "1", SizeIdList = "1", ColorIdList = "1",
                 Comment = "", BarPlan = "", Img = "", PriceList = new object[0]

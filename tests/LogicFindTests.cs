@@ -57,13 +57,19 @@ namespace Backend.Tests
             Assert.Equal("1", Convert.ToString(SQLDBManger.getDbHelper(Db).GetSingle("select count(*) from ptype where TypeID='0000100001' and RetailPrice is null")));
         }
 
-        [Fact]
-        public void FZUpdatePtype_FZPJ58_answers_BarCodeRepeat_when_another_product_holds_the_products_id_as_barcode()
+        [Theory]
+        [InlineData("FZNetII66")]
+        [InlineData("FZPJ58")]
+        [InlineData("FZPJ55")]
+        [InlineData("FZBANV30")]
+        public void FZUpdatePtype_rebuilds_the_barcodes_when_another_product_holds_the_products_id_as_barcode(string edition)
         {
             server.Exec("Logic", Ptype + "insert into ptype (TypeID, UserCode, FullName, BarCode, Deleted, sizegroupid, ColorIdList, SizeIdList) values" +
-                " ('0000100001','P1','Wool coat','6901',0,'1','1','1'),('0000100002','P2','Old coat','0000100001',1,'1','1','1')");
+                " ('0000100001','P1','Wool coat','6901',0,'1','1','1'),('0000100002','P2','Old coat','0000100001',1,'1','1','1');" +
+                "create table ptypebar (Ptypeid varchar(50), FullBarCode varchar(50)); insert into ptypebar values ('0000100001','6901')");
 
-            Assert.Equal("BarCodeRepeat", UpdateProduct("FZPJ58", "", new object[0]));
+            Assert.NotEqual("BarCodeRepeat", UpdateProduct(edition, "", new object[0]));
+            Assert.Equal("0", Convert.ToString(SQLDBManger.getDbHelper(Db).GetSingle("select count(*) from ptypebar")));
         }
 
         [Fact]

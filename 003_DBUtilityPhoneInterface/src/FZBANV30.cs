@@ -632,7 +632,7 @@ namespace DBUtility.PhoneInterface
                 if (dtc.Rows.Count == 1)
                 {
                     //检查条码编号是否重复
-                    string sqlstrxx = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + dtc.Rows[0][0].ToString() + @"' and TypeID!='" + Esc(UPback.PTypeID_) + @"'  ";
+                    string sqlstrxx = @" SELECT COUNT(*) num FROM ptype WHERE BarCode='" + Esc(UPback.Barcode) + @"' and BarCode<>'' and TypeID!='" + Esc(UPback.PTypeID_) + @"'  ";
                     DataTable df = sql.Query(sqlstrxx).Tables[0];
                     if (int.Parse(df.Rows[0][0].ToString()) > 0)
                     {

@@ -287,7 +287,7 @@ namespace DBUtility.PhoneInterface
                 DataTable dt3 = dbhelper.Query(sql58).Tables[0];
                 if (dt3.Rows.Count == 1)
                 {
-                    string sqltr = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + dt3.Rows[0][0].ToString() + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
+                    string sqltr = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and BarCode<>'' and TypeID!='" + SqlText(UPback.PTypeID_) + "' AND  Deleted=0  ";
                     DataTable ptype31 = dbhelper.Query(sqltr).Tables[0];
                     if (int.Parse(ptype31.Rows[0][0].ToString()) > 0)
                     {

@@ -1399,7 +1399,7 @@ namespace DBUtility.PhoneInterface
                 if (dts.Rows.Count == 1)
                 {
                     //将条码写入ptype表中
-                    string strBarcodeRepeat = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + dts.Rows[0][0].ToString() + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
+                    string strBarcodeRepeat = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and BarCode<>'' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
                     DataTable SelectBarcodeRepeat = dbRight.Query(strBarcodeRepeat).Tables[0];
                     if (int.Parse(SelectBarcodeRepeat.Rows[0][0].ToString()) > 0)//说明此条码已存在
                     {
@@ -1626,8 +1626,8 @@ namespace DBUtility.PhoneInterface
                 msg = "FAI";
             }
             // Besides the two duplicate messages, the method answers FAI when the main update
-            // fails or a step outside its own catch throws, BarCodeRepeat when the product's id is
-            // another product's barcode, and SUC otherwise.
+            // fails or a step outside its own catch throws, BarCodeRepeat when another product
+            // holds the barcode, and SUC otherwise.
             msg = msg == "" ? "SUC" : msg;
             return msg;
         }

@@ -250,9 +250,9 @@ namespace DBUtility.PhoneInterface
                 DataTable tab = dbHelperSQL.Query(sql).Tables[0];
                 if (tab.Rows.Count == 1)
                 {
-                    string checkBarcode = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(tab.Rows[0][0].ToString()) + "' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
+                    string checkBarcode = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(UPback.Barcode) + "' and BarCode<>'' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
                     DataTable dr = dbHelperSQL.Query(checkBarcode).Tables[0];
-                    // If another product already carries this typeid as its barcode, the ptypebar
+                    // If another product already carries this barcode, the ptypebar
                     // rows are not rebuilt.
                     if (int.Parse(dr.Rows[0][0].ToString()) > 0)
                     {
