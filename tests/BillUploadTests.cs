@@ -97,6 +97,21 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Order_edit_goes_on_when_the_original_order_has_no_to_quantity()
+        {
+            server.Exec("Upload", "create table dlyndxorder (vchcode varchar(20), ToQty numeric); insert into dlyndxorder values ('7001', null)");
+            JObject order = JObject.Parse(SaleBill("M4", "FZNetII66"));
+            order["Billndex"]["BillType"] = "SaleOrder";
+            order["Billndex"]["IfEditBill"] = "1";
+            order["Billndex"]["EditBillID"] = "7001";
+
+            JToken answer = JArray.Parse(service.UpLoadBelratorBillServer(order.ToString()))[0];
+
+            Assert.Equal("存储过程执行失败", (string)answer["MsgType"]);
+            Assert.Equal(new[] { "1:2", "2:1" }, Lines("M4"));
+        }
+
+        [Fact]
         public void Acceptance_upload_keeps_the_bill_with_both_lines()
         {
             Assert.Equal("SUC", (string)JArray.Parse(service.UpLoadBillAcceptanceServer(SaleBill("M3", "FZSIIV80")))[0]["ReturnValues"]);

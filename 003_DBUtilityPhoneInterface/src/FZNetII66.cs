@@ -635,7 +635,7 @@ namespace DBUtility.PhoneInterface
             bool isright = false;
 
             DataTable ptype1 = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql.ToString()).Tables[0];
-            if (ptype1.Rows.Count > 0)
+            if (ptype1.Rows.Count > 0 && ptype1.Rows[0][0] != DBNull.Value)
             {
                 if (int.Parse(ptype1.Rows[0][0].ToString()) > 0)
                 {
@@ -658,7 +658,7 @@ namespace DBUtility.PhoneInterface
             bool isright = false;
 
             DataTable ptype1 = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql.ToString()).Tables[0];
-            if (ptype1.Rows.Count > 0)
+            if (ptype1.Rows.Count > 0 && ptype1.Rows[0][0] != DBNull.Value)
             {
                 if (int.Parse(ptype1.Rows[0][0].ToString()) > 0)
                 {
